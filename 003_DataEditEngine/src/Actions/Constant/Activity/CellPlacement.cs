@@ -1,0 +1,11 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum CellPlacement
+    {
+        BeforePosition,
+        AfterPosition,
+        Append,
+        Overwrite,
+        OverwriteTransparent
+    }
+}

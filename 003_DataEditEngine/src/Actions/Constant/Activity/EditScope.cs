@@ -1,0 +1,8 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum EditScope
+    {
+        Document,
+        Selection
+    }
+}

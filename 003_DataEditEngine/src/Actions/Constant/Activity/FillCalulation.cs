@@ -1,0 +1,9 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum FillCalulation
+    {
+        TextLength,
+        WordCount,
+        CharacterCount
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum LookupMissing
+    {
+        Leave,
+        Default
+    }
+}

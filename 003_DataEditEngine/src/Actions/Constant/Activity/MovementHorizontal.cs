@@ -1,0 +1,10 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum MovementHorizontal
+    {
+        First,
+        Left,
+        Right,
+        Last,
+    }
+}

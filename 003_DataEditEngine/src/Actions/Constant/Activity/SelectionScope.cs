@@ -1,0 +1,11 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum SelectionScope
+    {
+        All,
+        None,
+        Cell,
+        Column,
+        Row
+    }
+}

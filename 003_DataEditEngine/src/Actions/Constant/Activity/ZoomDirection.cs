@@ -1,0 +1,9 @@
+namespace DataEdit.Engine.Actions.Constant.Activity
+{
+    public enum ZoomDirection
+    {
+        In,
+        Out,
+        Reset
+    }
+}

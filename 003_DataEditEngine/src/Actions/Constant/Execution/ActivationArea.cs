@@ -1,0 +1,13 @@
+namespace DataEdit.Engine.Actions.Constant.Execution
+{
+    public enum ActivationArea
+    {
+        None,
+
+        Grid,
+        SuperPanel,
+        SubPanel,
+        ActivityPanel,
+        RowColumn
+    }
+}

@@ -1,0 +1,12 @@
+namespace DataEdit.Engine.Actions.Constant.Execution
+{
+    public enum MessageLevel
+    {
+        None,
+
+        Information,
+        Success,
+        Warning,
+        Error
+    }
+}

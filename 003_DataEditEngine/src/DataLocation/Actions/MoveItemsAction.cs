@@ -1,0 +1,64 @@
+using DataEdit.Engine.DataLocation.Location.Interface;
+
+using WelmeLio.Core.Architecture.AsyncWorker;
+using WelmeLio.Core.Architecture.Interface;
+
+namespace DataEdit.Engine.DataLocation.Actions
+{
+    public class MoveItemsParams
+    {
+        public ILocation Location { get; set; }
+        public string PathFrom { get; set; }
+        public string PathTo { get; set; }
+        public bool IsDirectory { get; set; }
+    }
+
+    public class MoveItemsResult
+    {
+        public ILocation Location { get; set; }
+        public string PathFrom { get; set; }
+        public string PathTo { get; set; }
+    }
+
+    /// <summary>
+    /// Moves one file or folder within a location on a background worker.
+    /// </summary>
+    public class MoveItemsAction : IAsynAction<MoveItemsParams, MoveItemsResult>
+    {
+        public void Initialise( Monitor<MoveItemsParams, MoveItemsResult> monitor)
+        {
+        }
+
+        public void Execute( Monitor<MoveItemsParams, MoveItemsResult> monitor )
+        {
+            var storage = monitor.Parameter.Location.Storage;
+
+            if(monitor.Parameter.IsDirectory == true )
+            {
+                monitor.SetMessageTemplate("Moving folder");
+                // The bool result is ignored, so a refused move still reports "Moved" and returns
+                // a result.
+                storage.MoveFolder(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
+                monitor.SetMessageTemplate("Moved");
+            }
+            else
+            {
+                monitor.SetMessageTemplate("Moving file");
+                storage.MoveFile(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
+                monitor.SetMessageTemplate("Moved");
+            }
+
+            // The result echoes the request paths whether or not the move happened.
+            monitor.Result = new MoveItemsResult()
+            {
+                Location = monitor.Parameter.Location,
+                PathFrom = monitor.Parameter.PathFrom,
+                PathTo   = monitor.Parameter.PathTo 
+            };
+        }
+
+        public void Abandon()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataEdit.Engine.Document.Constant
+{
+    public enum PathPart
+    {
+        None,
+        Path,
+        Name,
+        Full,
+    }
+}

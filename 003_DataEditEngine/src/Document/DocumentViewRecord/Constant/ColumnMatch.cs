@@ -1,0 +1,8 @@
+namespace DataEdit.Engine.Document.DocumentViewRecord.Constant
+{ 
+    public enum ColumnMatch
+    {
+        Does,
+        DoesNot
+    }
+}

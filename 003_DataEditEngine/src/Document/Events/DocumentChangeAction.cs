@@ -1,0 +1,10 @@
+namespace DataEdit.Engine.Document.Events
+{
+    public enum DocumentChangeAction
+    {
+        Added,
+        Changed,
+        Removed,
+        Moved
+    }
+}

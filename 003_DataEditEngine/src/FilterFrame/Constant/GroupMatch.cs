@@ -1,0 +1,8 @@
+namespace DataEdit.Engine.FilterFrame.Constant
+{
+    public enum GroupMatch
+    {
+        Any,
+        All
+    }
+}

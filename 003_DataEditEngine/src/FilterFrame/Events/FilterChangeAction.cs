@@ -1,0 +1,10 @@
+namespace DataEdit.Engine.FilterFrame.Events
+{
+    public enum FilterChangeAction
+    {
+        Added,
+        Removing,
+        Moved,
+        Changing
+    }
+}

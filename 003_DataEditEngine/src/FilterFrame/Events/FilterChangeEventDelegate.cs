@@ -1,0 +1,4 @@
+namespace DataEdit.Engine.FilterFrame.Events
+{
+    public delegate void FilterChangeEventDelegate(object sender, FilterChangeEventArgs args);
+}

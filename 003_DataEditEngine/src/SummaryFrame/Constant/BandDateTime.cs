@@ -1,0 +1,13 @@
+namespace DataEdit.Engine.SummaryFrame.Constant
+{
+    public enum BandDateTime
+    {
+        Hour,
+        Minute,
+        Second,
+        Day,
+        Month,
+        Quarter,
+        Year
+    }
+}

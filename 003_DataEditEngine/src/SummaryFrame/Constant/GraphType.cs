@@ -1,0 +1,10 @@
+namespace DataEdit.Engine.SummaryFrame.Constant
+{
+    public enum GraphType
+    {
+        Plot,
+        Line,
+        Bar,
+        Pie
+    }
+}

@@ -1,0 +1,11 @@
+namespace DataEdit.Engine.SummaryFrame.Constant
+{
+    public enum SummaryCalculation
+    {
+        Count,
+        Minimum,
+        Maximum,
+        Sum,
+        Average
+    }
+}

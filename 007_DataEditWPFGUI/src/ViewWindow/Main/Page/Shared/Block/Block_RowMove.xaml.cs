@@ -1,0 +1,41 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+
+namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Block;
+
+/// <summary>
+/// Interaction logic for Block_RowMove.xaml
+/// </summary>
+public partial class Block_RowMove : UserControl
+{
+  public Block_RowMove()
+  {
+    InitializeComponent();
+
+    this.Loaded += Block_CellMoveThrough_Loaded;
+    this.Unloaded += Block_CellMoveThrough_Unloaded;
+  }
+
+
+  private void Block_CellMoveThrough_Loaded(object sender, RoutedEventArgs e)
+  {
+    // Focus is queued rather than set here, so it runs once the load pass finishes and focus
+    // changes made during loading are done.
+    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+    {
+      Keyboard.Focus(this);
+    }));
+  }
+
+
+  private void Block_CellMoveThrough_Unloaded(object sender, RoutedEventArgs e)
+  {
+    // Both hooks are dropped, so the panel holds no handlers of its own after removal and a later
+    // load does not take focus again.
+    this.Loaded -= Block_CellMoveThrough_Loaded;
+    this.Unloaded -= Block_CellMoveThrough_Unloaded;
+  }
+}

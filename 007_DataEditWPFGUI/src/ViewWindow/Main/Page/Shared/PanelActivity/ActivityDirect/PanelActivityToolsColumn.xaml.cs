@@ -1,0 +1,251 @@
+using System.Windows;
+using System.Windows.Input;
+using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.Architecture.EntityRelationship.Message;
+using WelmeLio.Core.WPFGUI.Messages;
+using DataEdit.WPFGUI.Constant;
+using DataEdit.WPFGUI.Contract;
+using DataEdit.WPFGUI.Messages;
+using DataEdit.WPFGUI.Messages.Constant;
+using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
+using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
+using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.ColumnTools;
+using WelmeLio.ApplicationCore.WPF.Helper;
+using WelmeLio.Core.MVVM.Command;
+using System;
+using System.Linq;
+using System.Windows.Controls;
+
+namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect;
+
+/// <summary>
+/// Interaction logic for PanelActivityToolsColumn.xaml
+/// </summary>
+public partial class PanelActivityToolsColumn : UserControl
+{
+    #region Constructor
+
+    public PanelActivityToolsColumn()
+    {
+        InitializeComponent();
+
+        //Register for messages
+        ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+            
+        //Cleanup just deregisters from the mediator.
+        Unloaded += View_Unloaded;
+           
+    }
+    #endregion
+        
+    #region Cleanup
+        
+    private void View_Unloaded(object sender, RoutedEventArgs e)
+    {
+        Unloaded -= View_Unloaded;
+        ApplicationInstance.Current.Mediator.UnRegister(this);
+    }
+
+    #endregion
+        
+    #region Message Handlers
+
+    private bool MsgShowIndex_Handler(object? sender, MsgShowIndex message)
+    {
+        // Finds the list item whose string Tag matches the code, ignoring case. An unknown code
+        // leaves the selection unchanged.
+        ListBoxItem? listItem = listTools.Items.OfType<ListBoxItem>().FirstOrDefault(item => string.Equals(item.Tag as string, message.Name, StringComparison.OrdinalIgnoreCase));
+        if (listItem != null)
+        {
+            listItem.IsSelected = true;
+            ListBox? listParent = listTools;
+            // The scroll is queued on the dispatcher so it runs after the selection change has
+            // been processed.
+            listParent?.Dispatcher.BeginInvoke(new Action(() => listParent.ScrollIntoView(listItem)));
+        }
+        // Returns true whether or not a matching item was found.
+        return true;
+    }
+
+    #endregion
+
+    #region Properties
+
+    public PanelActivityToolsColumnModel? ViewModel
+    {
+        get { return DataContext as PanelActivityToolsColumnModel; }
+    }
+
+    #endregion
+}
+
+public class PanelActivityToolsColumnModel : BasePanelActivityModel
+{
+    #region Local Data
+
+    private string _currentRuleCode = string.Empty;
+    private IActivitySubPanel? _activitySubPanel;
+    private readonly IDataEditResourceService _sharedResource;
+
+    #endregion
+
+    #region Constructor
+
+    public PanelActivityToolsColumnModel(IDocumentView gridView)
+        : base(gridView)
+    {
+        _sharedResource = ApplicationInstance.Current.Services.Locate<IDataEditResourceService>();
+            
+        // Setting the property builds the initial sub-panel and selects its list item.
+        CurrentRuleCode = "column_split_char";
+    }
+
+    protected override void DisposeObject()
+    {
+        // Assigning null saves the sub-panel's settings and disposes it before base disposal.
+        CurrentPanel = null;
+            
+        base.DisposeObject();
+    }
+
+    #endregion
+
+    #region Visible
+
+    public override bool ShowClose => true;
+        
+    #endregion
+
+    #region Public properties
+        
+    public override string Title => "Column Tools";
+
+    public override ActivityPanelType PanelType => ActivityPanelType.ColumnTools;
+
+    public override int MinuminHeight => 250;
+
+    public string CurrentRuleCode
+    {
+        get => _currentRuleCode;
+
+        set
+        {
+            // The code is lowercased so it matches the lowercase case labels in ShowTool.
+            value = value?.ToLower();
+            // Only a real change rebuilds the tool. Reselecting the same code keeps the current
+            // sub-panel.
+            if (SetAndNotify(ref _currentRuleCode, value))
+            {
+                ShowTool(_currentRuleCode);
+                ApplicationInstance.Current.Mediator.SendOne(this, new MsgShowIndex(_currentRuleCode));
+            }
+        }
+    }
+        
+    public IActivitySubPanel? CurrentPanel
+    { 
+        get => _activitySubPanel;
+
+        private set
+        {
+            // Assigning the same instance again does nothing.
+            if (!Equals(_activitySubPanel, value))
+            {
+                if (_activitySubPanel != null)
+                {
+                    // Settings are saved before Dispose, while the sub-panel can still read its
+                    // state.
+                    _activitySubPanel.SaveSettings();
+                    _activitySubPanel.Dispose();
+                    _activitySubPanel = null;
+                }
+                
+                _activitySubPanel = value;
+
+                RaisePropertyChanged(nameof(CurrentPanel));
+            }
+        }
+    }
+
+    #endregion
+
+    #region Commands
+
+    /// <summary>
+    /// The command follows the current sub-panel and is null when there is none.
+    /// </summary>
+    public override ICommand? CommandUpdateAll => _activitySubPanel?.CommandPanelExecute;
+    public override ICommand? CommandRefresh => null;
+
+    #endregion
+
+    #region Base Overrides
+
+    protected override void OnAsyncAction(ExecutionType execution)
+    {
+        switch (execution)
+        {
+            case ExecutionType.AsyncStart:
+                _activitySubPanel?.OnBackgroundUpdate(true);
+                break;
+            case ExecutionType.AsyncComplete:
+                _activitySubPanel?.OnBackgroundUpdate(false);
+                break;
+        }
+
+        base.OnAsyncAction(execution);
+    }
+
+    public override void SaveState()
+    {
+    }
+
+    public override void LoadState()
+    {
+    }
+
+    #endregion
+
+    #region Private Methods
+
+    private void ShowTool(string strPanelType)
+    {
+        if (string.IsNullOrEmpty(strPanelType))
+        {
+            return;
+        }
+
+        BasePanelActivitySubModel? tools = null;
+
+        // Saves the outgoing panel's settings before the new sub-model is constructed.
+        CurrentPanel?.SaveSettings();
+
+        //Normal find
+        switch (strPanelType.ToLower())
+        {
+            case "column_split_char":
+                tools = new SubColumnTools_SplitCharModel(this);
+                break;
+
+            case "column_split_pos":
+                tools = new SubColumnTools_SplitPosModel(this);
+                break;
+
+            case "column_merge":
+                tools = new SubColumnTools_MergeModel(this);
+                break;
+
+            case "column_pivot":
+                tools = new SubColumnTools_PivotModel(this);
+                break;
+        }
+
+        // An unknown code keeps the current sub-panel.
+        if (tools is not null)
+        {
+            CurrentPanel = tools;
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,27 @@
+using DataTools.Engine.Operation.Definition;
+using WelmeLio.Core.Architecture.Interface;
+
+namespace DataTools.Engine.Operation.Executor
+{
+    public class OperationExecutor_CSVRepair : OperationExecutor_Base
+    {
+        private string _fileNameTemplate;
+        private bool _createRootObject;
+        private bool _compactFormat = true;
+
+        /// <summary>
+        /// Settings are copied from the definition when the processor is created. Later edits to
+        /// the definition do not reach this executor.
+        /// </summary>
+        internal OperationExecutor_CSVRepair(OperationDefinition_CSVRepair ruleCopy) : base(ruleCopy)
+        {
+            _fileNameTemplate = ruleCopy.FileNameTemplate;
+            _createRootObject = ruleCopy.CreateRootObject;
+            _compactFormat = ruleCopy.CompactFormat;
+        }
+        
+        public override void Execute(IMonitor monitor, OperationContext operationContext)
+        {
+        }
+    }
+}
