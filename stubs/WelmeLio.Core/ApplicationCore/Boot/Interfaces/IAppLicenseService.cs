@@ -1,0 +1,11 @@
+// Replacement for the framework's licence contract (WelmeLio.ApplicationCore.Boot); called members only.
+using WelmeLio.ApplicationCore.Boot.Product.Licensing.Constants;
+
+namespace WelmeLio.ApplicationCore.Boot.Interfaces
+{
+    /// <summary>The mode the licence allows the program to run in.</summary>
+    public interface IAppLicenseService : IService
+    {
+        ApplicationMode ApplicationMode { get; }
+    }
+}

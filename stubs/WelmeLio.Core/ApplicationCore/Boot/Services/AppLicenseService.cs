@@ -1,0 +1,12 @@
+// Plain stand-in for the framework's licence service (WelmeLio.ApplicationCore.Boot): there is no licence
+// server here, so it finds no licence and the product runs in Lite mode. It never grants Full.
+using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.ApplicationCore.Boot.Product.Licensing.Constants;
+
+namespace WelmeLio.ApplicationCore.Boot.Services
+{
+    public class AppLicenseService : IAppLicenseService
+    {
+        public ApplicationMode ApplicationMode => ApplicationMode.Lite;
+    }
+}

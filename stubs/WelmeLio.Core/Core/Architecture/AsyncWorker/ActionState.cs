@@ -1,0 +1,42 @@
+// Replacement for the framework's action states (WelmeLio.Core); called members only.
+namespace WelmeLio.Core.Architecture.AsyncWorker
+{
+    /// <summary>
+    /// States of background work and of queued tasks, with the tests callers make on them.
+    /// </summary>
+    public static class ActionState
+    {
+        public enum Status
+        {
+            Waiting,
+            PendingOnRun,
+            Dispatching,
+            Running,
+            Processing,
+            Successful,
+            Succeeded,
+            SucceededWithIssues,
+            Skipped,
+            Failed,
+            Cancelled,
+            Aborted
+        }
+
+        /// <summary>Waiting to run or running.</summary>
+        public static bool IsActive(Status status)
+        {
+            return status == Status.Waiting || status == Status.PendingOnRun || status == Status.Dispatching || status == Status.Running || status == Status.Processing;
+        }
+
+        /// <summary>Finished in any way.</summary>
+        public static bool IsTerminated(Status status)
+        {
+            return !IsActive(status);
+        }
+
+        public static bool IsSuccessful(Status status)
+        {
+            return status == Status.Successful || status == Status.Succeeded || status == Status.SucceededWithIssues;
+        }
+    }
+}
