@@ -1,4 +1,4 @@
-namespace mshtml
+namespace MSHTML
 {
     using System;
     using System.Runtime.CompilerServices;
