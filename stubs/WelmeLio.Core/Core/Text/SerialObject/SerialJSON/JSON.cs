@@ -1,0 +1,95 @@
+// Replacement for the framework's object-to-JSON serialiser (WelmeLio.Core.Text.SerialObject); called members only, on System.Text.Json.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
+using System.Xml.Serialization;
+
+namespace WelmeLio.Core.Text.SerialObject.SerialJSON
+{
+    /// <summary>
+    /// Saves the public properties of an object as JSON and reads them back. Properties marked
+    /// [XmlIgnore] are left out. A property without a setter is written too, and on reading its
+    /// existing object or list is filled in. A property whose declared type is abstract records the
+    /// concrete type, so it can be made again on reading. Enums are kept as numbers.
+    /// </summary>
+    public static class JSON
+    {
+        private static readonly JsonSerializerOptions _options = new JsonSerializerOptions
+        {
+            WriteIndented = true,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { ApplyRules } },
+        };
+
+        public static string Encode(object objValue)
+        {
+            return JsonSerializer.Serialize(objValue, objValue?.GetType() ?? typeof(object), _options);
+        }
+
+        public static T Decode<T>(string payLoad)
+        {
+            return JsonSerializer.Deserialize<T>(payLoad, _options);
+        }
+
+        public static void EncodeTo(object objValue, TextWriter textWriter)
+        {
+            textWriter.Write(Encode(objValue));
+        }
+
+        public static T DecodeFrom<T>(TextReader textReader)
+        {
+            return Decode<T>(textReader.ReadToEnd());
+        }
+
+        private static void ApplyRules(JsonTypeInfo typeInfo)
+        {
+            if (typeInfo.Kind == JsonTypeInfoKind.Object && typeInfo.Type.IsAbstract && !typeInfo.Type.IsInterface)
+            {
+                AddDerivedTypes(typeInfo);
+            }
+
+            if (typeInfo.Kind != JsonTypeInfoKind.Object)
+                return;
+
+            foreach (JsonPropertyInfo propertyInfo in typeInfo.Properties.ToList())
+            {
+                if (propertyInfo.AttributeProvider is MemberInfo memberInfo && memberInfo.IsDefined(typeof(XmlIgnoreAttribute), true))
+                {
+                    typeInfo.Properties.Remove(propertyInfo);
+                    continue;
+                }
+
+                // Objects and lists held by a property without a setter are filled in place.
+                if (propertyInfo.Set == null && propertyInfo.Get != null
+                    && !propertyInfo.PropertyType.IsValueType && propertyInfo.PropertyType != typeof(string)
+                    && !propertyInfo.PropertyType.IsInterface && !propertyInfo.PropertyType.IsAbstract)
+                {
+                    propertyInfo.ObjectCreationHandling = JsonObjectCreationHandling.Populate;
+                }
+            }
+        }
+
+        private static void AddDerivedTypes(JsonTypeInfo typeInfo)
+        {
+            JsonPolymorphismOptions polymorphism = new JsonPolymorphismOptions
+            {
+                TypeDiscriminatorPropertyName = "$type",
+                UnknownDerivedTypeHandling = JsonUnknownDerivedTypeHandling.FailSerialization,
+            };
+            IEnumerable<Type> derivedTypes = typeInfo.Type.Assembly.GetTypes()
+                .Where(type => !type.IsAbstract && typeInfo.Type.IsAssignableFrom(type));
+            foreach (Type derivedType in derivedTypes)
+            {
+                polymorphism.DerivedTypes.Add(new JsonDerivedType(derivedType, derivedType.Name));
+            }
+            if (polymorphism.DerivedTypes.Count > 0)
+            {
+                typeInfo.PolymorphismOptions = polymorphism;
+            }
+        }
+    }
+}
