@@ -1,0 +1,83 @@
+// Replacement for the framework's view-model base (WelmeLio.Core); called members only.
+using System;
+using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.Architecture.ZoneManager;
+using WelmeLio.Core.Common;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+using WelmeLio.Core.MVVM.Mediator;
+
+namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
+{
+    /// <summary>
+    /// Base of every view model: it lives in a zone (set by the view manager for window models,
+    /// handed to component models by their owner), reaches the zone's mediator and the view
+    /// manager, and is disposed once through DisposeObject.
+    /// </summary>
+    public class BaseViewModel : NotificationObject, IDisposable
+    {
+        private ZoneBase _zone;
+        private bool _disposed;
+
+        public BaseViewModel()
+        {
+        }
+
+        public BaseViewModel(ZoneBase modelZone)
+        {
+            _zone = modelZone;
+        }
+
+        /// <summary>The zone the model lives in; OnZoneChanging/OnZoneChanged run around a change.</summary>
+        public ZoneBase Zone
+        {
+            get => _zone;
+            set
+            {
+                if (ReferenceEquals(_zone, value))
+                {
+                    return;
+                }
+
+                OnZoneChanging();
+                _zone = value;
+                OnZoneChanged();
+                RaisePropertyChanged(nameof(Zone));
+            }
+        }
+
+        /// <summary>The zone's mediator, or the application's when the model has no zone yet.</summary>
+        public MessageMediator Mediator => _zone?.Mediator ?? ApplicationInstance.Current.Mediator;
+
+        /// <summary>The application's view manager.</summary>
+        public IViewManagerService ViewManager => ApplicationInstance.Current.Services.TryLocate<IViewManagerService>();
+
+        public bool IsDisposed => _disposed;
+
+        protected virtual void OnZoneChanging()
+        {
+        }
+
+        protected virtual void OnZoneChanged()
+        {
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+            {
+                return;
+            }
+
+            _disposed = true;
+            DisposeObject();
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>Releases what the model holds; overrides call the base last.</summary>
+        protected virtual void DisposeObject()
+        {
+            _zone?.Mediator.UnRegister(this);
+            ApplicationInstance.Current.Mediator.UnRegister(this);
+        }
+    }
+}
