@@ -1,6 +1,7 @@
 // Replacement for the framework's bootstrap base (WelmeLio.ApplicationCore.Boot); called members only.
 using System;
 using System.Linq;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Service;
 

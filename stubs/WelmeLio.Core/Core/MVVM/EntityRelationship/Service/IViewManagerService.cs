@@ -35,9 +35,6 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Service
         /// <summary>Creates the model and its view and shows it as a dialog; returns the dialog result.</summary>
         bool? ShowViewInline<TModel>(BaseViewModel parent, Action<TModel> initialise = null) where TModel : BaseViewModel, new();
 
-        /// <summary>Shows an existing model as a dialog; returns the dialog result.</summary>
-        bool? ShowViewInline(BaseViewModel parent, BaseViewModel model);
-
         /// <summary>The first open model of the type that matches the predicate; null when none.</summary>
         TModel FindView<TModel>(Func<TModel, bool> predicate) where TModel : class;
 

@@ -1,0 +1,77 @@
+// Replacement for the framework's WPF bootstrap (WelmeLio.ApplicationCore.WPF); called members only.
+using System;
+using WelmeLio.ApplicationCore.Boot;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.ApplicationCore.Boot.Services;
+using WelmeLio.ApplicationCore.WPF.Interfaces;
+using WelmeLio.ApplicationCore.WPF.Services;
+using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+
+namespace WelmeLio.ApplicationCore.WPF
+{
+    /// <summary>
+    /// The WPF programs' bootstrap base. It registers the framework's services where the program
+    /// has not registered its own (environment, facilities, licence, online, update), the view
+    /// manager and the dialogs that answer the framework's messages, and applies the visual
+    /// theme once the program's services are in place.
+    /// </summary>
+    public class BootStrapWPF : BootStrapBase
+    {
+        public override void RegisterStartupServices()
+        {
+            var services = ApplicationInstance.Current.Services;
+            if (!services.IsRegistered<IAppEnvironmentService>())
+            {
+                services.RegisterScopedService<IAppEnvironmentService, AppEnvironmentService>();
+            }
+            if (!services.IsRegistered<IAppFacilitiesService>())
+            {
+                services.RegisterScopedService<IAppFacilitiesService, AppFacilitiesService>();
+            }
+            if (!services.IsRegistered<IAppLicenseService>())
+            {
+                services.RegisterScopedService<IAppLicenseService, AppLicenseService>();
+            }
+            if (!services.IsRegistered<IAppOnlineService>())
+            {
+                services.RegisterScopedService<IAppOnlineService, AppOnlineService>();
+            }
+
+            base.RegisterStartupServices();
+        }
+
+        public override void RegisterServices()
+        {
+            var services = ApplicationInstance.Current.Services;
+            if (!services.IsRegistered<IViewManagerService>())
+            {
+                services.RegisterService<IViewManagerService, ViewManagerService>(true);
+            }
+
+            base.RegisterServices();
+        }
+
+        public override void InitialiseApplication()
+        {
+            base.InitialiseApplication();
+
+            ApplicationInstance.Current.Services.TryLocate<IAppVisualService>()?.ApplyCurrentTheme();
+        }
+
+        public override void RegisterViews(IViewManagerService viewManager)
+        {
+            base.RegisterViews(viewManager);
+        }
+
+        public override void StartApplication(IViewManagerService viewManager, bool bFirstInstance, string[] astrArguments)
+        {
+            base.StartApplication(viewManager, bFirstInstance, astrArguments);
+        }
+
+        public override void CloseApplication(Exception expError, bool slaveExit)
+        {
+            base.CloseApplication(expError, slaveExit);
+        }
+    }
+}

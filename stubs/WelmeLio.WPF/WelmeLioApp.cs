@@ -1,0 +1,77 @@
+// Replacement for the framework's WPF application class (WelmeLio.ApplicationCore.WPF); called members only.
+using System;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
+using WelmeLio.ApplicationCore.Boot;
+using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+using WelmeLio.Core.MVVM.Helper;
+
+namespace WelmeLio.ApplicationCore.WPF
+{
+    /// <summary>
+    /// The programs' Application. On startup it creates the program's bootstrap and runs its
+    /// steps in order with the command-line arguments: RegisterStartupServices, RegisterServices,
+    /// (scoped services initialised), RegisterViews, StartApplication (scoped services told the
+    /// application started); on exit CloseApplication with the error that ended it, if any.
+    /// </summary>
+    public abstract class WelmeLioApp : Application
+    {
+        private BootStrapBase _bootStrap;
+        private Mutex _instanceMutex;
+        private Exception _unhandledError;
+
+        protected WelmeLioApp()
+        {
+            // Relay commands follow WPF's requery signal.
+            RelayCommand.RequerySuggestedAdd = handler => CommandManager.RequerySuggested += handler;
+            RelayCommand.RequerySuggestedRemove = handler => CommandManager.RequerySuggested -= handler;
+            DispatcherUnhandledException += OnDispatcherUnhandledException;
+        }
+
+        /// <summary>The program's bootstrap: its services, views and start.</summary>
+        protected abstract BootStrapBase CreateBootStrap();
+
+        /// <summary>The bootstrap that runs this application.</summary>
+        public BootStrapBase BootStrap => _bootStrap;
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            // The first instance of a program on this machine session holds the named mutex.
+            _instanceMutex = new Mutex(true, "WelmeLioApp." + GetType().FullName, out bool firstInstance);
+
+            _bootStrap = CreateBootStrap();
+            _bootStrap.RegisterStartupServices();
+            _bootStrap.RegisterServices();
+            _bootStrap.InitialiseApplication();
+
+            var viewManager = ApplicationInstance.Current.Services.Locate<IViewManagerService>();
+            _bootStrap.RegisterViews(viewManager);
+            _bootStrap.StartApplication(viewManager, firstInstance, e.Args ?? Array.Empty<string>());
+            _bootStrap.NotifyApplicationStarted();
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            try
+            {
+                _bootStrap?.CloseApplication(_unhandledError, false);
+            }
+            finally
+            {
+                _instanceMutex?.Dispose();
+                base.OnExit(e);
+            }
+        }
+
+        /// <summary>Keeps the error that ends the application, so CloseApplication receives it.</summary>
+        private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            _unhandledError = e.Exception;
+        }
+    }
+}
