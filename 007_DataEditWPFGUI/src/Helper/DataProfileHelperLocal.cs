@@ -1,7 +1,7 @@
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.WPFGUI.Constant;
-using RonsPlace.ApplicationCore.Boot.Interfaces;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 namespace DataEdit.WPFGUI.Helper
 {

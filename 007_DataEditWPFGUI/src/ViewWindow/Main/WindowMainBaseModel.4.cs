@@ -89,11 +89,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region ACTION COLUMN
         #region CommandColumnsUpdateSchema - UPDATE
         /// <summary>
-        /// The cmd update schema.
-        /// </summary>
-        private RelayCommand _cmdColumnsUpdateSchema;
-
-        /// <summary>
         /// Gets the command update schema.
         /// </summary>
         /// <value>The command update schema.</value>
@@ -108,11 +103,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandColumnRename - RENAME
         /// <summary>
-        /// The cmd rename column.
-        /// </summary>
-        private RelayCommand _cmdColumnRename;
-
-        /// <summary>
         /// Gets the command rename column.
         /// </summary>
         /// <value>The command rename column.</value>
@@ -123,11 +113,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandColumnsMove - MOVE RELATIVE
-        /// <summary>
-        /// The cmd columns move.
-        /// </summary>
-        private RelayCommand _cmdColumnsMove;
-
         /// <summary>
         /// Gets the command columns move.
         /// </summary>
@@ -140,11 +125,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandColumnsAdd
         /// <summary>
-        /// The cmd column add.
-        /// </summary>
-        private RelayCommand _cmdColumnsAdd;
-
-        /// <summary>
         /// Gets the command add column.
         /// </summary>
         /// <value>The command add column.</value>
@@ -155,11 +135,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandColumnsDuplicate
-        /// <summary>
-        /// The cmd column duplicate.
-        /// </summary>
-        private RelayCommand _cmdColumnsDuplicate;
-
         /// <summary>
         /// Gets the command duplicate column.
         /// </summary>
@@ -172,11 +147,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandColumnsDelete
         /// <summary>
-        /// The cmd column delete.
-        /// </summary>
-        private RelayCommand _cmdColumnsDelete;
-
-        /// <summary>
         /// Gets the command delete column.
         /// </summary>
         /// <value>The command delete column.</value>
@@ -187,11 +157,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandColumnsDeleteEmpty
-        /// <summary>
-        /// The cmd column delete empty.
-        /// </summary>
-        private RelayCommand _cmdColumnsDeleteEmpty;
-
         /// <summary>
         /// Gets the command delete empty columns.
         /// </summary>
@@ -205,11 +170,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region ACTION ROW
         #region CommandRowAddConstruct
         /// <summary>
-        /// The cmd row add construct.
-        /// </summary>
-        private RelayCommand _cmdRowAddConstruct;
-
-        /// <summary>
         /// Gets the command row add construct.
         /// </summary>
         /// <value>The command row add construct.</value>
@@ -220,11 +180,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandRowAddConstructFirst
-        /// <summary>
-        /// The cmd row add construct first.
-        /// </summary>
-        private RelayCommand _cmdRowAddConstructFirst;
-
         /// <summary>
         /// Gets the command row add construct first.
         /// </summary>
@@ -237,11 +192,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowRemove
         /// <summary>
-        /// The cmd row remove.
-        /// </summary>
-        private RelayCommand _cmdRowRemove;
-
-        /// <summary>
         /// Gets the command row remove.
         /// </summary>
         /// <value>The command row remove.</value>
@@ -252,11 +202,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandRowRemoveEmpty
-        /// <summary>
-        /// The cmd row remove empty.
-        /// </summary>
-        private RelayCommand _cmdRowRemoveEmpty;
-
         /// <summary>
         /// Gets the command row remove empty.
         /// </summary>
@@ -269,11 +214,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowRemoveDuplicate
         /// <summary>
-        /// The cmd row remove duplicate.
-        /// </summary>
-        private RelayCommand _cmdRowRemoveDuplicate;
-
-        /// <summary>
         /// Gets the command row remove duplicate.
         /// </summary>
         /// <value>The command row remove duplicate.</value>
@@ -284,11 +224,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandRowRemoveAll
-        /// <summary>
-        /// The cmd row remove all.
-        /// </summary>
-        private RelayCommand _cmdRowRemoveAll;
-
         /// <summary>
         /// Gets the command row remove all.
         /// </summary>
@@ -301,11 +236,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowFreeze
         /// <summary>
-        /// The cmd row freeze.
-        /// </summary>
-        private RelayCommand _cmdRowFreeze;
-
-        /// <summary>
         /// Gets the command row freeze.
         /// </summary>
         /// <value>The command row freeze.</value>
@@ -317,11 +247,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowUnfreeze     
         /// <summary>
-        /// The cmd rows unfreeze.
-        /// </summary>
-        private RelayCommand _cmdRowsUnfreeze;
-
-        /// <summary>
         /// Gets the command rows unfreeze.
         /// </summary>
         /// <value>The command rows unfreeze.</value>
@@ -331,11 +256,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         }
         #endregion
         #region CommandRowsMove      
-        /// <summary>
-        /// The cmd rows move.
-        /// </summary>
-        private RelayCommand _cmdRowsMove;
-
         /// <summary>
         /// Gets the command rows move.
         /// </summary>
@@ -348,11 +268,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowsSort     
         /// <summary>
-        /// The cmd rows sort.
-        /// </summary>
-        private RelayCommand _cmdRowsSort;
-
-        /// <summary>
         /// Gets the command rows sort.
         /// </summary>
         /// <value>The command rows sort.</value>
@@ -364,11 +279,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowsSortClear     
         /// <summary>
-        /// The cmd row sort clear.
-        /// </summary>
-        private RelayCommand _cmdRowsSortClear;
-
-        /// <summary>
         /// Gets the command row sort clear.
         /// </summary>
         /// <value>The command row sort clear.</value>
@@ -379,11 +289,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandShowPagePerRow
-        /// <summary>
-        /// The cmd show page per row.
-        /// </summary>
-        private RelayCommand _cmdShowPagePerRow;
-
         /// <summary>
         /// Gets the command show page per row.
         /// </summary>
@@ -397,11 +302,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region ACTION CELLS
         #region CommandRowsAdd
         /// <summary>
-        /// The cmd rows add.
-        /// </summary>
-        private RelayCommand _cmdRowsAdd;
-
-        /// <summary>
         /// Gets the command rows add.
         /// </summary>
         /// <value>The command rows add.</value>
@@ -412,11 +312,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandRowsDuplicate
-        /// <summary>
-        /// The cmd rows duplicate.
-        /// </summary>
-        private RelayCommand _cmdRowsDuplicate;
-
         /// <summary>
         /// Gets the command rows duplicate.
         /// </summary>
@@ -429,11 +324,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowsDelete
         /// <summary>
-        /// The cmd rows delete.
-        /// </summary>
-        private RelayCommand _cmdRowsDelete;
-
-        /// <summary>
         /// Gets the command rows delete.
         /// </summary>
         /// <value>The command rows delete.</value>
@@ -445,11 +335,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandMakeRowHeader     
         /// <summary>
-        /// The cmd rows make header.
-        /// </summary>
-        private RelayCommand _cmdMakeRowHeader;
-
-        /// <summary>
         /// Gets the command make row header.
         /// </summary>
         /// <value>The command make row header.</value>
@@ -459,11 +344,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         }
         #endregion
         #region CommandMakeHeaderRow     
-        /// <summary>
-        /// The cmd make header row.
-        /// </summary>
-        private RelayCommand _cmdMakeHeaderRow;
-
         /// <summary>
         /// Gets the command make header row.
         /// </summary>
@@ -476,11 +356,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowsDeleteEmpty
         /// <summary>
-        /// The cmd rows delete empty.
-        /// </summary>
-        private RelayCommand _cmdRowsDeleteEmpty;
-
-        /// <summary>
         /// Gets the command rows delete empty.
         /// </summary>
         /// <value>The command rows delete empty.</value>
@@ -491,11 +366,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandRowsDeleteDuplicate
-        /// <summary>
-        /// The cmd rows delete duplicate.
-        /// </summary>
-        private RelayCommand _cmdRowsDeleteDuplicate;
-
         /// <summary>
         /// Gets the command rows delete duplicate.
         /// </summary>
@@ -508,11 +378,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandRowsDeleteAll
         /// <summary>
-        /// The cmd rows delete all.
-        /// </summary>
-        private RelayCommand _cmdRowsDeleteAll;
-
-        /// <summary>
         /// Gets the command rows delete all.
         /// </summary>
         /// <value>The command rows delete all.</value>
@@ -523,11 +388,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsEdit     
-        /// <summary>
-        /// The cmd cells edit.
-        /// </summary>
-        private RelayCommand _cmdCellsEdit;
-
         /// <summary>
         /// Gets the command cells edit.
         /// </summary>
@@ -540,11 +400,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandCellsClear
         /// <summary>
-        /// The cmd cells clear.
-        /// </summary>
-        private RelayCommand _cmdCellsClear;
-
-        /// <summary>
         /// Gets the command cells clear.
         /// </summary>
         /// <value>The command cells clear.</value>
@@ -555,11 +410,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsInsert
-        /// <summary>
-        /// The cmd cells insert.
-        /// </summary>
-        private RelayCommand _cmdCellsInsert;
-
         /// <summary>
         /// Gets the command ActionCellsInsert.
         /// </summary>
@@ -572,11 +422,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandCellsDelete
         /// <summary>
-        /// The cmd cell delete.
-        /// </summary>
-        private RelayCommand _cmdCellsDelete;
-
-        /// <summary>
         /// Gets the command ActionCellsDelete.
         /// </summary>
         /// <value>The command cells delete.</value>
@@ -587,11 +432,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsFillCopy
-        /// <summary>
-        /// The cmd cell fill copy.
-        /// </summary>
-        private RelayCommand _cmdCellsFillCopy;
-
         /// <summary>
         /// Gets the command ActionCellsFillCopy.
         /// </summary>
@@ -604,11 +444,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandCellFillEmpty
         /// <summary>
-        /// The cmd cell fill empty.
-        /// </summary>
-        private RelayCommand _cmdCellsFillEmpty;
-
-        /// <summary>
         /// Gets the command command cell fill empty.
         /// </summary>
         /// <value>The command cells fill empty.</value>
@@ -619,11 +454,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsRemoveDuplicate
-        /// <summary>
-        /// The cmd cell remove duplicate.
-        /// </summary>
-        private RelayCommand _cmdCellsRemoveDuplicate;
-
         /// <summary>
         /// Gets the command command cell remove duplicate.
         /// </summary>
@@ -637,11 +467,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region CommandCellDuplicate
         #region CommandCellsDuplicateFrom
         /// <summary>
-        /// The cmd cell duplicate from.
-        /// </summary>
-        private RelayCommand _cmdCellsDuplicateFrom;
-
-        /// <summary>
         /// Gets the command command cell duplicate from.
         /// </summary>
         /// <value>The command cells duplicate from.</value>
@@ -652,11 +477,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsDuplicateTo
-        /// <summary>
-        /// The cmd cell duplicate to.
-        /// </summary>
-        private RelayCommand _cmdCellsDuplicateTo;
-
         /// <summary>
         /// Gets the command command cell duplicate to.
         /// </summary>
@@ -670,11 +490,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandCellsShift
         /// <summary>
-        /// The cmd cell shift.
-        /// </summary>
-        private RelayCommand _cmdCellsShift;
-
-        /// <summary>
         /// Gets the command command cell shift.
         /// </summary>
         /// <value>The command cells shift.</value>
@@ -685,11 +500,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsRotate
-        /// <summary>
-        /// The cmd cell rotate.
-        /// </summary>
-        private RelayCommand _cmdCellsRotate;
-
         /// <summary>
         /// Gets the command command cell rotate.
         /// </summary>
@@ -703,11 +513,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region CommandCellsMove
         #region CommandCellsMoveOver
         /// <summary>
-        /// The cmd cell move over.
-        /// </summary>
-        private RelayCommand _cmdCellsMoveOver;
-
-        /// <summary>
         /// Gets the command command cell move over.
         /// </summary>
         /// <value>The command cells move over.</value>
@@ -718,11 +523,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandCellsMoveThrough
-        /// <summary>
-        /// The cmd cell move Through.
-        /// </summary>
-        private RelayCommand _cmdCellsMoveThrough;
-
         /// <summary>
         /// Gets the command command cell move Through.
         /// </summary>
@@ -737,11 +537,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
         #region CommandSetLineHeightMode
         /// <summary>
-        /// The cmd set line height mode.
-        /// </summary>
-        private RelayCommand _cmdSetLineHeightMode;
-
-        /// <summary>
         /// Gets the command command set line height mode.
         /// </summary>
         /// <value>The command set line height mode.</value>
@@ -753,11 +548,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #region CommandZoom
         /// <summary>
-        /// The cmd zoom command
-        /// </summary>
-        private RelayCommand _cmdZoom;
-
-        /// <summary>
         /// Gets the command zoom.
         /// </summary>
         /// <value>The command zoom.</value>
@@ -768,11 +558,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #endregion
 
         #region CommandSelect
-        /// <summary>
-        /// The cmd select command
-        /// </summary>
-        private RelayCommand _cmdSelect;
-
         /// <summary>
         /// Gets the command select.
         /// </summary>
@@ -787,11 +572,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         #region COMMAND EDIT
         #region CommandUndo
         /// <summary>
-        /// The cmd undo.
-        /// </summary>
-        private RelayCommand _cmdUndo;
-
-        /// <summary>
         /// Gets the command undo.
         /// </summary>
         /// <value>The command undo.</value>
@@ -805,11 +585,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         #endregion
         #region CommandRedo
-        /// <summary>
-        /// The cmd redo.
-        /// </summary>
-        private RelayCommand _cmdRedo;
-
         /// <summary>
         /// Gets the command redo.
         /// </summary>

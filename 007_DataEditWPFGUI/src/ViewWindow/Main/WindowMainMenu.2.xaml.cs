@@ -27,9 +27,9 @@ using DataEdit.WPFGUI.Command;
 namespace DataEdit.WPFGUI.ViewWindow.Main
 {
     /// <summary>
-    /// Interaction logic for WindowMainMenu.xaml
+    /// The command bindings of the main windows (WindowMain_BaseView).
     /// </summary>
-    public partial class WindowMainMenu : RibbonWindow, IBannerWindow
+    public partial class WindowMain_BaseView
     {
         #region Properties
 

@@ -56,14 +56,14 @@ namespace DataEdit.WPFGUI.ViewWindow.EditCleaner.Commands
         /// The first argument is the display name; the owner type groups these commands under this
         /// class.
         /// </summary>
-        public static RoutedVALMEMEXCommand PasteTop = new RoutedVALMEMEXCommand("Paste Top", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand PasteBottom = new RoutedVALMEMEXCommand("Paste Bottom", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand DuplicateRule = new RoutedVALMEMEXCommand("Rule Duplicate", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand DeleteRule = new RoutedVALMEMEXCommand("Rule Delete", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand MoveRuleUp = new RoutedVALMEMEXCommand("Rule Move Up", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand MoveRuleDown = new RoutedVALMEMEXCommand("Rule Move Down", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand ShowGuide = new RoutedVALMEMEXCommand("Show Guide", typeof(EditCleanerCommands));
-        public static RoutedVALMEMEXCommand RunCleaner = new RoutedVALMEMEXCommand("Run Cleaner", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand PasteTop = new RoutedRPSCommand("Paste Top", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand PasteBottom = new RoutedRPSCommand("Paste Bottom", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand DuplicateRule = new RoutedRPSCommand("Rule Duplicate", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand DeleteRule = new RoutedRPSCommand("Rule Delete", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand MoveRuleUp = new RoutedRPSCommand("Rule Move Up", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand MoveRuleDown = new RoutedRPSCommand("Rule Move Down", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand ShowGuide = new RoutedRPSCommand("Show Guide", typeof(EditCleanerCommands));
+        public static RoutedRPSCommand RunCleaner = new RoutedRPSCommand("Run Cleaner", typeof(EditCleanerCommands));
 
     }
 }

@@ -173,7 +173,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Control
                 // A command matching on several fields is yielded once, because each later test is
                 // skipped after a match.
                 bool matched = false;
-                if (command is RoutedVALMEMEXCommand valmemexCommand)
+                if (command is RoutedRPSCommand valmemexCommand)
                 {
                     if (valmemexCommand.ID.IsWildcardMatch(wildCard, true) || valmemexCommand.HelpText.IsWildcardMatch(wildCard, true))
                     {

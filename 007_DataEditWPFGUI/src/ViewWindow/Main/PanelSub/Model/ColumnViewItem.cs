@@ -1,5 +1,5 @@
-using RonsPlace.Core.MVVM.ViewModel.BoundTypes;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Views;
+using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model
 {

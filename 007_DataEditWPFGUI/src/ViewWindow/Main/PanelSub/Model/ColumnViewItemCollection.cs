@@ -1,5 +1,5 @@
-using RonsPlace.Core.MVVM.ViewModelList.Embellisher;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Views;
+using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using System;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model

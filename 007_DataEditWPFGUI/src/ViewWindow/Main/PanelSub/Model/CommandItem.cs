@@ -1,5 +1,5 @@
-using RonsPlace.Core.MVVM.ViewModel.BoundTypes;
-using RonsPlace.Core.WPFGUI.Command.Helper;
+using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
+using WelmeLio.Core.WPFGUI.Command.Helper;
 using System.Windows.Input;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model

@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Threading;
+using DataEdit.Engine.Actions.Constant.Execution;
+using DataEdit.WPFGUI.Helper;
+using DataEdit.WPFGUI.Messages;
+using WelmeLio.Core.WPFGUI.Extensions;
+using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
+
+namespace DataEdit.WPFGUI.ViewWindow.Main
+{
+    /// <summary>
+    /// The base of the single and multi document main windows. It binds the routed commands to the
+    /// commands of the main view model (<see cref="ViewCommandBindings"/>) and holds the focus and
+    /// popup placement helpers both windows use.
+    /// </summary>
+    public partial class WindowMain_BaseView : ThemeWindow
+    {
+        #region Fields
+
+        /// <summary>
+        /// The command bindings, built on first read of <see cref="ViewCommandBindings"/>.
+        /// </summary>
+        private CommandBindingCollection _commandBindings;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The main view model; null while DataContext is unset or is not a main window model.
+        /// </summary>
+        public WindowMainBaseModel ViewModelMain => DataContext as WindowMainBaseModel;
+
+        /// <summary>
+        /// The view model the command bindings run against.
+        /// </summary>
+        protected WindowMainBaseModel ViewModel => ViewModelMain;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Replaces the window's command bindings with the view command bindings. Each binding reads
+        /// the view model when it runs, so it follows a later change of DataContext.
+        /// </summary>
+        protected void UpdateCommandBindings()
+        {
+            CommandBindings.Clear();
+            CommandBindings.AddRange(ViewCommandBindings);
+        }
+
+        /// <summary>
+        /// Moves the focus to the super (navigation) or sub (properties) panel; other areas are
+        /// left to the pages, and false is returned for them.
+        /// </summary>
+        protected bool ActivateArea_Handler(FrameworkElement superPanel, FrameworkElement subPanel, MsgActivateArea message)
+        {
+            FrameworkElement panel;
+            switch (message.Area)
+            {
+                case ActivationArea.SuperPanel:
+                    panel = superPanel;
+                    break;
+                case ActivationArea.SubPanel:
+                    panel = subPanel;
+                    break;
+                default:
+                    return false;
+            }
+
+            // Focus is deferred to Loaded priority so the panel's children exist and are laid out
+            // before FindAndFocusChild searches them.
+            Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => FocusHelper.FindAndFocusChild(panel)));
+            return true;
+        }
+
+        /// <summary>
+        /// Focuses the page view of the selected tab, once the newly selected content is built.
+        /// </summary>
+        protected void TabControlFocus(TabControl tabControl)
+        {
+            if (tabControl == null)
+            {
+                return;
+            }
+
+            // The page view is the UserControl whose DataContext is the selected item.
+            var selected = tabControl.SelectedItem;
+            var page = tabControl.FindVisualChildren<UserControl>().FirstOrDefault(child => child.DataContext == selected);
+            if (page != null)
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => { page.Focus(); }));
+            }
+        }
+
+        /// <summary>
+        /// Places a command popup at the center top of the target, or above it where there isn't
+        /// the space. The popup is sized to a third of the window first.
+        /// </summary>
+        protected CustomPopupPlacement[] GetPopupPlacementCommand(Popup popup, Size popupSize, Size targetSize, Point offset)
+        {
+            popup.Width = ActualWidth / 3;
+            popup.Height = ActualHeight / 3;
+
+            var placement1 = new CustomPopupPlacement(new Point(targetSize.Width / 2 - popupSize.Width / 2, 10), PopupPrimaryAxis.Vertical);
+            var placement2 = new CustomPopupPlacement(new Point(targetSize.Width / 2 - popupSize.Width / 2, -popupSize.Height - 10), PopupPrimaryAxis.Vertical);
+            return new[] { placement1, placement2 };
+        }
+
+        #endregion
+    }
+}
