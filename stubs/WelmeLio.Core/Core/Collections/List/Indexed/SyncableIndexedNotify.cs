@@ -1,46 +1,48 @@
-// Replacement for the framework's bindable indexed list (WelmeLio.Core.Collections.List.Indexed); called members only.
-using System.Collections.Specialized;
-using System.ComponentModel;
-using CollectionChangeAction = WelmeLio.Core.Collections.Constant.CollectionChangeAction;
+// Replacement for the framework's observable indexed list (WelmeLio.Core.Collections.List.Indexed); called members only.
+using WelmeLio.Core.Collections.Events;
+using WelmeLio.Core.Collections.Interfaces;
+using ChangeAction = WelmeLio.Core.Collections.Constant.CollectionChangeAction;
+using EventAction = WelmeLio.Core.Collections.Events.CollectionChangeAction;
 
 namespace WelmeLio.Core.Collections.List.Indexed
 {
     /// <summary>
-    /// SyncableIndexed that also tells bound views of each finished change (INotifyCollectionChanged
-    /// as a reset, and Count).
+    /// SyncableIndexed that raises CollectionChanged once each change is done.
     /// </summary>
-    public class SyncableIndexedNotify<T> : SyncableIndexed<T>, INotifyCollectionChanged, INotifyPropertyChanged
+    public class SyncableIndexedNotify<T> : SyncableIndexed<T>, IObservableCollectionIndexed<T>
     {
-        public event NotifyCollectionChangedEventHandler CollectionChanged;
+        public event CollectionChangeEventIndexedDelegate<T> CollectionChanged;
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected override void OnCollectionChanged(CollectionChangeAction changeAction, int intIndex)
+        protected override void OnCollectionChanged(ChangeAction changeAction, int intIndex)
         {
             base.OnCollectionChanged(changeAction, intIndex);
+            // Remove and Clear come before the change; listeners hear of it once it is done.
             switch (changeAction)
             {
-                // Remove and Clear come before the change; the views hear of it once it is done.
-                case CollectionChangeAction.Add:
-                case CollectionChangeAction.RemoveAt:
-                case CollectionChangeAction.Replace:
-                case CollectionChangeAction.Reset:
-                    RaiseChanged();
+                case ChangeAction.Add:
+                    RaiseChanged(EventAction.AddItem, intIndex);
+                    break;
+                case ChangeAction.RemoveAt:
+                    RaiseChanged(EventAction.RemoveItem, intIndex);
+                    break;
+                case ChangeAction.Replace:
+                    RaiseChanged(EventAction.SetItem, intIndex);
+                    break;
+                case ChangeAction.Reset:
+                    RaiseChanged(EventAction.ClearCollection, intIndex);
                     break;
             }
         }
 
-        protected override void OnCollectionChanged(CollectionChangeAction changeAction, int intIndex, int intOtherIndex)
+        protected override void OnCollectionChanged(ChangeAction changeAction, int intIndex, int intOtherIndex)
         {
             base.OnCollectionChanged(changeAction, intIndex, intOtherIndex);
-            RaiseChanged();
+            RaiseChanged(EventAction.MoveItem, intIndex, intOtherIndex);
         }
 
-        private void RaiseChanged()
+        private void RaiseChanged(EventAction changeAction, int index, int otherIndex = -1)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Count)));
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item[]"));
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            CollectionChanged?.Invoke(this, new CollectionChangeEventIndexedEventArgs<T>(changeAction, index, otherIndex));
         }
     }
 }

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace DataApp.Shared.Engine.FormatList.Helper
+{
+    /// <summary>
+    /// Looks up data profiles by file extension and fills a list with the default profiles.
+    /// </summary>
+    public static class DataProfileHelper
+    {
+        /// <summary>
+        /// The list separator of the current culture, e.g. "," or ";".
+        /// </summary>
+        public static string LocalListSeparator => CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+
+        /// <summary>
+        /// The first file profile that lists the extension (with or without the dot, any case), or
+        /// null.
+        /// </summary>
+        public static DataProfile FindFromExtension(DataProfileCollection dataProfiles, string extension)
+        {
+            string cleanExtension = (extension ?? string.Empty).Trim().TrimStart('.').ToLowerInvariant();
+            return dataProfiles.FirstOrDefault(profile => profile.FileEnable && profile.Extensions.Contains(cleanExtension));
+        }
+
+        /// <summary>
+        /// Every extension of the file profiles, once each.
+        /// </summary>
+        public static IEnumerable<string> GetAllExtensions(DataProfileCollection dataProfiles)
+        {
+            return dataProfiles.Where(profile => profile.FileEnable).SelectMany(profile => profile.Extensions).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The profiles that have file extensions: the file profiles, or every profile with
+        /// bIncludeDisabled.
+        /// </summary>
+        public static IEnumerable<DataProfile> GetAllExtensionProfiles(DataProfileCollection dataProfiles, bool bIncludeDisabled)
+        {
+            return dataProfiles.Where(profile => (bIncludeDisabled || profile.FileEnable) && profile.Extensions.Length > 0).ToList();
+        }
+
+        /// <summary>
+        /// Replaces the list with the default profiles: comma separated (csv), tab separated (tsv,
+        /// tab) and semicolon separated (txt).
+        /// </summary>
+        public static void ResetDefaults(DataProfileCollection dataProfiles)
+        {
+            dataProfiles.SetFromCopy(new[]
+            {
+                new DataProfile() { Name = "CSV", FieldOpen = "\"", FieldClose = "\"", FieldSeparate = ",", FileExtensions = "csv", ClipboardEnable = true, ClipboardDefault = LocalListSeparator == "," },
+                new DataProfile() { Name = "Tab Separated", FieldOpen = "\"", FieldClose = "\"", FieldSeparate = "Tab", FileExtensions = "tsv;tab", ClipboardEnable = true, ClipboardDefault = LocalListSeparator != "," },
+                new DataProfile() { Name = "Semicolon Separated", FieldOpen = "\"", FieldClose = "\"", FieldSeparate = ";", FileExtensions = "txt" },
+            });
+        }
+    }
+}
