@@ -15,6 +15,7 @@ using DataTools.WPFGUI.Contract;
 using DataTools.WPFGUI.Mapper;
 using DataTools.WPFGUI.WindowView.Main.Control;
 using DataTools.WPFGUI.WindowView.Main.Interface;
+using DataTools.WPFGUI.WindowView.Main.Notification.MessageBar;
 using DataTools.WPFGUI.WindowView.Main.Notification.Model;
 using DataTools.WPFGUI.WindowView.Main.PanelEdit;
 using DataTools.WPFGUI.WindowView.Main.PanelOperation;
@@ -24,7 +25,6 @@ using WelmeLio.ApplicationCore.WPF.Areas.About.Messages;
 using WelmeLio.ApplicationCore.WPF.Areas.CheckNetwork.Messages;
 using WelmeLio.ApplicationCore.WPF.Areas.CheckVersion.Messages;
 using WelmeLio.ApplicationCore.WPF.Areas.ManageLicense.Messages;
-using WelmeLio.ApplicationCore.WPF.Control.MessageBar;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
@@ -266,7 +266,7 @@ namespace DataTools.WPFGUI.WindowView.Main
         public WindowMainModel()
         {
             _appUpdateService = ApplicationInstance.Current.Services.TryLocate<IAppUpdateService>();
-            _messageBarHostModel = new MessageBarHostModel();
+            _messageBarHostModel = new MessageBarHostModel(this);
             OperationCurrent = null;
             PanelOperation = new OperationPanel_InstructionModel(this);
             PanelCenter = new EditPanel_HomeModel(this);
@@ -317,7 +317,7 @@ namespace DataTools.WPFGUI.WindowView.Main
                 {
                     if (_appUpdateService.HaveUpdate())
                     {
-                        _messageBarHostModel.ShowNewVersionMessage(_CloseAllWindows);
+                        _messageBarHostModel.ShowNewVersionMessage();
                         _appUpdateService.PauseUpdate();
                     }
                 }

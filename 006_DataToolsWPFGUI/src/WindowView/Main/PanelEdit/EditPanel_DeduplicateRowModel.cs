@@ -360,18 +360,18 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
             {
                 switch (args.PropertyName)
                 {
-                    case nameof(TextFileSource.ProfilesEnabled):
-                    case nameof(TextFileSource.AutoDetectEnabled):
-                    case nameof(TextFileSource.AutoDetectUseProfileOpenClose):
-                    case nameof(TextFileSource.AutoDetectUseProfileEscape):
-                    case nameof(TextFileSource.LinesToSkip):
-                    case nameof(TextFileSource.MaxCellSize):
-                    case nameof(TextFileSource.FirstRowIsHeader):
-                    case nameof(TextFileSource.EncodingSpecific):
-                    case nameof(TextFileSource.Encoding):
-                    case nameof(TextFileSource.FieldOpen):
-                    case nameof(TextFileSource.FieldClose):
-                    case nameof(TextFileSource.FieldSeparate):
+                    case nameof(DelimitersRuleSource.ProfilesEnabled):
+                    case nameof(DelimitersRuleSource.AutoDetectEnabled):
+                    case nameof(DelimitersRuleSource.AutoDetectUseProfileOpenClose):
+                    case nameof(DelimitersRuleSource.AutoDetectUseProfileEscape):
+                    case nameof(DelimitersRuleSource.LinesToSkip):
+                    case nameof(DelimitersRuleSource.MaxCellSize):
+                    case nameof(DelimitersRuleSource.FirstRowIsHeader):
+                    case nameof(DelimitersRuleSource.EncodingSpecific):
+                    case nameof(DelimitersRuleSource.Encoding):
+                    case nameof(DelimitersRuleSource.FieldOpen):
+                    case nameof(DelimitersRuleSource.FieldClose):
+                    case nameof(DelimitersRuleSource.FieldSeparate):
                         changed = true;
                         break;
                 }
@@ -384,9 +384,9 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
 
             switch (args.Action)
             {
-                case OperationChangeAction.PropertyChanged:
-                case OperationChangeAction.ItemAdded:
-                case OperationChangeAction.ItemRemoved:
+                case OperationChangeAction.Changed:
+                case OperationChangeAction.Added:
+                case OperationChangeAction.Removed:
                     this.RaisePropertyChanged(nameof(ShowWarningSourceTable));
                     this.RaisePropertyChanged(nameof(ShowWarningOutputTable));
                     break;

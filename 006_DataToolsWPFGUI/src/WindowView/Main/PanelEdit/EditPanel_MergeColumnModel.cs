@@ -512,9 +512,9 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
             // their own, so they are refreshed on every value or collection change.
             switch (args.Action)
             {
-                case OperationChangeAction.ValueChange:
-                case OperationChangeAction.CollectionAdd:
-                case OperationChangeAction.CollectionRemove:
+                case OperationChangeAction.Changed:
+                case OperationChangeAction.Added:
+                case OperationChangeAction.Removed:
                     RaisePropertyChanged("ShowWarningLeftTable");
                     RaisePropertyChanged("ShowWarningRightTable");
                     RaisePropertyChanged("ShowWarningOutputTable");

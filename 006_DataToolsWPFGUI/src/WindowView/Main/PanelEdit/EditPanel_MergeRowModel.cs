@@ -429,25 +429,25 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
         {
             switch (args.PropertyName)
             {
-                case nameof(Operation.DelimitersSource):
+                case nameof(FileReference.DelimitersSource):
                     // A change to the shared source settings rebuilds the current model, so the
                     // selected file picks up the new settings.
                     FileSourceCurrent = _currentFileReference?.Model?.DelimitersSource == null
                         ? _fileSourceSharedModel
                         : new TextFileSourceModel(_currentFileReference.Model.DelimitersSource);
                     break;
-                case nameof(Operation.FirstRowIsHeader):
-                case nameof(Operation.EncodingSpecific):
-                case nameof(Operation.ProfilesEnabled):
-                case nameof(Operation.AutoDetectEnabled):
-                case nameof(Operation.AutoDetectUseProfileOpenClose):
-                case nameof(Operation.AutoDetectUseProfileEscape):
-                case nameof(Operation.LinesToSkip):
-                case nameof(Operation.MaxCellSize):
-                case nameof(Operation.Encoding):
-                case nameof(Operation.FieldOpen):
-                case nameof(Operation.FieldClose):
-                case nameof(Operation.FieldSeparate):
+                case nameof(DelimitersRuleSource.FirstRowIsHeader):
+                case nameof(DelimitersRuleSource.EncodingSpecific):
+                case nameof(DelimitersRuleSource.ProfilesEnabled):
+                case nameof(DelimitersRuleSource.AutoDetectEnabled):
+                case nameof(DelimitersRuleSource.AutoDetectUseProfileOpenClose):
+                case nameof(DelimitersRuleSource.AutoDetectUseProfileEscape):
+                case nameof(DelimitersRuleSource.LinesToSkip):
+                case nameof(DelimitersRuleSource.MaxCellSize):
+                case nameof(DelimitersRuleSource.Encoding):
+                case nameof(DelimitersRuleSource.FieldOpen):
+                case nameof(DelimitersRuleSource.FieldClose):
+                case nameof(DelimitersRuleSource.FieldSeparate):
                     // Any reader option that changes what the preview would show marks a reload
                     // and wakes the timer.
                     _flagLoadPreview.MarkChange();
@@ -460,9 +460,9 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
             // on FileList and FileNameOutput.
             switch (args.Action)
             {
-                case OperationChangeAction.PropertyChange:
-                case OperationChangeAction.CollectionAdd:
-                case OperationChangeAction.CollectionRemove:
+                case OperationChangeAction.Changed:
+                case OperationChangeAction.Added:
+                case OperationChangeAction.Removed:
                     RaisePropertyChanged(nameof(ShowWarningSourceTable));
                     RaisePropertyChanged(nameof(ShowWarningOutputTable));
                     break;

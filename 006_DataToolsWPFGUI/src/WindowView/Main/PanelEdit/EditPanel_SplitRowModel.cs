@@ -409,13 +409,12 @@ public class EditPanel_SplitRowModel : EditPanel_BaseModel<OperationDefinition_S
             _timerUpdate.IsEnabled = true;
         }
 
-        // The warnings are re-raised only for group, begin and end actions, not for each single
-        // property change.
+        // The warnings are re-raised after any property change or list edit.
         switch (args.Action)
         {
-            case OperationChangeAction.GroupChange:
-            case OperationChangeAction.BeginChange:
-            case OperationChangeAction.EndChange:
+            case OperationChangeAction.Changed:
+            case OperationChangeAction.Added:
+            case OperationChangeAction.Removed:
                 RaisePropertyChanged(nameof(ShowWarningSourceTable));
                 RaisePropertyChanged(nameof(ShowWarningOptions));
                 RaisePropertyChanged(nameof(ShowWarningOutputTable));
