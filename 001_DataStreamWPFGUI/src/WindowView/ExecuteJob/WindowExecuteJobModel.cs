@@ -86,7 +86,7 @@ public class WindowExecuteJobModel : BaseWindowViewModel
     {
         // Any mode other than the full application counts as lite, so an unrecognised mode is
         // limited rather than unlimited.
-        _liteMode = !(AppLicenses.ApplicationMode == Constants.ApplicationMode.ApplicationFull);
+        _liteMode = !(AppLicenses.ApplicationMode == Constants.ApplicationMode.Full);
         _jobExecuteManager = new JobExecuteManager(_liteMode);
 
         if (!InDesignMode())

@@ -884,7 +884,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     public void UpdateLiteMessage(int taskCount) {
         // Outside full-licence mode only 3 output files are processed; for example, taskCount 5
         // shows "3 of 5". In every other case the message is cleared by passing an empty string.
-        if (Pages.Count > 0 && AppLicenses.ApplicationMode != ApplicationMode.LicenseFull && taskCount > 3) {
+        if (Pages.Count > 0 && AppLicenses.ApplicationMode != ApplicationMode.Full && taskCount > 3) {
             DocumentFileMacros.Document_ShowMessage(ViewManager, this, $"Data Stream will only process 3 of {taskCount} output files in Lite mode.\nGet Garridor Data Stream PRO for full usage.");
         }
         else {

@@ -1,6 +1,6 @@
-using RonsPlace.Core.Settings;
-using RonsPlace.Core.WPFGUI.FontManagment.Model;
-using RonsPlace.Core.WPFGUI.SettingsSpecialised;
+using WelmeLio.Core.Settings;
+using WelmeLio.Core.WPFGUI.FontManagment.Model;
+using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using System;
 using System.Collections.Generic;
 

@@ -1,8 +1,8 @@
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
-using RonsPlace.Core.Text.Common;
-using RonsPlace.Core.WPFGUI.Visuals.Constant;
-using RonsPlace.Core.WPFGUI.Visuals.Applicator.Model;
-using RonsPlace.Core.WPFGUI.Visuals.Applicator;
+using WelmeLio.Core.Text.Common;
+using WelmeLio.Core.WPFGUI.Visuals.Constant;
+using WelmeLio.Core.WPFGUI.Visuals.Applicator.Model;
+using WelmeLio.Core.WPFGUI.Visuals.Applicator;
 using System.Collections.Generic;
 using System.Linq;
 using DataStream.WPFGUI.WindowView.Options.Interface;

@@ -1,10 +1,10 @@
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
-using RonsPlace.Core.Text.Common;
-using RonsPlace.Core.Text.Extensions;
-using RonsPlace.Core.Text.TextFile;
+using WelmeLio.Core.Text.Common;
+using WelmeLio.Core.Text.Extensions;
+using WelmeLio.Core.Text.TextFile;
 using DataApp.Shared.WPFGUI.Helper;
-using RonsPlace.Core.Text.Constant;
-using RonsPlace.Core.WPFGUI.Common;
+using WelmeLio.Core.Text.Constant;
+using WelmeLio.Core.WPFGUI.Common;
 using DataStream.WPFGUI.WindowView;
 using System.Text;
 using DataStream.WPFGUI.WindowView.Options.Interface;

@@ -1,21 +1,21 @@
 using DataStream.WPFGUI.Resources.Controls;
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
 using DataStream.WPFGUI.WindowViewChild.Information.Interface;
-using RonsPlace.ApplicationCore.WPF.UpdateManagment.Model;
-using RonsPlace.Core.Architecture.Zone;
-using RonsPlace.Core.Architecture.ZoneManager;
-using RonsPlace.Core.MVVM.Helper;
-using RonsPlace.Core.Text.TextFile;
-using RonsPlace.Core.WPFGUI.Common;
-using RonsPlace.Core.WPFGUI.SettingsSpecialised;
+using WelmeLio.ApplicationCore.WPF.UpdateManagment.Model;
+using WelmeLio.Core.Architecture.Zone;
+using WelmeLio.Core.Architecture.ZoneManager;
+using WelmeLio.Core.MVVM.Helper;
+using WelmeLio.Core.Text.TextFile;
+using WelmeLio.Core.WPFGUI.Common;
+using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using DataStream.WPFGUI.WindowView;
 using DataStream.WPFGUI.WindowView.Options.Pages.Internal;
-using RonsPlace.ApplicationCore.WPF.UpdateManagment.Constant;
+using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
 using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Threading;
-using RonsPlace.ApplicationCore.WPF.Interfaces;
+using WelmeLio.ApplicationCore.WPF.Interfaces;
 using DataStream.WPFGUI.Resources.Languages;
 using DataStream.WPFGUI.WindowView.Options.Interface;
 
@@ -300,7 +300,7 @@ namespace DataStream.WPFGUI.WindowView.Options.Pages
 
         /// <summary>
         /// Builds the status text from the process state and, once Complete, from the update state.
-        /// Fail adds any error message on its own line, and Invalid reads as up to date. If nothing
+        /// Error adds any error message on its own line, and Invalid reads as up to date. If nothing
         /// was appended (null state, or a state not listed), the text is "None.".
         /// </summary>
         private string UpdateUpdateStatus()
@@ -310,13 +310,13 @@ namespace DataStream.WPFGUI.WindowView.Options.Pages
             {
                 switch( _updateState.ProcessState )
                 {
-                    case UpdateProcessState.Start:
+                    case UpdateProcessState.Progress:
                         {
                             strBld.Append( "In progress." );
                         }
                         break;
 
-                    case UpdateProcessState.Fail:
+                    case UpdateProcessState.Error:
                         {
                             strBld.Append( "Failed." );
                             if( !string.IsNullOrEmpty( _updateState.ErrorMessage ) )
@@ -332,7 +332,7 @@ namespace DataStream.WPFGUI.WindowView.Options.Pages
                 {
                     switch( _updateState.UpdateState )
                     {
-                        case UpdateState.ApplicationCurrent:
+                        case UpdateState.Current:
                         case UpdateState.Invalid:
                             strBld.Append( "Up to date." );
                             break;

@@ -1,5 +1,5 @@
 using DataStream.WPFGUI.WindowView.Options.Interface;
-using RonsPlace.Core.Common;
+using WelmeLio.Core.Common;
 
 namespace DataStream.WPFGUI.WindowView.Options.Pages.Shared
 {
