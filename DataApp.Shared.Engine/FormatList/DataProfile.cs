@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -88,6 +89,14 @@ namespace DataApp.Shared.Engine.FormatList
             .Select(ext => ext.Trim().TrimStart('*').TrimStart('.').ToLowerInvariant())
             .Where(ext => ext.Length > 0)
             .ToArray();
+
+        /// <summary>
+        /// The file extensions, as Extensions gives them.
+        /// </summary>
+        public IEnumerable<string> GetExtensions()
+        {
+            return Extensions;
+        }
 
         /// <summary>
         /// A profile needs a name and a field separator.

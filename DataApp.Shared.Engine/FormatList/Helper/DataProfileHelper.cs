@@ -26,6 +26,17 @@ namespace DataApp.Shared.Engine.FormatList.Helper
         }
 
         /// <summary>
+        /// The clipboard profile marked as default; else the first clipboard profile; else the
+        /// first profile; null when there are none.
+        /// </summary>
+        public static DataProfile FindClipboardDefault(this DataProfileCollection dataProfiles)
+        {
+            return dataProfiles.FirstOrDefault(profile => profile.ClipboardEnable && profile.ClipboardDefault)
+                ?? dataProfiles.FirstOrDefault(profile => profile.ClipboardEnable)
+                ?? dataProfiles.FirstOrDefault();
+        }
+
+        /// <summary>
         /// Every extension of the file profiles, once each.
         /// </summary>
         public static IEnumerable<string> GetAllExtensions(DataProfileCollection dataProfiles)
