@@ -6,7 +6,6 @@ using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 using System;
 using System.Collections.Generic;
-using System.Threading;
 
 namespace DataTools.Engine.Actions.Preview
 {

@@ -1,4 +1,6 @@
+using DataTools.Engine.Operation.Definition.Shared;
 using DataTools.Engine.Operation.Executor;
+using DataTools.Engine.Operation.Executor.Shared;
 using DataTools.Engine.Operation.Interface;
 using System.Xml.Serialization;
 
@@ -76,9 +78,9 @@ namespace DataTools.Engine.Operation.Definition
             return new OperationDefinition_SplitColumn(this);
         }
 
-        public override OperationExecutor_Base CreateProcessor()
+        public override OperationExecutor_Base CreateOperation(OperationContext operationContext)
         {
-            return new OperationExecutor_SplitColumn(this);
+            return new OperationExecutor_SplitColumn(operationContext, this);
         }
 
     }

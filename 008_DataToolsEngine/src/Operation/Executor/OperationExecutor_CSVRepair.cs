@@ -1,5 +1,6 @@
 using DataTools.Engine.Operation.Definition;
-using WelmeLio.Core.Architecture.Interface;
+using DataApp.Shared.Engine.AsyncOperations.JobExecution.Interface;
+using DataTools.Engine.Operation.Executor.Shared;
 
 namespace DataTools.Engine.Operation.Executor
 {
@@ -13,14 +14,16 @@ namespace DataTools.Engine.Operation.Executor
         /// Settings are copied from the definition when the processor is created. Later edits to
         /// the definition do not reach this executor.
         /// </summary>
-        internal OperationExecutor_CSVRepair(OperationDefinition_CSVRepair ruleCopy) : base(ruleCopy)
+        internal OperationExecutor_CSVRepair(OperationContext operationContext, OperationDefinition_CSVRepair ruleCopy) : base(operationContext)
         {
             _fileNameTemplate = ruleCopy.FileNameTemplate;
             _createRootObject = ruleCopy.CreateRootObject;
             _compactFormat = ruleCopy.CompactFormat;
         }
         
-        public override void Execute(IMonitor monitor, OperationContext operationContext)
+        public override string Name => "Repair CSV File";
+
+        public override void Execute(ITaskMonitor monitor)
         {
         }
     }

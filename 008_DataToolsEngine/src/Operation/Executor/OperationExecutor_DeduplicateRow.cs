@@ -6,7 +6,6 @@ using DataApp.Shared.Engine.Exchange.Stage;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataTools.Engine.Helper;
 using DataTools.Engine.Index;
-using DataTools.Engine.Index.Interface;
 using DataTools.Engine.Macro;
 using DataTools.Engine.Operation.Definition;
 using DataTools.Engine.Operation.Executor.Interface;
@@ -92,18 +91,18 @@ namespace DataTools.Engine.Operation.Executor
                 //
                 // Setup paths 
                 //
-                workingDirectory = $"{Context.WorkingDirectory}\\{Guid.NewGuid()}";
+                workingDirectory = Path.Combine(Context.WorkingDirectory, Guid.NewGuid().ToString());
                 // Each run gets its own GUID folder, so concurrent jobs sharing
                 // Context.WorkingDirectory never touch each other's index files.
                 Directory.CreateDirectory(workingDirectory);
                 //
                 // Setup storage
                 //
-                IndexKeyStore indexKey = new IndexKeyStore(_indexDefinition, workingDirectory + "\\Index");
+                IndexKeyStore indexKey = new IndexKeyStore(_indexDefinition, Path.Combine(workingDirectory, "Index"));
                 //
                 // Setup storage
                 //
-                storeKey = RaptorDB<Guid>.Open(workingDirectory + "\\Index", false);
+                storeKey = RaptorDB<Guid>.Open(Path.Combine(workingDirectory, "Index"), false);
 
                 monitor.UpdateMessage($"Merging '{Path.GetFileName(_fileNameSource)}' and '{Path.GetFileName(_fileNameSource)}'");
                 //

@@ -5,12 +5,10 @@ using DataApp.Shared.Engine.Exchange.Stage;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataTools.Engine.Helper;
 using DataTools.Engine.Index;
-using DataTools.Engine.Index.Interface;
 using DataTools.Engine.Macro;
 using DataTools.Engine.Operation.Definition;
 using DataTools.Engine.Operation.Executor.Shared;
 using WelmeLio.Core.Data.Document.MGIndex;
-using WelmeLio.Core.Text.SourceUtility.Source.Explicit.TypeSpec;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 using System;
 using System.Collections.Generic;
@@ -97,12 +95,12 @@ namespace DataTools.Engine.Operation.Executor
                 //
                 // Setup paths 
                 //
-                workingDirectory = $"{Context.WorkingDirectory}\\{Guid.NewGuid()}";
+                workingDirectory = System.IO.Path.Combine(Context.WorkingDirectory, Guid.NewGuid().ToString());
                 System.IO.Directory.CreateDirectory(workingDirectory);
                 //
                 // Setup storage
                 //
-                IndexConstructorStore indexConstructor = new IndexConstructorStore(_indexDefinition, workingDirectory + "\\Index");
+                IndexConstructorStore indexConstructor = new IndexConstructorStore(_indexDefinition, System.IO.Path.Combine(workingDirectory, "Index"));
                 // The callback runs per indexed row; returning false when the monitor stops lets a
                 // cancel end the index build early. The row count then covers both the build and
                 // the merge.
@@ -114,7 +112,7 @@ namespace DataTools.Engine.Operation.Executor
                 //
                 // Setup storage
                 //
-                storeKey = RaptorDB<Guid>.Open(workingDirectory + "\\Index", false);
+                storeKey = RaptorDB<Guid>.Open(System.IO.Path.Combine(workingDirectory, "Index"), false);
                 //
                 // Get access to columns
                 //

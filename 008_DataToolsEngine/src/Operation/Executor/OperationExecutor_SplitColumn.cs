@@ -1,5 +1,6 @@
 using DataTools.Engine.Operation.Definition;
-using WelmeLio.Core.Architecture.Interface;
+using DataApp.Shared.Engine.AsyncOperations.JobExecution.Interface;
+using DataTools.Engine.Operation.Executor.Shared;
 
 namespace DataTools.Engine.Operation.Executor
 {
@@ -13,14 +14,16 @@ namespace DataTools.Engine.Operation.Executor
         /// Settings are copied from the definition at creation time. Later edits to the definition
         /// do not change this executor.
         /// </summary>
-        internal OperationExecutor_SplitColumn(OperationDefinition_SplitColumn ruleCopy) : base(ruleCopy)
+        internal OperationExecutor_SplitColumn(OperationContext operationContext, OperationDefinition_SplitColumn ruleCopy) : base(operationContext)
         {
             _fileNameTemplate = ruleCopy.FileNameTemplate;
             _createRootObject = ruleCopy.CreateRootObject;
             _compactFormat = ruleCopy.CompactFormat;
         }
         
-        public override void Execute(IMonitor monitor, OperationContext operationContext)
+        public override string Name => "Split CSV File Vertically";
+
+        public override void Execute(ITaskMonitor monitor)
         {
         }
     }}

@@ -62,6 +62,25 @@ namespace WelmeLio.Core.Common
             return true;
         }
 
+        /// <summary>
+        /// Like SetAndNotify, and around the change calls notifyBefore with the old value and then
+        /// notifyAfter with the new one; returns true when the value changed.
+        /// </summary>
+        protected bool SetAndNotifyChanging<T>(ref T field, T value, string propertyName,
+            Action<string, object> notifyBefore, Action<string, object> notifyAfter = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return false;
+            }
+
+            notifyBefore?.Invoke(propertyName, field);
+            field = value;
+            RaisePropertyChanged(propertyName);
+            notifyAfter?.Invoke(propertyName, value);
+            return true;
+        }
+
         /// <summary>The name of the member that a property expression reads.</summary>
         protected static string PropertyName(LambdaExpression property)
         {

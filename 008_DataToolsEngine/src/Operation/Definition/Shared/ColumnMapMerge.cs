@@ -132,7 +132,7 @@ namespace DataTools.Engine.Operation.Definition.Shared
             // parent.
             switch (changeAction)
             {
-                case WelmeLio.Core.Collections.Constant.CollectionChangeAction.Insert:
+                case WelmeLio.Core.Collections.Constant.CollectionChangeAction.Add:
                     this[intIndex].SetOwner(this);
                     break;
                 case WelmeLio.Core.Collections.Constant.CollectionChangeAction.Remove:

@@ -25,6 +25,7 @@ public abstract class OperationElement_Base : NotificationObject, ICloneable, IO
 
     protected OperationElement_Base(OperationElement_Base ruleCopy) => _ruleElement = ruleCopy._ruleElement;
 
+    [XmlIgnore]
     public IOperationDefinitionElement? Parent => _ruleElement;
     #endregion //Constructors
 
