@@ -1,4 +1,3 @@
-using DataEdit.Engine.Document.Data;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 

@@ -2,13 +2,14 @@ using DataEdit.Engine.DataLocation.Container.Model;
 using DataEdit.Engine.DataLocation.LocationFilter;
 using DataEdit.Engine.DataLocation.Location.Interface;
 
-using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 
 using System.Collections.Generic;
 
 namespace DataEdit.Engine.DataLocation.Actions
 {
+    // Inside the namespace, so that Monitor<,> names the worker monitor and not the DataLocation.Monitor namespace.
+    using WelmeLio.Core.Architecture.AsyncWorker;
     public class FetchItemsParams
     {
         public ILocation Location { get; set; }

@@ -1,10 +1,11 @@
 using DataEdit.Engine.DataLocation.Location.Interface;
 
-using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 
 namespace DataEdit.Engine.DataLocation.Actions
 {
+    // Inside the namespace, so that Monitor<,> names the worker monitor and not the DataLocation.Monitor namespace.
+    using WelmeLio.Core.Architecture.AsyncWorker;
     public class MoveItemsParams
     {
         public ILocation Location { get; set; }

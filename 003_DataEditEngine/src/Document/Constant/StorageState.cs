@@ -9,7 +9,9 @@ namespace DataEdit.Engine.Document.Constant
         None,
         
         Loading,
+        Opening,
         Saving,
+        SaveFailed,
         Partial,
         Complete
     }

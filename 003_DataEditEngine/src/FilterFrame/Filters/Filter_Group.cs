@@ -2,7 +2,6 @@ using DataEdit.Engine.FilterFrame.Compiled.Interface;
 using DataEdit.Engine.FilterFrame.Constant;
 using DataEdit.Engine.FilterFrame.Filters.Interface;
 using DataEdit.Engine.FilterFrame.Filters.Shared;
-using DataEdit.Engine.FilterFrame.Serialized;
 using WelmeLio.Core.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;

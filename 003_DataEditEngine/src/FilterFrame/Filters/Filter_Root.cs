@@ -4,7 +4,6 @@ using DataEdit.Engine.FilterFrame.Events;
 using DataEdit.Engine.FilterFrame.Filters.Interface;
 using DataEdit.Engine.FilterFrame.Filters.Shared;
 using DataEdit.Engine.FilterFrame.Helper;
-using DataEdit.Engine.FilterFrame.Serialized;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Collections.Constant;
 using WelmeLio.Core.Extensions;

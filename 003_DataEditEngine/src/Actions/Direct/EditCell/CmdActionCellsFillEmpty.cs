@@ -2,7 +2,6 @@ using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
-using WelmeLio.Core.Expression.Tokens;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Shared;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;

@@ -5,7 +5,6 @@ using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Helper;
 using WelmeLio.Core.Architecture.Interface;
-using WelmeLio.Core.Expression.Tokens;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Shared;
 using WelmeLio.Core.TextTable.Export.Word;

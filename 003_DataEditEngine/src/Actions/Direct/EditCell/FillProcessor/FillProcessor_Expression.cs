@@ -1,6 +1,5 @@
 using DataApp.Shared.Engine.Helper;
 using WelmeLio.Core.Expression.Extended;
-using WelmeLio.Core.Expression.Parse;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
