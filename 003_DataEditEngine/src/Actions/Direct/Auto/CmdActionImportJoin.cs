@@ -8,7 +8,6 @@ using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
-using WelmeLio.Core.ActionUndoDataEdit.Model;
 using WelmeLio.Core.Extensions;
 using WelmeLio.Core.Shared;
 using WelmeLio.Core.TextTable.Model.Common;

@@ -1,6 +1,5 @@
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Shared;
-using WelmeLio.Core.ActionUndoDataEdit.Model;
 using WelmeLio.Core.Collections.IDCollection;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;

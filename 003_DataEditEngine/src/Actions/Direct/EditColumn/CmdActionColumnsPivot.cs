@@ -1,17 +1,17 @@
 using System.Linq;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.CellOperation;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Views;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Model;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Extensions;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using System;
-using RonsPlace.Core.MVVM.Extensions;
-using RonsPlace.Core.Architecture.Interface;
+using WelmeLio.Core.MVVM.Extensions;
+using WelmeLio.Core.Architecture.Interface;
 using DataEdit.Engine.Actions.Helper;
 
 namespace DataEdit.Engine.Actions.Direct.EditColumn

@@ -5,11 +5,11 @@ using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Model;
 using DataEdit.Engine.Actions.Shared;
-using RonsPlace.Core.ActionUndoStructure.Helper;
-using RonsPlace.Core.ActionUndoStructure.Interfaces;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.CellOperation;
-using RonsPlace.Core.TextTable.Storage.TextStoreEditable.Views;
+using WelmeLio.Core.ActionUndoStructure.Helper;
+using WelmeLio.Core.ActionUndoStructure.Interfaces;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using DataEdit.Engine.Actions.Constant.Execution;
 
 namespace DataEdit.Engine.Actions.Direct.EditColumn

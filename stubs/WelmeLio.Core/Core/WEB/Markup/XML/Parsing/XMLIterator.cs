@@ -1,0 +1,16 @@
+// Replacement for the framework's XML reader (WelmeLio.Core.WEB.Markup.XML.Parsing); called members only.
+using WelmeLio.Core.WEB.Markup.ML.Parsing;
+using WelmeLio.Core.WEB.Markup.XML.Elements;
+
+namespace WelmeLio.Core.WEB.Markup.XML.Parsing
+{
+    /// <summary>
+    /// Reads XML: tag names keep their case, only "/>" closes an empty element.
+    /// </summary>
+    public class XMLIterator : MLIterator<XMLElement>
+    {
+        protected override bool IgnoreCase => false;
+
+        protected override bool IsEmptyTag(string name) => false;
+    }
+}
