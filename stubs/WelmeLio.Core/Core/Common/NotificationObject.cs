@@ -84,7 +84,7 @@ namespace WelmeLio.Core.Common
         /// <summary>The name of the member that a property expression reads.</summary>
         protected static string PropertyName(LambdaExpression property)
         {
-            Expression body = property.Body;
+            System.Linq.Expressions.Expression body = property.Body;
             if (body is UnaryExpression unary)
             {
                 body = unary.Operand;
