@@ -1,6 +1,6 @@
 using DataApp.Shared.WPFGUI.Model;
 using DataStream.Engine.Job.Rules.Model;
-using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 namespace DataStream.WPFGUI.Contract
 {

@@ -2,7 +2,7 @@ using System;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Model;
-using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 namespace DataStream.WPFGUI.Services
 {

@@ -4,7 +4,6 @@ using DataApp.Shared.WPFGUI.Model;
 using DataStream.Engine.Job.Rules.Model;
 using DataStream.WPFGUI.Contract;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
-using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.TextFile;

@@ -11,7 +11,7 @@ using WelmeLio.Core.Common.Service;
 using WelmeLio.Core.Common.Service.Standard;
 using WelmeLio.Core.WPFGUI.Visuals.Interop;
 using WelmeLio.Core.WPFGUI.Visuals.Theme.Utility;
-using WelmeLio.Core.WPFGUI.Visuals.Theme.WindowStyle;
+using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
 
 namespace DataStream.WPFGUI.WindowView.Options
 {

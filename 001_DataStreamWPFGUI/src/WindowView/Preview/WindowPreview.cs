@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.ComponentModel;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Visuals.Interop;
-using WelmeLio.Core.WPFGUI.Visuals.Theme.WindowStyle;
+using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
 using WelmeLio.Core.WPFGUI.Visuals.Theme;
 using WelmeLio.Core.WPFGUI.Visuals.Enum;
 using WelmeLio.Core.Architecture.ZoneManager;
