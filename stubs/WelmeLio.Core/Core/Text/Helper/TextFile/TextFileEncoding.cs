@@ -1,4 +1,5 @@
 // Replacement for the framework's text-file encoding helper (WelmeLio.Core.Text.Helper.TextFile); called members only.
+using System;
 using System.Text;
 
 namespace WelmeLio.Core.Text.Helper.TextFile
@@ -10,12 +11,18 @@ namespace WelmeLio.Core.Text.Helper.TextFile
             Default,
             System,
             UTF8,
+            UTF8BOM,
             UTF8_NoBOM,
             UTF16LE,
             UTF16BE,
             ASCII,
-            Other
+            Other,
+            Custom
         }
+
+        public const EncodingSupported DefaultEncoding = EncodingSupported.UTF8;
+
+        public const EncodingSupported Default = EncodingSupported.UTF8;
 
         /// <summary>
         /// The encoding for a choice; Other looks up the specific name (web name or display name).
@@ -26,13 +33,8 @@ namespace WelmeLio.Core.Text.Helper.TextFile
             {
                 case EncodingSupported.UTF8:
                     return new UTF8Encoding(true);
-                case EncodingSupported.UTF16LE:
-                    return new UnicodeEncoding(false, true);
-                case EncodingSupported.UTF16BE:
-                    return new UnicodeEncoding(true, true);
-                case EncodingSupported.ASCII:
-                    return Encoding.ASCII;
                 case EncodingSupported.Other:
+                case EncodingSupported.Custom:
                     foreach (EncodingInfo info in Encoding.GetEncodings())
                     {
                         if (info.Name == encodingSpecific || info.DisplayName == encodingSpecific)
@@ -42,8 +44,37 @@ namespace WelmeLio.Core.Text.Helper.TextFile
                     }
                     return new UTF8Encoding(false);
                 default:
-                    return new UTF8Encoding(false);
+                    return CreateEncoding(encoding, true);
             }
+        }
+
+        /// <summary>
+        /// The encoding for a choice; emitBom decides whether UTF-8 and UTF-16 write a byte order
+        /// mark (UTF8BOM always does, UTF8_NoBOM never). Default, System, Other and Custom give UTF-8.
+        /// </summary>
+        public static Encoding CreateEncoding(EncodingSupported encoding, Boolean emitBom)
+        {
+            switch (encoding)
+            {
+                case EncodingSupported.UTF8BOM:
+                    return new UTF8Encoding(true);
+                case EncodingSupported.UTF8_NoBOM:
+                    return new UTF8Encoding(false);
+                case EncodingSupported.UTF16LE:
+                    return new UnicodeEncoding(false, emitBom);
+                case EncodingSupported.UTF16BE:
+                    return new UnicodeEncoding(true, emitBom);
+                case EncodingSupported.ASCII:
+                    return Encoding.ASCII;
+                default:
+                    return new UTF8Encoding(emitBom);
+            }
+        }
+
+        /// <summary>Reads a name such as "utf8" or "UTF8_NoBOM" into a supported encoding.</summary>
+        public static Boolean ParseEncodingHeader(String text, out EncodingSupported encoding)
+        {
+            return Enum.TryParse(text?.Replace("-", "_"), true, out encoding);
         }
     }
 }

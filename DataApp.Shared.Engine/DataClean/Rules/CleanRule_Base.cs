@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace DataApp.Shared.Engine.DataClean.Rules
+{
+    /// <summary>
+    /// What every Cleaner rule shares: its identity, whether it runs, and the columns it works
+    /// on (by name; none named means every column of the source).
+    /// </summary>
+    public abstract class CleanRule_Base
+    {
+        public Guid? ID { get; set; } = Guid.NewGuid();
+
+        public String Name { get; set; }
+
+        public Boolean Enabled { get; set; } = true;
+
+        public List<String> Columns { get; set; } = new List<String>();
+
+        /// <summary>Only rows this selector picks are changed (none: every row).</summary>
+        public Guid? RowSelectorID { get; set; }
+
+        public Boolean AppliesTo(String columnName)
+        {
+            return Columns == null || Columns.Count == 0 || Columns.Exists(c => String.Equals(c, columnName, StringComparison.OrdinalIgnoreCase));
+        }
+    }
+}

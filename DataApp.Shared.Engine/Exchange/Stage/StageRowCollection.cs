@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace DataApp.Shared.Engine.Exchange.Stage
+{
+    /// <summary>The rows of a staged table, in order.</summary>
+    public class StageRowCollection : List<StageRow>
+    {
+        public Boolean IsIndexInRange(Int32 index)
+        {
+            return index >= 0 && index < Count;
+        }
+    }
+}

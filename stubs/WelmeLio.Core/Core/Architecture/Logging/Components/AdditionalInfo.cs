@@ -1,0 +1,14 @@
+// Replacement for the framework's log detail options (WelmeLio.Core); called members only.
+using System;
+
+namespace WelmeLio.Core.Architecture.Logging.Components
+{
+    /// <summary>What a sink writes besides the message itself.</summary>
+    [Flags]
+    public enum AdditionalInfo
+    {
+        None = 0,
+        Arguments = 1,
+        Stacktrace = 2
+    }
+}

@@ -1,0 +1,109 @@
+// Replacement for the framework's table column collection (WelmeLio.Core.TextTable); called members only.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
+{
+    /// <summary>
+    /// The ordered columns of a table. New columns get the next free ID; shadow copies keep the
+    /// IDs of the columns they copy, so rows of either table can be matched by ID.
+    /// </summary>
+    public class DataColumnCollection<TColumn> : IEnumerable<TColumn> where TColumn : DataColumn, new()
+    {
+        private readonly List<TColumn> _columns = new List<TColumn>();
+        private UInt32 _nextID = 1;
+
+        public Int32 Count => _columns.Count;
+
+        public TColumn this[Int32 index] => _columns[index];
+
+        /// <summary>Adds a new column with a new ID; init (may be null) sets it up.</summary>
+        public TColumn Add(String name, Action<TColumn> init)
+        {
+            TColumn column = new TColumn { Name = name, ID = _nextID };
+            init?.Invoke(column);
+            return AddColumn(column);
+        }
+
+        /// <summary>Adds a copy of the column with a new ID.</summary>
+        public TColumn AddNewCopy(DataColumn source)
+        {
+            TColumn column = CopyOf(source);
+            column.ID = _nextID;
+            return AddColumn(column);
+        }
+
+        /// <summary>Adds a copy of every column, keeping their IDs.</summary>
+        public void AddShadowCopy(IEnumerable<DataColumn> source)
+        {
+            foreach (DataColumn column in source)
+            {
+                AddColumn(CopyOf(column));
+            }
+        }
+
+        public TColumn FindID(UInt32 id)
+        {
+            return _columns.Find(c => c.ID == id);
+        }
+
+        public TColumn FindName(String name)
+        {
+            return _columns.Find(c => String.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public Int32 IndexOf(DataColumn column)
+        {
+            return _columns.IndexOf(column as TColumn);
+        }
+
+        public void Remove(TColumn column)
+        {
+            if (_columns.Remove(column))
+            {
+                Reindex();
+            }
+        }
+
+        public void Clear()
+        {
+            _columns.Clear();
+        }
+
+        public IEnumerator<TColumn> GetEnumerator()
+        {
+            return _columns.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        private TColumn AddColumn(TColumn column)
+        {
+            column.Index = _columns.Count;
+            _columns.Add(column);
+            _nextID = Math.Max(_nextID, column.ID + 1);
+            return column;
+        }
+
+        private static TColumn CopyOf(DataColumn source)
+        {
+            if (source.Clone() is TColumn copy)
+            {
+                return copy;
+            }
+            return new TColumn { ID = source.ID, Name = source.Name };
+        }
+
+        private void Reindex()
+        {
+            for (Int32 i = 0; i < _columns.Count; i++)
+            {
+                _columns[i].Index = i;
+            }
+        }
+    }
+}
