@@ -1,0 +1,283 @@
+// Replacement for the framework's text-table store (WelmeLio.Core); called members only.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
+
+namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
+{
+    /// <summary>
+    /// The ordered columns of a table. A collection made on its own (a source's schema) belongs to
+    /// no table until a table is made from it; changes to a table's columns are recorded in the
+    /// table's open capture.
+    /// </summary>
+    public class ColumnCollection : IColumnCollection
+    {
+        private readonly List<Column> _columns = new List<Column>();
+        private uint _nextID = 1;
+        private int _editDepth;
+        private readonly bool _references;
+
+        public ColumnCollection()
+        {
+        }
+
+        /// <summary>
+        /// A list of other collections' columns (a view's or a snapshot's): the columns are held,
+        /// not taken over.
+        /// </summary>
+        public ColumnCollection(IEnumerable<Column> columns)
+        {
+            _references = true;
+            _columns.AddRange(columns);
+        }
+
+        internal ColumnCollection(Table owner)
+        {
+            Owner = owner;
+        }
+
+        #region Properties
+
+        internal Table Owner { get; set; }
+
+        public int Count => _columns.Count;
+
+        public Column this[int index] => _columns[index];
+
+        public Column this[string name]
+        {
+            get
+            {
+                return _columns.FirstOrDefault(column => string.Equals(column.Name, name, StringComparison.Ordinal)) ??
+                       _columns.FirstOrDefault(column => string.Equals(column.Name, name, StringComparison.OrdinalIgnoreCase));
+            }
+        }
+
+        /// <summary>Grows by one on every change to the columns.</summary>
+        public int ChangeCount { get; private set; }
+
+        #endregion
+
+        #region Look up
+
+        public int IndexOf(Column column)
+        {
+            return _columns.IndexOf(column);
+        }
+
+        public bool IsIndexInRange(int index)
+        {
+            return index >= 0 && index < _columns.Count;
+        }
+
+        public Column FindID(uint id)
+        {
+            return _columns.FirstOrDefault(column => column.ID == id);
+        }
+
+        public int FindIDIndex(uint id)
+        {
+            return _columns.FindIndex(column => column.ID == id);
+        }
+
+        public int FindByName(string name)
+        {
+            return _columns.FindIndex(column => string.Equals(column.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public Column[] ToArray()
+        {
+            return _columns.ToArray();
+        }
+
+        public IEnumerator<Column> GetEnumerator()
+        {
+            return _columns.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        #endregion
+
+        #region Edit
+
+        /// <summary>Starts a batch of column changes (nested calls allowed).</summary>
+        public void BeginEdit()
+        {
+            _editDepth++;
+        }
+
+        /// <summary>Ends a batch of column changes.</summary>
+        public void EndEdit()
+        {
+            if (_editDepth > 0) { _editDepth--; }
+        }
+
+        public Column Add(Column column)
+        {
+            return Insert(_columns.Count, column);
+        }
+
+        public Column Add(string name, TextType? columnType = null)
+        {
+            return Insert(_columns.Count, new Column(name, columnType ?? TextType.None));
+        }
+
+        /// <summary>Adds a column named <paramref name="name"/> with the type and length of the template.</summary>
+        public Column AddCopy(string name, Column template)
+        {
+            return Insert(_columns.Count, MakeCopy(name, template));
+        }
+
+        /// <summary>Inserts a copy (name, type, length) of the template at the index.</summary>
+        public Column InsertCopy(int index, Column template)
+        {
+            return Insert(index, MakeCopy(template.Name, template));
+        }
+
+        /// <summary>Adds a column whose name is made unique among the columns.</summary>
+        public Column AddNextName(string name)
+        {
+            return Insert(_columns.Count, new Column(MakeUniqueName(name), TextType.None));
+        }
+
+        /// <summary>Inserts a column at the index whose name is made unique among the columns.</summary>
+        public Column InsertNextName(int index, string name)
+        {
+            return Insert(index, new Column(MakeUniqueName(name), TextType.None));
+        }
+
+        /// <summary>The column with the name, added at the end when there is none.</summary>
+        public Column AddIfMissing(string name)
+        {
+            int index = FindByName(name);
+            return index >= 0 ? _columns[index] : Add(name, null);
+        }
+
+        public Column Insert(int index, Column column)
+        {
+            if (_references)
+            {
+                _columns.Insert(Math.Max(0, Math.Min(index, _columns.Count)), column);
+                ChangeCount++;
+                return column;
+            }
+            if (column.Collection != null && column.Collection != this)
+            {
+                column = MakeCopy(column.Name, column);
+            }
+            if (column.ID == 0 || FindID(column.ID) != null)
+            {
+                column.ID = _nextID;
+            }
+            _nextID = Math.Max(_nextID, column.ID + 1);
+            index = Math.Max(0, Math.Min(index, _columns.Count));
+            column.Collection = this;
+            if (Owner != null && column.Slot < 0)
+            {
+                column.Slot = Owner.AllocateSlot();
+            }
+            _columns.Insert(index, column);
+            ChangeCount++;
+            Owner?.OnColumnInserted(index, column);
+            return column;
+        }
+
+        public bool Remove(Column column)
+        {
+            int index = _columns.IndexOf(column);
+            if (index < 0) { return false; }
+            RemoveAt(index);
+            return true;
+        }
+
+        public void RemoveAt(int index)
+        {
+            Column column = _columns[index];
+            _columns.RemoveAt(index);
+            ChangeCount++;
+            Owner?.OnColumnRemoved(index, column);
+        }
+
+        /// <summary>Moves a column of the collection to another index.</summary>
+        public void Move(Column column, int index)
+        {
+            int from = _columns.IndexOf(column);
+            if (from < 0) { return; }
+            index = Math.Max(0, Math.Min(index, _columns.Count - 1));
+            if (from == index) { return; }
+            _columns.RemoveAt(from);
+            _columns.Insert(index, column);
+            ChangeCount++;
+            Owner?.OnColumnMoved(from, index, column);
+        }
+
+        /// <summary>
+        /// Makes the columns copies (ID, name, type, length) of another collection's columns.
+        /// </summary>
+        public void SetFrom(IEnumerable<Column> columns)
+        {
+            Column[] source = columns.ToArray();
+            BeginEdit();
+            try
+            {
+                while (_columns.Count > 0)
+                {
+                    RemoveAt(_columns.Count - 1);
+                }
+                foreach (Column column in source)
+                {
+                    Column copy = MakeCopy(column.Name, column);
+                    copy.ID = column.ID;
+                    Insert(_columns.Count, copy);
+                }
+            }
+            finally
+            {
+                EndEdit();
+            }
+        }
+
+        /// <summary>Holds exactly these columns (a view's list being brought up to date).</summary>
+        internal void Reset(IEnumerable<Column> columns)
+        {
+            _columns.Clear();
+            _columns.AddRange(columns);
+            ChangeCount++;
+        }
+
+        internal void OnColumnPropertyChanged(Column column, string property, object oldValue)
+        {
+            ChangeCount++;
+            Owner?.OnColumnPropertyChanged(column, property, oldValue);
+        }
+
+        private static Column MakeCopy(string name, Column template)
+        {
+            return new Column(name, template.ColumnType) { Length = template.Length };
+        }
+
+        private string MakeUniqueName(string name)
+        {
+            name = name ?? string.Empty;
+            if (name.Length == 0 || FindByName(name) < 0) { return name; }
+            int number = 1;
+            string candidate;
+            do
+            {
+                candidate = name + "_" + number.ToString();
+                number++;
+            }
+            while (FindByName(candidate) >= 0);
+            return candidate;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,95 @@
+// Replacement for the framework's text-table store (WelmeLio.Core); called members only.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+
+namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
+{
+    /// <summary>
+    /// A fixed list of sort keys, first key first.
+    /// </summary>
+    public class RowSort : IEnumerable<RowSortItem>
+    {
+        private readonly List<RowSortItem> _items;
+
+        public RowSort()
+        {
+            _items = new List<RowSortItem>();
+        }
+
+        public RowSort(IEnumerable<RowSortItem> items)
+        {
+            _items = new List<RowSortItem>(items);
+        }
+
+        /// <summary>A sort with no keys.</summary>
+        public static RowSort Empty => new RowSort();
+
+        public int Count => _items.Count;
+
+        public RowSortItem this[int index] => _items[index];
+
+        public bool IsEmpty()
+        {
+            return _items.Count == 0;
+        }
+
+        public RowSort Clone()
+        {
+            return new RowSort(_items);
+        }
+
+        /// <summary>
+        /// Adds the column as the last key (ascending, by its column type); when it is a key
+        /// already its direction is turned round.
+        /// </summary>
+        public static RowSort operator +(RowSort sort, Column column)
+        {
+            List<RowSortItem> items = new List<RowSortItem>(sort ?? Empty);
+            int index = items.FindIndex(item => item.Column == column);
+            if (index >= 0)
+            {
+                items[index] = Flip(items[index]);
+            }
+            else
+            {
+                items.Add(new RowSortItem(column, column.ColumnType, SortDirection.Ascending));
+            }
+            return new RowSort(items);
+        }
+
+        /// <summary>
+        /// Sorts on the column alone: ascending, or turned round when it is already the only key.
+        /// </summary>
+        public static RowSort operator %(RowSort sort, Column column)
+        {
+            if (sort != null && sort.Count == 1 && sort[0].Column == column)
+            {
+                return new RowSort(new[] { Flip(sort[0]) });
+            }
+            return new RowSort(new[] { new RowSortItem(column, column.ColumnType, SortDirection.Ascending) });
+        }
+
+        public bool Contains(Column column)
+        {
+            return _items.Any(item => item.Column == column);
+        }
+
+        public IEnumerator<RowSortItem> GetEnumerator()
+        {
+            return _items.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        private static RowSortItem Flip(RowSortItem item)
+        {
+            return new RowSortItem(item.Column, item.SortType,
+                item.Direction == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending);
+        }
+    }
+}
