@@ -1,5 +1,6 @@
 // Replacement for the framework's text-table store (WelmeLio.Core); called members only.
 using System;
+using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
@@ -9,7 +10,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
     /// table. The cells of a column are kept in each row at the column's storage slot, so a column
     /// can be removed and put back (undo) without touching the rows.
     /// </summary>
-    public class Column
+    public class Column : IColumnEx
     {
         private string _name;
         private TextType _columnType;

@@ -1,6 +1,7 @@
 // Replacement for the framework's text-table store (WelmeLio.Core); called members only.
 using System;
 using System.Collections.Generic;
+using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
 {
@@ -8,7 +9,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
     /// A row of a table: its cell texts, kept by the columns' storage slots. Setting a cell of a
     /// row that is in its table records the old text in the table's open capture.
     /// </summary>
-    public class Row
+    public class Row : IRowEx
     {
         private readonly List<string> _values = new List<string>();
 
@@ -35,6 +36,17 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         {
             get => GetSlot(ResolveSlot(column));
             set => SetSlot(ResolveSlot(column), value);
+        }
+
+        /// <summary>The cell of the table column with the column's ID.</summary>
+        public string this[IColumnEx column]
+        {
+            get => column is Column own ? this[own] : GetSlot(Table.Columns.FindID(column.ID)?.Slot ?? -1);
+            set
+            {
+                if (column is Column own) { this[own] = value; }
+                else { SetSlot(Table.Columns.FindID(column.ID)?.Slot ?? -1, value); }
+            }
         }
 
         public string this[int index]
