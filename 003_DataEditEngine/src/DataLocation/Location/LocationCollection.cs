@@ -1,6 +1,7 @@
 using DataEdit.Engine.DataLocation.Location.Interface;
 using WelmeLio.Core.Collections;
 using WelmeLio.Core.Collections.Events;
+using WelmeLio.Core.Collections.List.Indexed;
 using System;
 using System.Linq;
 

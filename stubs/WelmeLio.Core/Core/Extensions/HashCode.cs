@@ -1,9 +1,8 @@
-// Replacement for the framework's hash-combining helper (WelmeLio.Core.Extensions); called members only.
+// Replacement for the framework's hash-combining extensions (WelmeLio.Core.Extensions); called members only.
 namespace WelmeLio.Core.Extensions
 {
     /// <summary>
-    /// Folds values into a running hash code, e.g. 17.HashObject(a).HashObject(b); a null value
-    /// counts as 0.
+    /// Folds further values into a hash code, e.g. base.GetHashCode().HashObject(name).HashValue(kind).
     /// </summary>
     public static class HashCode
     {
@@ -11,7 +10,15 @@ namespace WelmeLio.Core.Extensions
         {
             unchecked
             {
-                return hash * 31 + (value?.GetHashCode() ?? 0);
+                return hash * 31 + (value == null ? 0 : value.GetHashCode());
+            }
+        }
+
+        public static int HashValue<T>(this int hash, T value) where T : struct
+        {
+            unchecked
+            {
+                return hash * 31 + value.GetHashCode();
             }
         }
     }

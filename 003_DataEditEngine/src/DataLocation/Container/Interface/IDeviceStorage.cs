@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using WelmeLio.Core.WEBEngine.MetaProperty;
-using WelmeLio.Core.WEB.SimpleNetFolder;
 using DataEdit.Engine.DataLocation.Container.Constant;
 using DataEdit.Engine.DataLocation.Container.Model;
 using DataEdit.Engine.DataLocation.LocationFilter;
