@@ -24,5 +24,12 @@ namespace WelmeLio.Core.Text.Helper
             }
             return result.ToString().Normalize(NormalizationForm.FormC);
         }
+
+        /// <summary>The letter without its accent, e.g. 'é' gives 'e'.</summary>
+        public static char ToNonDiacritic(char letter)
+        {
+            string plain = RemoveDiacritics(letter.ToString());
+            return plain.Length == 1 ? plain[0] : letter;
+        }
     }
 }
