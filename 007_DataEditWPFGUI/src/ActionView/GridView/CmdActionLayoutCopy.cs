@@ -6,7 +6,6 @@ using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.Document.DocumentViewRecord.Helper;
 using DataEdit.WPFGUI.Constant;
-using DataEdit.WPFGUI.ViewWindow.Main.Form;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using WelmeLio.Core.MVVM.Extensions;

@@ -7,7 +7,6 @@ using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.Document.DocumentViewRecord.Helper;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
 using DataEdit.WPFGUI.Constant;
-using DataEdit.WPFGUI.ViewWindow.Main.Form;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;

@@ -37,7 +37,6 @@ using System.Windows.Controls;
 using System.Globalization;
 using WelmeLio.Core.Text.Extensions;
 using System.Xml.Linq;
-using DataEdit.WPFGUI.ViewWindow.CommandEdit.ViewHelper.CellTemplates;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 namespace DataEdit.WPFGUI.ViewWindow.CommandEdit

@@ -3,9 +3,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
     using DataEdit.WPFGUI.ViewWindow.Main.Page.Start;
     using DataEdit.WPFGUI.ViewWindow.Main.PanelSub;
-    using DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Comparison;
     using DataEdit.WPFGUI.ViewWindow.Main.PanelSuper;
-    using DataEdit.WPFGUI.ViewWindow.SplashLogo;
     using DataApp.Shared.Engine.DataClean;
     using DataApp.Shared.Engine.DataClean.Macro;
     using DataApp.Shared.Engine.FormatList;

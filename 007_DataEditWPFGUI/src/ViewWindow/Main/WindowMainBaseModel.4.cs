@@ -42,21 +42,14 @@ using DataEdit.Engine.Model;
 
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
-using DataEdit.WPFGUI.ViewWindow.Main.Model.Impliment;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit.Params;
-using DataEdit.WPFGUI.ViewWindow.Main.Model.Collection;
-using DataEdit.WPFGUI.ViewWindow.Main.Model.Delegate;
 using DataEdit.WPFGUI.Contract;
 using DataEdit.Engine.Actions.Direct.Edit;
 using System.Windows.Controls;
 using DataEdit.Engine.Actions.Direct.Main;
 using DataEdit.Engine.Actions.Direct.Merge;
 using DataEdit.Engine.Actions.Direct.Undo;
-using DataEdit.WPFGUI.ViewWindow.Main.EditXML;
-using DataEdit.WPFGUI.ViewWindow.Main.EditCSVHTML;
-using DataEdit.WPFGUI.ViewWindow.Main.EditMerge;
-using DataEdit.WPFGUI.ViewWindow.Main.Model.Event;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
@@ -69,7 +62,6 @@ using WelmeLio.Core.MVVM.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WPFText=WelmeLio.Core.WPFGUI.Helper.WPFText;
 using ModeType=DataEdit.WPFGUI.ViewWindow.Main.Model.Constants.ModeType;
-using DataEdit.WPFGUI.ViewWindow.Setting;
 using DataEdit.Engine.Actions.Direct.Save;
 using DataEdit.Engine.Actions.Direct.SchemaEdit;
 using DataEdit.Engine.Actions.Direct.Table;
@@ -77,9 +69,7 @@ using DataEdit.Engine.Actions.Direct.GridEdit;
 using DataEdit.Engine.Actions.Direct.GridView;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.Engine.Actions.Direct.EditColumn;
-using DataEdit.WPFGUI.ViewWindow.CustomDialog.CustomDialog;
 using DataEdit.Engine.Common.Param;
-using DataEdit.WPFGUI.ViewWindow.CustomDialog.CustomDialog.Collection;
 
 
 namespace DataEdit.WPFGUI.ViewWindow.Main

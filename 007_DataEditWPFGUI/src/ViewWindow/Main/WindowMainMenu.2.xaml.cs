@@ -7,8 +7,6 @@ using System.Windows.Input;
 using VersionChecker = WelmeLio.ApplicationCore.WPF.Info.VersionChecker;
 using DataEdit.WPFGUI.Commands;
 using WelmeLio.Core.MVVM;
-using DataEdit.WPFGUI.ViewWindow.Finder;
-using DataEdit.WPFGUI.ViewWindow.Replace;
 using WelmeLio.Core.WPFGUI;
 using Microsoft.Win32;
 using DataEdit.Engine.Document;
@@ -19,10 +17,6 @@ using DataApp.Shared.WPFGUI.Properties;
 using System.Drawing.Printing;
 using DataEdit.Engine.Descriptors;
 using WelmeLio.Core.TextTable.Text;
-using DataEdit.WPFGUI.ViewWindow.Shortcuts;
-using DataEdit.WPFGUI.ViewWindow.Parameters;
-using DataEdit.WPFGUI.ViewWindow.Filter;
-using DataEdit.WPFGUI.Command;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main
 {

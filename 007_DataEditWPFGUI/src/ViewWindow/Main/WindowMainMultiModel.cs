@@ -1,15 +1,11 @@
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
-using DataEdit.WPFGUI.ViewWindow.Commands.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.Helper;
 using DataEdit.WPFGUI.ViewWindow.Main.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelMini;
-using DataEdit.WPFGUI.ViewWindow.Settings.Model;
-using DataEdit.WPFGUI.ViewWindow.Splash.Model;
 using WelmeLio.ApplicationCore.Boot.Messages;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.Messages.Constant;
-using DataEdit.WPFGUI.Models;
 using WelmeLio.ApplicationCore.WPF.Constant.Settings;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Reflection;

@@ -9,7 +9,6 @@ using System.Xml;
 using WelmeLio.Core.Measurement.Distance;
 using WelmeLio.Core.Measurement.Distance.Units.Machine;
 using WelmeLio.Core.Measurement.Distance.Interface;
-using DataEdit.WPFGUI.Macro.Migration.Types;
 
 #endregion using...
 

@@ -7,7 +7,6 @@ using WelmeLio.Core.MVVM.EntityRelationship.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
-using DataEdit.WPFGUI.ViewWindow.Main.PageZone;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.ViewModel;

@@ -1,6 +1,5 @@
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.Model;
-using DataEdit.WPFGUI.ViewWindow.Options.Model;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;

@@ -19,7 +19,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Effects;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityView;
-using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelProperty.PropertyFilter;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Framework.Mediator;

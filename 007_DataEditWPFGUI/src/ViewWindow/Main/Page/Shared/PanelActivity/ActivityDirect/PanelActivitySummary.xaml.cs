@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using DataApp.Shared.WPFGUI.Services;
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.Messages.Constant;
-using DataEdit.WPFGUI.ViewWindow.Main.Model.Buffer;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using WelmeLio.ApplicationCore.WPF.Helper;

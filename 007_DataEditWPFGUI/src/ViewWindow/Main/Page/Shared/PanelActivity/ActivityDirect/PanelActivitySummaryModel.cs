@@ -27,7 +27,6 @@ using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
-using DataEdit.WPFGUI.Window.Interface;
 
 using WelmeLio.ApplicationCore.ApplicationIO;
 using WelmeLio.ApplicationCore.WPF.Helper;

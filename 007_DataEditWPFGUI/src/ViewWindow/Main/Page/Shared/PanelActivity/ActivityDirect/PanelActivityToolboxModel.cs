@@ -9,7 +9,6 @@ using DataEdit.Engine.Actions.Direct.Macro;
 using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect.Effects;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
-using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.SharedControl.Content.Editor.CellEditor;
 
 using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.DataClean.Events;

@@ -8,7 +8,6 @@ using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.Messages.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
-using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.ListType;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.CellTools;
 using WelmeLio.ApplicationCore.WPF.Helper;

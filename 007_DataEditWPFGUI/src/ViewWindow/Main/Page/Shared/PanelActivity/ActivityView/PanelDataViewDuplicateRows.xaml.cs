@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DataEdit.WPFGUI.Helper;
-using DataEdit.WPFGUI.ViewControl.ButtonText;
-using DataEdit.WPFGUI.ViewControl.ColumnSelect;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;

@@ -19,7 +19,6 @@ using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
-using DataEdit.WPFGUI.ViewWindow.Main.Page.Handler;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Helper;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
