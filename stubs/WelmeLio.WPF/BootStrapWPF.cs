@@ -3,6 +3,7 @@ using System;
 using WelmeLio.ApplicationCore.Boot;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.ApplicationCore.Boot.Services;
+using WelmeLio.ApplicationCore.WPF.Areas;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.Services;
 using WelmeLio.Core.Architecture.EntityRelationship;
@@ -48,6 +49,9 @@ namespace WelmeLio.ApplicationCore.WPF
             {
                 services.RegisterService<IViewManagerService, ViewManagerService>(true);
             }
+
+            // The framework's dialogs answer its messages on the application mediator.
+            AreaMessageHandlers.Register(ApplicationInstance.Current.Mediator);
 
             base.RegisterServices();
         }

@@ -141,6 +141,7 @@ namespace WelmeLio.ApplicationCore.WPF.Services
             if (model is BaseWindowViewModel windowModel)
             {
                 windowModel.Zone = new ZoneBase(parent?.Zone ?? ZoneApplication.Current);
+                windowModel.Zone.Registery.Add(windowModel);
                 windowModel.Presenter = parent;
             }
             initialise?.Invoke(model);

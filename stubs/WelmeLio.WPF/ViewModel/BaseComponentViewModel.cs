@@ -1,6 +1,7 @@
 // Replacement for the framework's component view-model base (WelmeLio.ApplicationCore.WPF); called members only.
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 
 namespace WelmeLio.ApplicationCore.WPF.ViewModel
 {
@@ -21,6 +22,13 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         {
         }
 
+        /// <summary>A component of the parent model, in the parent's zone.</summary>
+        public BaseComponentViewModel(IViewModel parent)
+            : base(parent?.Zone)
+        {
+            _parentModel = parent as BaseViewModel;
+        }
+
         /// <summary>The model that holds this one.</summary>
         public BaseViewModel ParentModel
         {
@@ -38,6 +46,8 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
                 RaisePropertyChanged(nameof(ParentModel));
             }
         }
+
+        public override BaseViewModel Holder => _parentModel;
 
         protected virtual void OnParentModelChanging()
         {

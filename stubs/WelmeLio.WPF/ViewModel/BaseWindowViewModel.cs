@@ -3,6 +3,7 @@ using WelmeLio.ApplicationCore.Boot.Messages;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Mediator;
 
 namespace WelmeLio.ApplicationCore.WPF.ViewModel
@@ -13,7 +14,7 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
     /// told when its window is activated, when models join or leave its zone and when the
     /// licence changes.
     /// </summary>
-    public class BaseWindowViewModel : BaseViewModel
+    public class BaseWindowViewModel : BaseViewModel, IViewModelMain
     {
         private BaseViewModel _presenter;
 
@@ -39,6 +40,8 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
                 RaisePropertyChanged(nameof(Presenter));
             }
         }
+
+        public override BaseViewModel Holder => _presenter;
 
         /// <summary>The mediator of the presenter's zone.</summary>
         public MessageMediator ParentMediator => _presenter?.Mediator;

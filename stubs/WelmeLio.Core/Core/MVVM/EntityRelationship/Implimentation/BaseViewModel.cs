@@ -3,6 +3,7 @@ using System;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Common;
+using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.EntityRelationship.Service;
 using WelmeLio.Core.MVVM.Mediator;
 
@@ -13,7 +14,7 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
     /// handed to component models by their owner), reaches the zone's mediator and the view
     /// manager, and is disposed once through DisposeObject.
     /// </summary>
-    public class BaseViewModel : NotificationObject, IDisposable
+    public class BaseViewModel : NotificationObject, IDisposable, IViewModel
     {
         private ZoneBase _zone;
         private bool _disposed;
@@ -52,6 +53,9 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
         public IViewManagerService ViewManager => ApplicationInstance.Current.Services.TryLocate<IViewManagerService>();
 
         public bool IsDisposed => _disposed;
+
+        /// <summary>The model that holds this one (a component's parent, a window's presenter); null for none.</summary>
+        public virtual BaseViewModel Holder => null;
 
         protected virtual void OnZoneChanging()
         {
