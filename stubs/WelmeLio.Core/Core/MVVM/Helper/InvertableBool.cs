@@ -1,5 +1,5 @@
-// Replacement for the framework's bindable boolean (WelmeLio.Core.Common); called members only.
-namespace WelmeLio.Core.Common
+// Replacement for the framework's bindable boolean (WelmeLio.Core.MVVM.Helper); called members only.
+namespace WelmeLio.Core.MVVM.Helper
 {
     /// <summary>
     /// A boolean that a view can bind either way round: Value, or Inverted for its opposite.
