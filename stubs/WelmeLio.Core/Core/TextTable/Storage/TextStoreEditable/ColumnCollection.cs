@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
@@ -38,6 +39,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         {
             Owner = owner;
         }
+
+        public event ColumnChangeEventHandler ColumnChange;
 
         #region Properties
 
@@ -164,8 +167,10 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         {
             if (_references)
             {
-                _columns.Insert(Math.Max(0, Math.Min(index, _columns.Count)), column);
+                index = Math.Max(0, Math.Min(index, _columns.Count));
+                _columns.Insert(index, column);
                 ChangeCount++;
+                RaiseChange(index == _columns.Count - 1 ? ColumnChangeType.Append : ColumnChangeType.Insert, index);
                 return column;
             }
             if (column.Collection != null && column.Collection != this)
@@ -186,6 +191,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _columns.Insert(index, column);
             ChangeCount++;
             Owner?.OnColumnInserted(index, column);
+            RaiseChange(index == _columns.Count - 1 ? ColumnChangeType.Append : ColumnChangeType.Insert, index);
             return column;
         }
 
@@ -203,6 +209,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _columns.RemoveAt(index);
             ChangeCount++;
             Owner?.OnColumnRemoved(index, column);
+            RaiseChange(ColumnChangeType.Remove, index);
         }
 
         /// <summary>Moves a column of the collection to another index.</summary>
@@ -216,6 +223,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _columns.Insert(index, column);
             ChangeCount++;
             Owner?.OnColumnMoved(from, index, column);
+            RaiseChange(ColumnChangeType.Move, index);
         }
 
         /// <summary>
@@ -250,12 +258,20 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _columns.Clear();
             _columns.AddRange(columns);
             ChangeCount++;
+            RaiseChange(ColumnChangeType.All, -1);
         }
 
         internal void OnColumnPropertyChanged(Column column, string property, object oldValue)
         {
             ChangeCount++;
             Owner?.OnColumnPropertyChanged(column, property, oldValue);
+            RaiseChange(ColumnChangeType.Change, _columns.IndexOf(column));
+        }
+
+        /// <summary>Tells the listeners of a change.</summary>
+        internal void RaiseChange(ColumnChangeType change, int index)
+        {
+            ColumnChange?.Invoke(this, new ColumnChangeEventArgs(change, index));
         }
 
         private static Column MakeCopy(string name, Column template)

@@ -38,6 +38,13 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             set => SetSlot(ResolveSlot(column), value);
         }
 
+        /// <summary>The cell of the table column with the name (empty when there is none).</summary>
+        public string this[string columnName]
+        {
+            get => GetSlot(Table.Columns[columnName]?.Slot ?? -1);
+            set => SetSlot(Table.Columns[columnName]?.Slot ?? -1, value);
+        }
+
         /// <summary>The cell of the table column with the column's ID.</summary>
         public string this[IColumnEx column]
         {
@@ -79,6 +86,12 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
                 values[index] = GetSlot(columns[index].Slot);
             }
             return values;
+        }
+
+        /// <summary>The cell texts in column order.</summary>
+        public string[] GetValues()
+        {
+            return ToArray();
         }
 
         /// <summary>True when every cell is empty.</summary>

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using WelmeLio.Core.Collections.IDCollection;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Shared;
@@ -31,6 +32,10 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             View = view;
             SortRegion = CultureInfo.CurrentCulture;
         }
+
+        public event RowChangeEventHandler RowChange;
+
+        public event RowBlockChangeEventHandler RowBlockChange;
 
         #region Properties
 
@@ -266,7 +271,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
                 Table.OnRowsEntered(rows);
             }
             Table.Record(new ChangeRowsInserted(this, index, rows.Length));
-            Table.NotifyRows(this);
+            RowChange?.Invoke(this, new RowChangeEventArgs(index + rows.Length == _rows.Count ? RowChangeType.Append : RowChangeType.Insert, index, rows.Length));
         }
 
         internal void RemoveRange(int index, int count)
@@ -278,7 +283,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
                 Table.OnRowsLeft(removed);
             }
             Table.Record(new ChangeRowsRemoved(this, index, removed));
-            Table.NotifyRows(this);
+            RowChange?.Invoke(this, new RowChangeEventArgs(_rows.Count == 0 ? RowChangeType.Clear : RowChangeType.Items, index, count));
         }
 
         internal void MoveRange(int from, int count, int to)
@@ -287,7 +292,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _rows.RemoveRange(from, count);
             _rows.InsertRange(to, run);
             Table.Record(new ChangeRowsMoved(this, from, count, to));
-            Table.NotifyRows(this);
+            RowChange?.Invoke(this, new RowChangeEventArgs(RowChangeType.Items, Math.Min(from, to), count));
         }
 
         internal void SetOrder(Row[] order)
@@ -296,13 +301,21 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _rows.Clear();
             _rows.AddRange(order);
             Table.Record(new ChangeRowOrder(this, oldOrder));
-            Table.NotifyRows(this);
+            RowChange?.Invoke(this, new RowChangeEventArgs(RowChangeType.Items, -1, _rows.Count));
         }
 
         /// <summary>
         /// Takes the rows out of this list, run by run from the bottom up, so each recorded
         /// index holds for the undo.
         /// </summary>
+        /// <summary>Appends a loaded block of rows (putting them into the table when needed).</summary>
+        internal void AppendBlock(IList<Row> rows)
+        {
+            int index = _rows.Count;
+            InsertRows(index, rows);
+            RowBlockChange?.Invoke(this, new RowBlockChangeEventArgs(RowBlockChangeType.Append, index, rows.Count));
+        }
+
         internal void DropRows(HashSet<Row> rows)
         {
             int index = _rows.Count - 1;

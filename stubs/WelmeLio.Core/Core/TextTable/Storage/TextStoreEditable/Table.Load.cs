@@ -34,7 +34,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             }
             if (rows.Count > 0)
             {
-                Rows.InsertRows(Rows.Count, rows);
+                Rows.AppendBlock(rows);
             }
         }
     }

@@ -189,31 +189,26 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         internal void OnCellChanged(Row row, int slot, string oldValue)
         {
             Record(new ChangeCell(row, slot, oldValue));
-            NotifyCell(row);
         }
 
         internal void OnColumnInserted(int index, Column column)
         {
             Record(new ChangeColumnInserted(Columns, column));
-            NotifyColumns();
         }
 
         internal void OnColumnRemoved(int index, Column column)
         {
             Record(new ChangeColumnRemoved(Columns, index, column));
-            NotifyColumns();
         }
 
         internal void OnColumnMoved(int from, int to, Column column)
         {
             Record(new ChangeColumnMoved(Columns, column, from));
-            NotifyColumns();
         }
 
         internal void OnColumnPropertyChanged(Column column, string property, object oldValue)
         {
             Record(new ChangeColumnProperty(column, property, oldValue));
-            NotifyColumns();
         }
 
         #endregion
@@ -234,18 +229,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         public ViewTable CreateSimpleView()
         {
             return new ViewTable(this);
-        }
-
-        internal void NotifyRows(RowCollection rows)
-        {
-        }
-
-        internal void NotifyCell(Row row)
-        {
-        }
-
-        internal void NotifyColumns()
-        {
         }
 
         #endregion

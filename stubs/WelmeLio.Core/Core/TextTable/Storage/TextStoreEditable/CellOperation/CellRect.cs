@@ -66,6 +66,11 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
 
         public Cell TopLeft => new Cell(LeftColumn, TopRow);
 
+        public Cell TopLeftCell()
+        {
+            return TopLeft;
+        }
+
         #endregion
 
         #region Methods

@@ -1,5 +1,6 @@
 // Replacement for the framework's text-table store (WelmeLio.Core); called members only.
 using System.Collections.Generic;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces
 {
@@ -8,6 +9,9 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces
     /// </summary>
     public interface IColumnCollection : IEnumerable<Column>
     {
+        /// <summary>Raised after the columns change.</summary>
+        event ColumnChangeEventHandler ColumnChange;
+
         int Count { get; }
 
         Column this[int index] { get; }

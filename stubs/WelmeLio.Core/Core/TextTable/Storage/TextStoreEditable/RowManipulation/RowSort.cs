@@ -9,18 +9,18 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
     /// <summary>
     /// A fixed list of sort keys, first key first.
     /// </summary>
-    public class RowSort : IEnumerable<RowSortItem>
+    public class RowSort : IEnumerable<RowSortProperty>
     {
-        private readonly List<RowSortItem> _items;
+        private readonly List<RowSortProperty> _items;
 
         public RowSort()
         {
-            _items = new List<RowSortItem>();
+            _items = new List<RowSortProperty>();
         }
 
-        public RowSort(IEnumerable<RowSortItem> items)
+        public RowSort(IEnumerable<RowSortProperty> items)
         {
-            _items = new List<RowSortItem>(items);
+            _items = new List<RowSortProperty>(items);
         }
 
         /// <summary>A sort with no keys.</summary>
@@ -28,7 +28,10 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
 
         public int Count => _items.Count;
 
-        public RowSortItem this[int index] => _items[index];
+        public RowSortProperty this[int index] => _items[index];
+
+        /// <summary>The key on the column; null when the column isn't sorted on.</summary>
+        public RowSortProperty this[Column column] => _items.FirstOrDefault(item => item.Column == column);
 
         public bool IsEmpty()
         {
@@ -46,7 +49,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
         /// </summary>
         public static RowSort operator +(RowSort sort, Column column)
         {
-            List<RowSortItem> items = new List<RowSortItem>(sort ?? Empty);
+            List<RowSortProperty> items = new List<RowSortProperty>(sort ?? Empty);
             int index = items.FindIndex(item => item.Column == column);
             if (index >= 0)
             {
@@ -54,7 +57,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             }
             else
             {
-                items.Add(new RowSortItem(column, column.ColumnType, SortDirection.Ascending));
+                items.Add(new RowSortProperty(column, column.ColumnType, SortDirection.Ascending));
             }
             return new RowSort(items);
         }
@@ -68,7 +71,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             {
                 return new RowSort(new[] { Flip(sort[0]) });
             }
-            return new RowSort(new[] { new RowSortItem(column, column.ColumnType, SortDirection.Ascending) });
+            return new RowSort(new[] { new RowSortProperty(column, column.ColumnType, SortDirection.Ascending) });
         }
 
         public bool Contains(Column column)
@@ -76,7 +79,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             return _items.Any(item => item.Column == column);
         }
 
-        public IEnumerator<RowSortItem> GetEnumerator()
+        public IEnumerator<RowSortProperty> GetEnumerator()
         {
             return _items.GetEnumerator();
         }
@@ -86,9 +89,9 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             return GetEnumerator();
         }
 
-        private static RowSortItem Flip(RowSortItem item)
+        private static RowSortProperty Flip(RowSortProperty item)
         {
-            return new RowSortItem(item.Column, item.SortType,
+            return new RowSortProperty(item.Column, item.SortType,
                 item.Direction == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending);
         }
     }

@@ -13,13 +13,13 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
     /// </summary>
     internal class RowSortComparer : IComparer<Row>
     {
-        private readonly RowSortItem[] _items;
+        private readonly RowSortProperty[] _items;
         private readonly CultureInfo _culture;
         private readonly CompareOptions _options;
 
         public RowSortComparer(RowSort sort, CultureInfo culture, bool matchCase, bool ignoreSymbols)
         {
-            _items = new List<RowSortItem>(sort).ToArray();
+            _items = new List<RowSortProperty>(sort).ToArray();
             _culture = culture ?? CultureInfo.CurrentCulture;
             _options = CompareOptions.None;
             if (!matchCase) { _options |= CompareOptions.IgnoreCase; }
@@ -28,7 +28,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
 
         public int Compare(Row x, Row y)
         {
-            foreach (RowSortItem item in _items)
+            foreach (RowSortProperty item in _items)
             {
                 int result = CompareText(item.SortType, x[item.Column], y[item.Column]);
                 if (result != 0)

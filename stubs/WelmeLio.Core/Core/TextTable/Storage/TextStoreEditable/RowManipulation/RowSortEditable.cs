@@ -9,19 +9,19 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
     /// <summary>
     /// A sort definition being built: its keys plus the culture and compare options to sort with.
     /// </summary>
-    public class RowSortEditable : IEnumerable<RowSortItem>
+    public class RowSortEditable : IEnumerable<RowSortProperty>
     {
-        private readonly List<RowSortItem> _items;
+        private readonly List<RowSortProperty> _items;
 
         public RowSortEditable(RowSort sort)
         {
-            _items = new List<RowSortItem>(sort ?? RowSort.Empty);
+            _items = new List<RowSortProperty>(sort ?? RowSort.Empty);
             SortRegion = CultureInfo.CurrentCulture;
         }
 
         public int Count => _items.Count;
 
-        public RowSortItem this[int index] => _items[index];
+        public RowSortProperty this[int index] => _items[index];
 
         public CultureInfo SortRegion { get; set; }
 
@@ -55,7 +55,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
         public void AddBottom(Column column, TextType sortType, SortDirection direction)
         {
             _items.RemoveAll(item => item.Column == column);
-            _items.Add(new RowSortItem(column, sortType, direction));
+            _items.Add(new RowSortProperty(column, sortType, direction));
         }
 
         public void Clear()
@@ -63,7 +63,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             _items.Clear();
         }
 
-        public IEnumerator<RowSortItem> GetEnumerator()
+        public IEnumerator<RowSortProperty> GetEnumerator()
         {
             return _items.GetEnumerator();
         }

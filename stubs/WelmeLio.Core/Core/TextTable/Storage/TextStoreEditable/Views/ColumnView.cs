@@ -18,6 +18,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
 
         public Column Column { get; }
 
+        public uint ID => Column.ID;
+
         public string Name => Column.Name;
 
         public string DisplayName() => Column.DisplayName();

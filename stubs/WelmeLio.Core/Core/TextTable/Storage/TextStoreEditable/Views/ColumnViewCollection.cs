@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
 {
@@ -25,6 +26,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         internal ColumnViewCollection(Table table)
         {
             _table = table;
+            _table.Columns.ColumnChange += TableColumns_ColumnChange;
         }
 
         #region Properties
@@ -162,6 +164,21 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         {
             if (reordered) { _followsTable = false; }
             ChangeCount++;
+            if (_shown != null) { _ = Shown; }
+        }
+
+        /// <summary>Stops following the table's columns.</summary>
+        internal void Detach()
+        {
+            _table.Columns.ColumnChange -= TableColumns_ColumnChange;
+        }
+
+        private void TableColumns_ColumnChange(Interfaces.IColumnCollection sender, ColumnChangeEventArgs args)
+        {
+            if (_shown != null)
+            {
+                _ = Shown;
+            }
         }
 
         #endregion
@@ -180,8 +197,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
                 }
                 if (_shownChangeCount != ChangeCount)
                 {
-                    _shown.Reset(_items.Where(item => item.Visible).Select(item => item.Column));
                     _shownChangeCount = ChangeCount;
+                    _shown.Reset(_items.Where(item => item.Visible).Select(item => item.Column));
                 }
                 return _shown;
             }

@@ -123,6 +123,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         public virtual void Dispose()
         {
             Source.Detach(this);
+            ViewColumns.Detach();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             Row[] rows = store.Take(take).Where(row => row != null).ToArray();
             if (rows.Length > 0)
             {
-                _rows.InsertRows(_rows.Count, rows);
+                _rows.AppendBlock(rows);
             }
         }
 

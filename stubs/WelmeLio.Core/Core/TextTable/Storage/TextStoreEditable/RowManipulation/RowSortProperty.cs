@@ -6,9 +6,9 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
     /// <summary>
     /// One key of a row sort: the column, the type its text is compared as, and the direction.
     /// </summary>
-    public class RowSortItem
+    public class RowSortProperty
     {
-        public RowSortItem(Column column, TextType sortType, SortDirection direction)
+        public RowSortProperty(Column column, TextType sortType, SortDirection direction)
         {
             Column = column;
             SortType = sortType;
