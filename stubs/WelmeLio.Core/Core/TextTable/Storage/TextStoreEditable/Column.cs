@@ -89,9 +89,10 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         /// <summary>
         /// Moves the column to another place in its table.
         /// </summary>
-        public void MoveItemTo(int index)
+        /// <summary>Moves the column to another place in its table; false when it stays where it is.</summary>
+        public bool MoveItemTo(int index)
         {
-            Collection?.Move(this, index);
+            return Collection != null && Collection.Move(this, index);
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         private uint _nextID = 1;
         private int _editDepth;
         private readonly bool _references;
+        private bool _holdEvents;
 
         public ColumnCollection()
         {
@@ -56,6 +57,18 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             {
                 return _columns.FirstOrDefault(column => string.Equals(column.Name, name, StringComparison.Ordinal)) ??
                        _columns.FirstOrDefault(column => string.Equals(column.Name, name, StringComparison.OrdinalIgnoreCase));
+            }
+        }
+
+        /// <summary>While set, no change events are raised; clearing it raises one for all.</summary>
+        public bool HoldEvents
+        {
+            get => _holdEvents;
+            set
+            {
+                if (_holdEvents == value) { return; }
+                _holdEvents = value;
+                if (!value) { RaiseChange(ColumnChangeType.All, -1); }
             }
         }
 
@@ -163,6 +176,12 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return index >= 0 ? _columns[index] : Add(name, null);
         }
 
+        /// <summary>Inserts a new column with the name and type at the index.</summary>
+        public Column Insert(int index, string name, TextType columnType)
+        {
+            return Insert(index, new Column(name, columnType));
+        }
+
         public Column Insert(int index, Column column)
         {
             if (_references)
@@ -212,18 +231,19 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             RaiseChange(ColumnChangeType.Remove, index);
         }
 
-        /// <summary>Moves a column of the collection to another index.</summary>
-        public void Move(Column column, int index)
+        /// <summary>Moves a column of the collection to another index; false when it doesn't move.</summary>
+        public bool Move(Column column, int index)
         {
             int from = _columns.IndexOf(column);
-            if (from < 0) { return; }
+            if (from < 0) { return false; }
             index = Math.Max(0, Math.Min(index, _columns.Count - 1));
-            if (from == index) { return; }
+            if (from == index) { return false; }
             _columns.RemoveAt(from);
             _columns.Insert(index, column);
             ChangeCount++;
             Owner?.OnColumnMoved(from, index, column);
             RaiseChange(ColumnChangeType.Move, index);
+            return true;
         }
 
         /// <summary>
@@ -271,6 +291,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         /// <summary>Tells the listeners of a change.</summary>
         internal void RaiseChange(ColumnChangeType change, int index)
         {
+            if (_holdEvents) { return; }
             ColumnChange?.Invoke(this, new ColumnChangeEventArgs(change, index));
         }
 

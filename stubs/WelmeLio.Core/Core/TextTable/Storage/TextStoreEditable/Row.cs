@@ -88,6 +88,15 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return values;
         }
 
+        /// <summary>Empties the row's cells of the columns (also of columns taken out of the table).</summary>
+        public void RemoveCells(IEnumerable<Column> columns)
+        {
+            foreach (Column column in columns)
+            {
+                SetSlot(ResolveSlot(column), string.Empty);
+            }
+        }
+
         /// <summary>The cell texts in column order.</summary>
         public string[] GetValues()
         {

@@ -151,6 +151,30 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             }
         }
 
+        /// <summary>
+        /// Makes the columns match the given ones by place: names taken over, columns added or
+        /// deleted so that the counts agree.
+        /// </summary>
+        public void ColumnsSetFrom(IEnumerable<Storage.Shared.Storage.DataColumn> columns)
+        {
+            Storage.Shared.Storage.DataColumn[] source = columns.ToArray();
+            for (int index = 0; index < source.Length; index++)
+            {
+                if (index < Columns.Count)
+                {
+                    Columns[index].Name = source[index].Name;
+                }
+                else
+                {
+                    Columns.Add(source[index].Name, null);
+                }
+            }
+            while (Columns.Count > source.Length)
+            {
+                Columns.RemoveAt(Columns.Count - 1);
+            }
+        }
+
         internal int AllocateSlot()
         {
             return _nextSlot++;

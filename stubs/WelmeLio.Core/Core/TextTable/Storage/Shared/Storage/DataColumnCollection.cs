@@ -27,6 +27,12 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
         }
 
         /// <summary>Adds a copy of the column with a new ID.</summary>
+        /// <summary>The column with the name (ignoring case), added when there is none.</summary>
+        public TColumn AddIfMissing(String name)
+        {
+            return FindName(name) ?? Add(name, null);
+        }
+
         public TColumn AddNewCopy(DataColumn source)
         {
             TColumn column = CopyOf(source);
@@ -46,6 +52,11 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
         public TColumn FindID(UInt32 id)
         {
             return _columns.Find(c => c.ID == id);
+        }
+
+        public Boolean ContainsID(UInt32 id)
+        {
+            return _columns.Exists(c => c.ID == id);
         }
 
         public TColumn FindName(String name)
