@@ -1,6 +1,7 @@
 using System;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
+using UpdateResult = WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant.UpdateState;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Model;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 
@@ -33,7 +34,7 @@ namespace DataStream.WPFGUI.Services
         public bool HaveUpdate()
         {
             return _updateState.ProcessState == UpdateProcessState.Complete &&
-                   (_updateState.UpdateState == UpdateState.Available || _updateState.UpdateState == UpdateState.Downloaded);
+                   (_updateState.UpdateState == UpdateResult.Available || _updateState.UpdateState == UpdateResult.Downloaded);
         }
 
         public void PauseUpdate()
@@ -56,7 +57,7 @@ namespace DataStream.WPFGUI.Services
             _updateState = new UpdateShareStateModel
             {
                 ProcessState = UpdateProcessState.Complete,
-                UpdateState = UpdateState.Current,
+                UpdateState = UpdateResult.Current,
             };
             _lastStateChange = DateTime.Now;
         }

@@ -1,7 +1,7 @@
 using DataApp.Shared.WPFGUI.Services;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.WPFGUI.Visuals.Constant;
+using WelmeLio.Core.WPFGUI.Theming.Constant;
 
 namespace DataStream.WPFGUI.Services
 {

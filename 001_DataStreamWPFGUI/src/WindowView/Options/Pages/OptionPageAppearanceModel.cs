@@ -1,6 +1,6 @@
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
 using WelmeLio.Core.Text.Common;
-using WelmeLio.Core.WPFGUI.Visuals.Constant;
+using WelmeLio.Core.WPFGUI.Theming.Constant;
 using WelmeLio.Core.WPFGUI.Visuals.Applicator.Model;
 using WelmeLio.Core.WPFGUI.Visuals.Applicator;
 using System.Collections.Generic;

@@ -1,0 +1,33 @@
+// Replacement for the framework's update-check service contract (WelmeLio.ApplicationCore.WPF); called members only.
+using System;
+using WelmeLio.ApplicationCore.WPF.UpdateManagment.Model;
+
+namespace WelmeLio.ApplicationCore.WPF.Interfaces
+{
+    /// <summary>
+    /// Checks for a newer version of the program and reports the state of the last check.
+    /// </summary>
+    public interface IAppUpdateService
+    {
+        /// <summary>The state of the last check.</summary>
+        UpdateShareStateModel UpdateState { get; }
+
+        /// <summary>When the state last changed, so pollers can tell a new state.</summary>
+        DateTime LastStateChange { get; }
+
+        /// <summary>Install a downloaded update when the program closes.</summary>
+        bool InstallOnClose { get; set; }
+
+        bool ShouldShowUpdate();
+
+        bool HaveUpdate();
+
+        void PauseUpdate();
+
+        void ResetUpdates();
+
+        void StartCheck(bool showResult);
+
+        void ShowDialog();
+    }
+}

@@ -1,0 +1,13 @@
+// Replacement for the framework's update-check results (WelmeLio.ApplicationCore.WPF); called members only.
+namespace WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant
+{
+    /// <summary>What a completed update check found.</summary>
+    public enum UpdateState
+    {
+        Invalid,
+        Current,
+        Skipped,
+        Available,
+        Downloaded,
+    }
+}
