@@ -29,7 +29,10 @@ namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
 
         public virtual Boolean SupportPreview => true;
 
-        public virtual Boolean SupportGroups => true;
+        /// <summary>Rows are split over one output per group (see DataCleanExecutor.GroupName).</summary>
+        public Boolean SplitGroups { get; set; }
+
+        public virtual Boolean SupportGroups => SplitGroups;
 
         public ITargetContainerDescriptor Container { get; }
 

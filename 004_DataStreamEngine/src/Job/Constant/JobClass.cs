@@ -1,0 +1,21 @@
+namespace DataStream.Engine.Job.Constant
+{
+    /// <summary>The kinds of rule a Job holds (singular) and their lists (plural).</summary>
+    public enum JobClass
+    {
+        Undefined,
+        None,
+        Source,
+        SourceFormat,
+        Output,
+        OutputFormat,
+        OutputLogger,
+        Cleaner,
+        Sources,
+        SourceFormats,
+        Outputs,
+        OutputFormats,
+        OutputLoggers,
+        Cleaners
+    }
+}

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using DataStream.Engine.Job.CleanerManagement;
+using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Interface;
+using DataStream.Engine.Job.Rules;
+using DataStream.Engine.Job.Rules.OutputContainer.Shared;
+using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+using DataStream.Engine.Job.Rules.OutputLogger.Shared;
+using DataStream.Engine.Job.Rules.SourceContainer.Shared;
+using DataStream.Engine.Job.Rules.SourceProfile.Shared;
+
+namespace DataStream.Engine.Job
+{
+    /// <summary>
+    /// A Job: its variables and its rules (source containers and profiles, Cleaners, output
+    /// containers, formats and loggers). Saved as a ".datajob" file: JSON, each rule tagged by
+    /// its "$rule" code; the command line and the GUI read and write the same file.
+    /// </summary>
+    public class JobRules
+    {
+        public const String FILE_EXTENSION = ".datajob";
+
+        internal static readonly JsonSerializerOptions SerializerOptions = new JsonSerializerOptions
+        {
+            WriteIndented = true,
+            DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull,
+            Converters = { new JsonStringEnumConverter() }
+        };
+
+        /// <summary>The file's content.</summary>
+        private sealed class JobDocument
+        {
+            public String Name { get; set; }
+            public List<JobVariable> Variables { get; set; } = new List<JobVariable>();
+            public List<RuleSource_Base> SourceContainers { get; set; } = new List<RuleSource_Base>();
+            public List<RuleProfile_Base> SourceProfiles { get; set; } = new List<RuleProfile_Base>();
+            public List<CleanerReference> CleanerReferences { get; set; } = new List<CleanerReference>();
+            public List<RuleOutput_Base> OutputContainers { get; set; } = new List<RuleOutput_Base>();
+            public List<RuleFormat_Base> OutputFormats { get; set; } = new List<RuleFormat_Base>();
+            public List<RuleLogger_Base> OutputLoggers { get; set; } = new List<RuleLogger_Base>();
+        }
+
+        private String _fullPath;
+        private Int32 _changeCount;
+
+        public JobRules()
+        {
+            SourceContainers = new JobRuleContainer<RuleSource_Base>(JobClass.Sources);
+            SourceProfiles = new JobRuleContainer<RuleProfile_Base>(JobClass.SourceFormats);
+            CleanerReferences = new JobRuleContainer<CleanerReference>(JobClass.Cleaners);
+            OutputContainers = new JobRuleContainer<RuleOutput_Base>(JobClass.Outputs);
+            OutputFormats = new JobRuleContainer<RuleFormat_Base>(JobClass.OutputFormats);
+            OutputLoggers = new JobRuleContainer<RuleLogger_Base>(JobClass.OutputLoggers);
+        }
+
+        public String Name { get; set; }
+
+        public List<JobVariable> Variables { get; } = new List<JobVariable>();
+
+        public JobRuleContainer<RuleSource_Base> SourceContainers { get; }
+
+        public JobRuleContainer<RuleProfile_Base> SourceProfiles { get; }
+
+        public JobRuleContainer<CleanerReference> CleanerReferences { get; }
+
+        public JobRuleContainer<RuleOutput_Base> OutputContainers { get; }
+
+        public JobRuleContainer<RuleFormat_Base> OutputFormats { get; }
+
+        public JobRuleContainer<RuleLogger_Base> OutputLoggers { get; }
+
+        /// <summary>The file name (without its directory) the Job was read from or saved to; null for a new Job.</summary>
+        public String FileName => _fullPath == null ? null : Path.GetFileName(_fullPath);
+
+        /// <summary>The directory of the Job's file.</summary>
+        public String FilePath => _fullPath == null ? null : Path.GetDirectoryName(_fullPath);
+
+        public String FullPath => _fullPath;
+
+        public Boolean UndoEnabled { get; set; }
+
+        /// <summary>A Quick Job keeps one rule of each kind and is not saved as a file.</summary>
+        public Boolean QuickMode { get; set; }
+
+        public Boolean HasChanged => _changeCount > 0;
+
+        public Boolean CanAutoSave => _fullPath != null && !QuickMode;
+
+        public static JobRules CreateNew(Boolean undoEnabled)
+        {
+            return new JobRules { UndoEnabled = undoEnabled };
+        }
+
+        public static JobRules FromFile(String fileName)
+        {
+            JobRules jobRules = FromJson(File.ReadAllText(fileName));
+            jobRules._fullPath = Path.GetFullPath(fileName);
+            jobRules.Name ??= Path.GetFileNameWithoutExtension(fileName);
+            return jobRules;
+        }
+
+        public static JobRules FromJson(String json)
+        {
+            JobDocument document = JsonSerializer.Deserialize<JobDocument>(json, SerializerOptions) ?? new JobDocument();
+            JobRules jobRules = new JobRules { Name = document.Name };
+            jobRules.Variables.AddRange(document.Variables ?? new List<JobVariable>());
+            Load(jobRules.SourceContainers, document.SourceContainers);
+            Load(jobRules.SourceProfiles, document.SourceProfiles);
+            Load(jobRules.CleanerReferences, document.CleanerReferences);
+            Load(jobRules.OutputContainers, document.OutputContainers);
+            Load(jobRules.OutputFormats, document.OutputFormats);
+            Load(jobRules.OutputLoggers, document.OutputLoggers);
+            return jobRules;
+        }
+
+        public String ToJson()
+        {
+            JobDocument document = new JobDocument
+            {
+                Name = Name,
+                Variables = Variables.ToList(),
+                SourceContainers = SourceContainers.ToList(),
+                SourceProfiles = SourceProfiles.ToList(),
+                CleanerReferences = CleanerReferences.ToList(),
+                OutputContainers = OutputContainers.ToList(),
+                OutputFormats = OutputFormats.ToList(),
+                OutputLoggers = OutputLoggers.ToList()
+            };
+            return JsonSerializer.Serialize(document, SerializerOptions);
+        }
+
+        public void Save()
+        {
+            SaveAs(_fullPath);
+        }
+
+        public void SaveAs(String fileName)
+        {
+            File.WriteAllText(fileName, ToJson());
+            _fullPath = Path.GetFullPath(fileName);
+            _changeCount = 0;
+        }
+
+        /// <summary>Records a change made to the Job (by an editor).</summary>
+        public void MarkChanged()
+        {
+            _changeCount++;
+        }
+
+        public JobExecutor CreateExecutor()
+        {
+            return new JobExecutor(this);
+        }
+
+        /// <summary>The rule list of a kind of rule.</summary>
+        public IJobRuleContainer GetJobClassContainer(JobClass jobClass)
+        {
+            switch (jobClass)
+            {
+                case JobClass.Source:
+                case JobClass.Sources:
+                    return SourceContainers;
+                case JobClass.SourceFormat:
+                case JobClass.SourceFormats:
+                    return SourceProfiles;
+                case JobClass.Cleaner:
+                case JobClass.Cleaners:
+                    return CleanerReferences;
+                case JobClass.Output:
+                case JobClass.Outputs:
+                    return OutputContainers;
+                case JobClass.OutputFormat:
+                case JobClass.OutputFormats:
+                    return OutputFormats;
+                case JobClass.OutputLogger:
+                case JobClass.OutputLoggers:
+                    return OutputLoggers;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>Links each profile and format that has no (or a missing) container to the first container of its side.</summary>
+        public void MakeAutomaticLinks()
+        {
+            foreach (RuleProfile_Base profile in SourceProfiles.Where(p => SourceContainers.Find(p.ContainerID) == null))
+            {
+                profile.ContainerID = SourceContainers.FirstOrDefault()?.ID;
+            }
+            foreach (RuleFormat_Base format in OutputFormats.Where(f => OutputContainers.Find(f.ContainerID) == null))
+            {
+                format.ContainerID = OutputContainers.FirstOrDefault()?.ID;
+            }
+        }
+
+        private static void Load<TRule>(JobRuleContainer<TRule> container, List<TRule> rules) where TRule : JobRule_Base
+        {
+            foreach (TRule rule in rules ?? new List<TRule>())
+            {
+                container.Add(rule);
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Interface;
+
+namespace DataStream.Engine.Job.Rules
+{
+    /// <summary>
+    /// What every rule of a Job shares: its ID (other rules link to it by ID), its position in
+    /// its list, and whether it takes part when the Job runs.
+    /// </summary>
+    public abstract class JobRule_Base : IJobRule, INotifyPropertyChanged
+    {
+        private Boolean _enabled = true;
+
+        public Guid? ID { get; set; } = Guid.NewGuid();
+
+        [JsonIgnore]
+        public Int32 Index { get; internal set; }
+
+        public Boolean Enabled
+        {
+            get => _enabled;
+            set => SetProperty(ref _enabled, value);
+        }
+
+        [JsonIgnore]
+        public abstract JobClass JobClass { get; }
+
+        /// <summary>Enabled and complete enough to run.</summary>
+        [JsonIgnore]
+        public Boolean IsExecutable => Enabled && CanExecute();
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>Whether the rule's settings are complete enough to run.</summary>
+        public virtual Boolean CanExecute()
+        {
+            return true;
+        }
+
+        /// <summary>A copy with the same settings and ID.</summary>
+        public JobRule_Base Clone()
+        {
+            return (JobRule_Base)JsonSerializer.Deserialize(JsonSerializer.Serialize(this, GetType(), JobRules.SerializerOptions), GetType(), JobRules.SerializerOptions);
+        }
+
+        protected Boolean SetProperty<T>(ref T field, T value, [CallerMemberName] String propertyName = null)
+        {
+            if (Equals(field, value))
+            {
+                return false;
+            }
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            return true;
+        }
+    }
+}

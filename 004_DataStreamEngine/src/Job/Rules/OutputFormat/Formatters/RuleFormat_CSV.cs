@@ -1,0 +1,54 @@
+using System;
+using DataApp.Shared.Engine.Exchange.Target.Descriptor;
+using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
+using DataApp.Shared.Engine.Exchange.Target.Interface;
+using DataStream.Engine.Job.Rules.Model;
+using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+using WelmeLio.Core.TextTable.Shared;
+
+namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
+{
+    /// <summary>Writes delimited text (CSV by default: double quotes, comma).</summary>
+    public class RuleFormat_CSV : RuleFormat_Base
+    {
+        public TextFileOutput TextFile { get; set; } = new TextFileOutput();
+
+        public String FieldOpen { get; set; } = "\"";
+
+        public String FieldClose { get; set; } = "\"";
+
+        public String FieldSeparate { get; set; } = ",";
+
+        public String EscapeCharacter { get; set; } = String.Empty;
+
+        public Boolean AlwaysSurround { get; set; }
+
+        public Boolean KeepSkippedLines { get; set; }
+
+        public override String FileExtension => "csv";
+
+        public override ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name)
+        {
+            CSVTargetInstanceDescriptor profile = new CSVTargetInstanceDescriptor
+            {
+                ProfileID = ID,
+                UseSourceEncoding = TextFile.UseSourceEncoding,
+                Encoding = TextFile.Encoding,
+                EncodingSpecific = TextFile.EncodingSpecific,
+                LineSeperator = TextFile.LineSeperator,
+                CellSeperator = TextFile.CellSeperator,
+                AppendExtraLine = TextFile.AppendExtraLine,
+                AlwaysSurround = AlwaysSurround,
+                KeepSkippedLines = KeepSkippedLines,
+                Tokens = new DelimeterSet
+                {
+                    FieldOpenString = FieldOpen,
+                    FieldCloseString = FieldClose,
+                    FieldSeparateString = FieldSeparate,
+                    EscapeCharacterString = EscapeCharacter
+                }
+            };
+            return new CSVTargetDescriptor(container, profile, location, name) { SplitGroups = SplitFile };
+        }
+    }
+}

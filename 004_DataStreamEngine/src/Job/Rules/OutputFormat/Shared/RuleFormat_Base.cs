@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.Exchange.Target.Interface;
+using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
+
+namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
+{
+    /// <summary>
+    /// How a Job writes each source to one output container (ContainerID): one output per
+    /// source, named as the source with the format's extension, logged by LoggerID (if any);
+    /// with SplitFile the rows are split over one output per group.
+    /// </summary>
+    [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
+    [JsonDerivedType(typeof(RuleFormat_CSV), "csv")]
+    public abstract class RuleFormat_Base : JobRule_Base
+    {
+        private Guid? _containerID;
+        private Guid? _loggerID;
+        private Boolean _splitFile;
+        private Guid? _splitRowSelectorID;
+
+        public override JobClass JobClass => JobClass.OutputFormat;
+
+        public Guid? ContainerID
+        {
+            get => _containerID;
+            set => SetProperty(ref _containerID, value);
+        }
+
+        public Guid? LoggerID
+        {
+            get => _loggerID;
+            set => SetProperty(ref _loggerID, value);
+        }
+
+        public Boolean SplitFile
+        {
+            get => _splitFile;
+            set => SetProperty(ref _splitFile, value);
+        }
+
+        public Guid? SplitRowSelectorID
+        {
+            get => _splitRowSelectorID;
+            set => SetProperty(ref _splitRowSelectorID, value);
+        }
+
+        /// <summary>The extension of the outputs, without the dot.</summary>
+        [JsonIgnore]
+        public abstract String FileExtension { get; }
+
+        /// <summary>The output name for a source item.</summary>
+        public virtual String TargetName(ProcessorContext context, String sourceName)
+        {
+            return Path.GetFileNameWithoutExtension(sourceName) + "." + FileExtension;
+        }
+
+        public abstract ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name);
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.Exchange.Source.Interface;
+using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Rules.SourceContainer.Containers;
+using DataStream.Engine.Job.Rules.SourceProfile.Shared;
+
+namespace DataStream.Engine.Job.Rules.SourceContainer.Shared
+{
+    /// <summary>Where a Job reads from; its profiles say how each item is read.</summary>
+    [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
+    [JsonDerivedType(typeof(RuleSource_Directory), "directory")]
+    public abstract class RuleSource_Base : JobRule_Base
+    {
+        public override JobClass JobClass => JobClass.Source;
+
+        /// <summary>The items of this container that the profile reads, as source descriptors.</summary>
+        public abstract IEnumerable<ISourceDescriptor> ResolveSources(ProcessorContext context, RuleProfile_Base profile);
+    }
+}
