@@ -11,9 +11,7 @@ using WelmeLio.ApplicationCore.WPF;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.Services;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.MVVM.Constants;
 using WelmeLio.Core.MVVM.EntityRelationship.Service;
-using WelmeLio.Core.WPFGUI.Theming.EntityRelationship.Services;
 
 namespace DataEdit.Extensions.WPFGUI
 {

@@ -15,7 +15,7 @@ using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.ApplicationCore.Boot.Local;
 using WelmeLio.ApplicationCore.Boot.Product.Licensing.Constants;
 using WelmeLio.ApplicationCore.Boot.Services;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Components;
 using WelmeLio.Core.Architecture.Logging.Direct;

@@ -6,7 +6,7 @@ namespace DataEdit.Extensions.WPFGUI.Contract;
 /// <summary>
 /// Application resources and settings
 /// </summary>
-public interface IDataEditResourceService : WelmeLio.Core.Architecture.Interface.IService
+public interface IDataEditResourceService : WelmeLio.ApplicationCore.Boot.Interfaces.IService
 {
     /// <summary>
     /// Gets the background processor.

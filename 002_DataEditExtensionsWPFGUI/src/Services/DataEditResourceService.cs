@@ -9,7 +9,7 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 
 namespace DataEdit.Extensions.WPFGUI.Services
 {
-    public class DataEditResourceService : IDataEditResourceService
+    public class DataEditResourceService : IDataEditResourceService, IScopeApplication
     {
         private DataProfileCollection _dataProfiles;
         private Background _backgroundProcessor;

@@ -1,4 +1,4 @@
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using System;
 

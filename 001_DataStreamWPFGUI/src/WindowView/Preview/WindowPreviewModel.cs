@@ -24,7 +24,7 @@ using DataStream.WPFGUI.WindowView.Preview.Model;
 using DataStream.WPFGUI.WindowView.Preview.Parameters;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Collections.Interfaces;
 using WelmeLio.Core.MVVM.Extensions;

@@ -2,7 +2,7 @@ namespace DataStream.WPFGUI.WindowViewModel.Preview
 {
     using ICSharpCode.AvalonEdit.Document;
     using WelmeLio.ApplicationCore.WPF.ViewModel;
-    using WelmeLio.Core.Architecture.Background;
+    using static WelmeLio.Core.Architecture.Background;
     using WelmeLio.Core.Architecture.Interface;
     using WelmeLio.Core.MVVM.Extensions;
     using WelmeLio.Core.MVVM.Helper;

@@ -10,7 +10,7 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Windows.API.API;
+using DataEdit.Extensions.WPFGUI.InterOp;
 
 namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
 {
@@ -223,7 +223,7 @@ namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
                     // Tells the shell that associations changed so that Explorer refreshes its
                     // icons. A failure here is ignored because the registry writes are already
                     // done.
-                    Shell32.SHChangeNotify(SHCNE.SHCNE_ASSOCCHANGED, SHCNF.SHCNF_FLUSH,
+                    Shell.SHChangeNotify(Shell.SHCNE_ASSOCCHANGED, Shell.SHCNF_FLUSH,
                         System.IntPtr.Zero, System.IntPtr.Zero);
                 }
                 catch (System.Exception)

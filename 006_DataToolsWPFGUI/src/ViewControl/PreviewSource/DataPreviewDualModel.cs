@@ -9,7 +9,7 @@ using DataTools.WPFGUI.ViewControl.PreviewSource.Model;
 
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 
 using WelmeLio.Core.WPFGUI.FontManagment.Model;
 using WelmeLio.Core.WPFGUI.EntityRelationship.Helper;

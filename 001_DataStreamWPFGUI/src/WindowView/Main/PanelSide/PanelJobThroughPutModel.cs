@@ -10,7 +10,7 @@ using DataStream.WPFGUI.WindowView.Main.Interface;
 using DataStream.WPFGUI.WindowView.Preview.Model;
 using DataStream.WPFGUIShared.ViewSetting.ViewSetting.Interface;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Comparison.Interface;

@@ -9,7 +9,7 @@ using DataStream.WPFGUI.Shared;
 using DataStream.WPFGUI.WindowViewModel.Main.Interface;
 using DataStream.WPFGUI.WindowViewModel.Preview.Model;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;

@@ -17,7 +17,7 @@ using DataTools.WPFGUI.ViewControl.PreviewSource;
 using DataTools.WPFGUI.ViewControl.PreviewVirtual;
 using DataTools.WPFGUI.ViewControl.TextFileInput;
 using DataTools.WPFGUI.ViewControl.TextFileOutput;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;

@@ -4,7 +4,7 @@ using DataStream.Engine.Job.Rules.OutputContainer.Shared;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using Fluent;
 using WelmeLio.Core.Architecture.AsyncWorker;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Data.Model.Schema;

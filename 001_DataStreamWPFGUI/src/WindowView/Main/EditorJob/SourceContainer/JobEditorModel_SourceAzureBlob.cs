@@ -2,7 +2,7 @@ using Azure.Storage.Blobs;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages;
 using WelmeLio.Core.Architecture.AsyncWorker;
-using WelmeLio.Core.Architecture.Background;
+using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
