@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Helper;
 using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
 
@@ -26,6 +27,16 @@ namespace DataApp.Shared.WPFGUI.Helper
             {
                 yield return new ListEntry<EncodingSupported>("Specific Code Page", EncodingSupported.Custom);
             }
+        }
+
+        /// <summary>
+        /// The line breaks to choose from.
+        /// </summary>
+        public static IEnumerable<ListEntry<LineBreak.Format>> GetLineSeperators()
+        {
+            yield return new ListEntry<LineBreak.Format>("Carriage Return/New Line", LineBreak.Format.CRLF);
+            yield return new ListEntry<LineBreak.Format>("New Line", LineBreak.Format.LF);
+            yield return new ListEntry<LineBreak.Format>("Carriage Return", LineBreak.Format.CR);
         }
     }
 }
