@@ -21,6 +21,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         private int _editDepth;
         private readonly bool _references;
         private bool _holdEvents;
+        private readonly Dictionary<uint, Column> _byID = new Dictionary<uint, Column>();
+        private int _byIDChangeCount = -1;
 
         public ColumnCollection()
         {
@@ -91,12 +93,22 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
 
         public Column FindID(uint id)
         {
-            return _columns.FirstOrDefault(column => column.ID == id);
+            if (_byIDChangeCount != ChangeCount || _byID.Count != _columns.Count)
+            {
+                _byID.Clear();
+                foreach (Column column in _columns)
+                {
+                    _byID[column.ID] = column;
+                }
+                _byIDChangeCount = ChangeCount;
+            }
+            return _byID.TryGetValue(id, out Column found) ? found : null;
         }
 
         public int FindIDIndex(uint id)
         {
-            return _columns.FindIndex(column => column.ID == id);
+            Column column = FindID(id);
+            return column == null ? -1 : _columns.IndexOf(column);
         }
 
         public int FindByName(string name)
