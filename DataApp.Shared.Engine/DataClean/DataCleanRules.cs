@@ -41,8 +41,10 @@ namespace DataApp.Shared.Engine.DataClean
         [JsonIgnore]
         public Int32 ChangeCount => _changeCount;
 
-        [JsonIgnore]
-        public Boolean HasChanged => _changeCount > 0;
+        public Boolean HasChanged()
+        {
+            return _changeCount > 0;
+        }
 
         [JsonIgnore]
         public Boolean CanAutoSave => FileName != null;
