@@ -39,6 +39,22 @@ namespace DataStream.Tests
                 + " \"OutputFormats\": [ { \"$rule\": \"csv\", \"ContainerID\": \"22222222-2222-2222-2222-222222222222\" } ] }";
         }
 
+        /// <summary>A Job of one source container and profile to one output container and format; each is the rule's JSON members.</summary>
+        public static String Job(String sourceContainer, String sourceProfile, String outputContainer, String outputFormat, String outputLoggers = "")
+        {
+            return "{ \"SourceContainers\": [ { \"ID\": \"11111111-1111-1111-1111-111111111111\", " + sourceContainer + " } ],"
+                + " \"SourceProfiles\": [ { \"ContainerID\": \"11111111-1111-1111-1111-111111111111\", " + sourceProfile + " } ],"
+                + " \"OutputContainers\": [ { \"ID\": \"22222222-2222-2222-2222-222222222222\", " + outputContainer + " } ],"
+                + " \"OutputFormats\": [ { \"ContainerID\": \"22222222-2222-2222-2222-222222222222\", " + outputFormat + " } ],"
+                + " \"OutputLoggers\": [" + outputLoggers + "] }";
+        }
+
+        /// <summary>The JSON members of a directory container rule.</summary>
+        public static String DirectoryRule(String directory)
+        {
+            return "\"$rule\": \"directory\", \"DirectoryPath\": " + Quote(directory);
+        }
+
         public static String Quote(String text)
         {
             return System.Text.Json.JsonSerializer.Serialize(text);

@@ -11,6 +11,9 @@ namespace DataStream.Engine.Job.Rules.SourceContainer.Shared
     /// <summary>Where a Job reads from; its profiles say how each item is read.</summary>
     [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
     [JsonDerivedType(typeof(RuleSource_Directory), "directory")]
+    [JsonDerivedType(typeof(RuleSource_AzureBlob), "azure_blob")]
+    [JsonDerivedType(typeof(RuleSource_SQLServer), "sql_server")]
+    [JsonDerivedType(typeof(RuleSource_HTTPRequest), "http_request")]
     public abstract class RuleSource_Base : JobRule_Base
     {
         public override JobClass JobClass => JobClass.Source;

@@ -2,17 +2,18 @@ using System;
 using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
-using DataStream.Engine.Job.Rules.Model;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
-using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.TextTable.Shared;
 
 namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
 {
     /// <summary>Reads delimited text (CSV by default: double quotes, comma).</summary>
-    public class RuleProfile_CSV : RuleProfile_Base
+    public class RuleProfile_CSV : RuleProfile_TextFile
     {
-        public TextFileSource TextFile { get; set; } = new TextFileSource { FileFilter = "*.csv" };
+        public RuleProfile_CSV()
+        {
+            TextFile.FileFilter = "*.csv";
+        }
 
         public String FieldOpen { get; set; } = "\"";
 
@@ -25,20 +26,10 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
         /// <summary>Finds the separator from the first line instead of using FieldSeparate.</summary>
         public Boolean AutoDetect { get; set; }
 
-        public override Boolean Accepts(String name)
-        {
-            return TextFile.Matches(name);
-        }
-
         public override ISourceDescriptor CreateDescriptor(ProcessorContext context, ISourceContainerDescriptor container, String location, String name)
         {
-            CSVSourceInstance instance = new CSVSourceInstance
+            CSVSourceInstance instance = Fill(new CSVSourceInstance
             {
-                ProfileID = ID,
-                Encoding = TextFile.Encoding ?? TextFileEncoding.EncodingSupported.UTF8,
-                LinesToSkip = TextFile.LinesToSkip,
-                HasHeader = TextFile.HasHeader,
-                MaxCellSize = TextFile.MaxCellSize,
                 AutoDetectEnabled = AutoDetect,
                 Tokens = new DelimeterSet
                 {
@@ -47,7 +38,7 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
                     FieldSeparateString = FieldSeparate,
                     EscapeCharacterString = EscapeCharacter
                 }
-            };
+            });
             return new CSVSourceDescriptor(container, instance, location, name);
         }
     }

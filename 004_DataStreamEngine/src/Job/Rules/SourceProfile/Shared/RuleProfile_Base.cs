@@ -9,6 +9,11 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Shared
     /// <summary>How the items of one source container (ContainerID) are read into records.</summary>
     [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
     [JsonDerivedType(typeof(RuleProfile_CSV), "csv")]
+    [JsonDerivedType(typeof(RuleProfile_Token), "token")]
+    [JsonDerivedType(typeof(RuleProfile_XML), "xml")]
+    [JsonDerivedType(typeof(RuleProfile_JSON), "json")]
+    [JsonDerivedType(typeof(RuleProfile_HTMLTable), "html_table")]
+    [JsonDerivedType(typeof(RuleProfile_SQLTable), "sql_table")]
     public abstract class RuleProfile_Base : JobRule_Base
     {
         private Guid? _containerID;

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataApp.Shared.Engine.Exchange.Source.Interface;
+using DataStream.Engine.Job.Rules.SourceContainer.Model;
+using DataStream.Engine.Job.Rules.SourceContainer.Shared;
+using DataStream.Engine.Job.Rules.SourceProfile.Shared;
+using DataStream.Engine.Job.SourceManagement;
+
+namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
+{
+    /// <summary>Web resources fetched with HTTP GET, in list order; each is read with the profile.</summary>
+    public class RuleSource_HTTPRequest : RuleSource_Base
+    {
+        public List<WebResource> WebResources { get; set; } = new List<WebResource>();
+
+        public override Boolean CanExecute()
+        {
+            return WebResources.Any(r => !String.IsNullOrWhiteSpace(r.URL));
+        }
+
+        public override IEnumerable<ISourceDescriptor> ResolveSources(ProcessorContext context, RuleProfile_Base profile)
+        {
+            HttpSourceContainer container = new HttpSourceContainer { ContainerID = ID };
+            foreach (WebResource resource in WebResources.Where(r => !String.IsNullOrWhiteSpace(r.URL)))
+            {
+                String url = context.ExpandVariables(resource.URL);
+                yield return profile.CreateDescriptor(context, container, url, resource.ItemName(url));
+            }
+        }
+    }
+}
