@@ -4,9 +4,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 using Microsoft.Win32;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.ApplicationCore.WPF.Areas.About.Messages;
@@ -19,6 +22,7 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.Mediator;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation.Constant;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages;
+using WelmeLio.Core.WPFGUI.FontManagment.Model;
 using WelmeLio.Core.WPFGUI.Messages;
 
 namespace WelmeLio.ApplicationCore.WPF.Areas
@@ -26,7 +30,7 @@ namespace WelmeLio.ApplicationCore.WPF.Areas
     /// <summary>
     /// Registers, on the application mediator, the handlers that show the framework's dialogs:
     /// messages and confirmations (message boxes), open/save file and choose folder (the system
-    /// dialogs), show file, open folder or link, open with a sibling product, about; and the
+    /// dialogs), choose font (a plain chooser), show file, open folder or link, open with a sibling product, about; and the
     /// licence, version and network checks, which report Lite, no update and offline.
     /// </summary>
     public static class AreaMessageHandlers
@@ -46,6 +50,7 @@ namespace WelmeLio.ApplicationCore.WPF.Areas
             mediator.Register<MsgShowOpenFile>(owner, ShowOpenFile);
             mediator.Register<MsgShowSaveFile>(owner, ShowSaveFile);
             mediator.Register<MsgShowOpenFolder>(owner, ShowOpenFolder);
+            mediator.Register<MsgShowChooseFont>(owner, ChooseFont);
             mediator.Register<MsgShowFile>(owner, (sender, message) => Start("explorer.exe", "/select,\"" + message.FileName + "\""));
             mediator.Register<MsgOpenFolder>(owner, (sender, message) => Start(message.FolderPath, null));
             mediator.Register<MsgOpenLink>(owner, (sender, message) => Start(message.Link, null));
@@ -136,6 +141,51 @@ namespace WelmeLio.ApplicationCore.WPF.Areas
             if (message.Proceed)
             {
                 message.SelectedPath = dialog.FolderName;
+            }
+            return true;
+        }
+
+        /// <summary>A plain font chooser: the installed families and a size.</summary>
+        private static bool ChooseFont(object sender, MsgShowChooseFont message)
+        {
+            var families = new ComboBox
+            {
+                ItemsSource = Fonts.SystemFontFamilies.OrderBy(f => f.Source).ToList(),
+                DisplayMemberPath = "Source",
+                Margin = new Thickness(0, 0, 0, 8)
+            };
+            families.SelectedItem = families.Items.Cast<FontFamily>()
+                .FirstOrDefault(f => string.Equals(f.Source, message.FontInfo?.Family?.Source, StringComparison.OrdinalIgnoreCase));
+            var size = new TextBox { Text = (message.FontInfo?.Size ?? 11).ToString(CultureInfo.CurrentCulture), Margin = new Thickness(0, 0, 0, 8) };
+            var ok = new Button { Content = "OK", IsDefault = true, MinWidth = 75, Margin = new Thickness(0, 0, 8, 0) };
+            var cancel = new Button { Content = "Cancel", IsCancel = true, MinWidth = 75 };
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            buttons.Children.Add(ok);
+            buttons.Children.Add(cancel);
+            var panel = new StackPanel { Margin = new Thickness(12) };
+            panel.Children.Add(families);
+            panel.Children.Add(size);
+            panel.Children.Add(buttons);
+
+            var dialog = new Window
+            {
+                Title = message.Title,
+                Content = panel,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                MinWidth = 300,
+                ResizeMode = ResizeMode.NoResize,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                Owner = Application.Current?.MainWindow
+            };
+            ok.Click += (s, e) => dialog.DialogResult = true;
+
+            message.Proceed = false;
+            if (dialog.ShowDialog() == true
+                && families.SelectedItem is FontFamily family
+                && double.TryParse(size.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out double points) && points > 0)
+            {
+                message.FontInfo = new FontInfo(family.Source, points);
+                message.Proceed = true;
             }
             return true;
         }
