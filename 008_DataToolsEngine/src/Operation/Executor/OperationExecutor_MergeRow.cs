@@ -112,7 +112,7 @@ namespace DataTools.Engine.Operation.Executor
 
             var stageTableMerge = new StageTableHeadless(columnsMerged);
 
-            WelmeLio.Core.Text.Collections.ValueBag.NameValueBagObject valueBag = new WelmeLio.Core.Text.Collections.ValueBag.NameValueBagObject();
+            WelmeLio.Core.Text.Serialisation.Collections.ValueBag.NameValueBagObject valueBag = new WelmeLio.Core.Text.Serialisation.Collections.ValueBag.NameValueBagObject();
             // The header is switched off in the target itself, so header rows are written only
             // through WriteHeader according to the header mode.
             valueBag["Include-Header"] = false;

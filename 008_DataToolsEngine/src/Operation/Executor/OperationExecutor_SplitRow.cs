@@ -144,7 +144,7 @@ namespace DataTools.Engine.Operation.Executor
 
         private ITargetFactory CreateTargetFactory(ITargetNamer targetNamer,
             DataApp.Shared.Engine.Exchange.Target.Interface.ITargetDescriptor targetDescriptor,
-            WelmeLio.Core.Text.Collections.ValueBag.NameValueBagObject valueBag,
+            WelmeLio.Core.Text.Serialisation.Collections.ValueBag.NameValueBagObject valueBag,
             WelmeLio.Core.Architecture.Logging.Interface.ILogTarget logTarget
             )
         {
