@@ -78,12 +78,15 @@ namespace DataApp.Shared.Engine.DataClean
             return _schema;
         }
 
-        /// <summary>The group a row is written to: the name of the first group selector that picks it ("" when none).</summary>
-        public String GroupName(StageRow row)
+        /// <summary>
+        /// The group a row is written to: the name of the first group selector (or of the one
+        /// selector given) that picks it; "" when none does.
+        /// </summary>
+        public String GroupName(StageRow row, Guid? selectorID = null)
         {
             foreach (DataCleanRules cleaner in _cleaners)
             {
-                foreach (RuleSelectionRow_Base selector in cleaner.RowSelectors.Where(s => s.Enabled && s.SetGroupName))
+                foreach (RuleSelectionRow_Base selector in cleaner.RowSelectors.Where(s => s.Enabled && s.SetGroupName && (!selectorID.HasValue || s.ID == selectorID)))
                 {
                     if (selector.IsSelected(name => CellOf(row, name), SourceColumnNames()))
                     {

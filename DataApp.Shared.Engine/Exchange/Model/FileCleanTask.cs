@@ -8,6 +8,7 @@ using DataApp.Shared.Engine.AsyncOperations.JobExecution.Shared;
 using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataApp.Shared.Engine.Exchange.Stage;
+using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Logging.Interface;
@@ -118,6 +119,7 @@ namespace DataApp.Shared.Engine.Exchange.Model
                     schema = executor.Initialise(sourceSchema);
                     StageTableHeadless buffer = new StageTableHeadless(schema);
                     SourceData sourceData = new SourceData();
+                    Guid? groupSelectorID = (Target as TargetDescriptorBase)?.GroupSelectorID;
 
                     // The output without groups exists even when the source has no rows.
                     OpenTarget(targets, String.Empty, schema, source, logTarget, monitor);
@@ -130,7 +132,7 @@ namespace DataApp.Shared.Engine.Exchange.Model
                         }
                         executor.ProcessRow(row);
 
-                        String group = Target.SupportGroups ? executor.GroupName(row) : String.Empty;
+                        String group = Target.SupportGroups ? executor.GroupName(row, groupSelectorID) : String.Empty;
                         OpenTarget(targets, group, schema, source, logTarget, monitor).WriteRow(monitor, schema, row);
                         monitor.IncRowCount();
                     }

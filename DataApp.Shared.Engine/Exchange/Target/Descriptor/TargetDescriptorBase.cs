@@ -34,6 +34,9 @@ namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
 
         public virtual Boolean SupportGroups => SplitGroups;
 
+        /// <summary>The row selector whose picked rows go to its group (none: the first selector that sets a group name).</summary>
+        public Guid? GroupSelectorID { get; set; }
+
         public ITargetContainerDescriptor Container { get; }
 
         ITargetInstanceDescriptor ITargetDescriptor.Profile => GetProfile();

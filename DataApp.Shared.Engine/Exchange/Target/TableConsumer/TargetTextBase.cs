@@ -81,17 +81,7 @@ namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer
             {
                 return sourceEncoding;
             }
-            if ((_instance.Encoding == TextFileEncoding.EncodingSupported.Other || _instance.Encoding == TextFileEncoding.EncodingSupported.Custom) && !String.IsNullOrEmpty(_instance.EncodingSpecific))
-            {
-                try
-                {
-                    return Encoding.GetEncoding(_instance.EncodingSpecific);
-                }
-                catch (ArgumentException)
-                {
-                }
-            }
-            return TextFileEncoding.CreateEncoding(_instance.Encoding, false);
+            return TextFileEncoding.CreateEncoding(_instance.Encoding, _instance.EncodingSpecific);
         }
     }
 }

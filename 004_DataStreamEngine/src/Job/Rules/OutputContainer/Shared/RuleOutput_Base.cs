@@ -10,6 +10,8 @@ namespace DataStream.Engine.Job.Rules.OutputContainer.Shared
     /// <summary>Where a Job writes to; its formats say how.</summary>
     [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
     [JsonDerivedType(typeof(RuleOutput_Directory), "directory")]
+    [JsonDerivedType(typeof(RuleOutput_AzureBlob), "azure_blob")]
+    [JsonDerivedType(typeof(RuleOutput_SQLServer), "sql_server")]
     public abstract class RuleOutput_Base : JobRule_Base, IContainerTarget
     {
         public override JobClass JobClass => JobClass.Output;

@@ -2,17 +2,14 @@ using System;
 using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
-using DataStream.Engine.Job.Rules.Model;
 using DataStream.Engine.Job.Rules.OutputFormat.Shared;
 using WelmeLio.Core.TextTable.Shared;
 
 namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 {
     /// <summary>Writes delimited text (CSV by default: double quotes, comma).</summary>
-    public class RuleFormat_CSV : RuleFormat_Base
+    public class RuleFormat_CSV : RuleFormat_TextFile
     {
-        public TextFileOutput TextFile { get; set; } = new TextFileOutput();
-
         public String FieldOpen { get; set; } = "\"";
 
         public String FieldClose { get; set; } = "\"";
@@ -29,15 +26,8 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 
         public override ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name)
         {
-            CSVTargetInstanceDescriptor profile = new CSVTargetInstanceDescriptor
+            CSVTargetInstanceDescriptor profile = Fill(new CSVTargetInstanceDescriptor
             {
-                ProfileID = ID,
-                UseSourceEncoding = TextFile.UseSourceEncoding,
-                Encoding = TextFile.Encoding,
-                EncodingSpecific = TextFile.EncodingSpecific,
-                LineSeperator = TextFile.LineSeperator,
-                CellSeperator = TextFile.CellSeperator,
-                AppendExtraLine = TextFile.AppendExtraLine,
                 AlwaysSurround = AlwaysSurround,
                 KeepSkippedLines = KeepSkippedLines,
                 Tokens = new DelimeterSet
@@ -47,8 +37,8 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
                     FieldSeparateString = FieldSeparate,
                     EscapeCharacterString = EscapeCharacter
                 }
-            };
-            return new CSVTargetDescriptor(container, profile, location, name) { SplitGroups = SplitFile };
+            });
+            return Split(new CSVTargetDescriptor(container, profile, location, name));
         }
     }
 }

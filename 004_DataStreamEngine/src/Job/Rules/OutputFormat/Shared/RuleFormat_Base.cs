@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Constant;
 using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
@@ -14,6 +15,13 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
     /// </summary>
     [JsonPolymorphic(TypeDiscriminatorPropertyName = "$rule")]
     [JsonDerivedType(typeof(RuleFormat_CSV), "csv")]
+    [JsonDerivedType(typeof(RuleFormat_Token), "token")]
+    [JsonDerivedType(typeof(RuleFormat_HTML), "html")]
+    [JsonDerivedType(typeof(RuleFormat_XML), "xml")]
+    [JsonDerivedType(typeof(RuleFormat_JSON), "json")]
+    [JsonDerivedType(typeof(RuleFormat_TextTemplate), "text_template")]
+    [JsonDerivedType(typeof(RuleFormat_SQLTable), "sql_table")]
+    [JsonDerivedType(typeof(RuleFormat_SQLiteDb), "sqlite_db")]
     public abstract class RuleFormat_Base : JobRule_Base
     {
         private Guid? _containerID;
@@ -55,6 +63,14 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
         public virtual String TargetName(ProcessorContext context, String sourceName)
         {
             return Path.GetFileNameWithoutExtension(sourceName) + "." + FileExtension;
+        }
+
+        /// <summary>Sets the descriptor's split output from SplitFile and SplitRowSelectorID.</summary>
+        protected TDescriptor Split<TDescriptor>(TDescriptor descriptor) where TDescriptor : TargetDescriptorBase
+        {
+            descriptor.SplitGroups = SplitFile;
+            descriptor.GroupSelectorID = SplitRowSelectorID;
+            return descriptor;
         }
 
         public abstract ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name);

@@ -1,0 +1,28 @@
+using System;
+using DataApp.Shared.Engine.Exchange.Target.Descriptor;
+using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
+using DataApp.Shared.Engine.Exchange.Target.Interface;
+using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+
+namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
+{
+    /// <summary>Writes text from a header, a row and a footer template (see TextTemplateTargetInstance).</summary>
+    public class RuleFormat_TextTemplate : RuleFormat_TextFile
+    {
+        public String Header { get; set; } = String.Empty;
+
+        public String Row { get; set; } = String.Empty;
+
+        public String Footer { get; set; } = String.Empty;
+
+        /// <summary>The extension of the outputs (without the dot).</summary>
+        public String Extension { get; set; } = "txt";
+
+        public override String FileExtension => String.IsNullOrWhiteSpace(Extension) ? "txt" : Extension.TrimStart('.');
+
+        public override ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name)
+        {
+            return Split(new TextRecordTargetDescriptor(container, Fill(new TextTemplateTargetInstance { Header = Header, Row = Row, Footer = Footer }), location, name));
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
+using DataStream.Engine.Job.Rules.Model;
+
+namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
+{
+    /// <summary>A format written as text: its encoding, line breaks and final line (TextFile).</summary>
+    public abstract class RuleFormat_TextFile : RuleFormat_Base
+    {
+        public TextFileOutput TextFile { get; set; } = new TextFileOutput();
+
+        /// <summary>Sets the instance's text settings from TextFile.</summary>
+        protected TInstance Fill<TInstance>(TInstance instance) where TInstance : TextTargetInstance
+        {
+            instance.ProfileID = ID;
+            instance.UseSourceEncoding = TextFile.UseSourceEncoding;
+            instance.Encoding = TextFile.Encoding;
+            instance.EncodingSpecific = TextFile.EncodingSpecific;
+            instance.LineSeperator = TextFile.LineSeperator;
+            instance.CellSeperator = TextFile.CellSeperator;
+            instance.AppendExtraLine = TextFile.AppendExtraLine;
+            return instance;
+        }
+    }
+}
