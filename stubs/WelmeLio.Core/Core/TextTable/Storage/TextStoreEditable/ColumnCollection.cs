@@ -169,6 +169,12 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return Insert(index, MakeCopy(template.Name, template));
         }
 
+        /// <summary>Inserts a column like the stage column (its ID when free, name and type) at the index.</summary>
+        public Column InsertCopy(int index, WelmeLio.Core.TextTable.Storage.Shared.Storage.DataColumn source)
+        {
+            return Insert(index, new Column(source.Name, source.DataType) { ID = source.ID });
+        }
+
         /// <summary>Adds a column whose name is made unique among the columns.</summary>
         public Column AddNextName(string name)
         {

@@ -2,6 +2,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using WelmeLio.Core.TextTable.Storage.Shared.Interface;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 
 namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
 {
@@ -27,6 +30,20 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
         }
 
         /// <summary>Adds a copy of the column with a new ID.</summary>
+        /// <summary>Adds a column with the name and type.</summary>
+        public TColumn Add(String name, TextType dataType)
+        {
+            return Add(name, column => column.DataType = dataType);
+        }
+
+        /// <summary>Adds a copy of a table column keeping its ID, name and type.</summary>
+        public TColumn AddShadowCopy(IColumnEx source)
+        {
+            TColumn column = new TColumn { ID = source.ID, Name = source.Name };
+            column.DataType = source is Column tableColumn ? tableColumn.ColumnType : (source as DataColumn)?.DataType ?? TextType.None;
+            return AddColumn(column);
+        }
+
         /// <summary>The column with the name (ignoring case), added when there is none.</summary>
         public TColumn AddIfMissing(String name)
         {
