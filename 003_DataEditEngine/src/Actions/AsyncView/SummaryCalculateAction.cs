@@ -7,8 +7,6 @@ using DataEdit.Engine.SummaryFrame.Model;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 using System.Threading;
-using WelmeLio.Core.TextTable.Storage.Shared.Builder;
-using WelmeLio.Core.TextTable.Storage.Shared.Constant;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using WelmeLio.Core.WEB.WebForm;
 using WelmeLio.Core.WEB.Model;
 using DataEdit.Engine.DataEnhancement.Helper;
 

@@ -1,4 +1,3 @@
-using DataApp.Shared.Constants;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.MVVM.Extensions;

@@ -4,11 +4,9 @@ using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Helper;
 using WelmeLio.Core.MVVM.Extensions;
-using WelmeLio.Core.MVVM.Shared;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using System.Diagnostics.Tracing;
 

@@ -7,7 +7,6 @@ using WelmeLio.Core.Text;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 

@@ -3,10 +3,8 @@ using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.MVVM.Extensions;
-using WelmeLio.Core.MVVM.Shared;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Helper;
 using System.Diagnostics.Tracing;
 using DataEdit.Engine.Actions.Constant.Activity;
 

@@ -6,12 +6,9 @@ using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Helper;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Extensions;
-using WelmeLio.Core.MVVM.Shared;
-using WelmeLio.Core.TextTable.Export.Word;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using System.Diagnostics.Tracing;
 

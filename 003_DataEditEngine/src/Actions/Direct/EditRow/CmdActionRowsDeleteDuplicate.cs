@@ -11,7 +11,6 @@ using WelmeLio.ApplicationCore.Boot;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Storage;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation;
 

@@ -131,6 +131,12 @@ namespace WelmeLio.Core.Collections.List.Indexed
             lock (_items) { return _items.IndexOf(item); }
         }
 
+        /// <summary>The index of the first item that matches, or -1.</summary>
+        public int IndexOf(Func<T, bool> funcMatch)
+        {
+            lock (_items) { return _items.FindIndex(item => funcMatch(item)); }
+        }
+
         public bool Contains(T item)
         {
             lock (_items) { return _items.Contains(item); }
