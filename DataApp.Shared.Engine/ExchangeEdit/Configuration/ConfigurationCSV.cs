@@ -1,7 +1,7 @@
 using System.Text;
 
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
-using DataApp.Shared.Engine.FormatList;
+using WelmeLio.Core.Text.Extensions;
 
 using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.TextTable.Shared;

@@ -4,7 +4,7 @@ using System.Text;
 
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
-using DataApp.Shared.Engine.FormatList;
+using WelmeLio.Core.Text.Extensions;
 
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;

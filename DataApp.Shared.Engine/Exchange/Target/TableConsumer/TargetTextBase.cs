@@ -8,6 +8,7 @@ using DataApp.Shared.Engine.Exchange.Target.Interface;
 using WelmeLio.Core.Architecture.Logging.Interface;
 using DataApp.Shared.Engine.FormatList;
 using WelmeLio.Core.Text.Helper.TextFile;
+using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 
 namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer

@@ -1,5 +1,6 @@
 using System;
 using DataApp.Shared.Engine.FormatList;
+using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Helper.TextFile;
 
 namespace DataStream.Engine.Job.Rules.Model

@@ -2,6 +2,7 @@ using System;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataApp.Shared.Engine.FormatList;
 using WelmeLio.Core.Text.Helper.TextFile;
+using WelmeLio.Core.Text.Extensions;
 
 namespace DataApp.Shared.Engine.Exchange.Target.Instance.Target
 {

@@ -17,6 +17,7 @@ namespace WelmeLio.Core.Text.Extensions
             Custom,
             Windows = CRLF,
             CarriageReturn = CR,
+            LineFeed = LF,
         }
 
         /// <summary>The format of the running system's line break.</summary>
