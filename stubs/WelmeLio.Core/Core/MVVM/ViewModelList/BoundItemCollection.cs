@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 
@@ -45,12 +46,13 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             }
         }
 
-        /// <summary>Adds an item for the model, at its sorted place when a SortComparer is set.</summary>
-        public TItem Add(TModel model)
+        /// <summary>Adds an item for the model, at its sorted place when a SortComparer is set; returns its index.</summary>
+        public int Add(TModel model)
         {
             TItem item = CreateItem(model);
-            Insert(FindInsertIndex(model), item);
-            return item;
+            int index = FindInsertIndex(model);
+            Insert(index, item);
+            return index;
         }
 
         /// <summary>Inserts an item for the model at the index, whatever the SortComparer.</summary>
@@ -75,6 +77,64 @@ namespace WelmeLio.Core.MVVM.ViewModelList
         public TItem FindEntry(Func<TModel, bool> predicate)
         {
             return this.FirstOrDefault(item => predicate(item.Model));
+        }
+
+        /// <summary>Called after an item joined the list.</summary>
+        protected virtual void OnItemAdded(TItem item)
+        {
+        }
+
+        /// <summary>Called before an item leaves the list.</summary>
+        protected virtual void OnItemRemoving(TItem item)
+        {
+        }
+
+        /// <summary>Called before the list is cleared, while the items are still in it.</summary>
+        protected virtual void OnListClearing()
+        {
+        }
+
+        /// <summary>Called after the list was reset (cleared).</summary>
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction)
+        {
+        }
+
+        /// <summary>Called after an item was added at, or removed from, the index.</summary>
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction, TItem value, int index)
+        {
+        }
+
+        /// <summary>Called after an item moved from oldIndex to index.</summary>
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction, TItem value, int index, int oldIndex)
+        {
+        }
+
+        protected override void InsertItem(int index, TItem item)
+        {
+            base.InsertItem(index, item);
+            OnItemAdded(item);
+            OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            TItem item = this[index];
+            OnItemRemoving(item);
+            base.RemoveItem(index);
+            OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
+        }
+
+        protected override void ClearItems()
+        {
+            OnListClearing();
+            base.ClearItems();
+            OnCollectionChanged(NotifyCollectionChangedAction.Reset);
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            base.MoveItem(oldIndex, newIndex);
+            OnCollectionChanged(NotifyCollectionChangedAction.Move, this[newIndex], newIndex, oldIndex);
         }
 
         protected virtual TItem CreateItem(TModel model)

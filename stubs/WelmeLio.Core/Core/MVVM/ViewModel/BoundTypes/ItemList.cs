@@ -1,4 +1,5 @@
 // Replacement for the framework's bound list item (WelmeLio.Core.MVVM); called members only.
+using System.ComponentModel;
 using WelmeLio.Core.Common;
 
 namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
@@ -9,8 +10,17 @@ namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
         public ItemList(T model)
         {
             Model = model;
+            if (model is INotifyPropertyChanged notify)
+            {
+                notify.PropertyChanged += (sender, e) => OnModelPropertyChanged(e.PropertyName);
+            }
         }
 
         public T Model { get; }
+
+        /// <summary>Called when a property of the model changed (when the model reports changes).</summary>
+        protected virtual void OnModelPropertyChanged(string propertyName)
+        {
+        }
     }
 }
