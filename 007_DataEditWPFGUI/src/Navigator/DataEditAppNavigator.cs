@@ -336,7 +336,7 @@ namespace DataEdit.WPFGUI.Navigator
             var panelType = ParseType(name);
             // Navigate shows the panel before building the node, so the node wraps the panel that
             // is now current.
-            if (panelType != Constant.ActivityPanelType.None)
+            if (panelType != DataEdit.WPFGUI.Constant.ActivityPanelType.None)
             {
                 _gridView.ShowActivityPanel(panelType);
             }
@@ -345,17 +345,17 @@ namespace DataEdit.WPFGUI.Navigator
             // the path ends there.
             switch (panelType)
             {
-                case Constant.ActivityPanelType.Search:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.Search:
                     return new NavigatorActivitySearch(_gridView.PanelCurrent);
-                case Constant.ActivityPanelType.Replace:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.Replace:
                     return new NavigatorActivitySearch(_gridView.PanelCurrent);
-                case Constant.ActivityPanelType.Toolbox:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.Toolbox:
                     return new NavigatorActivityToolbox(_gridView.PanelCurrent);
-                case Constant.ActivityPanelType.ColumnTools:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.ColumnTools:
                     return new NavigatorActivityColumnTools(_gridView.PanelCurrent);
-                case Constant.ActivityPanelType.RowTools:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.RowTools:
                     return new NavigatorActivityRowTools(_gridView.PanelCurrent);
-                case Constant.ActivityPanelType.CellTools:
+                case DataEdit.WPFGUI.Constant.ActivityPanelType.CellTools:
                     return new NavigatorActivityCellTools(_gridView.PanelCurrent);
             }
 
@@ -376,17 +376,17 @@ namespace DataEdit.WPFGUI.Navigator
             {
                 switch (panelType)
                 {
-                    case Constant.ActivityPanelType.Search:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.Search:
                         return new NavigatorActivitySearch(_gridView.PanelCurrent);
-                    case Constant.ActivityPanelType.Replace:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.Replace:
                         return new NavigatorActivitySearch(_gridView.PanelCurrent);
-                    case Constant.ActivityPanelType.Toolbox:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.Toolbox:
                         return new NavigatorActivityToolbox(_gridView.PanelCurrent);
-                    case Constant.ActivityPanelType.ColumnTools:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.ColumnTools:
                         return new NavigatorActivityColumnTools(_gridView.PanelCurrent);
-                    case Constant.ActivityPanelType.RowTools:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.RowTools:
                         return new NavigatorActivityRowTools(_gridView.PanelCurrent);
-                    case Constant.ActivityPanelType.CellTools:
+                    case DataEdit.WPFGUI.Constant.ActivityPanelType.CellTools:
                         return new NavigatorActivityCellTools(_gridView.PanelCurrent);
                 }
             }
@@ -395,35 +395,35 @@ namespace DataEdit.WPFGUI.Navigator
         }
 
         /// <summary>Parse the input string to find the Activity panel type.</summary>
-        private Constant.ActivityPanelType ParseType(string name)
+        private DataEdit.WPFGUI.Constant.ActivityPanelType ParseType(string name)
         {
             // Names are lower-cased before matching, so "RowTools" and "rowtools" are the same;
             // unknown names give None.
             switch (name.ToLower())
             {
                 case "search":
-                    return Constant.ActivityPanelType.Search;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Search;
                 case "replace":
-                    return Constant.ActivityPanelType.Replace;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Replace;
                 case "toolbox":
-                    return Constant.ActivityPanelType.Toolbox;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Toolbox;
                 case "columntools":
-                    return Constant.ActivityPanelType.ColumnTools;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.ColumnTools;
                 case "rowtools":
-                    return Constant.ActivityPanelType.RowTools;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.RowTools;
                 case "celltools":
-                    return Constant.ActivityPanelType.CellTools;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.CellTools;
                 case "sort":
-                    return Constant.ActivityPanelType.Sort;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Sort;
                 case "datacleaner":
-                    return Constant.ActivityPanelType.DataCleaner;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.DataCleaner;
                 case "summary":
-                    return Constant.ActivityPanelType.Summary;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Summary;
                 case "graph":
-                    return Constant.ActivityPanelType.Graph;
+                    return DataEdit.WPFGUI.Constant.ActivityPanelType.Graph;
             }
 
-            return Constant.ActivityPanelType.None;
+            return DataEdit.WPFGUI.Constant.ActivityPanelType.None;
         }
     }
 }

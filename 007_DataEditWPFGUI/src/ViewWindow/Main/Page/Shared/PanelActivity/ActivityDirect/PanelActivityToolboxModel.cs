@@ -131,7 +131,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 
 		public override string Title => "Toolbox";
 
-		public override Constant.ActivityPanelType PanelType => Constant.ActivityPanelType.Toolbox;
+		public override DataEdit.WPFGUI.Constant.ActivityPanelType PanelType => DataEdit.WPFGUI.Constant.ActivityPanelType.Toolbox;
 
 		public override int MinuminHeight => 255;
 

@@ -48,7 +48,7 @@ public class PanelDataViewConstructModel : PanelActivityViewModel<ViewConstructM
         base.DisposeObject();
     }
 
-    public override Constant.ActivityPanelType PanelType => Constant.ActivityPanelType.Construct;
+    public override DataEdit.WPFGUI.Constant.ActivityPanelType PanelType => DataEdit.WPFGUI.Constant.ActivityPanelType.Construct;
 
     /// <summary>
     /// Overrides the base default of 150.

@@ -52,7 +52,7 @@ public class PanelDataViewDuplicateRowsModel : PanelActivityViewModel<ViewDuplic
         base.DisposeObject();
     }
 
-    public override Constant.ActivityPanelType PanelType => Constant.ActivityPanelType.DuplicateRows;
+    public override DataEdit.WPFGUI.Constant.ActivityPanelType PanelType => DataEdit.WPFGUI.Constant.ActivityPanelType.DuplicateRows;
 
     public override int MinuminHeight => 250;
 

@@ -53,7 +53,7 @@ public class PanelDataViewFilterModel : PanelActivityViewModel<ViewFilterModel>
         base.DisposeObject();
     }
 
-    public override Constant.ActivityPanelType PanelType => Constant.ActivityPanelType.Filter;
+    public override DataEdit.WPFGUI.Constant.ActivityPanelType PanelType => DataEdit.WPFGUI.Constant.ActivityPanelType.Filter;
 
     /// <summary>
     /// The base default is 150; this panel asks for 275.

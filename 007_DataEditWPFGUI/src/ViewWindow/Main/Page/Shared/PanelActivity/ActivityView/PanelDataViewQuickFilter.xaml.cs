@@ -58,7 +58,7 @@ public class PanelDataViewQuickFilterModel : PanelActivityViewModel<ViewQuickFil
         base.DisposeObject();
     }
 
-    public override Constant.ActivityPanelType PanelType => Constant.ActivityPanelType.QuickFilter;
+    public override DataEdit.WPFGUI.Constant.ActivityPanelType PanelType => DataEdit.WPFGUI.Constant.ActivityPanelType.QuickFilter;
 
     /// <summary>
     /// The base default is 150; this panel asks for 135.
