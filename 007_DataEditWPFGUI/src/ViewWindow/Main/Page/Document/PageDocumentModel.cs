@@ -511,8 +511,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             // With several views in the files the user picks the ones to open.
             if (records.Count > 1)
             {
-                var selectParams = new ViewSetSelectParams() { Message = "Select the views to open.", SourceViews = records };
-                if (ViewManager.ShowViewInline<WindowViewSetSelectModel>(this, selectParams) != true || selectParams.SelectedViews == null)
+                var selectParams = new ViewSetSelectParams() { Message = "Select the views to open.", SourceViews = records, SelectedViews = new ViewSetRecordCollection() };
+                if (ViewManager.ShowViewInline<WindowViewSetSelectModel>(this, re => { re.Parameters = selectParams; }) != true || selectParams.SelectedViews.Count == 0)
                 {
                     return -1;
                 }

@@ -1,0 +1,15 @@
+using System.Windows.Controls.Primitives;
+
+namespace DataEdit.WPFGUI.ViewWindow.Main.Control
+{
+    /// <summary>
+    /// The status bar popup that shows the text summary of the selected range; it opens and closes with the page.
+    /// </summary>
+    public partial class Popup_RangeSummary_Text : Popup
+    {
+        public Popup_RangeSummary_Text()
+        {
+            InitializeComponent();
+        }
+    }
+}
