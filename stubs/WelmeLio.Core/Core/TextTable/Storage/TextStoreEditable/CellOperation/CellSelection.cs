@@ -73,6 +73,18 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
             return new CellSelection(CellBlock.Shape.All, new CellRect(0, CellRect.Unbounded, 0, CellRect.Unbounded));
         }
 
+        /// <summary>Every cell, or nothing when select is false.</summary>
+        public static CellSelection AllRange(bool select)
+        {
+            return select ? AllRange() : new CellSelection();
+        }
+
+        /// <summary>The one cell.</summary>
+        public static CellSelection FromCell(int column, int row)
+        {
+            return new CellSelection(new Cell(column, row));
+        }
+
         /// <summary>
         /// The selection a cell stands for: a column header selects the column, a row header the
         /// row, a cell itself; clipped to the view's bounds.
