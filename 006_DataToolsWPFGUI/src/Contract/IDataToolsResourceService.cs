@@ -1,6 +1,6 @@
 using WelmeLio.Core.Architecture;
 
-using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution;
 

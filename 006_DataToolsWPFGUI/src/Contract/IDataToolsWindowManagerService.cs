@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 
-using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 using DataTools.WPFGUI.WindowView.Main.Interface;
 

@@ -4,7 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using WelmeLio.Core.Architecture.AsyncWorker.ActionState;
+using static WelmeLio.Core.Architecture.AsyncWorker.ActionState;
 
 namespace DataTools.WPFGUI.Converters
 {

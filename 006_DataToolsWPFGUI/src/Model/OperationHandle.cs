@@ -7,7 +7,6 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Collections.List.Record.Interface;
 using WelmeLio.Core.Common;
 using WelmeLio.Core.Encrypt.Hash.FNV;
-using WelmeLio.Core.FileAccess.Helper;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Messages;
 using System;

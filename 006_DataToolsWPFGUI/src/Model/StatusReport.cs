@@ -1,5 +1,4 @@
-using WelmeLio.Core.Architecture.AsyncWorker.ActionState;
-using WelmeLio.ApplicationCore.Interface;
+using static WelmeLio.Core.Architecture.AsyncWorker.ActionState;
 
 using DataApp.Shared.Engine.AsyncOperations.JobExecution;
 

@@ -6,10 +6,8 @@ using DataTools.WPFGUI.Model;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Archive;
 using WelmeLio.Core.Collections.Events;
 using WelmeLio.Core.Common;
-using WelmeLio.Core.FileAccess.Helper;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Helper.TextFile;
 using System;
@@ -21,7 +19,7 @@ namespace DataTools.WPFGUI.Services
     /// Holds the lazily created shared worker pool, job queue and data profiles, plus the default
     /// file settings read at start-up.
     /// </summary>
-    public class DataToolsResourceService : IDataToolsResourceService
+    public class DataToolsResourceService : IDataToolsResourceService, IScopeApplication
     {
         private readonly ToolDefaultValues _defaultValues = new();
 

@@ -16,7 +16,7 @@ namespace DataTools.WPFGUI.Services
     /// Tracks the document windows known to the view manager and can close them all on the UI
     /// thread.
     /// </summary>
-    public class DataToolsWindowManagerService : IDataToolsWindowManagerService
+    public class DataToolsWindowManagerService : IDataToolsWindowManagerService, IScopeApplication
     {
         private IViewManagerService? _viewManager;
 

@@ -2,7 +2,7 @@ using DataTools.Engine.Operation.Definition.Shared;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.Text.Helper.TextFile;
-using WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
+using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

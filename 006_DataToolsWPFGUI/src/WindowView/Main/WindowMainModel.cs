@@ -30,7 +30,6 @@ using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.Events;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Extensions;

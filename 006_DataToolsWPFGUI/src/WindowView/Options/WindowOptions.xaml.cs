@@ -7,9 +7,6 @@ using WelmeLio.Windows.API.Helper;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using SvgHolder = DataApp.Shared.WPFGUI.Graphics.Svg;
-using WelmeLio.Core.Text.Parsing.Constant;
-using DataApp.Shared.WPFGUI.Constraint;
 using WelmeLio.Core.Text.Extensions;
 
 namespace DataTools.WPFGUI.WindowView.Options

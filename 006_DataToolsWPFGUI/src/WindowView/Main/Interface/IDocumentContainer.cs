@@ -4,7 +4,6 @@ using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution.Shared;
 
 using DataTools.Engine.Operation.Interface;
-using DataTools.Engine.Operation.Processor.Interface;
 
 namespace DataTools.WPFGUI.WindowView.Main.Interface
 {

@@ -1,6 +1,5 @@
 using System.IO;
 using DataApp.Shared.WPFGUI.Shared;
-using DataApp.Shared.WPFGUI.ViewControl.DataSourceOptions;
 using DataTools.Engine.Macro;
 using DataTools.Engine.Operation.Definition;
 using DataTools.Engine.Operation.Definition.Shared;

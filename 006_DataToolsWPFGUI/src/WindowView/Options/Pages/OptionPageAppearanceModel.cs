@@ -4,18 +4,15 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Settings;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Helper;
-using WelmeLio.Core.Text.Parsing;
 using WelmeLio.Core.WPFGUI.FileCollection;
 using WelmeLio.Core.WPFGUI.Theming.Applicator;
 using WelmeLio.Core.WPFGUI.Theming.Applicator.Model;
 using WelmeLio.Core.WPFGUI.Theming.Constant;
-using WelmeLio.Core.Text.Parsing.Constant;
 using System.Windows;
 using System.Xml.Serialization;
 using System.Windows.Media.Effects;
 using System.Security.Policy;
 using WelmeLio.Core.Text.Extensions;
-using WelmeLio.Core.Architecture.FileSystem;
 
 namespace DataTools.WPFGUI.WindowView.Options.Pages
 {

@@ -1,19 +1,26 @@
 // Replacement for the framework's bindable collection (WelmeLio.Core.MVVM.ViewModel); called members only.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
 namespace WelmeLio.Core.MVVM.ViewModel
 {
     /// <summary>
-    /// An observable collection that also raises changes of the properties its subclasses add.
+    /// A list that views can bind to: each change goes through one of the OnCollectionChanged
+    /// overloads (which subclasses may extend) and is raised as CollectionChanged; the properties
+    /// subclasses add are raised with RaisePropertyChanged.
     /// </summary>
-    public class BoundCollection<T> : ObservableCollection<T>
+    public class BoundCollection<T> : Collection<T>, INotifyCollectionChanged, INotifyPropertyChanged
     {
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
-            OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         protected bool SetAndNotify<TValue>(ref TValue field, TValue value, [CallerMemberName] string propertyName = null)
@@ -25,6 +32,67 @@ namespace WelmeLio.Core.MVVM.ViewModel
             field = value;
             RaisePropertyChanged(propertyName);
             return true;
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            T item = this[index];
+            base.RemoveItem(index);
+            OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            T oldItem = this[index];
+            base.SetItem(index, item);
+            OnCollectionChanged(NotifyCollectionChangedAction.Replace, item, oldItem, index);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            OnCollectionChanged(NotifyCollectionChangedAction.Reset);
+        }
+
+        public void Move(int oldIndex, int newIndex)
+        {
+            T item = this[oldIndex];
+            base.RemoveItem(oldIndex);
+            base.InsertItem(newIndex, item);
+            OnCollectionChanged(NotifyCollectionChangedAction.Move, item, newIndex, oldIndex);
+        }
+
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction)
+        {
+            RaiseCollectionChanged(new NotifyCollectionChangedEventArgs(changeAction));
+        }
+
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction, T value, int intIndex)
+        {
+            RaiseCollectionChanged(new NotifyCollectionChangedEventArgs(changeAction, value, intIndex));
+        }
+
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction, T value, T oldValue, int intIndex)
+        {
+            RaiseCollectionChanged(new NotifyCollectionChangedEventArgs(changeAction, value, oldValue, intIndex));
+        }
+
+        protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction, T value, int intIndex, int oldIndex)
+        {
+            RaiseCollectionChanged(new NotifyCollectionChangedEventArgs(changeAction, value, intIndex, oldIndex));
+        }
+
+        private void RaiseCollectionChanged(NotifyCollectionChangedEventArgs args)
+        {
+            RaisePropertyChanged(nameof(Count));
+            RaisePropertyChanged("Item[]");
+            CollectionChanged?.Invoke(this, args);
         }
     }
 }

@@ -1,4 +1,4 @@
-using WelmeLio.Core.Architecture.AsyncWorker.ActionState;
+using static WelmeLio.Core.Architecture.AsyncWorker.ActionState;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Common;
 using System;
