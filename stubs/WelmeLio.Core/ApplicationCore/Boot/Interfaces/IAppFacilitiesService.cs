@@ -1,4 +1,5 @@
 // Replacement for the framework's facilities contract (WelmeLio.ApplicationCore.Boot); called members only.
+using System;
 using WelmeLio.Core.Architecture.Settings;
 
 namespace WelmeLio.ApplicationCore.Boot.Interfaces
@@ -14,5 +15,14 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
 
         /// <summary>Writes both settings stores.</summary>
         void SaveSettings();
+
+        /// <summary>The folder last used for the key, else the special folder.</summary>
+        string GetLastLocation(string key, Environment.SpecialFolder defaultFolder);
+
+        /// <summary>Remembers the folder of the file (or the folder itself) under the key.</summary>
+        void UpdateLastLocation(string key, string fileName);
+
+        /// <summary>The path when it exists, else the folder last used for the key, else the special folder.</summary>
+        string CheckLocation(string path, string key, Environment.SpecialFolder defaultFolder);
     }
 }

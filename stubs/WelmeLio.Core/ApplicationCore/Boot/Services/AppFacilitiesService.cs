@@ -27,6 +27,31 @@ namespace WelmeLio.ApplicationCore.Boot.Services
             _appSettings?.Save();
         }
 
+        public string GetLastLocation(string key, Environment.SpecialFolder defaultFolder)
+        {
+            string folder = UserSettings.GetValue(key, string.Empty);
+            return !string.IsNullOrEmpty(folder) && Directory.Exists(folder) ? folder : Environment.GetFolderPath(defaultFolder);
+        }
+
+        public void UpdateLastLocation(string key, string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return;
+            }
+
+            string folder = Directory.Exists(fileName) ? fileName : Path.GetDirectoryName(fileName);
+            if (!string.IsNullOrEmpty(folder))
+            {
+                UserSettings.SetValue(key, folder);
+            }
+        }
+
+        public string CheckLocation(string path, string key, Environment.SpecialFolder defaultFolder)
+        {
+            return !string.IsNullOrEmpty(path) && Directory.Exists(path) ? path : GetLastLocation(key, defaultFolder);
+        }
+
         void IScopeApplication.InitialiseApplication()
         {
         }

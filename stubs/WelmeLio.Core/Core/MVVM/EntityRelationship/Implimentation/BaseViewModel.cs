@@ -1,5 +1,6 @@
 // Replacement for the framework's view-model base (WelmeLio.Core); called members only.
 using System;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Common;
@@ -51,6 +52,9 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
 
         /// <summary>The application's view manager.</summary>
         public IViewManagerService ViewManager => ApplicationInstance.Current.Services.TryLocate<IViewManagerService>();
+
+        /// <summary>The application's settings and remembered locations.</summary>
+        public IAppFacilitiesService AppFacilities => ApplicationInstance.Current.Services.TryLocate<IAppFacilitiesService>();
 
         public bool IsDisposed => _disposed;
 
