@@ -1,4 +1,5 @@
 // Replacement for the framework's selectable list item (WelmeLio.Core.MVVM); called members only.
+using System;
 namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
 {
     /// <summary>A view item that can be selected (bound to a list box item's IsSelected).</summary>
@@ -10,10 +11,19 @@ namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
         {
         }
 
+        /// <summary>Raised when IsSelected changes.</summary>
+        public event EventHandler SelectionChanged;
+
         public bool IsSelected
         {
             get => _isSelected;
-            set => SetAndNotify(ref _isSelected, value);
+            set
+            {
+                if (SetAndNotify(ref _isSelected, value))
+                {
+                    SelectionChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
         }
     }
 }
