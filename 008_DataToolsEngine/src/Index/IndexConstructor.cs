@@ -1,6 +1,5 @@
 using DataApp.Shared.Engine.Exchange.Stage;
 using DataTools.Engine.Helper;
-using WelmeLio.Core.TextTable.Storage.TextStore.Storage;
 using System;
 
 namespace DataTools.Engine.Index

@@ -1,6 +1,5 @@
 using WelmeLio.Core.Collections.Interfaces;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
-using WelmeLio.Core.TextTable.Storage.TextStore.Storage;
 using DataTools.Engine.Helper;
 using DataApp.Shared.Engine.Exchange.Stage;
 using System.Collections.Concurrent;

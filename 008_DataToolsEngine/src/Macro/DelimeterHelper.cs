@@ -1,12 +1,8 @@
 using WelmeLio.Core.Text.Parsing.Constant;
-using WelmeLio.Core.Text.Extensions;
-using DataApp.Shared.Engine.Common.Helper;
-using DataApp.Shared.Engine.Exchange.Source.Common;
 using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
-using DataApp.Shared.Engine.Exchange.Target.Common;
 using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
@@ -126,7 +122,7 @@ namespace DataTools.Engine.Macro
                 LineSeperator = LineBreak.Format.CRLF,
                 CellSeperator = LineBreak.Format.CRLF,
                 KeepSkippedLines = delimetersOutput.KeepSkippedLines,
-                AlwaysSurround = delimetersOutput.AlwaysSurroundField,
+                AlwaysSurround = delimetersOutput.AlwaysSurroundField == CSVQuoteMode.AlwaysSurroundFields,
                 AppendExtraLine = false,
                 Tokens = new DelimeterSet()
                 {

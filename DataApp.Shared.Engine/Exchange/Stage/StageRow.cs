@@ -1,4 +1,5 @@
 using System;
+using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 
 namespace DataApp.Shared.Engine.Exchange.Stage
@@ -7,7 +8,7 @@ namespace DataApp.Shared.Engine.Exchange.Stage
     /// One row of a staged table: a cell per column of its table, addressed by position or by
     /// the column itself. A cell never set reads null.
     /// </summary>
-    public class StageRow
+    public class StageRow : ITextRow
     {
         private String[] _cells;
 
@@ -39,6 +40,14 @@ namespace DataApp.Shared.Engine.Exchange.Stage
             get { return this[column.Index]; }
             set { this[column.Index] = value; }
         }
+
+        /// <summary>The cell of a column given by its place (Ordinal).</summary>
+        public String this[IColumnEx column]
+        {
+            get { return this[column.Ordinal]; }
+        }
+
+        UInt64 ITextRow.ID => (UInt64)ID;
 
         public String GetValue(DataColumn column)
         {

@@ -1,8 +1,6 @@
 using DataTools.Engine.MultiView.Columns;
 using DataTools.Engine.MultiView.Tables;
-using WelmeLio.Core.TextTable.Storage.Shared.Extensions;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
-using WelmeLio.Core.TextTable.Storage.TextStore.Storage;
 
 namespace DataTools.Engine.MultiView.Columns
 {

@@ -1,5 +1,4 @@
 using DataApp.Shared.Engine.AsyncOperations.JobExecution.Interface;
-using DataApp.Shared.Engine.AsyncOperations.JobExecution.Operations.Interface;
 using DataApp.Shared.Engine.Exchange.Model;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataApp.Shared.Engine.Exchange.Stage;

@@ -21,6 +21,6 @@ namespace DataApp.Shared.Engine.Exchange.Source.Interface
         ISourceInstanceDescriptor Instance { get; }
 
         /// <summary>Opens a reader of the item's records; logTarget may be null.</summary>
-        ISource CreateSource(ILogTarget logTarget);
+        ISource CreateSource(ILogTarget logTarget = null);
     }
 }

@@ -33,6 +33,6 @@ namespace DataApp.Shared.Engine.Exchange.Target.Interface
         String CleanGroupName(String groupName);
 
         /// <summary>Opens a writer; groupName (may be empty) names a split output, valueBag is the source's.</summary>
-        ITarget CreateTarget(String groupName, NameValueBagObject valueBag, ILogTarget logTarget);
+        ITarget CreateTarget(String groupName, NameValueBagObject valueBag, ILogTarget logTarget = null);
     }
 }

@@ -57,6 +57,15 @@ namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer
             CloseWriter(bSuccessful);
         }
 
+        /// <summary>
+        /// Writes the column names as a line, for callers that write their own header (the target
+        /// was opened without one).
+        /// </summary>
+        public void WriteHeader(DataColumnCollection<DataColumn> columns)
+        {
+            WriteLine(columns.Select(c => c.Name));
+        }
+
         private void WriteLine(System.Collections.Generic.IEnumerable<String> cells)
         {
             Boolean first = true;

@@ -2,7 +2,7 @@ using System.Text;
 using WelmeLio.Core.Extensions;
 using WelmeLio.Core.TextTable.Shared;
 using WelmeLio.Core.TextTable.Helper;
-using WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
+using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
 using DataTools.Engine.Operation.Interface;
 
 namespace DataTools.Engine.Operation.Definition.Shared;

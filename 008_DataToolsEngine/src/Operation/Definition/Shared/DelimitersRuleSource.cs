@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using WelmeLio.Core.Extensions;
-using WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
+using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
 using WelmeLio.Core.TextTable.Shared;
 using DataTools.Engine.Operation.Interface;
 

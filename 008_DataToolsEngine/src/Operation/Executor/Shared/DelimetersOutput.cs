@@ -1,8 +1,6 @@
 using DataTools.Engine.Operation.Definition.Shared;
 using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.TextTable.Shared;
-using WelmeLio.Core.TextTable.Text;
-using WelmeLio.Core.TextTable.Text.Interface;
 
 namespace DataTools.Engine.Operation.Executor.Shared
 {

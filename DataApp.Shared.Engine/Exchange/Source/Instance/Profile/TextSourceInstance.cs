@@ -10,7 +10,7 @@ namespace DataApp.Shared.Engine.Exchange.Source.Instance.Profile
         public Guid? ProfileID { get; set; }
 
         /// <summary>The encoding to read with when the item has no byte order mark.</summary>
-        public TextFileEncoding.EncodingSupported Encoding { get; set; } = TextFileEncoding.EncodingSupported.UTF8;
+        public TextFileEncoding.EncodingSupported? Encoding { get; set; } = TextFileEncoding.EncodingSupported.UTF8;
 
         public Int32 LinesToSkip { get; set; }
 

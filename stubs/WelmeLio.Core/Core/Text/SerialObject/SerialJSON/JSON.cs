@@ -19,11 +19,34 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
     /// </summary>
     public static class JSON
     {
-        private static readonly JsonSerializerOptions _options = new JsonSerializerOptions
+        private static readonly List<JsonConverter> _converters = new List<JsonConverter>();
+        private static JsonSerializerOptions _options = CreateOptions();
+
+        /// <summary>
+        /// Adds a converter for a type whose stored form the plain rules cannot read.
+        /// </summary>
+        public static void AddConverter(JsonConverter converter)
         {
-            WriteIndented = true,
-            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { ApplyRules } },
-        };
+            lock (_converters)
+            {
+                _converters.Add(converter);
+                _options = CreateOptions();
+            }
+        }
+
+        private static JsonSerializerOptions CreateOptions()
+        {
+            JsonSerializerOptions options = new JsonSerializerOptions
+            {
+                WriteIndented = true,
+                TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { ApplyRules } },
+            };
+            foreach (JsonConverter converter in _converters)
+            {
+                options.Converters.Add(converter);
+            }
+            return options;
+        }
 
         public static string Encode(object objValue)
         {

@@ -9,7 +9,7 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
     /// A named column of a table. ID is unique within its collection and kept by shadow copies;
     /// Index is its position in the collection that holds it.
     /// </summary>
-    public class DataColumn : IColumnEx
+    public class DataColumn : IDataColumn
     {
         public DataColumn()
         {

@@ -12,7 +12,7 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
     /// The ordered columns of a table. New columns get the next free ID; shadow copies keep the
     /// IDs of the columns they copy, so rows of either table can be matched by ID.
     /// </summary>
-    public class DataColumnCollection<TColumn> : IEnumerable<TColumn> where TColumn : DataColumn, new()
+    public class DataColumnCollection<TColumn> : IEnumerable<TColumn>, IDataColumnCollection where TColumn : DataColumn, new()
     {
         private readonly List<TColumn> _columns = new List<TColumn>();
         private UInt32 _nextID = 1;
@@ -21,8 +21,10 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
 
         public TColumn this[Int32 index] => _columns[index];
 
+        IDataColumn IDataColumnCollection.this[Int32 index] => _columns[index];
+
         /// <summary>Adds a new column with a new ID; init (may be null) sets it up.</summary>
-        public TColumn Add(String name, Action<TColumn> init)
+        public TColumn Add(String name, Action<TColumn> init = null)
         {
             TColumn column = new TColumn { Name = name, ID = _nextID };
             init?.Invoke(column);
@@ -64,6 +66,12 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
             {
                 AddColumn(CopyOf(column));
             }
+        }
+
+        /// <summary>The first column the predicate accepts, or null.</summary>
+        public TColumn Find(Predicate<TColumn> match)
+        {
+            return _columns.Find(match);
         }
 
         public TColumn FindID(UInt32 id)

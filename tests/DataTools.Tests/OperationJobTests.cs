@@ -1,0 +1,218 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using DataApp.Shared.Engine.Exchange.Shaper.Constant;
+using DataTools.Engine.Helper;
+using DataTools.Engine.Actions.Preview;
+using DataTools.Engine.Operation.Definition;
+using DataTools.Engine.Operation.Definition.RowSplit;
+using DataTools.Engine.Operation.Definition.RowSplit.Model;
+using DataTools.Engine.Operation.Definition.Shared;
+using WelmeLio.Core.Architecture.AsyncWorker;
+using static WelmeLio.Core.Architecture.Background;
+using WelmeLio.Core.Text.SerialObject.SerialJSON;
+using Xunit;
+
+namespace DataTools.Tests
+{
+    /// <summary>
+    /// One test per operation of the main window, each on CSV files it writes.
+    /// </summary>
+    public class OperationJobTests
+    {
+        [Fact]
+        public void DeduplicateRow_KeepsFirstRowOfEachKey()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("people.csv", "id,name,city", "1,Anne,Paris", "2, ANNE ,Rome", "3,Ánne!,Oslo", "4,Bob,Lyon");
+            var definition = new OperationDefinition_DeduplicateRow
+            {
+                FileNameSource = source,
+                FileNameOutput = Path.Combine(runner.Folder, "unique.csv"),
+                KeyIgnorePunctuation = true,
+                KeyIgnoreDiacritics = true,
+            };
+            var table = runner.LoadTable(definition.DelimitersSourceSource, source);
+            definition.ColumnsKey.Add(OperationRunner.Column(table, "name"));
+            definition.ColumnsOutput.Add(OperationRunner.Column(table, "id"));
+            definition.ColumnsOutput.Add(OperationRunner.Column(table, "city"));
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            Assert.Equal(new[] { "id,city", "1,Paris", "4,Lyon" }, runner.Read("unique.csv"));
+        }
+
+        [Fact]
+        public void MergeColumn_LeftJoinsOnMappedKeys()
+        {
+            using var runner = new OperationRunner();
+            string left = runner.Write("left.csv", "id,name", "1,Anne", "2,Bob", "3,Cleo");
+            string right = runner.Write("right.csv", "code,amount", "3,30", "1,10");
+            var definition = new OperationDefinition_MergeColumn
+            {
+                FileNameLeft = left,
+                FileNameRight = right,
+                FileNameOutput = Path.Combine(runner.Folder, "joined.csv"),
+            };
+            var tableLeft = runner.LoadTable(definition.DelimitersSourceLeft, left);
+            var tableRight = runner.LoadTable(definition.DelimitersSourceRight, right);
+            definition.ColumnMap.Add(new ColumnMap { ColumnLeft = OperationRunner.Column(tableLeft, "id"), ColumnRight = OperationRunner.Column(tableRight, "code") });
+            definition.ColumnsLeft.Add(OperationRunner.Column(tableLeft, "id"));
+            definition.ColumnsLeft.Add(OperationRunner.Column(tableLeft, "name"));
+            definition.ColumnsRight.Add(OperationRunner.Column(tableRight, "amount"));
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            Assert.Equal(new[] { "id,name,amount", "1,Anne,10", "2,Bob,", "3,Cleo,30" }, runner.Read("joined.csv"));
+        }
+
+        [Fact]
+        public void MergeColumn_JoinPreviewShowsMatchedRightValues()
+        {
+            using var runner = new OperationRunner();
+            string left = runner.Write("left.csv", "id,name", "A1,Anne", "b2,Bob");
+            string right = runner.Write("right.csv", "code,amount", "a1,10");
+            var definition = new OperationDefinition_MergeColumn { FileNameLeft = left, FileNameRight = right };
+            var tableLeft = runner.LoadTable(definition.DelimitersSourceLeft, left);
+            var tableRight = runner.LoadTable(definition.DelimitersSourceRight, right);
+            definition.ColumnMap.Add(new ColumnMap { ColumnLeft = OperationRunner.Column(tableLeft, "id"), ColumnRight = OperationRunner.Column(tableRight, "code") });
+            definition.ColumnsLeft.Add(OperationRunner.Column(tableLeft, "name"));
+            definition.ColumnsRight.Add(OperationRunner.Column(tableRight, "amount"));
+            var arguments = new CreateJoinPreviewParams
+            {
+                Left = tableLeft,
+                Right = tableRight,
+                ColumnsLeft = definition.ColumnsLeft,
+                ColumnsRight = definition.ColumnsRight,
+                ColumnMap = definition.ColumnMap,
+                IgnoreCase = definition.KeyIgnoreCase,
+                IgnoreWhiteSpace = definition.KeyIgnoreWhiteSpace,
+            };
+
+            var view = runner.Complete(Messenger.Start<CreateJoinPreviewAction, CreateJoinPreviewParams, CreateJoinPreviewResult>(arguments, runner.Completed)).Result;
+
+            Assert.Equal(2, view.RowCount);
+            Assert.Equal(new[] { "name", "amount" }, view.Columns.Select(column => column.Name));
+            Assert.Equal(new[] { "Anne", "10" }, view.Columns.Select(column => column.GetValue(0)));
+            Assert.Equal(new[] { "Bob", "" }, view.Columns.Select(column => column.GetValue(1)));
+        }
+
+        [Fact]
+        public void MergeRow_AlignsFilesByNameUnderOneHeader()
+        {
+            using var runner = new OperationRunner();
+            string first = runner.Write("first.csv", "id,name", "1,Anne");
+            string second = runner.Write("second.csv", "Name,ID,extra", "Bob,2,x");
+            var definition = new OperationDefinition_MergeRow
+            {
+                FileNameOutput = Path.Combine(runner.Folder, "all.csv"),
+                HeaderAlign = OperationDefinition_MergeRow.HeaderAlignment.Name,
+                HeaderPosition = OperationDefinition_MergeRow.HeaderMode.SingleTopUseFirst,
+            };
+            definition.FileList.Add(new FileReference(first));
+            definition.FileList.Add(new FileReference(second));
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            Assert.Equal(new[] { "id,name,extra", "1,Anne,", "2,Bob,x" }, runner.Read("all.csv"));
+        }
+
+        [Fact]
+        public void SplitRow_ByRowCount_WritesBlocksOfRows()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("rows.csv", "n", "1", "2", "3", "4", "5");
+            var definition = SplitDefinition(runner, source, new SplitShape_RowCount { RowsPerBlock = 2 });
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            Assert.Equal(new[] { "n", "1", "2" }, runner.Read("part_0001.csv"));
+            Assert.Equal(new[] { "n", "3", "4" }, runner.Read("part_0002.csv"));
+            Assert.Equal(new[] { "n", "5" }, runner.Read("part_0003.csv"));
+        }
+
+        [Fact]
+        public void SplitRow_ByRatio_FillsBucketsInTurn()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("rows.csv", "n", "1", "2", "3", "4", "5", "6");
+            var shape = new SplitShape_RowRatio();
+            shape.Buckets.Add(new RatioBucket { BucketName = "train", BucketSize = 2 });
+            shape.Buckets.Add(new RatioBucket { BucketName = "test", BucketSize = 1 });
+            var definition = SplitDefinition(runner, source, shape);
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            // A new cycle goes on from the bucket where the last one stopped.
+            Assert.Equal(new[] { "n", "1", "2", "5", "6" }, runner.Read("part_train.csv"));
+            Assert.Equal(new[] { "n", "3", "4" }, runner.Read("part_test.csv"));
+        }
+
+        [Fact]
+        public void SplitRow_ByColumnValue_WritesOneFilePerValue()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("rows.csv", "n,city", "1,Paris", "2,Rome", "3,paris");
+            var shape = new SplitShape_ColumnValue();
+            var definition = SplitDefinition(runner, source, shape);
+            var table = runner.LoadTable(definition.DelimitersSourceSource, source);
+            shape.ColumnValues.Add(new ColumnValue { Column = table.Columns.First(column => column.Name == "city"), FieldCase = GroupTextCase.Upper });
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            Assert.Equal(new[] { "n,city", "1,Paris", "3,paris" }, runner.Read("part_PARIS.csv"));
+            Assert.Equal(new[] { "n,city", "2,Rome" }, runner.Read("part_ROME.csv"));
+        }
+
+        [Fact]
+        public void Definition_SavedToJsonLoadsBack()
+        {
+            var definition = new OperationDefinition_SplitRow
+            {
+                FileNameSource = "in.csv",
+                FileNameOutput = "out.csv",
+                KeyIgnorePunctuation = true,
+            };
+            definition.DelimitersSourceSource.FieldSeparate = "Tab";
+            definition.DelimetersOutput.FieldSeparate = ";";
+            var shape = new SplitShape_RowRatio();
+            shape.Buckets.Add(new RatioBucket { BucketName = "train", BucketSize = 80 });
+            definition.SplitShape = shape;
+
+            var writer = new StringWriter();
+            JSON.EncodeTo(definition, writer);
+            var loaded = JSON.DecodeFrom<OperationDefinition_SplitRow>(new StringReader(writer.ToString()));
+
+            Assert.Equal("in.csv", loaded.FileNameSource);
+            Assert.Equal("out.csv", loaded.FileNameOutput);
+            Assert.True(loaded.KeyIgnorePunctuation);
+            Assert.Equal('\t', loaded.DelimitersSourceSource.FieldSeparateChar);
+            Assert.Equal(';', loaded.DelimetersOutput.FieldSeparateChar);
+            var loadedShape = Assert.IsType<SplitShape_RowRatio>(loaded.SplitShape);
+            Assert.Equal("train", Assert.Single(loadedShape.Buckets).BucketName);
+            Assert.Same(loaded, loadedShape.Parent.GetRootElement());
+        }
+
+        private static OperationDefinition_SplitRow SplitDefinition(OperationRunner runner, string source, SplitShape_Base shape)
+        {
+            var definition = new OperationDefinition_SplitRow
+            {
+                FileNameSource = source,
+                FileNameOutput = Path.Combine(runner.Folder, "part.csv"),
+                SplitShape = shape,
+            };
+            var table = runner.LoadTable(definition.DelimitersSourceSource, source);
+            foreach (var column in table.Columns)
+            {
+                definition.ColumnsOutput.Add(new ColumnRef(column));
+            }
+            return definition;
+        }
+    }
+}
