@@ -1,4 +1,5 @@
 using WelmeLio.Core.Text.Parsing.Constant;
+using WelmeLio.Core.Text.Extensions;
 using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
