@@ -1,12 +1,10 @@
 using DataStream.Engine.Actions.Preview;
 using DataStream.Engine.Job;
-using DataStream.Engine.Job.Events;
 using DataStream.Engine.Model;
 using DataStream.WPFGUI.Messages;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using DataStream.WPFGUI.WindowView.Preview.Model;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.MVVM.ViewModelListSync.Events;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,3 @@
-using WelmeLio.ApplicationCore.Configuration.ModuleSetup;
-using WelmeLio.ApplicationCore.Configuration.Path.AppPath;
-using WelmeLio.ApplicationCore.WPF.BaseWindow;
-using WelmeLio.Core.WPFGUI.ModuleSetup;
 using System.Windows;
 using System.Windows.Controls;
 

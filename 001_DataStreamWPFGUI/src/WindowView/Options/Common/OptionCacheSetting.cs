@@ -1,8 +1,8 @@
-using WelmeLio.Core.Settings;
 using WelmeLio.Core.WPFGUI.FontManagment.Model;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using System;
 using System.Collections.Generic;
+using WelmeLio.Core.Architecture.Settings;
 
 namespace DataStream.WPFGUI.WindowView.Options.Common
 {

@@ -1,22 +1,16 @@
-using DataStream.WPFGUI.Resources.Controls;
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
-using DataStream.WPFGUI.WindowViewChild.Information.Interface;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Model;
-using WelmeLio.Core.Architecture.Zone;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.Text.TextFile;
 using WelmeLio.Core.WPFGUI.Common;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using DataStream.WPFGUI.WindowView;
-using DataStream.WPFGUI.WindowView.Options.Pages.Internal;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
 using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Threading;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
-using DataStream.WPFGUI.Resources.Languages;
 using DataStream.WPFGUI.WindowView.Options.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Options.Pages

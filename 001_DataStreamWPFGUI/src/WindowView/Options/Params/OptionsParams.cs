@@ -1,10 +1,6 @@
 using DataStream.WPFGUI.WindowView.Options.Common;
 using DataStream.WPFGUI.WindowView.Options.Interface;
-using WelmeLio.Core.Common.Utility.Schemas.CoreConfig;
-using WelmeLio.Core.Data.Configuration.Common;
-using WelmeLio.Core.Settings;
-using WelmeLio.Core.Text.Serialisation.TextSeparated.Options;
-using WelmeLio.Core.Text.Serialisation.TextSeparated.Model;
+using WelmeLio.Core.Architecture.Settings;
 
 namespace DataStream.WPFGUI.WindowView.Options.Params
 {

@@ -1,4 +1,3 @@
-using WelmeLio.Core.WPFGUI.TextEditor.Columns;
 using System.Windows.Controls;
 
 namespace DataStream.WPFGUI.WindowView.Preview.PanelsSide

@@ -4,7 +4,6 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.Shared
     using DataStream.Engine.Job.Rules;
     using DataStream.WPFGUI.WindowView.Main.Interface;
     using WelmeLio.Core.Common;
-    using WelmeLio.Core.WPFGUI.Visuals;
     using System.Windows;
     using System.Windows.Controls;
 

@@ -1,8 +1,6 @@
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.Shared
 {
     using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
-    using DataStream.Engine.Job.Profiles.Interface;
-    using DataStream.Engine.Job.Profiles.Source;
     using DataStream.Engine.Job.Rules;
     using DataStream.WPFGUI.WindowView.Main.Interface;
     using WelmeLio.Core.Common;

@@ -1,6 +1,5 @@
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.Shared
 {
-    using DataStream.Engine.Job.Profiles.Source.SubEntries;
     using WelmeLio.Core.Common;
     using System.Windows;
     using System.Windows.Controls;
