@@ -1,0 +1,132 @@
+using DataEdit.Engine.Actions.Constant.Activity;
+using DataEdit.Engine.Actions.Direct.Auto;
+using DataEdit.Engine.Actions.Direct.Edit;
+using DataEdit.Engine.Actions.Direct.EditCell;
+using DataEdit.Engine.Actions.Direct.EditCell.FillProcessor;
+using DataEdit.Engine.Actions.Direct.EditColumn;
+using DataEdit.Engine.Actions.Direct.EditRow;
+using DataEdit.Engine.Actions.Shared;
+using DataEdit.Engine.Document;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using Xunit;
+
+namespace DataEdit.Tests.Engine
+{
+    /// <summary>
+    /// The edit commands as the editor calls them: an ActionContext over a DataDocument, Execute,
+    /// then undo and redo through the document's undo stack.
+    /// </summary>
+    public class CommandTests
+    {
+        private static DataDocument People()
+        {
+            return TestData.Document(new[] { "Name", "City" },
+                new[] { "Ann", "Leeds" }, new[] { "Bob", "" }, new[] { "Cy", "" }, new[] { "Di", "York" });
+        }
+
+        [Fact]
+        public void FillEmptyDownFillsGapsAndUndoRedoGoThroughTheDocumentStack()
+        {
+            DataDocument document = People();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.CellRange(new CellRect(0, 3, 1, 1)));
+
+            ActionCapture capture = new CmdActionCellsFillEmpty().Execute(context, MovementCell.Down);
+            Assert.True(capture.HasChanges());
+            document.UndoBroker.UndoStack.Push(capture);
+            Assert.Equal("Ann,Leeds|Bob,Leeds|Cy,Leeds|Di,York", TestData.Text(view));
+
+            Assert.True(CmdActionUndo.CanExecute(context, null));
+            new CmdActionUndo(context).Execute(context, null);
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+
+            Assert.True(CmdActionRedo.CanExecute(context, null));
+            new CmdActionRedo(context).Execute(context, null);
+            Assert.Equal("Ann,Leeds|Bob,Leeds|Cy,Leeds|Di,York", TestData.Text(view));
+        }
+
+        [Fact]
+        public void ReadOnlyDocumentRefusesEdits()
+        {
+            DataDocument document = People();
+            document.ReadOnly = true;
+            ActionContext context = TestData.Context(document, CellSelection.CellRange(new CellRect(0, 3, 1, 1)));
+
+            Assert.Null(new CmdActionCellsFillEmpty().Execute(context, MovementCell.Down));
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(document.MainView.DataView));
+        }
+
+        [Fact]
+        public void FillProcessNumbersAColumnAndUndoClearsIt()
+        {
+            DataDocument document = People();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.ColumnRange(1, 1));
+            CmdActionCellsFillProcess command = new CmdActionCellsFillProcess()
+            {
+                ApplyScope = EditScope.Document,
+                FillColumn = view.Columns[1],
+                Processor = new FillProcessor_NumberStep(10, 5, true)
+            };
+
+            ActionCapture capture = TestData.RunAsync(command, context, null);
+            Assert.Equal("Ann,10|Bob,15|Cy,20|Di,25", TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+        }
+
+        [Fact]
+        public void ColumnsDeleteAndAddAreUndone()
+        {
+            DataDocument document = People();
+            View view = document.MainView.DataView;
+
+            ActionContext context = TestData.Context(document, CellSelection.ColumnRange(0, 1));
+            ActionCapture deleted = new CmdActionColumnsDelete().Execute(context, null);
+            Assert.Equal("City", TestData.Names(view));
+            deleted.Undo();
+            Assert.Equal("Name,City", TestData.Names(view));
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+
+            ActionCapture added = new CmdActionColumnsAdd().Execute(context, CellPlacement.AfterPosition);
+            Assert.Equal(3, view.Columns.Count);
+            Assert.Equal("Name", view.Columns[0].Name);
+            added.Undo();
+            Assert.Equal("Name,City", TestData.Names(view));
+        }
+
+        [Fact]
+        public void DeleteDuplicateRowsKeepsTheFirstAndUndoBringsThemBack()
+        {
+            DataDocument document = TestData.Document(new[] { "Name", "City" },
+                new[] { "Ann", "Leeds" }, new[] { "ann", "leeds" }, new[] { "Bob", "York" }, new[] { "Ann", "Leeds" });
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.AllRange());
+
+            ActionCapture capture = TestData.RunAsync(new CmdActionRowsDeleteDuplicate() { KeepRow = RowPreservation.First }, context, null);
+            Assert.Equal("Ann,Leeds|Bob,York", TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Ann,Leeds|ann,leeds|Bob,York|Ann,Leeds", TestData.Text(view));
+
+            capture = TestData.RunAsync(new CmdActionRowsDeleteDuplicate() { KeepRow = RowPreservation.Last, MatchCase = true }, context, null);
+            Assert.Equal("ann,leeds|Bob,York|Ann,Leeds", TestData.Text(view));
+        }
+
+        [Fact]
+        public void SortByAClickedColumnAndUndoRestoresTheOrder()
+        {
+            DataDocument document = People();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.CellRange(new CellRect(0, 0, 1, 1)));
+
+            ActionCapture capture = new CmdActionSortView().Execute(context, 1);
+            Assert.Equal("Bob,|Cy,|Ann,Leeds|Di,York", TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+        }
+    }
+}
