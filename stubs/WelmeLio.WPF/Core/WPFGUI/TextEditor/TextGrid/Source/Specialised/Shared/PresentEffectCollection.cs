@@ -1,0 +1,18 @@
+// Replacement for the framework's presenter-effect list (WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared); called members only.
+using System.Collections.ObjectModel;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
+
+namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared
+{
+    /// <summary>The effects laid, in order, over each presented cell of one kind.</summary>
+    public class PresentEffectCollection : ObservableCollection<ICellPresentEffect>
+    {
+        public void Apply(ICellPresenter cellPresenter)
+        {
+            foreach (var effect in this)
+            {
+                effect.Apply(cellPresenter);
+            }
+        }
+    }
+}

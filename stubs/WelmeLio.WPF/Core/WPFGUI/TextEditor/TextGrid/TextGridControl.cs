@@ -1,0 +1,326 @@
+// Replacement for the framework's text grid control (WelmeLio.Core.WPFGUI.TextEditor.TextGrid): a plain grid that
+// asks its model (the DataContext) to present each header and cell; called members only.
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Constant;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
+
+namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
+{
+    /// <summary>
+    /// Shows a TextGridModelSimple (its DataContext): a header row, row headers and up to
+    /// MaxRowsShown rows of cells, each filled in by the model's Present methods. A click selects a
+    /// cell (GridSelection) and is passed to the model as a command; a double click opens the cell
+    /// or column editor, whose Enter commits and Escape cancels.
+    /// </summary>
+    public class TextGridControl : ContentControl, ITextGridView
+    {
+        public const int MaxRowsShown = 1000;
+
+        public static readonly DependencyProperty GridSelectionProperty = DependencyProperty.Register(
+            nameof(GridSelection), typeof(CellSelection), typeof(TextGridControl),
+            new FrameworkPropertyMetadata(new CellSelection(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextGridControl)d).InvalidateAll()));
+
+        private readonly ScrollViewer _scroll = new ScrollViewer { HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
+        private readonly Popup _editorPopup = new Popup { StaysOpen = false, Placement = PlacementMode.Bottom };
+        private readonly TextBox _editor = new TextBox { MinWidth = 120 };
+        private readonly Dictionary<Cell, FrameworkElement> _cells = new Dictionary<Cell, FrameworkElement>();
+        private TextGridModelSimple _model;
+        private TextGridColorScheme _colorScheme = new TextGridColorScheme();
+        private Cell _editCell = Cell.Empty;
+
+        public TextGridControl()
+        {
+            Content = _scroll;
+            Focusable = true;
+            _editorPopup.Child = _editor;
+            _editor.TextChanged += (sender, e) => _model?.EditingValueChanged(this);
+            _editor.KeyDown += Editor_KeyDown;
+            DataContextChanged += (sender, e) => Attach(e.NewValue as TextGridModelSimple);
+        }
+
+        public TextGridColorScheme ColorScheme
+        {
+            get => _colorScheme;
+            set
+            {
+                _colorScheme = value ?? new TextGridColorScheme();
+                InvalidateAll();
+            }
+        }
+
+        public CellSelection GridSelection
+        {
+            get => (CellSelection)GetValue(GridSelectionProperty);
+            set => SetValue(GridSelectionProperty, value);
+        }
+
+        public string EditingCellValue
+        {
+            get => _editor.Text;
+            set => _editor.Text = value ?? string.Empty;
+        }
+
+        public int TopRowVisible => 0;
+
+        public int BottomRowVisible => Math.Min(_model?.RowCount ?? 0, MaxRowsShown) - 1;
+
+        public void InvalidateAll()
+        {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(new Action(InvalidateAll));
+                return;
+            }
+            Build();
+        }
+
+        public void ScrollIntoView(Cell cell)
+        {
+            var key = new Cell(Math.Max(cell.Column, 0), Math.Max(cell.Row, 0));
+            if (_cells.TryGetValue(key, out var element))
+            {
+                element.BringIntoView();
+            }
+        }
+
+        public void ShowCellEditor(bool overWrite)
+        {
+            var bounds = GridSelection?.Bounds ?? CellRect.Empty;
+            if (_model == null || bounds.BottomRow < bounds.TopRow)
+            {
+                return;
+            }
+            var cell = new Cell(bounds.LeftColumn, bounds.TopRow);
+            var text = _model.BeginCellEdit(this, cell.Row, cell.Column);
+            OpenEditor(cell, overWrite ? string.Empty : text);
+        }
+
+        public void ShowColumnEditor()
+        {
+            var bounds = GridSelection?.Bounds ?? CellRect.Empty;
+            if (_model == null || bounds.RightColumn < bounds.LeftColumn)
+            {
+                return;
+            }
+            var cell = Cell.ColumnCell(bounds.LeftColumn);
+            OpenEditor(cell, _model.BeginColumnEdit(this, cell.Column));
+        }
+
+        public void HideEditor(bool commit)
+        {
+            if (_editCell.IsEmpty || _model == null)
+            {
+                return;
+            }
+
+            var cell = _editCell;
+            _editCell = Cell.Empty;
+            _editorPopup.IsOpen = false;
+            if (cell.IsColumnHead)
+            {
+                if (commit)
+                {
+                    _model.CommitColumnEdit(this, cell.Column, _editor.Text);
+                }
+                else
+                {
+                    _model.CancelColumnEdit(this, cell.Column);
+                }
+            }
+            else if (commit)
+            {
+                _model.CommitCellEdit(this, cell.Row, cell.Column, _editor.Text);
+            }
+            else
+            {
+                _model.CancelCellEdit(this, cell.Row, cell.Column);
+            }
+        }
+
+        private void Attach(TextGridModelSimple model)
+        {
+            if (_model != null)
+            {
+                _model.DetachView(this);
+            }
+            _model = model;
+            _model?.AttachView(this);
+            Build();
+        }
+
+        private void OpenEditor(Cell cell, string text)
+        {
+            _editCell = cell;
+            _editor.Text = text ?? string.Empty;
+            _editorPopup.PlacementTarget = _cells.TryGetValue(cell.IsColumnHead ? new Cell(cell.Column, -1) : cell, out var element) ? element : this;
+            _editorPopup.IsOpen = true;
+            _editor.Focus();
+            _editor.SelectAll();
+        }
+
+        private void Editor_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                HideEditor(true);
+                e.Handled = true;
+            }
+            else if (e.Key == Key.Escape)
+            {
+                HideEditor(false);
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>Lays out the headers and cells the model presents.</summary>
+        private void Build()
+        {
+            _cells.Clear();
+            var grid = new Grid { Background = new SolidColorBrush(_colorScheme.Background) };
+            _scroll.Content = grid;
+            if (_model == null)
+            {
+                return;
+            }
+
+            int columns = Math.Max(0, _model.ColumnCount);
+            int rows = Math.Min(Math.Max(0, _model.RowCount), MaxRowsShown);
+            bool rowHeaders = _model.GetRowHeaderVisible();
+            double maxWidth = ActualWidth > 0 ? ActualWidth * _model.GetMaxColumnWidthPerc() : double.PositiveInfinity;
+            var widths = _model.ColumnWidths;
+            var bounds = GridSelection?.Bounds ?? CellRect.Empty;
+
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            for (int column = 0; column < columns; column++)
+            {
+                double width = column < widths.Count ? widths[column] : double.NaN;
+                grid.ColumnDefinitions.Add(new ColumnDefinition
+                {
+                    Width = double.IsNaN(width) ? GridLength.Auto : new GridLength(width),
+                    MaxWidth = maxWidth
+                });
+            }
+            for (int row = 0; row <= rows; row++)
+            {
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            }
+
+            var corner = new CellPresenterGridHeader(CellState.Normal);
+            _model.Present(corner);
+            Place(grid, corner, 0, 0, true, rowHeaders ? Visibility.Visible : Visibility.Collapsed);
+
+            for (int column = 0; column < columns; column++)
+            {
+                var header = new CellPresenterColumnHeader(column, CellState.Normal);
+                _model.Present(header);
+                _cells[new Cell(column, -1)] = Place(grid, header, 0, column + 1, true, Visibility.Visible);
+            }
+
+            for (int row = 0; row < rows; row++)
+            {
+                var header = new CellPresenterRowHeader(row, CellState.Normal);
+                _model.Present(header);
+                Place(grid, header, row + 1, 0, true, rowHeaders ? Visibility.Visible : Visibility.Collapsed);
+
+                for (int column = 0; column < columns; column++)
+                {
+                    bool selected = row >= bounds.TopRow && row <= bounds.BottomRow && column >= bounds.LeftColumn && column <= bounds.RightColumn;
+                    var cell = new CellPresenterCellText(row, column, selected ? CellState.Selected : CellState.Normal);
+                    _model.Present(cell);
+                    var element = Place(grid, cell, row + 1, column + 1, false, Visibility.Visible);
+                    if (selected && cell.BackgroundColor == null)
+                    {
+                        ((Border)element).Background = new SolidColorBrush(_colorScheme.Selection);
+                    }
+                    _cells[new Cell(column, row)] = element;
+                }
+            }
+        }
+
+        private FrameworkElement Place(Grid grid, CellPresenterBase presenter, int gridRow, int gridColumn, bool header, Visibility visibility)
+        {
+            var text = new TextBlock
+            {
+                Text = presenter.CellText ?? string.Empty,
+                Margin = new Thickness(4, 1, 4, 1),
+                TextTrimming = TextTrimming.CharacterEllipsis,
+                FontStyle = presenter.IsItalic ? FontStyles.Italic : FontStyles.Normal,
+                FontSize = _model.GetFontSize(),
+                FontWeight = header ? FontWeights.SemiBold : FontWeights.Normal,
+                TextAlignment = presenter.LeftAlign ? TextAlignment.Left : TextAlignment.Right,
+                Foreground = new SolidColorBrush(presenter.TextColor ?? (header ? _colorScheme.HeaderForeground : _colorScheme.Foreground))
+            };
+            var border = new Border
+            {
+                Child = text,
+                Visibility = visibility,
+                BorderBrush = new SolidColorBrush(_colorScheme.GridLine),
+                BorderThickness = new Thickness(0, 0, 1, 1),
+                Background = new SolidColorBrush(presenter.BackgroundColor ?? (header ? _colorScheme.HeaderBackground : _colorScheme.Background)),
+                ToolTip = presenter.ToolTipVisibility == Visibility.Visible && !string.IsNullOrEmpty(presenter.ToolTipText) ? presenter.ToolTipText : null
+            };
+            Grid.SetRow(border, gridRow);
+            Grid.SetColumn(border, gridColumn);
+            grid.Children.Add(border);
+
+            var address = new Cell(presenter.Column, presenter.Row);
+            var parameter = presenter.ClickParameter;
+            border.MouseLeftButtonDown += (sender, e) => Cell_Click(address, parameter, e);
+            return border;
+        }
+
+        private void Cell_Click(Cell address, object parameter, MouseButtonEventArgs e)
+        {
+            if (_model == null)
+            {
+                return;
+            }
+
+            bool handled = false;
+            if (e.ClickCount > 1)
+            {
+                _model.HandleCommand(this, CommandAction.DoubleClick, address, parameter, ref handled);
+                if (!handled)
+                {
+                    if (address.IsColumnHead)
+                    {
+                        GridSelection = CellSelection.ColumnRange(address.Column, 1);
+                        ShowColumnEditor();
+                    }
+                    else if (address.IsCell)
+                    {
+                        ShowCellEditor(false);
+                    }
+                }
+                return;
+            }
+
+            _model.HandleCommand(this, CommandAction.Press, address, parameter, ref handled);
+            if (!handled)
+            {
+                if (address.IsCell)
+                {
+                    GridSelection = CellSelection.FromCell(address.Column, address.Row);
+                }
+                else if (address.IsColumnHead)
+                {
+                    GridSelection = CellSelection.ColumnRange(address.Column, 1);
+                }
+                else if (address.IsRowHead)
+                {
+                    GridSelection = CellSelection.RowRange(address.Row, 1);
+                }
+            }
+            Focus();
+        }
+    }
+}
