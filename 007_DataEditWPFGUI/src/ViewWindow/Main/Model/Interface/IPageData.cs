@@ -376,7 +376,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Model.Interface
         /// <typeparam name="TCommand">The CommandAction to create.</typeparam>
         /// <param name="commandAction">The Command Action in which to execute.</param>
         /// <param name="objParams">The set of parameters to be supplied to the command.</param>
-        void StartCommandAction<TCommand>(TCommand commandAction, object objParams) where TCommand : ICommandActionAsync;
+        void StartCommandAction<TCommand>(TCommand commandAction, object objParams = null) where TCommand : ICommandActionAsync;
 
         /// <summary>
         /// Process the action on the attached presenter.
