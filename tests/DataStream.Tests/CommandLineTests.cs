@@ -42,6 +42,22 @@ namespace DataStream.Tests
         }
 
         [Fact]
+        public void JobSavedByTheEngineRunsFromTheCommandLine()
+        {
+            using TestFolder folder = new TestFolder();
+            String input = folder.Write("in/people.csv", "Name\nann\n");
+            folder.Write("in/other.csv", "Name\nbob\n");
+            DataStream.Engine.Job.JobRules jobRules = DataStream.Engine.Job.Helper.JobCreation.FromFile(input, false);
+            String job = folder.Combine("people.datajob");
+            jobRules.SaveAs(job);
+
+            String output = CommandLineRunner.Run(job);
+
+            Assert.Contains("Processed 1 files:", output);
+            Assert.Equal("Name\r\nann\r\n", File.ReadAllText(folder.Combine("in", "Output", "people.csv")));
+        }
+
+        [Fact]
         public void OptionsOverrideJobVariables()
         {
             using TestFolder folder = new TestFolder();

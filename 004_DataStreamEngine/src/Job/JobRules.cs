@@ -4,8 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using WelmeLio.Core.ActionUndoStructure;
+using WelmeLio.Core.ActionUndoStructure.Interfaces;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Interface;
 using DataStream.Engine.Job.Rules;
 using DataStream.Engine.Job.Rules.OutputContainer.Shared;
@@ -46,18 +49,51 @@ namespace DataStream.Engine.Job
             public List<RuleLogger_Base> OutputLoggers { get; set; } = new List<RuleLogger_Base>();
         }
 
+        /// <summary>An undo step: what undoes a change and what does it again.</summary>
+        private sealed class JobUndoAction : IActionUndo
+        {
+            private readonly Action _undo;
+            private readonly Action _redo;
+
+            public JobUndoAction(Action undo, Action redo)
+            {
+                _undo = undo;
+                _redo = redo;
+            }
+
+            public void Undo()
+            {
+                _undo();
+            }
+
+            public void Redo()
+            {
+                _redo();
+            }
+        }
+
         private String _fullPath;
         private Int32 _changeCount;
+        private Boolean _loading;
+        private Boolean _applyingUndo;
+        private Int32 _undoBatchDepth;
+        private List<IActionUndo> _undoBatch;
 
         public JobRules()
         {
-            SourceContainers = new JobRuleContainer<RuleSource_Base>(JobClass.Sources);
-            SourceProfiles = new JobRuleContainer<RuleProfile_Base>(JobClass.SourceFormats);
-            CleanerReferences = new JobRuleContainer<CleanerReference>(JobClass.Cleaners);
-            OutputContainers = new JobRuleContainer<RuleOutput_Base>(JobClass.Outputs);
-            OutputFormats = new JobRuleContainer<RuleFormat_Base>(JobClass.OutputFormats);
-            OutputLoggers = new JobRuleContainer<RuleLogger_Base>(JobClass.OutputLoggers);
+            SourceContainers = Watch(new JobRuleContainer<RuleSource_Base>(JobClass.Sources));
+            SourceProfiles = Watch(new JobRuleContainer<RuleProfile_Base>(JobClass.SourceFormats));
+            CleanerReferences = Watch(new JobRuleContainer<CleanerReference>(JobClass.Cleaners));
+            OutputContainers = Watch(new JobRuleContainer<RuleOutput_Base>(JobClass.Outputs));
+            OutputFormats = Watch(new JobRuleContainer<RuleFormat_Base>(JobClass.OutputFormats));
+            OutputLoggers = Watch(new JobRuleContainer<RuleLogger_Base>(JobClass.OutputLoggers));
         }
+
+        /// <summary>Every change: a rule added, removed or moved, or a rule's setting changed.</summary>
+        public event JobChangeEventHandler JobChanged;
+
+        /// <summary>The undo steps of rules added, removed and moved (kept when UndoEnabled).</summary>
+        public UndoBroker UndoBroker { get; } = new UndoBroker();
 
         public String Name { get; set; }
 
@@ -75,20 +111,21 @@ namespace DataStream.Engine.Job
 
         public JobRuleContainer<RuleLogger_Base> OutputLoggers { get; }
 
-        /// <summary>The file name (without its directory) the Job was read from or saved to; null for a new Job.</summary>
-        public String FileName => _fullPath == null ? null : Path.GetFileName(_fullPath);
+        /// <summary>The full name of the file the Job was read from or saved to; null for a new Job.</summary>
+        public String FileName => _fullPath;
 
         /// <summary>The directory of the Job's file.</summary>
         public String FilePath => _fullPath == null ? null : Path.GetDirectoryName(_fullPath);
-
-        public String FullPath => _fullPath;
 
         public Boolean UndoEnabled { get; set; }
 
         /// <summary>A Quick Job keeps one rule of each kind and is not saved as a file.</summary>
         public Boolean QuickMode { get; set; }
 
-        public Boolean HasChanged => _changeCount > 0;
+        public Boolean HasChanged()
+        {
+            return _changeCount > 0;
+        }
 
         public Boolean CanAutoSave => _fullPath != null && !QuickMode;
 
@@ -108,7 +145,7 @@ namespace DataStream.Engine.Job
         public static JobRules FromJson(String json)
         {
             JobDocument document = JsonSerializer.Deserialize<JobDocument>(json, SerializerOptions) ?? new JobDocument();
-            JobRules jobRules = new JobRules { Name = document.Name };
+            JobRules jobRules = new JobRules { Name = document.Name, _loading = true };
             jobRules.Variables.AddRange(document.Variables ?? new List<JobVariable>());
             Load(jobRules.SourceContainers, document.SourceContainers);
             Load(jobRules.SourceProfiles, document.SourceProfiles);
@@ -116,6 +153,7 @@ namespace DataStream.Engine.Job
             Load(jobRules.OutputContainers, document.OutputContainers);
             Load(jobRules.OutputFormats, document.OutputFormats);
             Load(jobRules.OutputLoggers, document.OutputLoggers);
+            jobRules._loading = false;
             return jobRules;
         }
 
@@ -151,6 +189,32 @@ namespace DataStream.Engine.Job
         public void MarkChanged()
         {
             _changeCount++;
+        }
+
+        /// <summary>Starts gathering the changes that follow into one undo step (batches nest).</summary>
+        public void EnterUndoBatch()
+        {
+            if (_undoBatchDepth++ == 0)
+            {
+                _undoBatch = new List<IActionUndo>();
+            }
+        }
+
+        /// <summary>Ends a batch; the outermost one pushes its changes as one undo step.</summary>
+        public void ExitUndoBatch()
+        {
+            if (_undoBatchDepth == 0 || --_undoBatchDepth > 0)
+            {
+                return;
+            }
+            List<IActionUndo> batch = _undoBatch;
+            _undoBatch = null;
+            if (batch.Count > 0)
+            {
+                UndoBroker.UndoStack.Push(new JobUndoAction(
+                    () => ApplyUndo(() => { for (Int32 i = batch.Count - 1; i >= 0; i--) batch[i].Undo(); }),
+                    () => ApplyUndo(() => batch.ForEach(a => a.Redo()))));
+            }
         }
 
         public JobExecutor CreateExecutor()
@@ -196,6 +260,83 @@ namespace DataStream.Engine.Job
             foreach (RuleFormat_Base format in OutputFormats.Where(f => OutputContainers.Find(f.ContainerID) == null))
             {
                 format.ContainerID = OutputContainers.FirstOrDefault()?.ID;
+            }
+        }
+
+        private JobRuleContainer<TRule> Watch<TRule>(JobRuleContainer<TRule> container) where TRule : JobRule_Base
+        {
+            container.Changed = OnContainerChanged;
+            return container;
+        }
+
+        private void OnContainerChanged<TRule>(JobRuleContainer<TRule> container, JobChangeAction action, TRule rule, Int32 index) where TRule : JobRule_Base
+        {
+            if (action == JobChangeAction.Add)
+            {
+                rule.PropertyChanged += Rule_PropertyChanged;
+            }
+            else if (action == JobChangeAction.Remove)
+            {
+                rule.PropertyChanged -= Rule_PropertyChanged;
+            }
+            if (_loading)
+            {
+                return;
+            }
+
+            if (UndoEnabled && !_applyingUndo)
+            {
+                Int32 current = rule.Index;
+                switch (action)
+                {
+                    case JobChangeAction.Add:
+                        RecordUndo(new JobUndoAction(() => container.Remove(rule), () => container.Insert(Math.Min(index, container.Count), rule)));
+                        break;
+                    case JobChangeAction.Remove:
+                        RecordUndo(new JobUndoAction(() => container.Insert(Math.Min(index, container.Count), rule), () => container.Remove(rule)));
+                        break;
+                    case JobChangeAction.Move:
+                        RecordUndo(new JobUndoAction(() => container.MoveItem(container.IndexOf(rule), index), () => container.MoveItem(container.IndexOf(rule), current)));
+                        break;
+                }
+            }
+            Changed(container, rule, action, null);
+        }
+
+        private void Rule_PropertyChanged(Object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            JobRule_Base rule = (JobRule_Base)sender;
+            Changed(GetJobClassContainer(rule.JobClass), rule, JobChangeAction.Change, e.PropertyName);
+        }
+
+        private void Changed(IJobRuleContainer container, IJobRule rule, JobChangeAction action, String propertyName)
+        {
+            MarkChanged();
+            JobChanged?.Invoke(this, new JobChangeEventArgs(container, rule, action, propertyName));
+        }
+
+        private void RecordUndo(IActionUndo action)
+        {
+            if (_undoBatch != null)
+            {
+                _undoBatch.Add(action);
+            }
+            else
+            {
+                UndoBroker.UndoStack.Push(new JobUndoAction(() => ApplyUndo(action.Undo), () => ApplyUndo(action.Redo)));
+            }
+        }
+
+        private void ApplyUndo(Action apply)
+        {
+            _applyingUndo = true;
+            try
+            {
+                apply();
+            }
+            finally
+            {
+                _applyingUndo = false;
             }
         }
 

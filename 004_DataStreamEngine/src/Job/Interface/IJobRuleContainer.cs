@@ -11,6 +11,15 @@ namespace DataStream.Engine.Job.Interface
 
         Int32 Count { get; }
 
+        Int32 IndexOf(Object rule);
+
+        void Insert(Int32 index, Object rule);
+
+        void RemoveAt(Int32 index);
+
         void MoveItem(Int32 oldIndex, Int32 newIndex);
+
+        /// <summary>Moves the item one place up or down (nothing at either end).</summary>
+        void MoveItem(Int32 index, Location location);
     }
 }

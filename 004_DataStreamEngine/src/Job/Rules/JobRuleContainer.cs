@@ -1,11 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Interface;
 
 namespace DataStream.Engine.Job.Rules
 {
-    /// <summary>A list of a Job's rules; each rule's Index is its position.</summary>
+    /// <summary>A list of a Job's rules; each rule's Index is its position. Its Job hears of every add, removal and move.</summary>
     public class JobRuleContainer<TRule> : Collection<TRule>, IJobRuleContainer where TRule : JobRule_Base
     {
         public JobRuleContainer(JobClass jobClass)
@@ -14,6 +15,9 @@ namespace DataStream.Engine.Job.Rules
         }
 
         public JobClass JobClass { get; }
+
+        /// <summary>Told of each change: the action, the rule and the index it had (Remove, Move) or has (Add).</summary>
+        internal Action<JobRuleContainer<TRule>, JobChangeAction, TRule, Int32> Changed { get; set; }
 
         public TRule Find(Guid? id)
         {
@@ -27,30 +31,61 @@ namespace DataStream.Engine.Job.Rules
             return null;
         }
 
+        Int32 IJobRuleContainer.IndexOf(Object rule)
+        {
+            return rule is TRule typed ? IndexOf(typed) : -1;
+        }
+
+        void IJobRuleContainer.Insert(Int32 index, Object rule)
+        {
+            Insert(index, (TRule)rule);
+        }
+
         public void MoveItem(Int32 oldIndex, Int32 newIndex)
         {
+            if (oldIndex == newIndex || newIndex < 0 || newIndex >= Count)
+            {
+                return;
+            }
             TRule rule = this[oldIndex];
             base.RemoveItem(oldIndex);
             base.InsertItem(newIndex, rule);
             Reindex();
+            Changed?.Invoke(this, JobChangeAction.Move, rule, oldIndex);
+        }
+
+        public void MoveItem(Int32 index, Location location)
+        {
+            MoveItem(index, location == Location.Up ? index - 1 : index + 1);
         }
 
         protected override void InsertItem(Int32 index, TRule item)
         {
             base.InsertItem(index, item);
             Reindex();
+            Changed?.Invoke(this, JobChangeAction.Add, item, index);
         }
 
         protected override void RemoveItem(Int32 index)
         {
+            TRule rule = this[index];
             base.RemoveItem(index);
             Reindex();
+            Changed?.Invoke(this, JobChangeAction.Remove, rule, index);
         }
 
         protected override void SetItem(Int32 index, TRule item)
         {
-            base.SetItem(index, item);
-            Reindex();
+            RemoveItem(index);
+            InsertItem(index, item);
+        }
+
+        protected override void ClearItems()
+        {
+            while (Count > 0)
+            {
+                RemoveItem(Count - 1);
+            }
         }
 
         private void Reindex()

@@ -3,12 +3,23 @@ using Azure.Storage.Blobs;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Rules.OutputContainer.Shared;
 using DataStream.Engine.Job.TargetManagement;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputContainer.Containers
 {
     /// <summary>Writes blobs to an Azure Blob container (made when it does not exist).</summary>
     public class RuleOutput_AzureBlob : RuleOutput_Base
     {
+        public RuleOutput_AzureBlob()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleOutput_AzureBlob(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _connectionString;
         private String _containerName;
 

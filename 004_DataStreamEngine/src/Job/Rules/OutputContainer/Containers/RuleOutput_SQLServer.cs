@@ -5,12 +5,23 @@ using DataStream.Engine.Job.Rules.OutputContainer.Shared;
 using WelmeLio.Core.Data.FactorySql;
 using WelmeLio.Core.Data.Persistance.Management;
 using WelmeLio.Core.Encrypt;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputContainer.Containers
 {
     /// <summary>Writes tables to a database on SQL Server (with SQL table formats). UserPassword is kept encrypted.</summary>
     public class RuleOutput_SQLServer : RuleOutput_Base
     {
+        public RuleOutput_SQLServer()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleOutput_SQLServer(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _serverName;
         private String _dataBaseName;
         private String _userName;

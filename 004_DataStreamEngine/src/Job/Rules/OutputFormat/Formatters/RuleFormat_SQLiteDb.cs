@@ -6,6 +6,7 @@ using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Rules.OutputFormat.Shared;
 using Microsoft.Data.Sqlite;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 {
@@ -15,6 +16,16 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
     /// </summary>
     public class RuleFormat_SQLiteDb : RuleFormat_Base
     {
+        public RuleFormat_SQLiteDb()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleFormat_SQLiteDb(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _fileName = "output.sqlite";
 
         public String FileName

@@ -3,12 +3,24 @@ using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 {
     /// <summary>Writes text from a header, a row and a footer template (see TextTemplateTargetInstance).</summary>
     public class RuleFormat_TextTemplate : RuleFormat_TextFile
     {
+        public RuleFormat_TextTemplate()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleFormat_TextTemplate(JobDefaultValues defaultValues)
+            : this()
+        {
+            ApplyDefaults(defaultValues);
+        }
+
         public String Header { get; set; } = String.Empty;
 
         public String Row { get; set; } = String.Empty;

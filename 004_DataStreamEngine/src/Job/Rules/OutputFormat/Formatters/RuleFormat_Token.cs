@@ -3,12 +3,24 @@ using DataApp.Shared.Engine.Exchange.Target.Descriptor;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Target;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 {
     /// <summary>Writes token separated text.</summary>
     public class RuleFormat_Token : RuleFormat_TextFile
     {
+        public RuleFormat_Token()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleFormat_Token(JobDefaultValues defaultValues)
+            : this()
+        {
+            ApplyDefaults(defaultValues);
+        }
+
         public String FieldSeparator { get; set; } = "|";
 
         public String RecordSeparator { get; set; } = String.Empty;

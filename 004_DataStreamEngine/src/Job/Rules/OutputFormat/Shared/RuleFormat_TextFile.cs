@@ -9,6 +9,15 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
     {
         public TextFileOutput TextFile { get; set; } = new TextFileOutput();
 
+        /// <summary>Takes the program's default encoding, line breaks and extra line.</summary>
+        protected void ApplyDefaults(JobDefaultValues defaultValues)
+        {
+            TextFile.Encoding = defaultValues.Encoding;
+            TextFile.LineSeperator = defaultValues.LineSeparator;
+            TextFile.CellSeperator = defaultValues.CellSeparator;
+            TextFile.AppendExtraLine = defaultValues.AppendExtraLine;
+        }
+
         /// <summary>Sets the instance's text settings from TextFile.</summary>
         protected TInstance Fill<TInstance>(TInstance instance) where TInstance : TextTargetInstance
         {

@@ -6,12 +6,23 @@ using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using DataStream.Engine.Job.SourceManagement;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
 {
     /// <summary>The blobs of an Azure Blob container (those starting with Prefix, when given) that the profile reads, in name order.</summary>
     public class RuleSource_AzureBlob : RuleSource_Base
     {
+        public RuleSource_AzureBlob()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleSource_AzureBlob(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _connectionString;
         private String _containerName;
         private String _prefix;

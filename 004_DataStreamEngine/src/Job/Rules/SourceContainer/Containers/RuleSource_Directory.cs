@@ -6,12 +6,23 @@ using DataApp.Shared.Engine.Exchange.Source.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
 {
     /// <summary>The files of a directory (and its sub directories when asked), in name order.</summary>
     public class RuleSource_Directory : RuleSource_Base
     {
+        public RuleSource_Directory()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleSource_Directory(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _directoryPath;
         private Boolean _includeSubDirectories;
 

@@ -6,12 +6,23 @@ using DataStream.Engine.Job.Rules.SourceContainer.Model;
 using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using DataStream.Engine.Job.SourceManagement;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
 {
     /// <summary>Web resources fetched with HTTP GET, in list order; each is read with the profile.</summary>
     public class RuleSource_HTTPRequest : RuleSource_Base
     {
+        public RuleSource_HTTPRequest()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleSource_HTTPRequest(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         public List<WebResource> WebResources { get; set; } = new List<WebResource>();
 
         public override Boolean CanExecute()

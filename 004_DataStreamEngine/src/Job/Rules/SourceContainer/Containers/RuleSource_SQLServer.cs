@@ -9,12 +9,23 @@ using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using WelmeLio.Core.Data.FactorySql;
 using WelmeLio.Core.Data.Persistance.Management;
 using WelmeLio.Core.Encrypt;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
 {
     /// <summary>A database on SQL Server; its SQL table profiles name the tables read. UserPassword is kept encrypted.</summary>
     public class RuleSource_SQLServer : RuleSource_Base
     {
+        public RuleSource_SQLServer()
+        {
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleSource_SQLServer(JobDefaultValues defaultValues)
+            : this()
+        {
+        }
+
         private String _serverName;
         private String _dataBaseName;
         private String _userName;

@@ -4,6 +4,7 @@ using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using WelmeLio.Core.TextTable.Shared;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
 {
@@ -13,6 +14,13 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
         public RuleProfile_CSV()
         {
             TextFile.FileFilter = "*.csv";
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleProfile_CSV(JobDefaultValues defaultValues)
+            : this()
+        {
+            ApplyDefaults(defaultValues);
         }
 
         public String FieldOpen { get; set; } = "\"";

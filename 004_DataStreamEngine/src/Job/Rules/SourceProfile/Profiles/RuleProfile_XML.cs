@@ -3,6 +3,7 @@ using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
 {
@@ -12,6 +13,13 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
         public RuleProfile_XML()
         {
             TextFile.FileFilter = "*.xml";
+        }
+
+        /// <summary>A new rule with the program's default settings.</summary>
+        public RuleProfile_XML(JobDefaultValues defaultValues)
+            : this()
+        {
+            ApplyDefaults(defaultValues);
         }
 
         public String RecordElement { get; set; }

@@ -15,6 +15,12 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Shared
             return TextFile.Matches(name);
         }
 
+        /// <summary>Takes the program's default cell size.</summary>
+        protected void ApplyDefaults(JobDefaultValues defaultValues)
+        {
+            TextFile.MaxCellSize = defaultValues.MaxCellSize * 1024;
+        }
+
         /// <summary>Sets the instance's text settings from TextFile.</summary>
         protected TInstance Fill<TInstance>(TInstance instance) where TInstance : TextSourceInstance
         {
