@@ -161,6 +161,26 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture
         }
     }
 
+    /// <summary>A column moved among a view's columns.</summary>
+    internal class ChangeViewColumnMoved : EditChange
+    {
+        private readonly Views.ColumnViewCollection _columns;
+        private readonly Views.ColumnView _column;
+        private readonly int _from;
+
+        public ChangeViewColumnMoved(Views.ColumnViewCollection columns, Views.ColumnView column, int from)
+        {
+            _columns = columns;
+            _column = column;
+            _from = from;
+        }
+
+        public override void Revert()
+        {
+            _columns.Move(_column, _from);
+        }
+    }
+
     /// <summary>A column's name or type changed.</summary>
     internal class ChangeColumnProperty : EditChange
     {

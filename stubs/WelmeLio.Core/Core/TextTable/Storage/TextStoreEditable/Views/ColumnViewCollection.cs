@@ -157,6 +157,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             if (index == from) { return; }
             _items.RemoveAt(from);
             _items.Insert(index, item);
+            _table.Record(new Capture.ChangeViewColumnMoved(this, item, from));
             OnChanged(true);
         }
 
