@@ -1,10 +1,10 @@
 using DataEdit.Engine.SummaryFrame.Constant;
 using DataEdit.Engine.SummaryFrame.Helper;
 using DataEdit.Engine.SummaryFrame.Model;
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.Defaults;
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.Kernel;
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.SkiaSharpView.Drawing.Geometries;
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.SkiaSharpView;
+using LiveChartsCore.Defaults;
+using LiveChartsCore.Kernel;
+using LiveChartsCore.SkiaSharpView.Drawing.Geometries;
+using LiveChartsCore.SkiaSharpView;
 using System.Collections.Generic;
 using System.Linq;
 

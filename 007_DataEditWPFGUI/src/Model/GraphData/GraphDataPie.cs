@@ -1,4 +1,4 @@
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.SkiaSharpView;
+using LiveChartsCore.SkiaSharpView;
 using System.Windows;
 
 namespace DataEdit.WPFGUI.Model.GraphData

@@ -1,4 +1,4 @@
-using WelmeLio.Core.WPFGUI.TextEditor.Charting.Defaults;
+using LiveChartsCore.Defaults;
 using System.Windows;
 
 namespace DataEdit.WPFGUI.Model.GraphData
