@@ -53,6 +53,12 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
         /// <summary>The application's view manager.</summary>
         public IViewManagerService ViewManager => ApplicationInstance.Current.Services.TryLocate<IViewManagerService>();
 
+        /// <summary>The mediator of the zone the model lives in (its window's); null while it has no zone.</summary>
+        public MessageMediator ScopedMediator => _zone?.Mediator;
+
+        /// <summary>The application's environment (paths of its data, user and temporary folders).</summary>
+        public IAppEnvironmentService AppEnvironment => ApplicationInstance.Current.Services.TryLocate<IAppEnvironmentService>();
+
         /// <summary>The application's settings and remembered locations.</summary>
         public IAppFacilitiesService AppFacilities => ApplicationInstance.Current.Services.TryLocate<IAppFacilitiesService>();
 

@@ -1,0 +1,36 @@
+// Replacement for the framework's synced bound list (WelmeLio.Core.MVVM); called members only.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using WelmeLio.Core.MVVM.ViewModel.BoundTypesSync;
+using WelmeLio.Core.MVVM.ViewModelList;
+
+namespace WelmeLio.Core.MVVM.ViewModelListSync
+{
+    /// <summary>A bound item collection whose view items are kept in step with a set of models identified by TKey.</summary>
+    public class BoundItemCollectionSync<TKey, TModel, TItem> : BoundItemCollection<TModel, TItem> where TItem : ItemSelectSync<TKey, TModel>
+    {
+        public BoundItemCollectionSync(Func<TModel, TItem> funcCreate)
+            : base(funcCreate)
+        {
+        }
+
+        /// <summary>Replaces the items with items for the models; initialise runs on each new item.</summary>
+        public void Load(IEnumerable<TModel> models, Action<TItem> initialise)
+        {
+            Clear();
+            foreach (var model in models)
+            {
+                int index = Add(model);
+                initialise?.Invoke(this[index]);
+            }
+        }
+
+        /// <summary>The first model that matches; default when none does.</summary>
+        public TModel Find(Func<TModel, bool> predicate)
+        {
+            var item = this.FirstOrDefault(i => predicate(i.Model));
+            return item == null ? default : item.Model;
+        }
+    }
+}

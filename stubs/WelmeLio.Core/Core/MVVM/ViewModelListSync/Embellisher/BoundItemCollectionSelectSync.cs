@@ -1,0 +1,96 @@
+// Replacement for the framework's synced selectable bound list (WelmeLio.Core.MVVM); called members only.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using WelmeLio.Core.MVVM.ViewModel.BoundTypesSync;
+using WelmeLio.Core.MVVM.ViewModelListSync.Events;
+
+namespace WelmeLio.Core.MVVM.ViewModelListSync.Embellisher
+{
+    public delegate void BoundSelectChangeSyncEventDelegate<TKey, TModel, TItem>(BoundItemCollectionSync<TKey, TModel, TItem> sender, BoundSelectChangeSyncEventArgs<TKey, TModel> args) where TItem : ItemSelectSync<TKey, TModel>;
+
+    /// <summary>A synced bound list whose items can be selected; SelectionChanged is raised when an item's selection changes.</summary>
+    public class BoundItemCollectionSelectSync<TKey, TModel, TItem> : BoundItemCollectionSync<TKey, TModel, TItem> where TItem : ItemSelectSync<TKey, TModel>
+    {
+        public BoundItemCollectionSelectSync(Func<TModel, TItem> funcCreate)
+            : base(funcCreate)
+        {
+        }
+
+        public event BoundSelectChangeSyncEventDelegate<TKey, TModel, TItem> SelectionChanged;
+
+        public int SelectedCount => this.Count(item => item.IsSelected);
+
+        public TItem FirstSelectedEntry()
+        {
+            return this.FirstOrDefault(item => item.IsSelected);
+        }
+
+        public TItem LastSelectedEntry()
+        {
+            return this.LastOrDefault(item => item.IsSelected);
+        }
+
+        /// <summary>The selected items, in list order.</summary>
+        public IEnumerable<TItem> GetSelected()
+        {
+            return this.Where(item => item.IsSelected).ToList();
+        }
+
+        /// <summary>The models of the selected items, in list order.</summary>
+        public IEnumerable<TModel> GetSelectedItems()
+        {
+            return this.Where(item => item.IsSelected).Select(item => item.Model).ToList();
+        }
+
+        /// <summary>Selects the items whose models match and clears the others.</summary>
+        public void SetSelectedItems(Func<TModel, bool> predicate)
+        {
+            foreach (var item in this)
+            {
+                item.IsSelected = predicate(item.Model);
+            }
+        }
+
+        /// <summary>Selects only the item of the model.</summary>
+        public void SetSelectedItem(TModel model)
+        {
+            SetSelectedItems(m => EqualityComparer<TModel>.Default.Equals(m, model));
+        }
+
+        /// <summary>Sets the selection of the items whose models match (the others keep theirs).</summary>
+        public void UpdateSelectedItems(Func<TModel, bool> predicate, bool selected)
+        {
+            foreach (var item in this.Where(i => predicate(i.Model)))
+            {
+                item.IsSelected = selected;
+            }
+        }
+
+        protected override void OnItemAdded(TItem item)
+        {
+            item.SelectionChanged += Item_SelectionChanged;
+            base.OnItemAdded(item);
+        }
+
+        protected override void OnItemRemoving(TItem item)
+        {
+            item.SelectionChanged -= Item_SelectionChanged;
+            base.OnItemRemoving(item);
+        }
+
+        protected override void OnListClearing()
+        {
+            foreach (TItem item in this)
+            {
+                item.SelectionChanged -= Item_SelectionChanged;
+            }
+            base.OnListClearing();
+        }
+
+        private void Item_SelectionChanged(object sender, EventArgs e)
+        {
+            SelectionChanged?.Invoke(this, new BoundSelectChangeSyncEventArgs<TKey, TModel>((TItem)sender));
+        }
+    }
+}
