@@ -2,7 +2,7 @@ using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
-using WelmeLio.Core.Text.Constant;
+using WelmeLio.Core.Text.Parsing.Constant;
 using WelmeLio.Core.TextTable.TableReader.TabularParser.Direct;
 using System.Text;
 
