@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using DataApp.Shared.Engine.Exchange.Shaper.Constant;
@@ -118,6 +119,33 @@ namespace DataTools.Tests
 
             Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
             Assert.Equal(new[] { "id,name,extra", "1,Anne,", "2,Bob,x" }, runner.Read("all.csv"));
+        }
+
+        [Fact]
+        public void MergeRow_AlignsByIndexWithGzipFileAndCombinedHeader()
+        {
+            using var runner = new OperationRunner();
+            string first = runner.Write("first.csv", "id,name", "1,Anne");
+            string second = Path.Combine(runner.Folder, "second.csv.gz");
+            using (var gzip = new GZipStream(File.Create(second), CompressionLevel.Fastest))
+            {
+                gzip.Write(Encoding.UTF8.GetBytes("ID,label\r\n2,Bob\r\n"));
+            }
+            var definition = new OperationDefinition_MergeRow
+            {
+                FileNameOutput = Path.Combine(runner.Folder, "all.csv"),
+                HeaderAlign = OperationDefinition_MergeRow.HeaderAlignment.Index,
+                HeaderPosition = OperationDefinition_MergeRow.HeaderMode.SingleTopCombine,
+            };
+            definition.FileList.Add(new FileReference(first));
+            definition.FileList.Add(new FileReference(second));
+
+            var tracker = runner.Run(definition);
+
+            Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
+            // Names that differ only by case are one; others at one place are joined by a line
+            // break, written inside a cell as the output's cell line break (CRLF).
+            Assert.Equal("id,\"name\r\nlabel\"\r\n1,Anne\r\n2,Bob\r\n", File.ReadAllText(Path.Combine(runner.Folder, "all.csv")));
         }
 
         [Fact]

@@ -16,13 +16,15 @@ namespace DataApp.Shared.Engine.FormatList.Helper
         public static string LocalListSeparator => CultureInfo.CurrentCulture.TextInfo.ListSeparator;
 
         /// <summary>
-        /// The first file profile that lists the extension (with or without the dot, any case), or
-        /// null.
+        /// The first file profile that lists the extension (with or without the dot, any case). An
+        /// extension no profile lists (e.g. "gz" of data.csv.gz) gets the first file profile, so
+        /// a file is always read with some profile; null only when there is no file profile.
         /// </summary>
         public static DataProfile FindFromExtension(DataProfileCollection dataProfiles, string extension)
         {
             string cleanExtension = (extension ?? string.Empty).Trim().TrimStart('.').ToLowerInvariant();
-            return dataProfiles.FirstOrDefault(profile => profile.FileEnable && profile.Extensions.Contains(cleanExtension));
+            return dataProfiles.FirstOrDefault(profile => profile.FileEnable && profile.Extensions.Contains(cleanExtension))
+                ?? dataProfiles.FirstOrDefault(profile => profile.FileEnable);
         }
 
         /// <summary>
