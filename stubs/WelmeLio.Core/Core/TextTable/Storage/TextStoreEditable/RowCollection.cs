@@ -186,7 +186,16 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         /// <summary>Deletes the row at the index from the table.</summary>
         public void RemoveAt(int index)
         {
-            Table.DeleteRows(new[] { _rows[index] });
+            Row row = _rows[index];
+            if (IsTableRows)
+            {
+                Table.DropFromViews(new HashSet<Row> { row });
+                RemoveRange(index, 1);
+            }
+            else
+            {
+                Table.DeleteRows(new[] { row });
+            }
         }
 
         /// <summary>Deletes the rows from the table.</summary>

@@ -89,14 +89,20 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         {
             HashSet<Row> delete = new HashSet<Row>(rows.Where(row => row != null && row.Table == this && row.InTable));
             if (delete.Count == 0) { return; }
+            DropFromViews(delete);
+            Rows.DropRows(delete);
+        }
+
+        /// <summary>Takes the rows out of the views that hold their own row lists.</summary>
+        internal void DropFromViews(HashSet<Row> rows)
+        {
             foreach (View view in _views.ToArray())
             {
                 if (view.OwnRows != null)
                 {
-                    view.OwnRows.DropRows(delete);
+                    view.OwnRows.DropRows(rows);
                 }
             }
-            Rows.DropRows(delete);
         }
 
         /// <summary>Deletes the rows the iterator covers.</summary>
