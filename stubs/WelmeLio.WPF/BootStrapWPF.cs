@@ -12,10 +12,11 @@ using WelmeLio.Core.MVVM.EntityRelationship.Service;
 namespace WelmeLio.ApplicationCore.WPF
 {
     /// <summary>
-    /// The WPF programs' bootstrap base. It registers the framework's services where the program
-    /// has not registered its own (environment, facilities, licence, online, update), the view
-    /// manager and the dialogs that answer the framework's messages, and applies the visual
-    /// theme once the program's services are in place.
+    /// The WPF programs' bootstrap base. Where the program has registered none of its own, it
+    /// registers the framework's services: environment and facilities, and the licence, online
+    /// and update stand-ins (which refuse: Lite mode, offline, no update); then the view manager
+    /// and the dialogs that answer the framework's messages. It applies the visual theme once
+    /// the program's services are in place.
     /// </summary>
     public class BootStrapWPF : BootStrapBase
     {
@@ -48,6 +49,11 @@ namespace WelmeLio.ApplicationCore.WPF
             if (!services.IsRegistered<IViewManagerService>())
             {
                 services.RegisterService<IViewManagerService, ViewManagerService>(true);
+            }
+
+            if (!services.IsRegistered<IAppUpdateService>())
+            {
+                services.RegisterService<IAppUpdateService, OfflineAppUpdateService>(false);
             }
 
             // The framework's dialogs answer its messages on the application mediator.
