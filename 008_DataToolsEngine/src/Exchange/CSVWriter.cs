@@ -32,7 +32,7 @@ namespace DataTools.Engine.Exchange
             _strLineBreak = LineBreak.FormatToString(LineBreak.EnvironmentFormat);
 
             _strCellBreak = LineBreak.FormatToString(LineBreak.EnvironmentFormat);
-            _bAlwaysSurround = _targetDescriptor.AlwaysSurroundField;
+            _bAlwaysSurround = _targetDescriptor.AlwaysSurroundField == WelmeLio.Core.TextTable.Shared.CSVQuoteMode.AlwaysSurroundFields;
         }
 
         private NameValueBagObject? _valueBag;
