@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DataApp.Shared.Engine.DataClean.Monitor;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared;
+using DataApp.Shared.Engine.DataCleanContext;
+using DataApp.Shared.Engine.DataCleanContext.Specific;
 using DataApp.Shared.Engine.Exchange.Stage;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 
@@ -12,7 +15,9 @@ namespace DataApp.Shared.Engine.DataClean
     /// Applies Cleaners to rows. Initialise takes the source schema and gives the output schema
     /// (the source columns, then the columns split rules add); ProcessRow then changes a row of
     /// that schema in place: each enabled cell rule, Cleaner by Cleaner in order, on each of its
-    /// columns of the rows its selector picks.
+    /// columns of the rows its selector picks. An editor drives it through a DataStage and
+    /// ProcessorContext instead (Initialise(context), then Execute*Actions per row), and a
+    /// change monitor hears of each column added and cell changed.
     /// </summary>
     public class DataCleanExecutor
     {
@@ -31,6 +36,7 @@ namespace DataApp.Shared.Engine.DataClean
         private List<SplitTarget> _splits;
         private Dictionary<Guid, RuleSelectionRow_Base> _selectors;
         private Int64 _rowNumber;
+        private IChangeMonitor _monitor;
 
         public DataCleanExecutor(params DataCleanRules[] cleaners)
         {
@@ -44,8 +50,65 @@ namespace DataApp.Shared.Engine.DataClean
         /// <summary>Builds the output schema from the source schema; call once before the rows.</summary>
         public StageColumnCollection Initialise(StageColumnCollection sourceSchema)
         {
-            _schema = new StageColumnCollection();
-            _schema.AddShadowCopy(sourceSchema);
+            StageColumnCollection schema = new StageColumnCollection();
+            schema.AddShadowCopy(sourceSchema);
+            InitialiseSchema(schema, null);
+            return schema;
+        }
+
+        /// <summary>
+        /// Starts cleaning a stage: the split rules' columns are added to the stage's output
+        /// columns (which hold the source columns), and reported to the context's monitor.
+        /// </summary>
+        public void Initialise(ProcessorContext context)
+        {
+            _monitor = context.Monitor;
+            InitialiseSchema(context.Stage.Output.Columns, context.Monitor);
+        }
+
+        /// <summary>Column name rules would run here; no rules of that kind are defined.</summary>
+        public void ExecuteColumnNameActions(ProcessorContext context)
+        {
+        }
+
+        /// <summary>Column rules would run here; no rules of that kind are defined.</summary>
+        public void ExecuteColumnActions(ProcessorContext context, StageColumns sourceSchema, IDictionary<UInt32, DataColumn> columnMap)
+        {
+        }
+
+        /// <summary>The row selectors keep no state between rows, so there is nothing to reset.</summary>
+        public void ResetRowSelectors()
+        {
+        }
+
+        /// <summary>Row rules would run here; no rules of that kind are defined.</summary>
+        public void ExecuteRowActions(ProcessorContext context)
+        {
+        }
+
+        /// <summary>Cleans every row the stage holds for the current source row.</summary>
+        public void ExecuteCellActions(ProcessorContext context)
+        {
+            foreach (StageRow row in context.Stage.Output.Rows)
+            {
+                ProcessRow(row);
+            }
+        }
+
+        public void Finalize(ProcessorContext context)
+        {
+            _monitor = null;
+        }
+
+        /// <summary>The Cleaners' row selector of that ID, if any.</summary>
+        public RuleSelectionRow_Base ResolveRowSelector(Guid selectorID)
+        {
+            return _selectors != null && _selectors.TryGetValue(selectorID, out RuleSelectionRow_Base selector) ? selector : null;
+        }
+
+        private void InitialiseSchema(StageColumnCollection schema, IChangeMonitor monitor)
+        {
+            _schema = schema;
             _sourceColumnCount = _schema.Count;
             _columnsByName = new Dictionary<String, DataColumn>(StringComparer.OrdinalIgnoreCase);
             foreach (DataColumn column in _schema)
@@ -69,13 +132,17 @@ namespace DataApp.Shared.Engine.DataClean
                         List<String> names = rule.SplitColumnNames(source.Name).ToList();
                         if (names.Count > 0 && rule.AppliesTo(source.Name))
                         {
-                            _splits.Add(new SplitTarget { Rule = rule, Source = source, Targets = names.Select(n => _schema.Add(n, null)).ToArray() });
+                            DataColumn[] targets = names.Select(n => _schema.Add(n, null)).ToArray();
+                            foreach (DataColumn target in targets)
+                            {
+                                monitor?.ColumnChanged(target.ID, rule.ID);
+                            }
+                            _splits.Add(new SplitTarget { Rule = rule, Source = source, Targets = targets });
                         }
                     }
                 }
             }
             _rowNumber = 0;
-            return _schema;
         }
 
         /// <summary>
@@ -124,9 +191,18 @@ namespace DataApp.Shared.Engine.DataClean
                             for (Int32 p = 0; p < split.Targets.Length; p++)
                             {
                                 row[split.Targets[p]] = p < parts.Length ? parts[p] : String.Empty;
+                                if (!String.IsNullOrEmpty(row[split.Targets[p]]))
+                                {
+                                    _monitor?.CellChanged(split.Targets[p].ID, (UInt64)row.ID, rule.ID);
+                                }
                             }
                         }
-                        row[column] = rule.Process(value, new CellContext(_rowNumber, column.Name, name => CellOf(row, name), _random));
+                        String result = rule.Process(value, new CellContext(_rowNumber, column.Name, name => CellOf(row, name), _random));
+                        if (!String.Equals(result, value, StringComparison.Ordinal))
+                        {
+                            _monitor?.CellChanged(column.ID, (UInt64)row.ID, rule.ID);
+                        }
+                        row[column] = result;
                     }
                 }
             }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.DataClean.Events;
+using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared;
 
@@ -32,6 +34,14 @@ namespace DataApp.Shared.Engine.DataClean
 
         public List<RuleOperationCell_Base> CellOperators { get; set; } = new List<RuleOperationCell_Base>();
 
+        /// <summary>Rules on whole columns (none of this kind are defined yet).</summary>
+        [JsonIgnore]
+        public List<CleanRule_Base> ColumnOperators { get; } = new List<CleanRule_Base>();
+
+        /// <summary>Rules on whole rows (none of this kind are defined yet).</summary>
+        [JsonIgnore]
+        public List<CleanRule_Base> RowOperators { get; } = new List<CleanRule_Base>();
+
         /// <summary>The file it was read from or saved to (null for a new or embedded Cleaner).</summary>
         [JsonIgnore]
         public String FileName { get; private set; }
@@ -50,7 +60,7 @@ namespace DataApp.Shared.Engine.DataClean
         [JsonIgnore]
         public Boolean CanAutoSave => FileName != null;
 
-        public event EventHandler CleanerChanged;
+        public event EventHandler<CleanerChangeEventArgs> CleanerChanged;
 
         public static DataCleanRules CreateNew(Boolean undoEnabled)
         {
@@ -86,11 +96,11 @@ namespace DataApp.Shared.Engine.DataClean
             ResetChanges();
         }
 
-        /// <summary>Records a change made to the rules (by an editor).</summary>
-        public void MarkChanged()
+        /// <summary>Records a change made to the rules (by an editor); rule is the rule changed, if one.</summary>
+        public void MarkChanged(CleanRule_Base rule = null)
         {
             _changeCount++;
-            CleanerChanged?.Invoke(this, EventArgs.Empty);
+            CleanerChanged?.Invoke(this, new CleanerChangeEventArgs(rule));
         }
 
         public void ResetChanges()

@@ -20,6 +20,12 @@ namespace DataApp.Shared.Engine.DataClean.Rules
         /// <summary>Only rows this selector picks are changed (none: every row).</summary>
         public Guid? RowSelectorID { get; set; }
 
+        /// <summary>The processor that runs the rule on single values (none for rules that work on whole rows).</summary>
+        public virtual Object CreateProcessor()
+        {
+            return null;
+        }
+
         public Boolean AppliesTo(String columnName)
         {
             return Columns == null || Columns.Count == 0 || Columns.Exists(c => String.Equals(c, columnName, StringComparison.OrdinalIgnoreCase));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 
@@ -34,6 +35,11 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared
     [JsonDerivedType(typeof(RuleOperationCell_HTMLExtract), "html_extract")]
     public abstract class RuleOperationCell_Base : CleanRule_Base
     {
+        public override Object CreateProcessor()
+        {
+            return new ProcessorOperationCell_Base(this);
+        }
+
         /// <summary>The new value of a cell.</summary>
         public abstract String Process(String value, CellContext context);
 

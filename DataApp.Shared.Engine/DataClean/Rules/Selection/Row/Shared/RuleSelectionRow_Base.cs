@@ -1,4 +1,5 @@
 using System;
+using DataApp.Shared.Engine.DataClean.Processors.Interface;
 using DataApp.Shared.Engine.DataClean.Rules;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared
@@ -8,7 +9,7 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared
     /// name the selector change only selected rows; with SetGroupName a split output writes the
     /// selected rows to the group GroupName.
     /// </summary>
-    public class RuleSelectionRow_Base : CleanRule_Base
+    public class RuleSelectionRow_Base : CleanRule_Base, IRowSelector
     {
         /// <summary>The text a selected row's cell holds (an empty value selects empty cells).</summary>
         public String Value { get; set; } = String.Empty;
