@@ -12,6 +12,7 @@ using DataTools.Engine.Operation.Definition.Shared;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
+using WelmeLio.Core.TextTable.Shared;
 using Xunit;
 
 namespace DataTools.Tests
@@ -225,6 +226,10 @@ namespace DataTools.Tests
             var loadedShape = Assert.IsType<SplitShape_RowRatio>(loaded.SplitShape);
             Assert.Equal("train", Assert.Single(loadedShape.Buckets).BucketName);
             Assert.Same(loaded, loadedShape.Parent.GetRootElement());
+
+            // Definitions saved when the quoting choice was a yes/no flag still load.
+            var older = JSON.Decode<OperationDefinition_DeduplicateRow>("{\"DelimetersOutput\": {\"AlwaysSurroundField\": true}}");
+            Assert.Equal(CSVQuoteMode.AlwaysSurroundFields, older.DelimetersOutput.AlwaysSurroundField);
         }
 
         private static OperationDefinition_SplitRow SplitDefinition(OperationRunner runner, string source, SplitShape_Base shape)

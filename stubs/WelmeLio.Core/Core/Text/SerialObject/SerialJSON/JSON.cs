@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
@@ -23,7 +24,9 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
         private static JsonSerializerOptions _options = CreateOptions();
 
         /// <summary>
-        /// Adds a converter for a type whose stored form the plain rules cannot read.
+        /// Adds a converter for a type whose stored form the plain rules cannot read. The
+        /// converters are looked up when a type is first met, so one added while a read has
+        /// begun still serves the types that read meets later.
         /// </summary>
         public static void AddConverter(JsonConverter converter)
         {
@@ -36,16 +39,12 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
 
         private static JsonSerializerOptions CreateOptions()
         {
-            JsonSerializerOptions options = new JsonSerializerOptions
+            return new JsonSerializerOptions
             {
                 WriteIndented = true,
                 TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { ApplyRules } },
+                Converters = { new RegisteredConverters() },
             };
-            foreach (JsonConverter converter in _converters)
-            {
-                options.Converters.Add(converter);
-            }
-            return options;
         }
 
         public static string Encode(object objValue)
@@ -70,6 +69,9 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
 
         private static void ApplyRules(JsonTypeInfo typeInfo)
         {
+            // A type's static constructor may register converters for its own members.
+            RuntimeHelpers.RunClassConstructor(typeInfo.Type.TypeHandle);
+
             if (typeInfo.Kind == JsonTypeInfoKind.Object && typeInfo.Type.IsAbstract && !typeInfo.Type.IsInterface)
             {
                 AddDerivedTypes(typeInfo);
@@ -112,6 +114,27 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             if (polymorphism.DerivedTypes.Count > 0)
             {
                 typeInfo.PolymorphismOptions = polymorphism;
+            }
+        }
+
+        private class RegisteredConverters : JsonConverterFactory
+        {
+            public override bool CanConvert(Type typeToConvert)
+            {
+                return Find(typeToConvert) != null;
+            }
+
+            public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options)
+            {
+                return Find(typeToConvert);
+            }
+
+            private static JsonConverter Find(Type typeToConvert)
+            {
+                lock (_converters)
+                {
+                    return _converters.FirstOrDefault(converter => converter.CanConvert(typeToConvert));
+                }
             }
         }
     }
