@@ -73,6 +73,22 @@ namespace DataTools.Tests
         }
 
         [Fact]
+        public void SourceDelimiters_ComeFromTheDataProfileUnlessProfilesAreOff()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("data.csv", "id;name", "1;Anne");
+            var delimiters = new OperationDefinition_DeduplicateRow().DelimitersSourceSource;
+            delimiters.AutoDetectEnabled = false;
+            delimiters.FieldSeparate = ";";
+
+            // The csv profile separates by commas.
+            Assert.Single(runner.LoadTable(delimiters, source).Columns);
+
+            delimiters.ProfilesEnabled = false;
+            Assert.Equal(new[] { "id", "name" }, runner.LoadTable(delimiters, source).Columns.Select(column => column.Name));
+        }
+
+        [Fact]
         public void MergeColumn_WithMissingRightFile_FailsAndLeavesNoOutput()
         {
             using var runner = new OperationRunner();

@@ -46,10 +46,10 @@ namespace DataTools.Engine.Macro
 
             CSVSourceInstance sourceInstance;
 
-            // With a resolver, header flag and delimiter tokens come from the profile found by
+            // With a resolver and profiles on, header flag and delimiter tokens come from the profile found by
             // file extension; otherwise from the rule settings. Encoding, auto-detect, skip count
             // and cell size come from the rule either way.
-            if (funcResolveProfile != null)
+            if (funcResolveProfile != null && delimetersSource.ProfilesEnabled)
             {
                 // Extension is lowered without the dot, so "Data.CSV" resolves with "csv".
                 string extension = Path.GetExtension(strName).TrimStart('.').ToLower();
