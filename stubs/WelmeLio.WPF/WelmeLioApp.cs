@@ -21,7 +21,7 @@ namespace WelmeLio.ApplicationCore.WPF
     {
         private BootStrapBase _bootStrap;
         private Mutex _instanceMutex;
-        private Exception _unhandledError;
+        private bool _closed;
 
         protected WelmeLioApp()
         {
@@ -59,7 +59,7 @@ namespace WelmeLio.ApplicationCore.WPF
         {
             try
             {
-                _bootStrap?.CloseApplication(_unhandledError, false);
+                Close(null);
             }
             finally
             {
@@ -68,10 +68,21 @@ namespace WelmeLio.ApplicationCore.WPF
             }
         }
 
-        /// <summary>Keeps the error that ends the application, so CloseApplication receives it.</summary>
+        /// <summary>An error nothing handled ends the application: the bootstrap closes it with that error.</summary>
         private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            _unhandledError = e.Exception;
+            Close(e.Exception);
+        }
+
+        /// <summary>Runs the bootstrap's CloseApplication once.</summary>
+        private void Close(Exception error)
+        {
+            if (_closed || _bootStrap == null)
+            {
+                return;
+            }
+            _closed = true;
+            _bootStrap.CloseApplication(error, false);
         }
     }
 }
