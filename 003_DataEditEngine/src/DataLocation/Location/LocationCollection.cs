@@ -2,6 +2,7 @@ using DataEdit.Engine.DataLocation.Location.Interface;
 using WelmeLio.Core.Collections;
 using WelmeLio.Core.Collections.Events;
 using WelmeLio.Core.Collections.List.Indexed;
+using CollectionChangeAction = WelmeLio.Core.Collections.Constant.CollectionChangeAction;
 using System;
 using System.Linq;
 

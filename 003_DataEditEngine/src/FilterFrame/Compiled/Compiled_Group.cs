@@ -93,7 +93,7 @@ namespace DataEdit.Engine.FilterFrame.Compiled
             {
                 if (_listFilters[count].IsRowMatch(rowSource, rowIndex))
                 {
-                    if (_groupMatch == GroupMatch.Or)
+                    if (_groupMatch == GroupMatch.Any)
                     {
                         return true;
                     }

@@ -74,9 +74,6 @@ public static class FilterExtensions
                 {
                     switch (filterGroup.Match)
                     {
-                        case GroupMatch.Single:
-                            // nothing
-                            break;
                         case GroupMatch.All:
                             stringBuilder.Append(" AND ");
                             break;

@@ -1,5 +1,5 @@
 using System;
-using WelmeLio.Core.Data.Model.Interfaces.StorageList;
+using WelmeLio.Core.Collections.List.Record.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using System.Xml.Serialization;

@@ -150,7 +150,7 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
         {
             // Changes are reported through the root element; an element that is not attached to a
             // tree reports nothing.
-            GetRootElement()
+            this.GetRootElement()
                 ?.OnValueChanging(this, propertyName, oldValue);
         }
 
