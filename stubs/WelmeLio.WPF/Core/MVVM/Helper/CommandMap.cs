@@ -1,0 +1,29 @@
+// Replacement for the framework's routed-command to view-model command bridge (WelmeLio.Core.MVVM); called members only.
+using System.Windows.Input;
+
+namespace WelmeLio.Core.MVVM.Helper
+{
+    /// <summary>
+    /// Runs a view model's command from a window's routed command binding. The fixed parameter
+    /// of the binding, when given, is passed instead of the routed command's own parameter.
+    /// </summary>
+    public static class CommandMap
+    {
+        public static void Exceute(object sender, ExecutedRoutedEventArgs args, ICommand command, object parameter = null)
+        {
+            object value = parameter ?? args.Parameter;
+            if (command != null && command.CanExecute(value))
+            {
+                command.Execute(value);
+            }
+
+            args.Handled = true;
+        }
+
+        public static void CanExceute(object sender, CanExecuteRoutedEventArgs args, ICommand command, object parameter = null)
+        {
+            args.CanExecute = command != null && command.CanExecute(parameter ?? args.Parameter);
+            args.Handled = true;
+        }
+    }
+}
