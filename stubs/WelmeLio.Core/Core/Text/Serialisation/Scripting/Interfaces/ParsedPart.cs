@@ -1,0 +1,26 @@
+// Replacement for the framework's template part (WelmeLio.Core.Text.Serialisation.Scripting); called members only.
+using System;
+
+namespace WelmeLio.Core.Text.Serialisation.Scripting.Interfaces
+{
+    /// <summary>A part of a template: text as written (Source) or a token (its name as Content).</summary>
+    public class ParsedPart
+    {
+        public enum Type
+        {
+            Source,
+            Token,
+            Variable = Token
+        }
+
+        public ParsedPart(Type partType, String content)
+        {
+            PartType = partType;
+            Content = content;
+        }
+
+        public Type PartType { get; }
+
+        public String Content { get; }
+    }
+}
