@@ -84,7 +84,7 @@ namespace DataEdit.WPFGUI.ViewWindow.EditCleaner
 
         private void ActionRunCleaner(object objParam)
         {
-            _parameters.RunCleaner(_cleanerModel.DataCleaner, EditScopeMulti.Current);
+            _parameters.RunCleaner(_cleanerModel.DataCleaner, EditScopeMulti.Document);
         }
 
         private bool CanRunCleaner(object objParam)
