@@ -1,6 +1,7 @@
 // Replacement for the framework's text-table store (WelmeLio.Core); called members only.
 using System;
 using System.Collections.Generic;
+using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 
@@ -40,6 +41,16 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         {
             get => Rows[row][Columns[column]];
             set => Rows[row][Columns[column]] = value;
+        }
+
+        /// <summary>The text of a row's cell in a column (matched by ID for another table's column).</summary>
+        public string this[ITextRow row, IColumnEx column]
+        {
+            get => row[column];
+            set
+            {
+                if (row is Row tableRow) { tableRow[column] = value; }
+            }
         }
 
         #endregion
