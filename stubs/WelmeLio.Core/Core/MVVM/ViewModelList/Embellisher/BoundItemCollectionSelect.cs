@@ -4,13 +4,14 @@ using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList.Events;
+using WelmeLio.Core.MVVM.ViewModelList.Interface;
 
 namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
 {
     public delegate void BoundSelectChangeEventDelegate<TModel, TItem>(BoundItemCollection<TModel, TItem> sender, BoundSelectChangeEventArgs<TModel> args) where TItem : ItemList<TModel>;
 
     /// <summary>A bound item collection whose items can be selected; SelectionChanged is raised when an item's selection changes.</summary>
-    public class BoundItemCollectionSelect<TModel, TItem> : BoundItemCollection<TModel, TItem> where TItem : ItemSelect<TModel>
+    public class BoundItemCollectionSelect<TModel, TItem> : BoundItemCollection<TModel, TItem>, IBoundItemCollectionSelect where TItem : ItemSelect<TModel>
     {
         public event BoundSelectChangeEventDelegate<TModel, TItem> SelectionChanged;
 
@@ -25,6 +26,72 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
         }
 
         public int SelectedCount => this.Count(item => item.IsSelected);
+
+        public object ItemAt(int index)
+        {
+            return this[index].Model;
+        }
+
+        public bool IndexInRange(int index)
+        {
+            return index >= 0 && index < Count;
+        }
+
+        public IEnumerable<int> GetSelectedIndexes(bool reversed)
+        {
+            var indexes = Enumerable.Range(0, Count).Where(index => this[index].IsSelected).ToList();
+            if (reversed)
+            {
+                indexes.Reverse();
+            }
+            return indexes;
+        }
+
+        public T FirstSelectedItem<T>() where T : class
+        {
+            return this.Where(item => item.IsSelected).Select(item => item.Model).OfType<T>().FirstOrDefault();
+        }
+
+        public IEnumerable<T> GetSelectedItems<T>()
+        {
+            return this.Where(item => item.IsSelected).Select(item => item.Model).OfType<T>().ToList();
+        }
+
+        public bool SelectionCanMoveUp()
+        {
+            var indexes = GetSelectedIndexes(false).ToList();
+            return indexes.Count > 0 && indexes[0] > 0;
+        }
+
+        public bool SelectionCanMoveDown()
+        {
+            var indexes = GetSelectedIndexes(true).ToList();
+            return indexes.Count > 0 && indexes[0] < Count - 1;
+        }
+
+        public void SelectionMoveUp()
+        {
+            if (!SelectionCanMoveUp())
+            {
+                return;
+            }
+            foreach (int index in GetSelectedIndexes(false).ToList())
+            {
+                Move(index, index - 1);
+            }
+        }
+
+        public void SelectionMoveDown()
+        {
+            if (!SelectionCanMoveDown())
+            {
+                return;
+            }
+            foreach (int index in GetSelectedIndexes(true).ToList())
+            {
+                Move(index, index + 1);
+            }
+        }
 
         protected override void OnItemAdded(TItem item)
         {
