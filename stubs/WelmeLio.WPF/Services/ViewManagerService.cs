@@ -160,7 +160,17 @@ namespace WelmeLio.ApplicationCore.WPF.Services
             var window = (Window)Activator.CreateInstance(viewType);
             window.DataContext = model;
 
-            var owner = parent == null ? null : Find(parent)?.Window;
+            // The owner is the window of the parent, or of the nearest model holding it.
+            Window owner = null;
+            for (var holder = parent; holder != null && owner == null; holder = holder.Holder)
+            {
+                owner = Find(holder)?.Window;
+            }
+            if (owner == null && parent?.Zone != null)
+            {
+                // Else the window whose model shares the parent's zone.
+                owner = _open.FirstOrDefault(v => ReferenceEquals(v.Model.Zone, parent.Zone))?.Window;
+            }
             if (owner != null && owner.IsLoaded)
             {
                 window.Owner = owner;
