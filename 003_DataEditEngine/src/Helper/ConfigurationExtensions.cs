@@ -1,7 +1,6 @@
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList;
-using WelmeLio.ApplicationCore.Boot.SettingsLink.Extensions;
 using WelmeLio.Core.Architecture.Settings;
 using WelmeLio.Core.IO.Helper;
 using WelmeLio.Core.Text.Helper.TextFile;
