@@ -29,9 +29,9 @@ namespace DataStream.WPFGUI.Mapper;
 /// </summary>
 public static class JobViewMapper
 {
-	private static readonly TypeToConstructorMappper s_objectMapJobToModel;
-	private static readonly TypeToConstructorMappper s_objectMapJobToModelMulti;
-	private static readonly TypeToValueMappper<string> s_objectMapJobToCode;
+	private static readonly TypeToConstructorMapper s_objectMapJobToModel;
+	private static readonly TypeToConstructorMapper s_objectMapJobToModelMulti;
+	private static readonly TypeToValueMapper<string> s_objectMapJobToCode;
 
 	/// <summary>
 	/// Every rule type that can be edited needs an entry in the first map, and array types need one
@@ -39,7 +39,7 @@ public static class JobViewMapper
 	/// </summary>
 	static JobViewMapper()
 	{
-		s_objectMapJobToModel = new TypeToConstructorMappper();
+		s_objectMapJobToModel = new TypeToConstructorMapper();
 		s_objectMapJobToModel.Register<RuleSource_Directory, JobEditorModel_SourceDirectory>();
 		s_objectMapJobToModel.Register<RuleSource_AzureBlob, JobEditorModel_SourceAzureBlob>();
 		s_objectMapJobToModel.Register<RuleSource_SQLServer, JobEditorModel_SourceSQLServer>();
@@ -65,7 +65,7 @@ public static class JobViewMapper
 		s_objectMapJobToModel.Register<RuleFormat_SQLTable, JobEditorModel_FormatSQLTable>();
 		s_objectMapJobToModel.Register<RuleFormat_SQLiteDb, JobEditorModel_FormatSQLiteDb>();
 
-		s_objectMapJobToModelMulti = new TypeToConstructorMappper();
+		s_objectMapJobToModelMulti = new TypeToConstructorMapper();
 		// The keys are array types, so the array overload must be called with the base type arrays
 		// listed here.
 		s_objectMapJobToModelMulti.Register<RuleSource_Base[], JobEditorModel_Source_Multi>();
@@ -76,7 +76,7 @@ public static class JobViewMapper
 
 		// Codes repeat across groups, such as "directory" for source and output; a code is unique
 		// only within its group.
-		s_objectMapJobToCode = new TypeToValueMappper<string>();
+		s_objectMapJobToCode = new TypeToValueMapper<string>();
 		s_objectMapJobToCode.Add<RuleSource_Directory>("directory");
 		s_objectMapJobToCode.Add<RuleSource_AzureBlob>("azure_blob");
 		s_objectMapJobToCode.Add<RuleSource_HTTPRequest>("http_request");

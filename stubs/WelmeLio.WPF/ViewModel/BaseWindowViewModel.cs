@@ -17,6 +17,7 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
     public class BaseWindowViewModel : BaseViewModel, IViewModelMain
     {
         private BaseViewModel _presenter;
+        private ZoneArea _areaZone;
 
         public BaseWindowViewModel()
         {
@@ -42,6 +43,22 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         }
 
         public override BaseViewModel Holder => _presenter;
+
+        /// <summary>
+        /// The zone of the window's document area, below the window's zone; made when first asked
+        /// for, and made anew when the window's zone changes.
+        /// </summary>
+        public ZoneArea AreaZone
+        {
+            get
+            {
+                if (_areaZone == null || !ReferenceEquals(_areaZone.Parent, Zone))
+                {
+                    _areaZone = new ZoneArea(Zone);
+                }
+                return _areaZone;
+            }
+        }
 
         /// <summary>The mediator of the presenter's zone.</summary>
         public MessageMediator ParentMediator => _presenter?.Mediator;

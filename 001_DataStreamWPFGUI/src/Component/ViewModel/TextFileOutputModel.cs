@@ -8,7 +8,7 @@ using DataApp.Shared.WPFGUI.Helper;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.Text.Common;
-using WelmeLio.Core.Text.Extensions.LineBreak;
+using static WelmeLio.Core.Text.Extensions.LineBreak;
 using WelmeLio.Core.Text.TextFile;
 using WelmeLio.Core.WPFGUI.Interfaces;
 

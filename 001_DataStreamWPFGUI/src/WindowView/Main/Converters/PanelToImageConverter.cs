@@ -17,11 +17,11 @@ namespace DataStream.WPFGUI.WindowView.Main.Converters
   [ValueConversion(typeof(IStreamPage), typeof(ImageSource))]
   public class PanelToImageConverter : IValueConverter
   {
-    static private readonly TypeToValueMappper<string> s_typeToImage;
+    static private readonly TypeToValueMapper<string> s_typeToImage;
 
     static PanelToImageConverter()
     {
-      s_typeToImage = new TypeToValueMappper<string>();
+      s_typeToImage = new TypeToValueMapper<string>();
       s_typeToImage.Add<PageStartModel>("home-small");
       s_typeToImage.Add<EditorJobModel>("black-list-filled-small");
       s_typeToImage.Add<EditorJobQuickModel>("black-list-filled-execute-small");

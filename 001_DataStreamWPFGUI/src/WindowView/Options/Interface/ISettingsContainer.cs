@@ -8,19 +8,5 @@ namespace DataStream.WPFGUI.WindowView.Options.Interface
         IOptionCache ApplicationSettings { get; }
 
         IOptionCache UserSettings { get; }
-
-        /// <summary>
-        /// Number of changes in both caches not saved yet.
-        /// </summary>
-        int ChangeCount { get; }
-
-        /// <summary>
-        /// Number of changes made while the options are open, saved or not.
-        /// </summary>
-        int TotalChangeCount { get; }
-
-        void Save();
-
-        void Clear();
     }
 }

@@ -5,7 +5,7 @@ namespace DataStream.WPFGUI.WindowView.Shared.Converters
 	using System.Windows;
 	using System.Windows.Data;
 	using System.Windows.Media;
-	using WelmeLio.Core.Architecture.AsyncWorker.ActionState;
+	using static WelmeLio.Core.Architecture.AsyncWorker.ActionState;
 
 	[ValueConversion(typeof(Status), typeof(string))]
 	public class FileStatusToImageConverter : IValueConverter

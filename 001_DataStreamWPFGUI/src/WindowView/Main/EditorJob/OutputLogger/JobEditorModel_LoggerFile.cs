@@ -11,7 +11,7 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputLogger
     using WelmeLio.Core.MVVM.Helper;
     using WelmeLio.Core.Text.Common;
     using WelmeLio.Core.Text.Serialisation.Scripting;
-    using WelmeLio.Core.Text.TextFile.TextFileEncoding;
+    using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
     using System;
     using System.Collections.Generic;
     using System.Linq;
