@@ -74,6 +74,24 @@ namespace WelmeLio.Core.WPFGUI.Command.GestureStorage
         }
 
         /// <summary>Clears the shortcut.</summary>
+        /// <summary>The key gesture, or null when empty or when WPF takes no gesture of the key alone.</summary>
+        public KeyGesture ToGesture()
+        {
+            if (IsEmpty)
+            {
+                return null;
+            }
+
+            try
+            {
+                return new KeyGesture(_key, _modifiers);
+            }
+            catch (NotSupportedException)
+            {
+                return null;
+            }
+        }
+
         public void Reset()
         {
             Key = Key.None;
