@@ -274,10 +274,14 @@ namespace DataStream.Engine.Job
             if (action == JobChangeAction.Add)
             {
                 rule.PropertyChanged += Rule_PropertyChanged;
+                rule.Container = container;
+                rule.Root = this;
             }
             else if (action == JobChangeAction.Remove)
             {
                 rule.PropertyChanged -= Rule_PropertyChanged;
+                rule.Container = null;
+                rule.Root = null;
             }
             if (_loading)
             {

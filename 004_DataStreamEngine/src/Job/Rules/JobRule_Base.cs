@@ -12,7 +12,7 @@ namespace DataStream.Engine.Job.Rules
     /// What every rule of a Job shares: its ID (other rules link to it by ID), its position in
     /// its list, and whether it takes part when the Job runs.
     /// </summary>
-    public abstract class JobRule_Base : IJobRule, INotifyPropertyChanged
+    public abstract class JobRule_Base : IJobRule, IJobRuleElement, INotifyPropertyChanged
     {
         private Boolean _enabled = true;
 
@@ -35,6 +35,21 @@ namespace DataStream.Engine.Job.Rules
         public Boolean IsExecutable => Enabled && CanExecute();
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>The list and Job the rule is in, kept by the Job as rules are added and removed.</summary>
+        internal IJobRuleContainer Container { get; set; }
+
+        internal JobRules Root { get; set; }
+
+        public IJobRuleContainer GetContainer()
+        {
+            return Container;
+        }
+
+        public Object GetRootElement()
+        {
+            return Root;
+        }
 
         /// <summary>Whether the rule's settings are complete enough to run.</summary>
         public virtual Boolean CanExecute()

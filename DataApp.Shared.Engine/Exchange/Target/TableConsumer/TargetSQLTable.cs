@@ -14,9 +14,8 @@ using DataApp.Shared.Engine.Exchange.Target.Instance.Container;
 namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer
 {
     /// <summary>
-    /// Writes rows to a database table in one transaction: the table is made with a text column
-    /// per field when missing (emptied first when asked); values go in as parameters. A failed
-    /// run writes nothing.
+    /// Writes rows to a database table in one transaction, the table's missing and existing cases
+    /// handled as the profile says; values go in as parameters. A failed run writes nothing.
     /// </summary>
     public class TargetSQLTable : TargetBase
     {
@@ -45,8 +44,25 @@ namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer
             _connection = _container.OpenConnection();
             _transaction = _connection.BeginTransaction();
             List<String> columns = destSchema.Select(c => QuoteIdentifier(c.Name)).ToList();
-            Execute("CREATE TABLE IF NOT EXISTS " + QuoteIdentifier(_tableName) + " (" + String.Join(", ", columns.Select(c => c + " TEXT")) + ")");
-            if (_instance.ClearTable)
+            Boolean exists = TableExists();
+            if (exists && _instance.FailIfExists)
+            {
+                throw new InvalidOperationException(String.Format("The table '{0}' exists already", _tableName));
+            }
+            if (exists && _instance.ReplaceTable)
+            {
+                Execute("DROP TABLE " + QuoteIdentifier(_tableName));
+                exists = false;
+            }
+            if (!exists)
+            {
+                if (!_instance.CreateMissingTable)
+                {
+                    throw new InvalidOperationException(String.Format("The table '{0}' does not exist", _tableName));
+                }
+                Execute("CREATE TABLE " + QuoteIdentifier(_tableName) + " (" + String.Join(", ", columns.Select(c => c + " TEXT")) + ")");
+            }
+            else if (_instance.ClearTable)
             {
                 Execute("DELETE FROM " + QuoteIdentifier(_tableName));
             }
@@ -91,6 +107,25 @@ namespace DataApp.Shared.Engine.Exchange.Target.TableConsumer
             _insert = null;
             _transaction = null;
             _connection = null;
+        }
+
+        /// <summary>Whether the table can be read (a query of no rows succeeds).</summary>
+        private Boolean TableExists()
+        {
+            using (DbCommand command = _connection.CreateCommand())
+            {
+                command.Transaction = _transaction;
+                command.CommandText = "SELECT * FROM " + QuoteIdentifier(_tableName) + " WHERE 1 = 0";
+                try
+                {
+                    command.ExecuteReader().Dispose();
+                    return true;
+                }
+                catch (DbException)
+                {
+                    return false;
+                }
+            }
         }
 
         private void Execute(String sql)

@@ -22,9 +22,27 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
         {
         }
 
+        /// <summary>What happens when the output's table does not exist.</summary>
+        public enum TableMissingAction
+        {
+            Create,
+            Fail
+        }
+
+        /// <summary>What happens when the output's table exists already.</summary>
+        public enum TableExistsAction
+        {
+            Append,
+            Clear,
+            Replace,
+            Fail
+        }
+
         public String TableName { get; set; }
 
-        public Boolean ClearTable { get; set; }
+        public TableMissingAction MissingAction { get; set; } = TableMissingAction.Create;
+
+        public TableExistsAction ExistsAction { get; set; } = TableExistsAction.Append;
 
         public override String FileExtension => String.Empty;
 
@@ -33,13 +51,31 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
             return String.IsNullOrWhiteSpace(TableName) ? Path.GetFileNameWithoutExtension(sourceName) : context.ExpandVariables(TableName);
         }
 
+        /// <summary>The target profile of the missing and existing table actions.</summary>
+        internal static SQLTableTargetInstance CreateInstance(Guid? profileID, TableMissingAction missingAction, TableExistsAction existsAction)
+        {
+            return new SQLTableTargetInstance
+            {
+                ProfileID = profileID,
+                CreateMissingTable = missingAction == TableMissingAction.Create,
+                ClearTable = existsAction == TableExistsAction.Clear,
+                ReplaceTable = existsAction == TableExistsAction.Replace,
+                FailIfExists = existsAction == TableExistsAction.Fail
+            };
+        }
+
+        private SQLTableTargetInstance CreateInstance()
+        {
+            return CreateInstance(ID, MissingAction, ExistsAction);
+        }
+
         public override ITargetDescriptor CreateDescriptor(ProcessorContext context, ITargetContainerDescriptor container, String location, String name)
         {
             if (container is not SQLTargetContainer sqlContainer)
             {
                 throw new NotSupportedException("An SQL table format needs an SQL Server output");
             }
-            return Split(new SQLTableTargetDescriptor(sqlContainer, new SQLTableTargetInstance { ProfileID = ID, ClearTable = ClearTable }, location, name));
+            return Split(new SQLTableTargetDescriptor(sqlContainer, CreateInstance(), location, name));
         }
     }
 }

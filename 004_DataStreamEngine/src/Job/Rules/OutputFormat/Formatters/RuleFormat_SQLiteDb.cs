@@ -34,7 +34,9 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
             set => SetProperty(ref _fileName, value);
         }
 
-        public Boolean ClearTable { get; set; }
+        public RuleFormat_SQLTable.TableMissingAction MissingAction { get; set; } = RuleFormat_SQLTable.TableMissingAction.Create;
+
+        public RuleFormat_SQLTable.TableExistsAction ExistsAction { get; set; } = RuleFormat_SQLTable.TableExistsAction.Append;
 
         public override String FileExtension => String.Empty;
 
@@ -56,7 +58,7 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
             }
             String file = Path.Combine(directory.DirectoryPath, context.ExpandVariables(FileName));
             SQLTargetContainer database = new SQLTargetContainer(() => Open(file)) { ContainerID = container.ContainerID };
-            return Split(new SQLTableTargetDescriptor(database, new SQLTableTargetInstance { ProfileID = ID, ClearTable = ClearTable }, file, name));
+            return Split(new SQLTableTargetDescriptor(database, RuleFormat_SQLTable.CreateInstance(ID, MissingAction, ExistsAction), file, name));
         }
 
         private static SqliteConnection Open(String file)
