@@ -29,5 +29,11 @@ namespace WelmeLio.ApplicationCore.WPF.Interfaces
         void StartCheck(bool showResult);
 
         void ShowDialog();
+
+        /// <summary>The state of the last check (the same state as UpdateState).</summary>
+        UpdateShareStateModel CurrentState => UpdateState;
+
+        /// <summary>Shows what the last check found.</summary>
+        void ShowUpdate() => ShowDialog();
     }
 }

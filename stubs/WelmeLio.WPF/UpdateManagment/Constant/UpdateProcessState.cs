@@ -8,5 +8,7 @@ namespace WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant
         Progress,
         Error,
         Complete,
+        Starting,
+        Failed,
     }
 }

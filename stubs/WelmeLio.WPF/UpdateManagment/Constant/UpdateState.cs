@@ -9,5 +9,13 @@ namespace WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant
         Skipped,
         Available,
         Downloaded,
+        None,
+        HighestVersion,
+        NewVersion,
+        NewVersionDownloading,
+        DownloadingUpdateList,
+        DownloadingUpdate,
+        UpdateAvailable,
+        UpdateReady,
     }
 }

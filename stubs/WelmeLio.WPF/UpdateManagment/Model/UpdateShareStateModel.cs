@@ -1,4 +1,5 @@
 // Replacement for the framework's shared update-check state (WelmeLio.ApplicationCore.WPF); called members only.
+using System;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
 
 namespace WelmeLio.ApplicationCore.WPF.UpdateManagment.Model
@@ -15,5 +16,8 @@ namespace WelmeLio.ApplicationCore.WPF.UpdateManagment.Model
         public string NewVersion { get; set; } = string.Empty;
 
         public string ErrorMessage { get; set; } = string.Empty;
+
+        /// <summary>When the last check ran (MinValue: never).</summary>
+        public DateTime LastCheck { get; set; } = DateTime.MinValue;
     }
 }
