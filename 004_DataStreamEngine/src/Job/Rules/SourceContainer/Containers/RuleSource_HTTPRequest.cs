@@ -23,7 +23,7 @@ namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
         {
         }
 
-        public List<WebResource> WebResources { get; set; } = new List<WebResource>();
+        public JobRuleItemList<WebResource> WebResources { get; set; } = new JobRuleItemList<WebResource>();
 
         public override Boolean CanExecute()
         {

@@ -5,7 +5,7 @@ using DataStream.Engine.Job.Rules.Model;
 namespace DataStream.Engine.Job.Rules.SourceContainer.Model
 {
     /// <summary>A web resource an HTTP source reads: its URL, and the item name (none: the last part of the URL's path).</summary>
-    public class WebResource : RuleModel_Base
+    public class WebResource : JobRuleItem
     {
         private String _url;
         private String _name;

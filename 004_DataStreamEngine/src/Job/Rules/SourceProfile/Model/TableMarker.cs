@@ -4,7 +4,7 @@ using DataStream.Engine.Job.Rules.Model;
 namespace DataStream.Engine.Job.Rules.SourceProfile.Model
 {
     /// <summary>A table an SQL table profile reads.</summary>
-    public class TableMarker : RuleModel_Base
+    public class TableMarker : JobRuleItem
     {
         private String _tableName;
 

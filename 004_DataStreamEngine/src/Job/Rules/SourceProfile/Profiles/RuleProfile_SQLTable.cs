@@ -23,7 +23,7 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Profiles
         {
         }
 
-        public List<TableMarker> Tables { get; set; } = new List<TableMarker>();
+        public JobRuleItemList<TableMarker> Tables { get; set; } = new JobRuleItemList<TableMarker>();
 
         public override ISourceDescriptor CreateDescriptor(ProcessorContext context, ISourceContainerDescriptor container, String location, String name)
         {
