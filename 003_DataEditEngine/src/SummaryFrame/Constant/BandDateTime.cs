@@ -8,6 +8,7 @@ namespace DataEdit.Engine.SummaryFrame.Constant
         Day,
         Month,
         Quarter,
-        Year
+        Year,
+        NotSet
     }
 }

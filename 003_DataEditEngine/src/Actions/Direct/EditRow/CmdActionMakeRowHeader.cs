@@ -1,10 +1,8 @@
 using WelmeLio.Core.ActionUndoStructure.Interfaces;
 using WelmeLio.Core.ActionUndoStructure.Helper;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Configuration;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowColumn;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Shared;

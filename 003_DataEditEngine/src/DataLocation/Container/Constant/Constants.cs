@@ -36,6 +36,8 @@ namespace DataEdit.Engine.DataLocation.Container.Constant
         /// <summary>Move files/directories out and back into a parent directory</summary>
         Move = 32,
         /// <summary>Copy files/directories out and back into a parent directory</summary>
-        Copy = 64
+        Copy = 64,
+        /// <summary>Everything a local file system can do</summary>
+        FileSystemTest = Add | CreateDir | Rename | Update | Delete | Move | Copy
     }
 }

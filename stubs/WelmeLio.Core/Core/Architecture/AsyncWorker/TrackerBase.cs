@@ -123,6 +123,11 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
             }
         }
 
+        public void Initialise(String message)
+        {
+            Initialise(message, 0);
+        }
+
         public void Initialise(String message, Int32 taskSize)
         {
             lock (_lock)

@@ -16,6 +16,9 @@ namespace WelmeLio.Core.Architecture.Interface
 
         void Initialise(String message, Int32 taskSize);
 
+        /// <summary>Starts a step of unknown size with this message.</summary>
+        void Initialise(String message);
+
         void UpdateProgress(Int32 taskPosition);
 
         void UpdateMessage(String message);

@@ -9,7 +9,7 @@ namespace WelmeLio.Core.Text.Extensions
         /// True when the whole text matches the pattern, where '*' stands for any run of characters
         /// and '?' for any one character.
         /// </summary>
-        public static bool IsWildcardMatch(this string text, string pattern, bool ignoreCase)
+        public static bool IsWildcardMatch(this string text, string pattern, bool caseInsensitive = true)
         {
             if (text == null || pattern == null)
             {
@@ -19,7 +19,7 @@ namespace WelmeLio.Core.Text.Extensions
             while (textIndex < text.Length)
             {
                 if (patternIndex < pattern.Length && pattern[patternIndex] != '*'
-                    && (pattern[patternIndex] == '?' || CharEquals(pattern[patternIndex], text[textIndex], ignoreCase)))
+                    && (pattern[patternIndex] == '?' || CharEquals(pattern[patternIndex], text[textIndex], caseInsensitive)))
                 {
                     textIndex++;
                     patternIndex++;

@@ -33,6 +33,23 @@ namespace WelmeLio.Core.TextTable.Shared
         public string FieldSeparateString { get => EncodeString(FieldSeparate); set => FieldSeparate = DecodeChar(value); }
         public string EscapeCharacterString { get => EncodeString(EscapeCharacter); set => EscapeCharacter = DecodeChar(value); }
 
+        /// <summary>The quote and separator characters that are set, e.g. to find cells that hold one.</summary>
+        public char[] Delimeters
+        {
+            get
+            {
+                System.Collections.Generic.List<char> chars = new System.Collections.Generic.List<char>();
+                foreach (char c in new[] { FieldOpen, FieldClose, FieldSeparate })
+                {
+                    if (c != '\0' && !chars.Contains(c))
+                    {
+                        chars.Add(c);
+                    }
+                }
+                return chars.ToArray();
+            }
+        }
+
         /// <summary>Double quotes around fields, comma between them, no escape character.</summary>
         public static DelimeterSet CreateCSV()
         {
