@@ -47,7 +47,7 @@ namespace DataStream.Engine.Job
                 }
                 catch (Exception ex) when (preview)
                 {
-                    sources = new List<ISourceDescriptor> { new ErrorSourceDescriptor(null, null, String.Empty, ex.Message) };
+                    sources = new List<ISourceDescriptor> { new ErrorSourceDescriptor(null, null, String.Empty, ex) };
                 }
                 foreach (ISourceDescriptor source in sources)
                 {

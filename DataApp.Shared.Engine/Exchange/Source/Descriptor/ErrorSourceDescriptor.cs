@@ -10,19 +10,19 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
     /// </summary>
     public class ErrorSourceDescriptor : SourceDescriptorBase
     {
-        public ErrorSourceDescriptor(ISourceContainerDescriptor container, String location, String name, String errorMessage)
+        public ErrorSourceDescriptor(ISourceContainerDescriptor container, String location, String name, Exception error)
             : base(container, location, name)
         {
-            ErrorMessage = errorMessage;
+            Error = error;
         }
 
-        public String ErrorMessage { get; }
+        public Exception Error { get; }
 
         public override ISourceInstanceDescriptor GetInstance() => null;
 
         public override ISource CreateSource(ILogTarget logTarget)
         {
-            throw new InvalidOperationException(ErrorMessage);
+            throw new InvalidOperationException(Error.Message, Error);
         }
     }
 }
