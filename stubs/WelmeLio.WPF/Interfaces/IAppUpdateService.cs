@@ -28,6 +28,9 @@ namespace WelmeLio.ApplicationCore.WPF.Interfaces
 
         void StartCheck(bool showResult);
 
+        /// <summary>Starts a check without showing its result.</summary>
+        void StartCheck() => StartCheck(false);
+
         void ShowDialog();
 
         /// <summary>The state of the last check (the same state as UpdateState).</summary>

@@ -9,23 +9,33 @@ namespace WelmeLio.Core.Architecture.Settings
     /// <summary>
     /// Named values kept by path ("Appearance/ColorMode"), stored as JSON in one file. GetValue
     /// gives the default for a path that is missing or holds a value of another type; SetValue
-    /// stores a value and tells whether it changed. Save writes the file (when a file is set).
+    /// stores a value and tells whether it changed. AddPath gives the settings below a path (they
+    /// share the store). Save writes the file (when a file is set).
     /// </summary>
     public class Setting
     {
-        private readonly object _lock = new object();
-        private readonly string _fileName;
-        private readonly Dictionary<string, JsonElement> _values = new Dictionary<string, JsonElement>(StringComparer.OrdinalIgnoreCase);
+        private sealed class Store
+        {
+            public readonly object Lock = new object();
+            public string FileName;
+            public readonly Dictionary<string, JsonElement> Values = new Dictionary<string, JsonElement>(StringComparer.OrdinalIgnoreCase);
+        }
+
+        private readonly Store _store;
+        private readonly string _prefix;
 
         /// <summary>A store kept in memory only.</summary>
         public Setting()
         {
+            _store = new Store();
+            _prefix = string.Empty;
         }
 
         /// <summary>A store read from, and saved to, the JSON file (which need not exist yet).</summary>
         public Setting(string fileName)
+            : this()
         {
-            _fileName = fileName;
+            _store.FileName = fileName;
             try
             {
                 if (File.Exists(fileName))
@@ -33,7 +43,7 @@ namespace WelmeLio.Core.Architecture.Settings
                     var values = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(fileName));
                     foreach (var pair in values ?? new Dictionary<string, JsonElement>())
                     {
-                        _values[pair.Key] = pair.Value;
+                        _store.Values[pair.Key] = pair.Value;
                     }
                 }
             }
@@ -43,11 +53,30 @@ namespace WelmeLio.Core.Architecture.Settings
             }
         }
 
+        private Setting(Store store, string prefix)
+        {
+            _store = store;
+            _prefix = prefix;
+        }
+
+        /// <summary>The settings below the path ("Position", "Application\Network"), in the same store.</summary>
+        public Setting AddPath(string path)
+        {
+            var clean = (path ?? string.Empty).Replace('\\', '/').Trim('/');
+            return clean.Length == 0 ? this : new Setting(_store, _prefix + clean + "/");
+        }
+
+        /// <summary>Stores a value (as SetValue does).</summary>
+        public object this[string path]
+        {
+            set => SetValue(path, value);
+        }
+
         public T GetValue<T>(string path, T defaultValue)
         {
-            lock (_lock)
+            lock (_store.Lock)
             {
-                if (!_values.TryGetValue(path, out JsonElement element))
+                if (!_store.Values.TryGetValue(Key(path), out JsonElement element))
                 {
                     return defaultValue;
                 }
@@ -65,14 +94,15 @@ namespace WelmeLio.Core.Architecture.Settings
         /// <summary>Stores the value; true when it differs from the value held before.</summary>
         public bool SetValue<T>(string path, T value)
         {
-            var element = JsonSerializer.SerializeToElement(value);
-            lock (_lock)
+            var element = value == null ? JsonSerializer.SerializeToElement<object>(null) : JsonSerializer.SerializeToElement(value, value.GetType());
+            lock (_store.Lock)
             {
-                if (_values.TryGetValue(path, out JsonElement old) && old.GetRawText() == element.GetRawText())
+                var key = Key(path);
+                if (_store.Values.TryGetValue(key, out JsonElement old) && old.GetRawText() == element.GetRawText())
                 {
                     return false;
                 }
-                _values[path] = element;
+                _store.Values[key] = element;
                 return true;
             }
         }
@@ -89,22 +119,27 @@ namespace WelmeLio.Core.Architecture.Settings
         /// <summary>Writes the values to the store's file.</summary>
         public void Save()
         {
-            if (string.IsNullOrEmpty(_fileName))
+            if (string.IsNullOrEmpty(_store.FileName))
             {
                 return;
             }
 
             string text;
-            lock (_lock)
+            lock (_store.Lock)
             {
-                text = JsonSerializer.Serialize(_values, new JsonSerializerOptions { WriteIndented = true });
+                text = JsonSerializer.Serialize(_store.Values, new JsonSerializerOptions { WriteIndented = true });
             }
-            var directory = Path.GetDirectoryName(_fileName);
+            var directory = Path.GetDirectoryName(_store.FileName);
             if (!string.IsNullOrEmpty(directory))
             {
                 Directory.CreateDirectory(directory);
             }
-            File.WriteAllText(_fileName, text);
+            File.WriteAllText(_store.FileName, text);
+        }
+
+        private string Key(string path)
+        {
+            return _prefix + (path ?? string.Empty).Replace('\\', '/');
         }
     }
 }

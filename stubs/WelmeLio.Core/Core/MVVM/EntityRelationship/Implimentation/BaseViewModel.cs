@@ -2,6 +2,7 @@
 using System;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.Architecture.Settings;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Common;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
@@ -19,6 +20,7 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
     {
         private ZoneBase _zone;
         private bool _disposed;
+        private Setting _viewSettings;
 
         public BaseViewModel()
         {
@@ -58,6 +60,12 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
 
         /// <summary>The application's environment (paths of its data, user and temporary folders).</summary>
         public IAppEnvironmentService AppEnvironment => ApplicationInstance.Current.Services.TryLocate<IAppEnvironmentService>();
+
+        /// <summary>
+        /// The settings this model keeps between runs, in the user settings under the model's type
+        /// name (in memory only when the application has no facilities service).
+        /// </summary>
+        public Setting ViewSettings => _viewSettings ?? (_viewSettings = AppFacilities?.UserSettings.AddPath("Views/" + GetType().Name) ?? new Setting());
 
         /// <summary>The application's settings and remembered locations.</summary>
         public IAppFacilitiesService AppFacilities => ApplicationInstance.Current.Services.TryLocate<IAppFacilitiesService>();
