@@ -1,4 +1,3 @@
-using WelmeLio.Core.WPFGUI.Command.Interface;
 using WelmeLio.Core.WPFGUI.Command.Model;
 
 using WelmeLio.ApplicationCore.Boot;

@@ -1,5 +1,3 @@
-using WelmeLio.Core.TextTable.Storage.Observable;
-using WelmeLio.Core.TextTable.Storage.Shared.Extensions;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using System;
 using System.Collections.Generic;

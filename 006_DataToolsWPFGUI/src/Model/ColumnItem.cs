@@ -1,6 +1,5 @@
 using WelmeLio.Core.Common;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
-using WelmeLio.Core.TextTable.Storage.Observable;
 using WelmeLio.Core.TextTable.Storage.Shared.Extensions;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 

@@ -1,5 +1,4 @@
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
-using WelmeLio.Core.TextTable.Storage.Observable;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 
 namespace DataTools.WPFGUI.Model

@@ -1,4 +1,5 @@
 using DataTools.Engine.MultiView;
+using DataTools.Engine.MultiView.Tables;
 using DataTools.WPFGUI.ViewControl.PreviewVirtual.Model;
 using ICSharpCode.AvalonEdit.Document;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;

@@ -213,7 +213,7 @@ namespace DataTools.WPFGUI.WindowView.Main
                     return;
                 }
 
-                _appUpdateService.ShowUpdate();
+                _appUpdateService.ShowDialog();
             }
         }
         private void ActionManageLicenses(object obj)

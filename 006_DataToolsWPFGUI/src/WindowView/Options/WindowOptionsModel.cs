@@ -4,7 +4,6 @@ using DataTools.WPFGUI.WindowView.Options.Pages;
 using DataTools.WPFGUI.WindowView.Options.Pages.Shared;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.MVVM.EntityRelationship.Model;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages;
 using System;

@@ -6,7 +6,6 @@ using DataApp.Shared.Engine.Exchange.Stage;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Helper;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
-using WelmeLio.Core.TextTable.Storage.Shared.Orientation.Model;
 using static WelmeLio.Core.TextTable.Storage.Shared.Extensions.TextRowCollectionExtensions;
 
 namespace DataTools.WPFGUI.ViewControl.PreviewSource.Model

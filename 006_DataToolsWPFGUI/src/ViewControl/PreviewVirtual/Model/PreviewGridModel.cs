@@ -31,9 +31,9 @@ namespace DataTools.WPFGUI.ViewControl.PreviewVirtual.Model
         #endregion
 
         #region Data Handling
-        private Engine.MultiView.ViewVirtual _dataSource = null;
+        private Engine.MultiView.Tables.ViewVirtual _dataSource = null;
 
-        public Engine.MultiView.ViewVirtual DataSource
+        public Engine.MultiView.Tables.ViewVirtual DataSource
         {
             get => _dataSource;
             set

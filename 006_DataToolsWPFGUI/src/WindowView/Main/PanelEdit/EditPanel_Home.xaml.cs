@@ -1,5 +1,4 @@
 using WelmeLio.Core.WPFGUI.Extensions;
-using WelmeLio.Core.WPFGUI.Helpers;
 using System.Windows;
 
 namespace DataTools.WPFGUI.WindowView.Main.PanelEdit

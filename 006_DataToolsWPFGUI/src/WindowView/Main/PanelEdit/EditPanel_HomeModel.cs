@@ -2,7 +2,6 @@ using DataTools.WPFGUI.WindowView.Main.Interface;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
-using WelmeLio.Core.MVVM.EntityRelationship.ViewModel;
 
 
 namespace DataTools.WPFGUI.WindowView.Main.PanelEdit

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.WPFGUI.Helpers;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 using WelmeLio.Core.WPFGUI.Enhancements.AttachedProperties;
 using WelmeLio.Core.WPFGUI.Enhancements.AttachedProperties.Interfaces;

@@ -31,7 +31,6 @@ using WelmeLio.Core.MVVM.ViewModelList.Events;
 using WelmeLio.Core.WPFGUI.Messages;
 using DataApp.Shared.WPFGUI.Shared;
 using WelmeLio.Core.Collections.Interfaces;
-using WelmeLio.Core.TextTable.Storage.TextStore.Storage;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 using DataApp.Shared.Engine.Exchange.Stage;
 using WelmeLio.Core.MVVM.Extensions;

@@ -25,7 +25,7 @@ namespace DataTools.WPFGUI.WindowView.Options.Pages
         private readonly DispatcherTimer _timerUpdate = new DispatcherTimer();
 
         private IAppUpdateService _appUpdateService;
-        private UpdateStateModel _updateState;
+        private UpdateShareStateModel _updateState;
         private DateTime? _updateNext;
         /// <summary>
         /// Starts at MinValue so the first tick whose service reports any other change time fills
@@ -333,7 +333,7 @@ namespace DataTools.WPFGUI.WindowView.Options.Pages
             if (_appUpdateService.LastStateChange != _lastUpdateChange)
             {
                 _lastUpdateChange = _appUpdateService.LastStateChange;
-                _updateState = _appUpdateService.CurrentState;
+                _updateState = _appUpdateService.UpdateState;
                 UpdateStatus = SharedStateHelper.GetStateMessage(_updateState);
                 // Example: last check on the 1st with a period of 7 gives the 8th.
                 _updateNext = _updateState.LastCheck + TimeSpan.FromDays(UpdatePeriod);

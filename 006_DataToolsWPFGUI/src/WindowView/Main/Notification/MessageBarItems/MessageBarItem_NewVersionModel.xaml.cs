@@ -35,7 +35,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.MessageBarItems
     {
 
         private IAppUpdateService _appUpdateService;
-        private WelmeLio.ApplicationCore.WPF.UpdateManagment.Model.UpdateStateModel _updateState;
+        private WelmeLio.ApplicationCore.WPF.UpdateManagment.Model.UpdateShareStateModel _updateState;
         
         private readonly DispatcherTimer _timerUpdate = new();
         /// <summary>
@@ -127,7 +127,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.MessageBarItems
         private void ActionDownloadBack(object objParam)
         {
             if (_appUpdateService is null) return;
-            _appUpdateService.StartCheck();
+            _appUpdateService.StartCheck(false);
             // Closing here disposes this item, so nothing may follow it in this method.
             MessageBar.CloseMessageBar();
         }
@@ -213,7 +213,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.MessageBarItems
             if (_appUpdateService.LastStateChange != _lastUpdateChange)
             {
                 _lastUpdateChange = _appUpdateService.LastStateChange;
-                _updateState = _appUpdateService.CurrentState;
+                _updateState = _appUpdateService.UpdateState;
                 UpdateUpdateStatus();
             }
         }

@@ -12,7 +12,6 @@ using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ListSync;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList;
-using WelmeLio.Core.MVVM.ViewModelList.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using System.Collections.Specialized;
 
