@@ -213,7 +213,7 @@ namespace DataTools.WPFGUI.WindowView.Main
                     return;
                 }
 
-                _appUpdateService.ShowDialog();
+                _appUpdateService.ShowUpdate();
             }
         }
         private void ActionManageLicenses(object obj)

@@ -333,7 +333,7 @@ namespace DataTools.WPFGUI.WindowView.Options.Pages
             if (_appUpdateService.LastStateChange != _lastUpdateChange)
             {
                 _lastUpdateChange = _appUpdateService.LastStateChange;
-                _updateState = _appUpdateService.UpdateState;
+                _updateState = _appUpdateService.CurrentState;
                 UpdateStatus = SharedStateHelper.GetStateMessage(_updateState);
                 // Example: last check on the 1st with a period of 7 gives the 8th.
                 _updateNext = _updateState.LastCheck + TimeSpan.FromDays(UpdatePeriod);

@@ -213,7 +213,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.MessageBarItems
             if (_appUpdateService.LastStateChange != _lastUpdateChange)
             {
                 _lastUpdateChange = _appUpdateService.LastStateChange;
-                _updateState = _appUpdateService.UpdateState;
+                _updateState = _appUpdateService.CurrentState;
                 UpdateUpdateStatus();
             }
         }
