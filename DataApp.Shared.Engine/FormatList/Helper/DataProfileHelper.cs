@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
+using DataApp.Shared.Engine.FormatList.Interface;
+
 namespace DataApp.Shared.Engine.FormatList.Helper
 {
     /// <summary>
@@ -25,6 +27,25 @@ namespace DataApp.Shared.Engine.FormatList.Helper
             string cleanExtension = (extension ?? string.Empty).Trim().TrimStart('.').ToLowerInvariant();
             return dataProfiles.FirstOrDefault(profile => profile.FileEnable && profile.Extensions.Contains(cleanExtension))
                 ?? dataProfiles.FirstOrDefault(profile => profile.FileEnable);
+        }
+
+        /// <summary>
+        /// The first profile that reads and writes delimited text as the descriptor does (same
+        /// characters and header row), or null.
+        /// </summary>
+        public static DataProfile FindFromProfile(DataProfileCollection dataProfiles, IDelimeterDescriptor descriptor)
+        {
+            if (descriptor == null)
+            {
+                return null;
+            }
+
+            return dataProfiles.FirstOrDefault(profile =>
+                profile.FieldOpen == descriptor.FieldOpen
+                && profile.FieldClose == descriptor.FieldClose
+                && profile.FieldSeparate == descriptor.FieldSeparate
+                && profile.EscapeCharacter == descriptor.EscapeCharacter
+                && profile.FirstRowHeader == descriptor.FirstRowHeader);
         }
 
         /// <summary>
