@@ -6,8 +6,13 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
 using DataEdit.Engine.Actions.Constant.Execution;
+using DataEdit.WPFGUI.Commands.Macro;
+using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.WPFGUI.Messages;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.ApplicationCore.WPF.Commands;
+using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.WPFGUI.Extensions;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
 
@@ -26,6 +31,17 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         /// The command bindings, built on first read of <see cref="ViewCommandBindings"/>.
         /// </summary>
         private CommandBindingCollection _commandBindings;
+
+        #endregion
+
+        #region Constructors
+
+        public WindowMain_BaseView()
+        {
+            // Gestures are loaded before the derived window builds its XAML, so they already
+            // exist when its bindings use them.
+            GestureMacros.LoadGestures(ApplicationInstance.Current.Services.Locate<IAppEnvironmentService>());
+        }
 
         #endregion
 
@@ -53,6 +69,23 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         {
             CommandBindings.Clear();
             CommandBindings.AddRange(ViewCommandBindings);
+            CommandBindings.Add(new CommandBinding(CoreCommands.Exit, ActionExit));
+        }
+
+        /// <summary>
+        /// With a window manager present, every window is closed; without one, only this window.
+        /// </summary>
+        private void ActionExit(object sender, ExecutedRoutedEventArgs e)
+        {
+            var windowManager = ApplicationInstance.Current.Services.Locate<IDataEditWindowManagerService>();
+            if (windowManager != null)
+            {
+                windowManager.CloseAllWindows();
+            }
+            else
+            {
+                Close();
+            }
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Document;
-using WelmeLio.Core.Collections;
+using WelmeLio.Core.MVVM.Mapper;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Start;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Converters
@@ -17,11 +17,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Converters
     [ValueConversion(typeof(IPage), typeof(ImageSource))]
     public class PanelToImageConverter : IValueConverter
     {
-        private static readonly TypeToValueMappper<string> s_typeToImage;
+        private static readonly TypeToValueMapper<string> s_typeToImage;
 
         static PanelToImageConverter()
         {
-            s_typeToImage = new TypeToValueMappper<string>();
+            s_typeToImage = new TypeToValueMapper<string>();
             s_typeToImage.Add<PageStartModel>("home-small");
             s_typeToImage.Add<PageDocumentModel>("document-type-spreadsheet-small");
         }

@@ -1,5 +1,5 @@
 using DataApp.Shared.WPFGUI.Helper;
-using DataEdit.WPFGUI.Interface;
+using DataEdit.WPFGUI.ViewWindow.Options.Interface;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
 using WelmeLio.Core.Text.Common;
 using WelmeLio.Core.Text.TextFile;

@@ -1,4 +1,4 @@
-using DataEdit.WPFGUI.Interface;
+using DataEdit.WPFGUI.ViewWindow.Options.Interface;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
 using WelmeLio.Core.Text.Constant;
 using WelmeLio.Core.WPFGUI.Common;

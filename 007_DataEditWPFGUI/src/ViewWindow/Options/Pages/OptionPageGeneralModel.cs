@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Windows.Threading;
-using DataEdit.WPFGUI.Interface;
+using DataEdit.WPFGUI.ViewWindow.Options.Interface;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.UpdateManagment.Constant;
