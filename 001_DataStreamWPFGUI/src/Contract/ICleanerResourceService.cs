@@ -1,6 +1,7 @@
 using DataApp.Shared.WPFGUI.Model;
 using DataStream.Engine.Job.Rules.Model;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.Core.WPFGUI.FileCollection;
 
 namespace DataStream.WPFGUI.Contract
 {

@@ -1,14 +1,13 @@
 using DataApp.Shared.WPFGUI.EditorCleanerGroup;
 using DataApp.Shared.WPFGUI.Shared.Interface;
-using DataApp.Shared.WPFGUI.Commands; using DataApp.Shared.WPFGUI.Shared.UserControls;
+using DataApp.Shared.WPFGUI.Commands;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Rendering;
 using WelmeLio.Core.WPFGUI.Extensions;
-using ICSharpCode.AvalonEdit.Editing;
-using DataStream.Engine.ReqParser;
+using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels{
     /// <summary>Interaction logic for PageEditorCleaner.xaml</summary>

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DataApp.Shared.WPFGUI.Commands; using DataStream.Engine.ReqParser; using DataApp.Shared.WPFGUI.Shared.Interface;
+using DataApp.Shared.WPFGUI.Commands; using DataApp.Shared.WPFGUI.Shared.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels{
     /// <summary> Interaction logic for PageEditorJob.xaml</summary>

@@ -1,10 +1,6 @@
 using WelmeLio.Core.Common;
-using WelmeLio.Core.Common.Extend;
-using WelmeLio.Core.Common.Interface;
-using WelmeLio.Core.Common.Utility;
-using WelmeLio.Core.Common.Utility.Struct;
-using WelmeLio.Core.Data.Model.Interfaces.StorageList;
 using System.IO;
+using WelmeLio.Core.Collections.List.Record.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Preview.Model
 {

@@ -1,5 +1,6 @@
 using DataStream.WPFGUI.WindowView.Main.Notification.Interface;
 using WelmeLio.Core.MVVM.ViewModel;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 
 namespace DataStream.WPFGUI.WindowView.Main.Notification.MessageBar
 {
