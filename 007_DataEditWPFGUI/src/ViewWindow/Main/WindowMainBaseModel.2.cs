@@ -27,7 +27,6 @@ using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Direct.Macro;
 using DataApp.Shared.Engine;
 using DataApp.Shared.Engine.DataClean;
-using DataApp.Shared.Engine.DataClean.Helper;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.Constant;

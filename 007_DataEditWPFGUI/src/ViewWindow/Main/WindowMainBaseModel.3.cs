@@ -7,15 +7,12 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     using DataApp.Shared.Engine.DataClean;
     using DataApp.Shared.Engine.DataClean.Macro;
     using DataApp.Shared.Engine.FormatList;
-    using DataApp.Shared.Interface;
     using DataApp.Shared.WPFGUI.App.App.View.ApplicationLicence;
     using DataApp.Shared.WPFGUI.App.App.View.ProgramOptions;
     using DataApp.Shared.WPFGUI.Model;
-    using DataApp.Shared.WPFGUI.Model.DataClean;
     using DataEdit.Engine.Actions;
     using DataEdit.Engine.Actions.Constant.Activity;
     using DataEdit.Engine.Actions.Helper;
-    using DataEdit.Engine.Definitions;
     using DataEdit.WPFGUI.Contract;
     using DataEdit.WPFGUI.Helper;
     using DataEdit.WPFGUI.Macro;

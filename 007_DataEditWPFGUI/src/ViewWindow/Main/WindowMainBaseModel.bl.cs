@@ -1,12 +1,10 @@
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList.Helper;
-using DataApp.Shared.Engine.Support;
 using DataApp.Shared.WPFGUI.Display.CheckController;
 using DataApp.Shared.WPFGUI.Macro;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params;
-using DataApp.Shared.WPFGUI.ViewWindow.WindowMessage;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.Document.Interface;
 using DataEdit.Engine.Helper;
