@@ -1,5 +1,4 @@
 using WelmeLio.ApplicationCore.WPF.Events;
-using DataEdit.Engine.Actions.Interface.Execution;
 
 namespace DataEdit.WPFGUI.Macro
 {

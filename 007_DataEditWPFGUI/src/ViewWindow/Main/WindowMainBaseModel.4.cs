@@ -50,7 +50,6 @@ using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.WPFGUI.Resources.Glyphs;
-using DataEdit.Engine.Common.Helper;
 using DataEdit.Engine.Helper;
 using DataEdit.Engine.Actions.Model;
 using WelmeLio.Core.MVVM.EntityRelationship;
@@ -60,7 +59,6 @@ using ModeType=DataEdit.WPFGUI.ViewWindow.Main.Model.Constants.ModeType;
 using DataEdit.Engine.Actions.Direct.GridView;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.Engine.Actions.Direct.EditColumn;
-using DataEdit.Engine.Common.Param;
 
 
 namespace DataEdit.WPFGUI.ViewWindow.Main

@@ -15,7 +15,6 @@ using DataEdit.WPFGUI.Navigator;
 using WelmeLio.ApplicationCore.WPF.Commands;
 using DataApp.Shared.WPFGUI.Properties;
 using System.Drawing.Printing;
-using DataEdit.Engine.Descriptors;
 using WelmeLio.Core.TextTable.Text;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main

@@ -57,8 +57,6 @@ using System.Linq.Expressions;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Interface;
-using DataEdit.Engine.AppSettings.DataProfiles;
-using DataEdit.Engine.AppSettings.Options;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
 using DataEdit.Engine.Document.Interface;

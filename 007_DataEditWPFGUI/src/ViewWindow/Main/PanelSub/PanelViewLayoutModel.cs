@@ -1,11 +1,6 @@
 using DataEdit.Engine;
 using DataEdit.Engine.Actions.Constant.Activity;
-using DataEdit.Engine.Actions.Data.ViewBound;
-using DataEdit.Engine.Actions.Direct.Document;
 using DataEdit.Engine.Actions.Direct.GridView;
-using DataEdit.Engine.Application;
-using DataEdit.Engine.Document.Page;
-using DataEdit.Engine.ViewData;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Shared;
 using WelmeLio.ApplicationCore.Boot;

@@ -1,13 +1,11 @@
 using DataEdit.Engine.Actions.AsyncView;
 using DataEdit.Engine.Actions.AsyncView.Shared;
 using DataEdit.Engine.Actions.Constant.Execution;
-using DataEdit.Engine.Actions.Error;
 using DataEdit.Engine.Actions.Shared.RowStream;
 using DataEdit.Engine.Document.Constant;
 using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewSet;
 using DataEdit.Engine.Document.Interface;
-using DataEdit.Engine.Document.Other;
 using DataEdit.Engine.FilterFrame.Events;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Helper;

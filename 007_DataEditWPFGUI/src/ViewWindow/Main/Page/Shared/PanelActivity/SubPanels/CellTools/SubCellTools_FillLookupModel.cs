@@ -13,7 +13,6 @@ using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditCell;
 using DataEdit.Engine.Actions.Direct.EditCell.FillProcessor;
 using DataEdit.Engine.Actions.Interface;
-using DataEdit.Engine.Document.Macro;
 using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.Helper;

@@ -1,8 +1,6 @@
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditRow;
 using DataEdit.Engine.Helper;
-using DataEdit.Engine.Model;
-using DataEdit.Engine.Sort.ExecInfo;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Helper;

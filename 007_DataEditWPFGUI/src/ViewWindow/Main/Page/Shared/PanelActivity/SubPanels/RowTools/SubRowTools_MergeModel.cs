@@ -2,8 +2,6 @@ using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditRow;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Helper;
-using DataEdit.Engine.Model;
-using DataEdit.Engine.Sort.ExecInfo;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.WPFGUI.Model;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
