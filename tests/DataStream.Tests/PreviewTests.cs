@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using DataApp.Shared.Engine.Exchange.Model;
 using DataApp.Shared.Engine.Exchange.Source.Descriptor;
+using DataApp.Shared.Engine.Exchange.Source.Instance.Container;
+using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
+using DataApp.Shared.Engine.Exchange.Stage;
 using DataStream.Engine.Actions.Preview;
 using DataStream.Engine.Job;
 using static WelmeLio.Core.Architecture.Background;
@@ -9,7 +13,7 @@ using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>The source-to-output list the GUI shows before a run (PreviewFindDescriptorsAction).</summary>
+    /// <summary>What the GUI's preview rests on: the source-to-output list and the buffered first rows.</summary>
     public class PreviewTests
     {
         private static PreviewFindDescriptorsResult Preview(String jobJson)
@@ -27,6 +31,26 @@ namespace DataStream.Tests
             PreviewFindDescriptorsResult result = Preview(folder.DirectoryJob(folder.Combine("in"), folder.Combine("out")));
 
             Assert.Equal("a.csv>a.csv", String.Join(";", result.Result.Select(p => p.SourceName + ">" + p.TargetName)));
+        }
+
+        [Fact]
+        public void FirstRowsLoadIntoABufferThatReadsBackAsASource()
+        {
+            using TestFolder folder = new TestFolder();
+            folder.Write("in/a.csv", "Name,Qty\npen,2\ncup,5\n");
+            JobRules jobRules = JobRules.FromJson(folder.DirectoryJob(folder.Combine("in"), folder.Combine("out")));
+            JobExecutor executor = jobRules.CreateExecutor();
+            var source = executor.ResolveSources(new ProcessorContext(executor), true).Single();
+
+            StageTable table = Messenger.Run<LoadBufferTableAction, LoadBufferTableParams, LoadBufferTableResult>(new LoadBufferTableParams { Source = source, RowCount = 1 }).Result;
+
+            Assert.Equal("Name,Qty", String.Join(",", table.Columns.Select(c => c.Name)));
+            using var buffer = new BufferSourceDescriptor(new BufferTableSourceContainer { BufferTable = table }, new BufferSourceInstance()).CreateSource(null);
+            buffer.OpenSchema();
+            SourceData row = new SourceData();
+            Assert.True(buffer.FetchRow(row));
+            Assert.Equal(new[] { "pen", "2" }, row.Cells);
+            Assert.False(buffer.FetchRow(row));
         }
 
         [Fact]
