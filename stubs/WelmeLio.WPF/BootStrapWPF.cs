@@ -51,6 +51,10 @@ namespace WelmeLio.ApplicationCore.WPF
                 services.RegisterService<IViewManagerService, ViewManagerService>(true);
             }
 
+            if (!services.IsRegistered<IAppExternalProductService>())
+            {
+                services.RegisterService<IAppExternalProductService, AppExternalProductService>(false);
+            }
             if (!services.IsRegistered<IAppUpdateService>())
             {
                 services.RegisterService<IAppUpdateService, OfflineAppUpdateService>(false);

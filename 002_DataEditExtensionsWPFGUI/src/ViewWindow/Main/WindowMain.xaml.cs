@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
+using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 
 namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
 {

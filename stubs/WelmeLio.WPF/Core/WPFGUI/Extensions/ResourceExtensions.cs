@@ -5,10 +5,10 @@ namespace WelmeLio.Core.WPFGUI.Extensions
 {
     public static class ResourceExtensions
     {
-        /// <summary>The application resource of that key as T; default when it is missing or of another type.</summary>
-        public static T GetTypedResource<T>(this Application application, object key)
+        /// <summary>The application resource of that key as T; the default value when it is missing or of another type.</summary>
+        public static T GetTypedResource<T>(this Application application, object key, T defaultValue = default)
         {
-            return application?.TryFindResource(key) is T value ? value : default;
+            return application?.TryFindResource(key) is T value ? value : defaultValue;
         }
     }
 }

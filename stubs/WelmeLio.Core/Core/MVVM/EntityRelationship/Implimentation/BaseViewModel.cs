@@ -31,6 +31,12 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
             _zone = modelZone;
         }
 
+        /// <summary>A model in the zone of another (its parent).</summary>
+        public BaseViewModel(IViewModel parent)
+            : this(parent?.Zone)
+        {
+        }
+
         /// <summary>The zone the model lives in; OnZoneChanging/OnZoneChanged run around a change.</summary>
         public ZoneBase Zone
         {

@@ -1,10 +1,10 @@
-// Replacement for the framework's window helper (WelmeLio.Windows.API.Helper); called members only.
+// Replacement for the framework's window helper (WelmeLio.ApplicationCore.WPF.SettingsSpecialised); called members only.
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 
-namespace WelmeLio.Windows.API.Helper
+namespace WelmeLio.ApplicationCore.WPF.SettingsSpecialised
 {
     /// <summary>
     /// Changes a window's caption buttons through its window style (the handle must exist, i.e.
