@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using DataApp.Shared.Engine.DataLocation.LocationFilter;
+using DataEdit.Engine.DataLocation.LocationFilter;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataTools.Engine.Actions.Preview;
 using DataTools.Engine.Operation.Definition.Shared;
