@@ -10,7 +10,8 @@ namespace WelmeLio.Core.MVVM.ViewModel
     /// <summary>
     /// A list that views can bind to: each change goes through one of the OnCollectionChanged
     /// overloads (which subclasses may extend) and is raised as CollectionChanged; the properties
-    /// subclasses add are raised with RaisePropertyChanged.
+    /// subclasses add are raised with RaisePropertyChanged. OnItemAdded, OnItemRemoving and
+    /// OnListClearing let subclasses attach and detach their items.
     /// </summary>
     public class BoundCollection<T> : Collection<T>, INotifyCollectionChanged, INotifyPropertyChanged
     {
@@ -37,12 +38,14 @@ namespace WelmeLio.Core.MVVM.ViewModel
         protected override void InsertItem(int index, T item)
         {
             base.InsertItem(index, item);
+            OnItemAdded(item);
             OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
         }
 
         protected override void RemoveItem(int index)
         {
             T item = this[index];
+            OnItemRemoving(item);
             base.RemoveItem(index);
             OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
         }
@@ -50,12 +53,15 @@ namespace WelmeLio.Core.MVVM.ViewModel
         protected override void SetItem(int index, T item)
         {
             T oldItem = this[index];
+            OnItemRemoving(oldItem);
             base.SetItem(index, item);
+            OnItemAdded(item);
             OnCollectionChanged(NotifyCollectionChangedAction.Replace, item, oldItem, index);
         }
 
         protected override void ClearItems()
         {
+            OnListClearing();
             base.ClearItems();
             OnCollectionChanged(NotifyCollectionChangedAction.Reset);
         }
@@ -66,6 +72,21 @@ namespace WelmeLio.Core.MVVM.ViewModel
             base.RemoveItem(oldIndex);
             base.InsertItem(newIndex, item);
             OnCollectionChanged(NotifyCollectionChangedAction.Move, item, newIndex, oldIndex);
+        }
+
+        /// <summary>Runs after an item joins the list.</summary>
+        protected virtual void OnItemAdded(T item)
+        {
+        }
+
+        /// <summary>Runs before an item leaves the list.</summary>
+        protected virtual void OnItemRemoving(T item)
+        {
+        }
+
+        /// <summary>Runs before the list is cleared, while its items can still be read.</summary>
+        protected virtual void OnListClearing()
+        {
         }
 
         protected virtual void OnCollectionChanged(NotifyCollectionChangedAction changeAction)

@@ -116,7 +116,13 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
 
         private void Item_SelectionChanged(object sender, EventArgs e)
         {
-            SelectionChanged?.Invoke(this, new BoundSelectChangeEventArgs<TModel>((TItem)sender));
+            OnSelectionChanged((TItem)sender);
+        }
+
+        /// <summary>Runs when an item's selection changes; raises SelectionChanged.</summary>
+        protected virtual void OnSelectionChanged(TItem item)
+        {
+            SelectionChanged?.Invoke(this, new BoundSelectChangeEventArgs<TModel>(item));
         }
 
         /// <summary>The models of the selected items, in list order.</summary>
