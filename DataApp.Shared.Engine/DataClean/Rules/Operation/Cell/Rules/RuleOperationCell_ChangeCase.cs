@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -7,6 +8,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// <summary>Changes the letter case of each cell.</summary>
     public class RuleOperationCell_ChangeCase : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellChangeCase;
+
         public TextCase Case { get; set; }
 
         public override String Process(String value, CellContext context)

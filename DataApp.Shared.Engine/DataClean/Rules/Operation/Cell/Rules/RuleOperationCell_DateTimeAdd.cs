@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -10,6 +11,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_DateTimeAdd : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellDateTimeAdd;
+
         public Int32 Years { get; set; }
 
         public Int32 Months { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -11,6 +12,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_HTMLExtract : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellHTMLExtract;
+
         private static readonly Regex ScriptOrStyle = new Regex(@"<(script|style)[^>]*>.*?</\1\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex Tag = new Regex(@"<[^>]*>");
         private static readonly Regex WhiteSpaceRun = new Regex(@"\s+");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -10,6 +11,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_LookupReplace : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellLookupTextReplace;
+
         public List<LookupItem> LookupItems { get; set; } = new List<LookupItem>();
 
         public Boolean MatchCase { get; set; }

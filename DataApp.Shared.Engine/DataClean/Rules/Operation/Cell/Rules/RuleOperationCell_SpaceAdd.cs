@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -11,6 +12,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_SpaceAdd : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellSpaceAdd;
+
         public Int32 Count { get; set; } = 1;
 
         public TextPosition Position { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -11,6 +12,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_TextAddExpression : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellTextAddExpression;
+
         private static readonly Regex ColumnReference = new Regex(@"\[([^\]]+)\]");
 
         public String Expression { get; set; } = String.Empty;

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -7,6 +8,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// <summary>Adds Length random characters taken from Characters at the start or end of each cell.</summary>
     public class RuleOperationCell_TextAddRandom : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellTextAddRandom;
+
         public Int32 Length { get; set; } = 8;
 
         public String Characters { get; set; } = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";

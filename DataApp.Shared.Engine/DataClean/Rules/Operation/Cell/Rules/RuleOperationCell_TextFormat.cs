@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -11,6 +12,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// </summary>
     public class RuleOperationCell_TextFormat : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellTextFormat;
+
         public String Format { get; set; } = "{0}";
 
         public override String Process(String value, CellContext context)

@@ -1,4 +1,5 @@
 using System;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -6,6 +7,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// <summary>Pads each cell shorter than Length with PadCharacter, at the start or end.</summary>
     public class RuleOperationCell_TextPad : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellTextPad;
+
         public Int32 Length { get; set; } = 10;
 
         public String PadCharacter { get; set; } = " ";

@@ -1,4 +1,5 @@
 using System;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 
 namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
@@ -6,6 +7,8 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
     /// <summary>Reverses the characters of each cell.</summary>
     public class RuleOperationCell_TextReverse : RuleOperationCell_Base
     {
+        public override RuleTypeOperatorCell RuleType => RuleTypeOperatorCell.OperatorCellTextReverse;
+
         public override String Process(String value, CellContext context)
         {
             Char[] characters = value.ToCharArray();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
+using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
@@ -35,6 +36,10 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared
     [JsonDerivedType(typeof(RuleOperationCell_HTMLExtract), "html_extract")]
     public abstract class RuleOperationCell_Base : CleanRule_Base
     {
+        /// <summary>The kind of cell rule.</summary>
+        [JsonIgnore]
+        public abstract RuleTypeOperatorCell RuleType { get; }
+
         public override Object CreateProcessor()
         {
             return new ProcessorOperationCell_Base(this);
