@@ -9,7 +9,7 @@ using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
-using DataApp.Shared.Engine.InputStream;
+using DataEdit.Engine.Actions.Shared.CellStream;
 
 namespace DataEdit.Engine.Actions.AsyncExchange
 {

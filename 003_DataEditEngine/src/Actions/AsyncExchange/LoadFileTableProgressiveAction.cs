@@ -2,7 +2,7 @@ using System;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
-using DataApp.Shared.Engine.InputStream;
+using DataEdit.Engine.Actions.Shared.CellStream;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 namespace DataEdit.Engine.Actions.AsyncExchange
 {

@@ -277,7 +277,7 @@ public class GraphCalculateAction : IAsynAction<GraphCalculateParams, GraphCalcu
         int count = _viewSource.Rows.Count;
         monitor.Initialise(count);
 
-        string strFormatGroupName = GraphHelper.MakeDataFormat(graphParams.TypeGroupBy, graphParams.BandGroupDate ?? false);
+        string strFormatGroupName = GraphHelper.MakeDataFormat(graphParams.TypeGroupBy, graphParams.BandGroupDate ?? BandDateTime.NotSet);
 
         for (int r = iFrom; r <= iTo && monitor.Running; r++)
         {

@@ -11,6 +11,9 @@ namespace DataEdit.Engine.Document.Constant
         QuickFilter,
         Filter,
         DuplicateRows,
-        Construct
+        Construct,
+        View_Set,
+        View_Layout,
+        OpenFile
     }
 }

@@ -4,6 +4,7 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Helper;

@@ -3,6 +3,7 @@ using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.Collections;
+using IDCollection = WelmeLio.Core.Collections.IDCollection;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation;

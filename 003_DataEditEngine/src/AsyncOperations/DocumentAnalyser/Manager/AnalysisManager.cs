@@ -224,7 +224,7 @@ namespace DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager
         {
             lock (_trackerExecute.Sync)
             {
-                return (_taskState != TaskState.Pending && _taskState != TaskState.Executing);
+                return (_taskState != TaskState.Queued && _taskState != TaskState.Executing);
             }
         }
 
