@@ -13,8 +13,5 @@ namespace WelmeLio.Core.WPFGUI.Messages
         public string Name { get; }
 
         public int Index { get; }
-
-        /// <summary>The part of the window the item is shown in.</summary>
-        public ZoneArea Area { get; set; }
     }
 }
