@@ -59,6 +59,7 @@ using System.Windows.Threading;
 
 namespace DataStream.WPFGUI.WindowView.Main; 
 using RelayCommand=WelmeLio.Core.MVVM.Helper.RelayCommand;
+using ZoneArea=WelmeLio.Core.Architecture.ZoneManager.ZoneArea;
 
 public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindowViewModel, IDocumentContainer, IStreamPageContainer {
 

@@ -48,6 +48,7 @@ using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
 using WelmeLio.Core.MVVM.ViewModelList.Events;
 using WelmeLio.Core.MVVM.ViewModelList.Interface;
 using WelmeLio.Core.WPFGUI.Messages;
+using ZoneArea = WelmeLio.Core.Architecture.ZoneManager.ZoneArea;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels
 {

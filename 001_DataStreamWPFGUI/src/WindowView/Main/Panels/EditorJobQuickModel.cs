@@ -28,6 +28,7 @@ using WelmeLio.Core.Text.Common;
 using WelmeLio.Core.Text.Serialisation.JSON;
 using WelmeLio.Core.WPFGUI.Helpers.ContainerViews;
 using WelmeLio.Core.WPFGUI.Messages;
+using ZoneArea = WelmeLio.Core.Architecture.ZoneManager.ZoneArea;
 using System;
 using System.IO;
 using System.Linq;
