@@ -42,6 +42,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
 
         public string this[int row, int column] => GetValue(row, column);
 
+        public string this[Storage.Shared.Interface.ITextRow row, Storage.Shared.Interface.IColumnEx column] => row[column];
+
         #endregion
 
         #region Methods

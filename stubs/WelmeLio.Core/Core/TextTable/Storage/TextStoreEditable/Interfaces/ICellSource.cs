@@ -11,5 +11,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces
         RowCollection Rows { get; }
 
         string this[int row, int column] { get; }
+
+        /// <summary>The text of a row's cell in a column (matched by ID for another table's column).</summary>
+        string this[WelmeLio.Core.TextTable.Storage.Shared.Interface.ITextRow row, WelmeLio.Core.TextTable.Storage.Shared.Interface.IColumnEx column] { get; }
     }
 }
