@@ -49,17 +49,20 @@ namespace DataStream.Engine.Job
             public List<RuleLogger_Base> OutputLoggers { get; set; } = new List<RuleLogger_Base>();
         }
 
-        /// <summary>An undo step: what undoes a change and what does it again.</summary>
-        private sealed class JobUndoAction : IActionUndo
+        /// <summary>An undo step: what undoes a change, what does it again, and the rule it changed.</summary>
+        internal sealed class JobUndoAction : IActionUndo
         {
             private readonly Action _undo;
             private readonly Action _redo;
 
-            public JobUndoAction(Action undo, Action redo)
+            public JobUndoAction(Action undo, Action redo, IJobRuleElement element)
             {
                 _undo = undo;
                 _redo = redo;
+                Element = element;
             }
+
+            public IJobRuleElement Element { get; }
 
             public void Undo()
             {
@@ -213,7 +216,8 @@ namespace DataStream.Engine.Job
             {
                 UndoBroker.UndoStack.Push(new JobUndoAction(
                     () => ApplyUndo(() => { for (Int32 i = batch.Count - 1; i >= 0; i--) batch[i].Undo(); }),
-                    () => ApplyUndo(() => batch.ForEach(a => a.Redo()))));
+                    () => ApplyUndo(() => batch.ForEach(a => a.Redo())),
+                    (batch[batch.Count - 1] as JobUndoAction)?.Element));
             }
         }
 
@@ -294,13 +298,13 @@ namespace DataStream.Engine.Job
                 switch (action)
                 {
                     case JobChangeAction.Add:
-                        RecordUndo(new JobUndoAction(() => container.Remove(rule), () => container.Insert(Math.Min(index, container.Count), rule)));
+                        RecordUndo(new JobUndoAction(() => container.Remove(rule), () => container.Insert(Math.Min(index, container.Count), rule), rule));
                         break;
                     case JobChangeAction.Remove:
-                        RecordUndo(new JobUndoAction(() => container.Insert(Math.Min(index, container.Count), rule), () => container.Remove(rule)));
+                        RecordUndo(new JobUndoAction(() => container.Insert(Math.Min(index, container.Count), rule), () => container.Remove(rule), rule));
                         break;
                     case JobChangeAction.Move:
-                        RecordUndo(new JobUndoAction(() => container.MoveItem(container.IndexOf(rule), index), () => container.MoveItem(container.IndexOf(rule), current)));
+                        RecordUndo(new JobUndoAction(() => container.MoveItem(container.IndexOf(rule), index), () => container.MoveItem(container.IndexOf(rule), current), rule));
                         break;
                 }
             }
@@ -327,7 +331,7 @@ namespace DataStream.Engine.Job
             }
             else
             {
-                UndoBroker.UndoStack.Push(new JobUndoAction(() => ApplyUndo(action.Undo), () => ApplyUndo(action.Redo)));
+                UndoBroker.UndoStack.Push(new JobUndoAction(() => ApplyUndo(action.Undo), () => ApplyUndo(action.Redo), (action as JobUndoAction)?.Element));
             }
         }
 

@@ -7,5 +7,8 @@ namespace WelmeLio.Core.ActionUndoStructure
     public class UndoBroker
     {
         public UndoStack UndoStack { get; } = new UndoStack();
+
+        /// <summary>True while an undo or redo is being applied.</summary>
+        public bool UndoRedo => UndoStack.Applying;
     }
 }

@@ -24,6 +24,12 @@ namespace WelmeLio.Core.ActionUndoStructure
 
         public bool CanUndo() => _undo.Count > 0;
 
+        /// <summary>The action the next Undo undoes (after a Redo: the one just redone).</summary>
+        public IActionUndo Marker => UndoAction();
+
+        /// <summary>True while an undo or redo is being applied.</summary>
+        public bool Applying { get; private set; }
+
         public bool CanRedo() => _redo.Count > 0;
 
         /// <summary>The step the next Undo reverses; null when there is none.</summary>
@@ -38,7 +44,15 @@ namespace WelmeLio.Core.ActionUndoStructure
             if (action != null)
             {
                 _undo.RemoveAt(_undo.Count - 1);
-                action.Undo();
+                Applying = true;
+                try
+                {
+                    action.Undo();
+                }
+                finally
+                {
+                    Applying = false;
+                }
                 _redo.Add(action);
             }
         }
@@ -49,7 +63,15 @@ namespace WelmeLio.Core.ActionUndoStructure
             if (action != null)
             {
                 _redo.RemoveAt(_redo.Count - 1);
-                action.Redo();
+                Applying = true;
+                try
+                {
+                    action.Redo();
+                }
+                finally
+                {
+                    Applying = false;
+                }
                 _undo.Add(action);
             }
         }
