@@ -9,6 +9,15 @@ namespace WelmeLio.Core.MVVM.Helper
     /// </summary>
     public static class CommandMap
     {
+        /// <summary>A binding that runs the view model's command for the routed command (with the fixed parameter, when given).</summary>
+        public static CommandBinding MapTo(ICommand routedCommand, ICommand command, object parameter = null)
+        {
+            return new CommandBinding(
+                routedCommand,
+                (sender, args) => Exceute(sender, args, command, parameter),
+                (sender, args) => CanExceute(sender, args, command, parameter));
+        }
+
         public static void Exceute(object sender, ExecutedRoutedEventArgs args, ICommand command, object parameter = null)
         {
             object value = parameter ?? args.Parameter;
