@@ -21,6 +21,9 @@ namespace DataApp.Shared.Engine.AsyncOperations.JobExecution.Shared
 
         public ResultBase Result { get; private set; }
 
+        /// <summary>The task's message as it stands (GetStatusMessage).</summary>
+        public String Message => GetStatusMessage();
+
         public void Initialise()
         {
             MarkStarted();
