@@ -336,7 +336,7 @@ namespace DataTools.WPFGUI.Model
 
                 case Status.Errored:
                     bldText.Append("Error: ");
-                    bldText.Append(_trackerTask.Message);
+                    bldText.Append(_trackerTask.GetStatusMessage());
                     break;
 
                 case Status.Pending:

@@ -16,6 +16,9 @@ namespace DataApp.Shared.Engine.Exchange.Source.Interface
 
         String Location { get; }
 
+        /// <summary>The location and name joined as a path.</summary>
+        String FullLocation => System.IO.Path.Combine(Location ?? String.Empty, Name ?? String.Empty);
+
         ISourceContainerDescriptor Container { get; }
 
         ISourceInstanceDescriptor Instance { get; }

@@ -86,7 +86,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Control
 			// always started.
 			if (_handleCollection.Count > 0)
 			{
-				_jobProcessor.StartProcessing();
+				_jobProcessor.StartProcessing(null);
 				CheckStatus();
 				// The popup opens only when CheckStatus found pending or running work; a job that
 				// already finished leaves IsOpen unchanged.

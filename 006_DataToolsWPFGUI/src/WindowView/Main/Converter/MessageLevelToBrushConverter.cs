@@ -22,7 +22,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Converter
                 // Based on our message level determine appropriate message level
                 switch (messageLevel.Value)
                 {
-                    case MessageLevel.Normal:
+                    case MessageLevel.Information:
                         // These resource keys must exist in the application resources. If a key is
                         // missing, the lookup falls back to Transparent.
                         resourceName = "DataTools.Brushes.Message.Information";

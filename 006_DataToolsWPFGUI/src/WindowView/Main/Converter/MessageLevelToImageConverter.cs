@@ -19,7 +19,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Converter
                 // Based on our message level determine appropriate message level
                 switch (messageLevel.Value)
                 {
-                    case MessageLevel.Normal:
+                    case MessageLevel.Information:
                         resourceName = "button-info-small";
                         break;
                     case MessageLevel.Success:

@@ -25,5 +25,11 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
 
         /// <summary>Makes (if needed) and returns a new empty directory under TempDataPath.</summary>
         String MakeApplicationTempDirectory();
+
+        /// <summary>Makes (if needed) and returns a new empty directory under TempDataPath, its name starting with name.</summary>
+        String MakeApplicationTempDirectory(String name);
+
+        /// <summary>Reads again the settings the environment depends on (after the options changed).</summary>
+        void RefreshSettings();
     }
 }

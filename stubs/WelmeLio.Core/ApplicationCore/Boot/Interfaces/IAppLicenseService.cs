@@ -7,5 +7,8 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
     public interface IAppLicenseService : IService
     {
         ApplicationMode ApplicationMode { get; }
+
+        /// <summary>The licence the program runs under; null when none is held.</summary>
+        Product.Licensing.Model.LicenseDetail PrimaryLicense { get; }
     }
 }

@@ -55,6 +55,16 @@ namespace WelmeLio.ApplicationCore.Boot.Services
             return MakeDirectory(Path.Combine(TempDataPath, Guid.NewGuid().ToString("N")));
         }
 
+        public String MakeApplicationTempDirectory(String name)
+        {
+            return MakeDirectory(Path.Combine(TempDataPath, CleanNameForPath(name) + "_" + Guid.NewGuid().ToString("N")));
+        }
+
+        /// <summary>The paths are fixed for the run, so there is nothing to read again.</summary>
+        public virtual void RefreshSettings()
+        {
+        }
+
         protected virtual String InitialiseAppDataPath()
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), GetCompanyPathName(), CleanNameForPath(ProductName));

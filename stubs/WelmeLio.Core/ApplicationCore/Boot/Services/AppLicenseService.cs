@@ -8,5 +8,8 @@ namespace WelmeLio.ApplicationCore.Boot.Services
     public class AppLicenseService : IAppLicenseService
     {
         public ApplicationMode ApplicationMode => ApplicationMode.Lite;
+
+        /// <summary>No licence is held.</summary>
+        public Product.Licensing.Model.LicenseDetail PrimaryLicense => null;
     }
 }

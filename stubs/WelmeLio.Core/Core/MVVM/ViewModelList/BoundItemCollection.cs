@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Collections.Specialized;
 using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 
@@ -29,7 +30,36 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             _equalityComparer = equalityComparer ?? EqualityComparer<TModel>.Default;
         }
 
+        private int _holdEvents;
+        private bool _changedWhileHeld;
+
         public IComparer<TModel> SortComparer { get; set; }
+
+        /// <summary>Holds the change events until ReleaseEvents, so a batch of changes reaches the view once.</summary>
+        public void HoldEvents()
+        {
+            _holdEvents++;
+        }
+
+        /// <summary>Ends a hold; when the list changed meanwhile the view is told to read it again.</summary>
+        public void ReleaseEvents()
+        {
+            if (_holdEvents > 0 && --_holdEvents == 0 && _changedWhileHeld)
+            {
+                _changedWhileHeld = false;
+                base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (_holdEvents > 0)
+            {
+                _changedWhileHeld = true;
+                return;
+            }
+            base.OnCollectionChanged(e);
+        }
 
         public IEqualityComparer<TModel> ModelComparer => _equalityComparer;
 
@@ -44,6 +74,12 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             {
                 Add(model);
             }
+        }
+
+        /// <summary>Replaces every item with items for the models of an untyped list (such as a column list).</summary>
+        public void Load(System.Collections.IEnumerable models)
+        {
+            Load(models.Cast<TModel>());
         }
 
         /// <summary>Adds an item for the model, at its sorted place when a SortComparer is set; returns its index.</summary>

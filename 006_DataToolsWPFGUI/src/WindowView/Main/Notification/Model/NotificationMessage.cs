@@ -25,7 +25,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.Model
             _typeSourceName = null;
             _uniqueTag = null;
             _messageDisplay = message;
-            _messageLevel = MessageLevel.Normal;
+            _messageLevel = MessageLevel.Information;
             _dtCreated = DateTime.Now;
         }
 
@@ -49,7 +49,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.Model
             _typeSourceName = null;
             _uniqueTag = uniqueTag;
             _messageDisplay = message;
-            _messageLevel = MessageLevel.Normal;
+            _messageLevel = MessageLevel.Information;
             _dtCreated = DateTime.Now;
         }
 
@@ -89,7 +89,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.Model
 
         public DateTime Created => _dtCreated;
 
-        public bool IsNormal => (Level == MessageLevel.Normal);
+        public bool IsNormal => (Level == MessageLevel.Information);
 
         /// <summary>
         /// This uses local time and truncates to int, which overflows after about 24.8 days.
@@ -123,7 +123,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.Model
                         _isVisible = AgeMillSeconds < warningAge;
                         break;
 
-                    case MessageLevel.Normal:
+                    case MessageLevel.Information:
                     case MessageLevel.Success:
                     default:
                         _isVisible = AgeMillSeconds < normalAge;

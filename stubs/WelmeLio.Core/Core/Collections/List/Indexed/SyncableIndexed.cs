@@ -107,6 +107,17 @@ namespace WelmeLio.Core.Collections.List.Indexed
             OnCollectionChanged(CollectionChangeAction.Reset, -1);
         }
 
+        /// <summary>Replaces the items with the given ones.</summary>
+        public void Load(IEnumerable<T> items)
+        {
+            List<T> newItems = new List<T>(items);
+            Clear();
+            foreach (T item in newItems)
+            {
+                Add(item);
+            }
+        }
+
         /// <summary>
         /// Moves the item at index by offset places (negative moves it towards the start); a move
         /// past either end stops at that end.

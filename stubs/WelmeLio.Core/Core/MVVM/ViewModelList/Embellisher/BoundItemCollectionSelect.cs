@@ -125,6 +125,32 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             SelectionChanged?.Invoke(this, new BoundSelectChangeEventArgs<TModel>(item));
         }
 
+        /// <summary>Takes a list box's selection change into the items (also for items whose containers are virtualised).</summary>
+        public void UpdateVirtualisedViewItems(IEnumerable<TItem> added, IEnumerable<TItem> removed)
+        {
+            foreach (TItem item in removed)
+            {
+                item.IsSelected = false;
+            }
+            foreach (TItem item in added)
+            {
+                item.IsSelected = true;
+            }
+        }
+
+        /// <summary>Sets the selection of every item that is not one of the given items.</summary>
+        public void UpdateViewItemsNotIn(IEnumerable<TItem> items, bool isSelected)
+        {
+            HashSet<TItem> keep = new HashSet<TItem>(items);
+            foreach (TItem item in this)
+            {
+                if (!keep.Contains(item))
+                {
+                    item.IsSelected = isSelected;
+                }
+            }
+        }
+
         /// <summary>The models of the selected items, in list order.</summary>
         public IEnumerable<TModel> GetSelectedItems()
         {
