@@ -24,9 +24,9 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         }
 
         /// <summary>Deletes the rows the iterator covers from the table.</summary>
-        public void RowsDelete(ICellIterator cells)
+        public void RowsDelete(ICellIterator source)
         {
-            Source.DeleteRows(RowsIn(cells.Bounds));
+            Source.DeleteRows(RowsIn(source.Bounds));
         }
 
         /// <summary>Inserts the block's rows at the view row (columns are added when the block is wider).</summary>
@@ -60,9 +60,9 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         #region Columns
 
         /// <summary>Deletes the columns the iterator covers from the table.</summary>
-        public void ColumnsDelete(ICellIterator cells)
+        public void ColumnsDelete(ICellIterator source)
         {
-            Source.ColumnsDelete(ColumnsIn(cells.Bounds));
+            Source.ColumnsDelete(ColumnsIn(source.Bounds));
         }
 
         /// <summary>Deletes the columns from the table.</summary>
