@@ -15,8 +15,6 @@ using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Helper;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.Text.Serialisation.Scripting;
-using WelmeLio.Core.Text.Splitter.Model;
-using WelmeLio.Core.Text.Splitter.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.WEB.Common;
 using WelmeLio.Core.WEB.Interface;

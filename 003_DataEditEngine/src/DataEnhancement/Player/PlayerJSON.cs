@@ -5,8 +5,7 @@ using System.Linq;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Serialisation.JSON;
 using WelmeLio.Core.Text.Serialisation.JSON.Helper;
-using WelmeLio.Core.Text.Serialisation.JSON.Input;
-using WelmeLio.Core.Text.Serialisation.JSON.Parser;
+using WelmeLio.Core.Text.SerialObject.SerialJSON;
 
 namespace DataEdit.Engine.DataEnhancement.Player
 {

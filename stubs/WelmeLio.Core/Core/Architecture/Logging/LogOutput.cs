@@ -14,6 +14,11 @@ namespace WelmeLio.Core.Architecture.Logging
             Write(MessageType.Note, null, null, message, null);
         }
 
+        public void Write(LogMessageBuilder message)
+        {
+            Write(message.MessageType, message.Category, null, message.Text, message.Error);
+        }
+
         public void WriteError(String category, Exception value)
         {
             Write(MessageType.Error, category, null, value?.Message, value);

@@ -13,7 +13,7 @@ namespace WelmeLio.Core.Architecture.Threading
     /// are free and asks OnIdle, when there is nothing to start, how long to wait; it ends at
     /// Thread_Stop, after the running tasks finish.
     /// </summary>
-    public abstract class ThreadQueue<TTask, TExecutor> : ITaskManager
+    public abstract class ThreadQueue<TTask, TExecutor> : ITaskManager, IDisposable
         where TTask : class, ITask
         where TExecutor : ExecutorPool<TTask>, new()
     {
@@ -74,6 +74,12 @@ namespace WelmeLio.Core.Architecture.Threading
         {
             _stopRequested = true;
             _wake.Set();
+        }
+
+        /// <summary>Stops the dispatcher; the queue is not used afterwards.</summary>
+        public virtual void Dispose()
+        {
+            Thread_Stop();
         }
 
         /// <summary>Removes the waiting tasks that match and abandons the running ones.</summary>

@@ -62,6 +62,22 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             textWriter.Write(Encode(objValue));
         }
 
+        /// <summary>Indents JSON text for reading; text that is not JSON comes back as it was.</summary>
+        public static string Format(string payLoad)
+        {
+            try
+            {
+                using (JsonDocument document = JsonDocument.Parse(payLoad))
+                {
+                    return JsonSerializer.Serialize(document.RootElement, new JsonSerializerOptions { WriteIndented = true });
+                }
+            }
+            catch (JsonException)
+            {
+                return payLoad;
+            }
+        }
+
         public static T DecodeFrom<T>(TextReader textReader)
         {
             return Decode<T>(textReader.ReadToEnd());

@@ -29,7 +29,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
         public bool Wrap { get; set; }
 
         /// <summary>Number of steps through the rectangle.</summary>
-        protected int StepCount => (IncludeColumns ? Bounds.Width : 0) + (IncludeCells ? Bounds.Size : 0);
+        protected virtual int StepCount => (IncludeColumns ? Bounds.Width : 0) + (IncludeCells ? Bounds.Size : 0);
 
         public Cell Position
         {

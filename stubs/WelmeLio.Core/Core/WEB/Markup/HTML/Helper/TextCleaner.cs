@@ -1,9 +1,9 @@
-// Replacement for the framework's markup-to-text cleaner (WelmeLio.Core.WEB.Markup.HTML); called members only.
+// Replacement for the framework's markup-to-text cleaner (WelmeLio.Core.WEB.Markup.HTML.Helper); called members only.
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace WelmeLio.Core.WEB.Markup.HTML
+namespace WelmeLio.Core.WEB.Markup.HTML.Helper
 {
     /// <summary>
     /// The readable text of a piece of HTML: tags, scripts and styles removed, entities decoded,
