@@ -1,5 +1,6 @@
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.WPFGUI.FileCollection;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind;

@@ -6,7 +6,7 @@ namespace DataEdit.WPFGUI.Services
     using WelmeLio.ApplicationCore.Boot.Interfaces;
     using WelmeLio.ApplicationCore.Boot.Services;
     using WelmeLio.Core.Architecture.EntityRelationship;
-    using WelmeLio.Core.WEB.ProxyManager.Model;
+    using WelmeLio.Core.WEB.Model;
 
     public class AppProductDataEditService : AppProductService
     {

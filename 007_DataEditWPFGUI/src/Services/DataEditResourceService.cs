@@ -10,7 +10,6 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Components;
-using WelmeLio.Core.Architecture.Logging.Components.Targets;
 using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.Collections.Events;
 using WelmeLio.Core.Collections.Interfaces;

@@ -1,6 +1,7 @@
 // Replacement for the framework's product description base (WelmeLio.ApplicationCore.Boot); called members only.
 using System;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.Core.WEB.Model;
 
 namespace WelmeLio.ApplicationCore.Boot.Services
 {
@@ -18,5 +19,8 @@ namespace WelmeLio.ApplicationCore.Boot.Services
         public abstract String LicenseRolesRequired { get; }
 
         public abstract String GetAboutText();
+
+        /// <summary>The proxy web calls go through; none unless the product reads one from its settings.</summary>
+        public virtual ProxyConfig LoadProxySettings() => null;
     }
 }

@@ -30,6 +30,11 @@ namespace WelmeLio.Core.Architecture.Logging.Components
             _text.Append(value);
         }
 
+        public void WriteLine(Object value)
+        {
+            _text.Append(value).AppendLine();
+        }
+
         public void WriteSeparatorLine()
         {
             _text.AppendLine();

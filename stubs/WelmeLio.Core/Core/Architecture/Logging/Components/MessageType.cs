@@ -14,6 +14,7 @@ namespace WelmeLio.Core.Architecture.Logging.Components
         Warning = 8,
         Error = 16,
         Issue = 32,
-        Exception = 64
+        Exception = 64,
+        Asynchronous = 128
     }
 }
