@@ -3,7 +3,6 @@ using DataTools.WPFGUI.WindowView.Options.Params;
 using DataTools.WPFGUI.WindowView.Options.Pages.Shared;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 using System;
 using System.Windows;
 using System.Windows.Input;
