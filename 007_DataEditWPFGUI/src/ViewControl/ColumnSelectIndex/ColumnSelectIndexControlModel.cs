@@ -155,7 +155,7 @@ namespace DataEdit.WPFGUI.ViewControl.ColumnSelectIndex
 		#region Command Actions
 		private void ActionAddColumn(object objParam)
 		{
-			switch (GetParameter(objParam, string.Empty))
+			switch (objParam.GetParameter(string.Empty))
 			{
 				case @"column":
 					{
@@ -188,7 +188,7 @@ namespace DataEdit.WPFGUI.ViewControl.ColumnSelectIndex
 
 		private bool ActionCanAddColumn(object objParam)
 		{
-			switch (GetParameter(objParam, string.Empty))
+			switch (objParam.GetParameter(string.Empty))
 			{
 				case @"column":
 					return this._viewColumnSource.SelectedCount > 0;

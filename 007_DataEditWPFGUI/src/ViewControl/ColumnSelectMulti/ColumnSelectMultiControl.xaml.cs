@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DataEdit.WPFGUI.Model;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.MVVM.EntityRelationship.Contracts;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.WPFGUI.Enhancements.AttachedProperties.Interfaces;
 

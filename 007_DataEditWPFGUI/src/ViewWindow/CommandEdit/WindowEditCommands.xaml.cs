@@ -7,8 +7,6 @@ using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Command.GestureStorage;
 using WelmeLio.Core.WPFGUI.Command.Helper;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper.RectangleStructure;
-using WelmeLio.Windows.API.Helper;
 
 using DataEdit.WPFGUI.ViewWindow.CommandEdit.Commands;
 using DataEdit.WPFGUI.ViewWindow.CommandEdit.Model;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Options
 {

@@ -5,7 +5,6 @@ using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Extensions;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 using System;
 using System.ComponentModel;
 using System.Windows;

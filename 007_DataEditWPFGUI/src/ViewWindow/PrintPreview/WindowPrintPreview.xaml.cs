@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
 {

@@ -11,7 +11,6 @@ using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.WPFGUI.Messages;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit.Commands;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit.Constant;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit.Model;

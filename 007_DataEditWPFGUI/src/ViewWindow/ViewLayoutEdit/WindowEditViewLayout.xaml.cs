@@ -15,7 +15,6 @@ using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.WPFGUI.Messages;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit
 {

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Input;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Windows.API.Helper;
+using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 
 namespace DataEdit.WPFGUI.ViewWindow.ViewSetSelect
 {

@@ -1,10 +1,8 @@
 using WelmeLio.Core.Common;
-using WelmeLio.Core.Expression.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 
-using BoolOpType = System.Tuple<bool, WelmeLio.Core.Expression.Constant.OpType>;
 using System;
 using System.Collections.Generic;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;

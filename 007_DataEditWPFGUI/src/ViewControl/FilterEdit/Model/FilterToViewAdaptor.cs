@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DataEdit.Engine.FilterFrame.Events;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Filters.Interface;
-using WelmeLio.Core.MVVM.Interfaces;
 
 namespace DataEdit.WPFGUI.ViewControl.FilterEdit.Model
 {

@@ -1,8 +1,8 @@
 using DataApp.Shared.WPFGUI.Helper;
 using DataEdit.WPFGUI.ViewWindow.Options.Interface;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
-using WelmeLio.Core.Text.Common;
-using WelmeLio.Core.Text.TextFile;
+using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.Text.Extensions;
 
 using DataApp.Shared.Engine.FormatList.Helper;

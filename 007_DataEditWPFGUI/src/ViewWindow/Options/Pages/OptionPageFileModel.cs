@@ -1,6 +1,6 @@
 using DataEdit.WPFGUI.ViewWindow.Options.Interface;
 using DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared;
-using WelmeLio.Core.Text.Constant;
+using WelmeLio.Core.Text.Parsing.Constant;
 using WelmeLio.Core.WPFGUI.Common;
 
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DataApp.Shared.WPFGUI.FocusIndicator;
 using Microsoft.Win32;
 
 namespace DataEdit.WPFGUI.ViewWindow.Options.Pages

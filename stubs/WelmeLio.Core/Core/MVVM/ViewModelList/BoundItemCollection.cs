@@ -61,6 +61,63 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             base.OnCollectionChanged(e);
         }
 
+        private int _changeCount;
+
+        /// <summary>Counts the edits made through the list's items (the owner resets it when saved).</summary>
+        public int ChangeCount
+        {
+            get => _changeCount;
+            set
+            {
+                if (_changeCount != value)
+                {
+                    _changeCount = value;
+                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(nameof(ChangeCount)));
+                }
+            }
+        }
+
+        /// <summary>Index of the first item whose model passes the test; -1 when none does.</summary>
+        public int IndexOf(Func<TModel, bool> predicate)
+        {
+            for (int index = 0; index < Count; index++)
+            {
+                if (predicate(this[index].Model))
+                {
+                    return index;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>The first model that passes the test; default when none does.</summary>
+        public TModel Find(Func<TModel, bool> predicate)
+        {
+            TItem item = FindEntry(predicate);
+            return item != null ? item.Model : default;
+        }
+
+        /// <summary>The item of the model (found as the indexer finds it); null when none.</summary>
+        public TItem FindEntry(TModel model)
+        {
+            return this[model];
+        }
+
+        /// <summary>Removes the items whose model passes the test; returns how many were removed.</summary>
+        public int RemoveAll(Func<TModel, bool> predicate)
+        {
+            int removed = 0;
+            for (int index = Count - 1; index >= 0; index--)
+            {
+                if (predicate(this[index].Model))
+                {
+                    RemoveAt(index);
+                    removed++;
+                }
+            }
+            return removed;
+        }
+
         public IEqualityComparer<TModel> ModelComparer => _equalityComparer;
 
         /// <summary>The item that wraps the model; null when none does.</summary>

@@ -27,6 +27,21 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
 
         public int SelectedCount => this.Count(item => item.IsSelected);
 
+        /// <summary>The first selected item; null when none is.</summary>
+        public TItem FirstSelectedEntry()
+        {
+            return this.FirstOrDefault(item => item.IsSelected);
+        }
+
+        /// <summary>Selects (or deselects) every item.</summary>
+        public void SelectAllItems(bool selected)
+        {
+            foreach (TItem item in this.ToList())
+            {
+                item.IsSelected = selected;
+            }
+        }
+
         public object ItemAt(int index)
         {
             return this[index].Model;

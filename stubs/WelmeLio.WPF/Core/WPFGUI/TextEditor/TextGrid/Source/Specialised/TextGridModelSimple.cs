@@ -154,6 +154,12 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
             InvalidateAll();
         }
 
+        /// <summary>Rows were added or removed: the grids show the new row count.</summary>
+        public void NotifyAddedRows()
+        {
+            NotifyRefresh();
+        }
+
         /// <summary>The columns were moved, shown or hidden.</summary>
         public void NotifyColumnArrangeChanged()
         {
