@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 using System.Windows;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 
 namespace DataApp.Shared.WPFGUI.Macro
 {
@@ -39,6 +43,73 @@ namespace DataApp.Shared.WPFGUI.Macro
         public static bool HaveClipboardData()
         {
             return s_haveClipboardData;
+        }
+
+        /// <summary>
+        /// Keeps a copied cell block in a file (names, shape and values as JSON) and returns the
+        /// file's path, which the copy puts on the clipboard as "TextStoreEditable.CellBlock".
+        /// </summary>
+        public static string SaveCellBlock(CellBlock cellBlock)
+        {
+            string folder = string.IsNullOrEmpty(TempDataPath) ? Path.GetTempPath() : TempDataPath;
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, "CellBlock.json");
+            StoredBlock stored = new StoredBlock()
+            {
+                Shape = cellBlock.BlockShape,
+                Columns = cellBlock.Columns.Select(column => column.Name).ToArray(),
+                Rows = Enumerable.Range(0, cellBlock.Rows.Count).Select(row => cellBlock.GetRowData(row)).ToArray()
+            };
+            File.WriteAllText(path, JsonSerializer.Serialize(stored));
+            return path;
+        }
+
+        /// <summary>
+        /// The path of the cell block file the clipboard names, or null when the clipboard holds
+        /// none (or the file is gone).
+        /// </summary>
+        public static string GetCellBlockPath()
+        {
+            try
+            {
+                string path = Clipboard.GetData("TextStoreEditable.CellBlock") as string;
+                return !string.IsNullOrEmpty(path) && File.Exists(path) ? path : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>The cell block kept by SaveCellBlock; null when the file can't be read.</summary>
+        public static CellBlock LoadCellBlock(string path)
+        {
+            try
+            {
+                StoredBlock stored = JsonSerializer.Deserialize<StoredBlock>(File.ReadAllText(path));
+                CellBlock block = new CellBlock();
+                foreach (string name in stored.Columns)
+                {
+                    block.AddColumn(name);
+                }
+                foreach (string[] row in stored.Rows)
+                {
+                    block.AddRow(row);
+                }
+                block.UpdateShape(stored.Shape);
+                return block;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private class StoredBlock
+        {
+            public CellBlock.Shape Shape { get; set; }
+            public string[] Columns { get; set; }
+            public string[][] Rows { get; set; }
         }
     }
 }

@@ -26,9 +26,9 @@ namespace DataEdit.Engine.Actions.Interface
 
         CellSelection Selection { get; set; }
 
-        void SelectColumns(Int32 column, Int32 count);
-        void SelectRows(Int32 row, Int32 count);
-        void SelectCells(CellRect cellRect);
+        void SelectColumns(Int32 position, Int32 count);
+        void SelectRows(Int32 position, Int32 count);
+        void SelectCells(CellRect range);
         void SelectAll(bool select);
 
         void CheckSelection();
@@ -88,8 +88,8 @@ namespace DataEdit.Engine.Actions.Interface
         /// </summary>
         void RowsFreeze(Nullable<int> row);
 
-        void GotoColumn(int column);
-        void GotoRow(int row);
+        void GotoColumn(int position);
+        void GotoRow(int position);
         void GotoCell(Cell cell);
 
         bool SetRowHeaderVisible(bool maxWidthPerc);

@@ -14,16 +14,16 @@ namespace DataEdit.Engine.Actions.Shared
         private IEditCapture _redoCapture;
 
 
-        public ActionCaptureGridChange(ICommandAction command, ActionContext context, IEditCapture undoCapture)
+        public ActionCaptureGridChange(ICommandAction command, ActionContext context, IEditCapture structureCapture)
             : base(command, context, null)
         {
-            _undoCapture = undoCapture;
+            _undoCapture = structureCapture;
         }
 
-        public ActionCaptureGridChange(ICommandAction command, ActionContext context, CellSelection cellSelection, IEditCapture undoCapture)
+        public ActionCaptureGridChange(ICommandAction command, ActionContext context, CellSelection cellSelection, IEditCapture structureCapture)
             : base(command, context, cellSelection)
         {
-            _undoCapture = undoCapture;
+            _undoCapture = structureCapture;
         }
 
 

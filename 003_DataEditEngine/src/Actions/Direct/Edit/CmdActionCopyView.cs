@@ -14,7 +14,7 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
-using WelmeLio.Windows.API.Helper;
+using WelmeLio.ApplicationCore.WPF.Helper;
 
 namespace DataEdit.Engine.Actions.Direct.Edit
 {

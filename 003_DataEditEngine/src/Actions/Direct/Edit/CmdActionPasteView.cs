@@ -10,8 +10,6 @@ using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.ActionUndoStructure.Interfaces;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
-using WelmeLio.Core.Architecture.Storage;
-using WelmeLio.Core.Architecture.Storage.Interface;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
@@ -19,7 +17,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 
 using DataApp.Shared.WPFGUI.Macro;
-using DataApp.Shared.WPFGUI.ViewModel;
 
 using DataApp.Shared.Engine.Helper;
 

@@ -3,7 +3,7 @@ using System.Globalization;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.Architecture.Interface;
-using WelmeLio.Core.Text.Collections.ValueBag;
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 
 namespace DataEdit.Engine.Actions.Direct.Exchange
 {

@@ -15,6 +15,20 @@ namespace WelmeLio.Core.TextTable.Helper
     {
         private static bool _registered;
 
+        /// <summary>
+        /// Appends a processed cell, between the quote strings when it needs them (isSurround, as
+        /// CellFormater.ProcessString tells) or when every cell is quoted.
+        /// </summary>
+        public static void AppendQuoted(System.Text.StringBuilder builder, string open, string close, string value, bool isSurround, bool alwaysSurround)
+        {
+            bool quote = (isSurround || alwaysSurround) && (open.Length > 0 || close.Length > 0);
+            if (quote)
+                builder.Append(open);
+            builder.Append(value);
+            if (quote)
+                builder.Append(close);
+        }
+
         public static void Register()
         {
             if (_registered)
