@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using DataApp.Shared.Engine.Constant;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
@@ -32,6 +34,51 @@ namespace DataApp.Shared.Engine.Helper
                 DataProfileHelper.ResetDefaults(dataProfiles);
                 dataProfiles.ResetChanged();
             }
+            return dataProfiles;
+        }
+
+        /// <summary>
+        /// Takes the profiles of an update file into the local ones per the merge mode (profiles are
+        /// matched by name), saves the result as the local profiles and returns it.
+        /// </summary>
+        public static DataProfileCollection LoadProfilesMerge(this IAppEnvironmentService appEnvironment, string updateFileName, ImportMergeMode mergeMode)
+        {
+            DataProfileCollection dataProfiles = appEnvironment.LoadProfiles();
+
+            DataProfileCollection updateProfiles = null;
+            try
+            {
+                if (File.Exists(updateFileName))
+                    updateProfiles = DataProfileCollection.FromFile(updateFileName);
+            }
+            catch { }
+
+            if (updateProfiles == null || updateProfiles.Count == 0)
+                return dataProfiles;
+
+            if (mergeMode == ImportMergeMode.TrustFile)
+            {
+                dataProfiles.SetFromCopy(updateProfiles.ToList());
+            }
+            else
+            {
+                foreach (DataProfile update in updateProfiles.ToList())
+                {
+                    int index = dataProfiles.IndexOf(profile => string.Equals(profile.Name, update.Name, StringComparison.CurrentCultureIgnoreCase));
+                    if (index < 0)
+                    {
+                        if (mergeMode != ImportMergeMode.OverwriteSame)
+                            dataProfiles.Add(update);
+                    }
+                    else if (mergeMode == ImportMergeMode.Merge || mergeMode == ImportMergeMode.OverwriteSame)
+                    {
+                        dataProfiles[index] = update;
+                    }
+                }
+            }
+
+            appEnvironment.SaveProfiles(dataProfiles);
+            dataProfiles.ResetChanged();
             return dataProfiles;
         }
 

@@ -1,19 +1,19 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Input;
+using WelmeLio.Core.Collections.List.Indexed;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using WelmeLio.Core.WPFGUI.Command.GestureStorage;
+using ChangeAction = WelmeLio.Core.Collections.Constant.CollectionChangeAction;
 
 namespace DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind
 {
     /// <summary>
     /// The cleaner commands of the program, kept in a JSON file beside its gestures.
     /// </summary>
-    public class CleanerCommandCollection : ObservableCollection<CleanerCommand>
+    public class CleanerCommandCollection : SyncableIndexedNotify<CleanerCommand>
     {
         private bool _changed;
 
@@ -25,10 +25,16 @@ namespace DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind
             _changed = false;
         }
 
-        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        protected override void OnCollectionChanged(ChangeAction changeAction, int intIndex)
         {
             _changed = true;
-            base.OnCollectionChanged(e);
+            base.OnCollectionChanged(changeAction, intIndex);
+        }
+
+        protected override void OnCollectionChanged(ChangeAction changeAction, int intIndex, int intOtherIndex)
+        {
+            _changed = true;
+            base.OnCollectionChanged(changeAction, intIndex, intOtherIndex);
         }
 
         /// <summary>Reads the commands saved in the file.</summary>

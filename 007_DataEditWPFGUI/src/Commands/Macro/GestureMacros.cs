@@ -3,7 +3,6 @@ using WelmeLio.Core.WPFGUI.Command.GestureStorage;
 
 using DataApp.Shared.Engine.Constant;
 using DataApp.Shared.WPFGUI.Helper;
-using DataApp.Shared.WPFGUI.Helper.App;
 
 using System.IO;
 
