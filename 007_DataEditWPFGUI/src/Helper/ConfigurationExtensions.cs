@@ -29,7 +29,7 @@ namespace DataEdit.WPFGUI.Helper
                 if (openParameters.HasHeader != null)
                     csvConfiguration.HasHeader = openParameters.HasHeader.Value;
                 if (openParameters.Encoding != null)
-                    csvConfiguration.Encoding = openParameters.Encoding;
+                    csvConfiguration.Encoding = openParameters.Encoding.Value;
                 }
             return configuration;
             }

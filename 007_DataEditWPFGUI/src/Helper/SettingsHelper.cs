@@ -29,7 +29,7 @@ namespace DataEdit.WPFGUI.Helper
                         string fileExt = System.IO.Path.GetExtension(CompressionHelper.RemoveCompressedExtension(fileName)).TrimStart('.');
                         foreach (string extI in extensions.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
                             {
-                            if (Search.IsWildcardMatch(fileExt, extI, true))
+                            if (fileExt.IsWildcardMatch(extI, true))
                                 return true;
                             }
                         }

@@ -1,5 +1,3 @@
-using WelmeLio.ApplicationCore.WPF.Events;
-
 namespace DataEdit.WPFGUI.Macro
 {
     public class InteractiveExchange
