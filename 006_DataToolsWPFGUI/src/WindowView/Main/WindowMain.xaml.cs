@@ -12,7 +12,6 @@ using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Enhancements.AttachedProperties.Interfaces;
-using WelmeLio.Core.WPFGUI.EntityRelationship.Interface;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
 using DataTools.WPFGUI.Commands;
 
