@@ -336,7 +336,7 @@ namespace DataTools.WPFGUI.Model
 
                 case Status.Errored:
                     bldText.Append("Error: ");
-                    bldText.Append(_trackerTask.GetStatusMessage());
+                    bldText.Append(_trackerTask.Message);
                     break;
 
                 case Status.Pending:
