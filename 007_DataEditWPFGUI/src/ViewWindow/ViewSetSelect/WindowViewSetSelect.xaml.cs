@@ -68,7 +68,7 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewSetSelect
         private void ActionClose(object sender, ExecutedRoutedEventArgs e)
         {
             this.DialogResult = this.ViewModel.CompleteOperation(e.Parameter as string);
-            this.Close(null);
+            this.Close();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options.Pages
         /// </summary>
         public TextFileEncoding.EncodingSupported TextEncoding
         {
-            get { return SettingsContainer.ApplicationSettings.GetValue("Defaults/Encoding", TextFileEncoding.EncodingSupported.Utf8); }
+            get { return SettingsContainer.ApplicationSettings.GetValue("Defaults/Encoding", TextFileEncoding.EncodingSupported.UTF8); }
             set
             {
                 if (SettingsContainer.ApplicationSettings.SetValue("Defaults/Encoding", value))

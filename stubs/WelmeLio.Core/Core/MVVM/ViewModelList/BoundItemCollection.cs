@@ -205,6 +205,7 @@ namespace WelmeLio.Core.MVVM.ViewModelList
         protected override void InsertItem(int index, TItem item)
         {
             base.InsertItem(index, item);
+            item.Owner = this;
             OnItemAdded(item);
             OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
         }
@@ -214,12 +215,17 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             TItem item = this[index];
             OnItemRemoving(item);
             base.RemoveItem(index);
+            item.Owner = null;
             OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
         }
 
         protected override void ClearItems()
         {
             OnListClearing();
+            foreach (TItem item in this)
+            {
+                item.Owner = null;
+            }
             base.ClearItems();
             OnCollectionChanged(NotifyCollectionChangedAction.Reset);
         }

@@ -18,6 +18,9 @@ namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
 
         public T Model { get; }
 
+        /// <summary>The bound list that holds the item (set as it joins and leaves one); null when none.</summary>
+        public object Owner { get; internal set; }
+
         /// <summary>Called when a property of the model changed (when the model reports changes).</summary>
         protected virtual void OnModelPropertyChanged(string propertyName)
         {
