@@ -1,5 +1,5 @@
-using WelmeLio.Core.WPFGUI.Interfaces;
 using DataStream.WPFGUI.WindowView.Main;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
 
 namespace DataStream.WPFGUI.Macro;
 

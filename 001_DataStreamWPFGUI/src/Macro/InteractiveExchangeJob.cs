@@ -5,6 +5,7 @@ using DataApp.Shared.WPFGUI.Macro;
 using DataStream.Engine.Job.Interface;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Text.Serialisation.JSON;
+using WelmeLio.Core.Text.SerialObject.SerialJSON;
 
 namespace DataStream.WPFGUI.Macro;
 

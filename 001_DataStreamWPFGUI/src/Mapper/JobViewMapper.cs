@@ -19,7 +19,8 @@ using DataStream.WPFGUI.WindowView.Main.EditorJob.SourceContainer;
 using DataStream.WPFGUI.WindowView.Main.EditorJob.SourceProfile;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Collections;
-using WelmeLio.Core.Text.Common;
+using WelmeLio.Core.MVVM.Mapper;
+using WelmeLio.Core.Text.Helper;
 
 namespace DataStream.WPFGUI.Mapper;
 

@@ -6,8 +6,9 @@ using DataStream.WPFGUI.Contract;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.Text.Extensions;
-using WelmeLio.Core.Text.TextFile;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
+using WelmeLio.Core.WPFGUI.FileCollection;
+using WelmeLio.Core.Text.Helper.TextFile;
 
 namespace DataStream.WPFGUI.Services
 {

@@ -1,7 +1,10 @@
 using DataStream.Engine.Job.Rules.Model;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.MVVM.ViewModel;
-using WelmeLio.Core.WPFGUI.Interfaces;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+
+using ZoneManager = WelmeLio.Core.Architecture.ZoneManager;
 
 namespace DataStream.WPFGUI.Component.ViewModel;
 

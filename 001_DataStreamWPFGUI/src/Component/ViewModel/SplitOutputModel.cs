@@ -12,6 +12,9 @@ using DataStream.Engine.Job.Rules.OutputFormat.Shared;
 using DataStream.WPFGUI.Contract;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.MVVM.ViewModel;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+
+using ZoneManager = WelmeLio.Core.Architecture.ZoneManager;
 
 namespace DataStream.WPFGUI.Component.ViewModel;
 

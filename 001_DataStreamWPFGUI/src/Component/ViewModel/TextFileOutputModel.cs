@@ -7,10 +7,13 @@ using DataStream.Engine.Job.Rules.Model;
 using DataApp.Shared.WPFGUI.Helper;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.MVVM.ViewModel;
-using WelmeLio.Core.Text.Common;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.Text.Helper.TextFile;
 using static WelmeLio.Core.Text.Extensions.LineBreak;
-using WelmeLio.Core.Text.TextFile;
-using WelmeLio.Core.WPFGUI.Interfaces;
+
+using ZoneManager = WelmeLio.Core.Architecture.ZoneManager;
 
 namespace DataStream.WPFGUI.Component.ViewModel;
 

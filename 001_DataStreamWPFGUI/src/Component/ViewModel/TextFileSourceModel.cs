@@ -4,9 +4,12 @@ using DataStream.Engine.Job.Rules.Model;
 using WelmeLio.Core.Architecture;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.Text;
-using WelmeLio.Core.Text.Common;
-using WelmeLio.Core.Text.TextFile;
-using WelmeLio.Core.WPFGUI.Interfaces;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Service;
+using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.Text.Helper.TextFile;
+
+using ZoneManager = WelmeLio.Core.Architecture.ZoneManager;
 
 namespace DataStream.WPFGUI.Component.ViewModel;
 

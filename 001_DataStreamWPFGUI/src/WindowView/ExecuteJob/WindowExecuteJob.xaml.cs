@@ -1,6 +1,5 @@
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
-using WelmeLio.Core.WPFGUI.Visuals.Interop;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using DataApp.Shared.Engine.AsyncOperations.JobExecution;
 using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.Exchange.Model;
-using DataApp.Shared.Engine.Resource.Contracts;
 using DataApp.Shared.WPFGUI.Model;
 using DataStream.Engine.Actions.Process;
 using DataStream.Engine.Job;
@@ -20,8 +19,6 @@ using WelmeLio.Core.Architecture.AsyncWorker;
 using static WelmeLio.Core.Architecture.Background;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.MVVM.Helper.Comparitor;
-using WelmeLio.Core.MVVM.Helper.Delegates;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.Text.Extensions;
 using System;

@@ -1,16 +1,8 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using WelmeLio.ApplicationCore.Boot.Shared.Config;
-using WelmeLio.ApplicationCore.Boot.Shared.Manager;
 using WelmeLio.ApplicationCore.WPF;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
-using WelmeLio.Core.Common.Names;
-using WelmeLio.Core.Common.Resources.ResourceSpecialised;
-using WelmeLio.Core.Common.Service;
-using WelmeLio.Core.Common.Service.Standard;
-using WelmeLio.Core.WPFGUI.Visuals.Interop;
-using WelmeLio.Core.WPFGUI.Visuals.Theme.Utility;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
 
 namespace DataStream.WPFGUI.WindowView.Options

@@ -8,6 +8,7 @@ using WelmeLio.Core.Collections;
 using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataStream.WPFGUI.WindowView.Main.Panels;
 using WelmeLio.Core.Architecture;
+using WelmeLio.Core.MVVM.Mapper;
 
 namespace DataStream.WPFGUI.WindowView.Main.Converters
 {

@@ -4,7 +4,6 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob
     using DataStream.Engine.Job;
     using DataStream.Engine.Job.Helper;
     using DataStream.Engine.Job.Rules;
-    using DataStream.Engine.Job.ViewModel;
     using DataStream.WPFGUI.WindowView.Main.Interface;
     using WelmeLio.ApplicationCore.WPF.ViewModel;
     using WelmeLio.Core.Architecture.ZoneManager;

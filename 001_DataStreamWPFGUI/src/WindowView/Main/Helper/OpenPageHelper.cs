@@ -1,7 +1,6 @@
 using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.WPFGUI.EditorCleanerGroup;
 using DataApp.Shared.WPFGUI.Model;
-using DataApp.Shared.WPFGUI.Model.Helper;
 using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.WPFGUI.WindowView.Main.Panels;

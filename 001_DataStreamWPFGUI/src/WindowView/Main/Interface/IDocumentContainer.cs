@@ -6,6 +6,7 @@ using DataStream.Engine.Job;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.WPFGUI.Model;
 using DataStream.WPFGUI.WindowView.Main.Panels;
+using WelmeLio.Core.WPFGUI.FileCollection;
 
 namespace DataStream.WPFGUI.WindowView.Main.Interface
 {

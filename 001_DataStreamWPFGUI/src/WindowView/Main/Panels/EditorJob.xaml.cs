@@ -1,11 +1,7 @@
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Document;
 using WelmeLio.ApplicationCore.Boot;
-using WelmeLio.ApplicationCore.Configuration.Path.AppPath;
 using WelmeLio.Core.MVVM.Interface;
-using WelmeLio.Core.Serialisation.Serialisation.Model;
-using WelmeLio.Core.WPFGUI.TextEditor.TextProvider;
-using WelmeLio.Core.WPFGUI.TextEditor.ThemeTable;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;

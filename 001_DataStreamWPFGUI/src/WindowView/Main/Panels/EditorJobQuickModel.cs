@@ -3,7 +3,6 @@ using DataStream.Engine.Job;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.Engine.Job.Helper;
 using DataStream.Engine.Job.Interface;
-using DataStream.Engine.Job.Macro;
 using DataStream.Engine.Job.Rules;
 using DataStream.Engine.Job.Rules.OutputContainer.Containers;
 using DataStream.Engine.Job.Rules.OutputContainer.Shared;
@@ -24,9 +23,7 @@ using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.IO.Common;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.Text.Common;
 using WelmeLio.Core.Text.Serialisation.JSON;
-using WelmeLio.Core.WPFGUI.Helpers.ContainerViews;
 using WelmeLio.Core.WPFGUI.Messages;
 using ZoneArea = WelmeLio.Core.Architecture.ZoneManager.ZoneArea;
 using System;
@@ -34,6 +31,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Input;
+using WelmeLio.Core.Text.Helper;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels
 {

@@ -1,17 +1,10 @@
 using DataApp.Shared.WPFGUI.Shared.Interface;
-using DataApp.Shared.WPFGUI.Shared.UserControls;
-using DataStream.Engine.ReqParser;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text;
 using WelmeLio.Core.WPFGUI.Common;
-using WelmeLio.Core.WPFGUI.Commands;
 using WelmeLio.Core.WPFGUI.Extensions;
-using WelmeLio.Core.WPFGUI.ViewModels;
-using WelmeLio.Core.WPFGUI.Visuals.Extension;
-using WelmeLio.Core.WPFGUI.Visuals.FlyoutWindow;
-using WelmeLio.Core.WPFGUI.Visuals.Navigator;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,11 +1,11 @@
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
-using WelmeLio.Core.Text.Common;
 using WelmeLio.Core.WPFGUI.Theming.Constant;
-using WelmeLio.Core.WPFGUI.Visuals.Applicator.Model;
-using WelmeLio.Core.WPFGUI.Visuals.Applicator;
 using System.Collections.Generic;
 using System.Linq;
 using DataStream.WPFGUI.WindowView.Options.Interface;
+using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.WPFGUI.Theming.Applicator.Model;
+using WelmeLio.Core.WPFGUI.Theming.Applicator;
 
 namespace DataStream.WPFGUI.WindowView.Options.Pages
 {

@@ -1,13 +1,13 @@
 using DataStream.WPFGUI.WindowView.Options.Pages.Shared;
-using WelmeLio.Core.Text.Common;
 using WelmeLio.Core.Text.Extensions;
-using WelmeLio.Core.Text.TextFile;
 using DataApp.Shared.WPFGUI.Helper;
-using WelmeLio.Core.Text.Constant;
 using WelmeLio.Core.WPFGUI.Common;
 using DataStream.WPFGUI.WindowView;
 using System.Text;
 using DataStream.WPFGUI.WindowView.Options.Interface;
+using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.Text.Helper.TextFile;
+using WelmeLio.Core.Text.Parsing.Constant;
 
 namespace DataStream.WPFGUI.WindowView.Options.Pages
 {

@@ -1,6 +1,5 @@
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using Fluent;
-using WelmeLio.ApplicationCore.WPF.Handler;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;

@@ -1,13 +1,9 @@
 using DataStream.Engine.Job.Rules;
-using DataStream.Engine.Job.Rules.Container.Interface;
 using DataStream.Engine.Job.Rules.OutputContainer.Containers;
 using DataStream.Engine.Job.Rules.OutputContainer.Shared;
-using DataStream.Engine.Job.Rules.Repeater.Interface;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using Fluent;
-using WelmeLio.ApplicationCore.WPF.Handler;
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.Control;
 using WelmeLio.Core.Encrypt;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;

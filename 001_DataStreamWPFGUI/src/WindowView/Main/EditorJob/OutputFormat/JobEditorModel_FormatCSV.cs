@@ -1,15 +1,9 @@
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using DataApp.Shared.WPFGUI.ViewWindow.EditorToken;
-using DataStream.Engine.Job.FactoryScripting.TokenProcessor;
 using DataStream.Engine.Job.Rules.OutputContainer.Containers;
 using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
 using DataStream.WPFGUI.Component.ViewModel;
-using DataStream.WPFGUI.Dialogues.EditTemplateWindow;
-using DataStream.WPFGUI.Resources;
-using DataStream.WPFGUI.Styles.SyntaxParser;
-using DataStream.WPFGUI.WindowView.Base;
 using DataStream.WPFGUI.WindowView.Main.Interface;
-using DataStream.WPFGUI.WindowView.Main.ShellJob;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Serialisation.Scripting;

@@ -11,7 +11,6 @@ using DataApp.Shared.WPFGUI.ViewWindow.EditorToken;
 using DataApp.Shared.WPFGUI.ViewWindow.EditorToken.Parameters;
 
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.FileSystem.Models;
 using WelmeLio.Core.MVVM.Helper;
 
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputFormat

@@ -1,5 +1,4 @@
 using DataStream.WPFGUI.WindowView.Main.Interface;
-using WelmeLio.ApplicationCore.WPF.Handler;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;

@@ -1,3 +1,5 @@
+using DataStream.WPFGUI.WindowView.Main.Interface;
+using WelmeLio.Core.Text.Helper;
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputLogger
 {
     using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
@@ -6,10 +8,8 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputLogger
     using DataStream.Engine.Job.Rules.OutputContainer.Containers;
     using DataStream.Engine.Job.Rules.OutputContainer.Shared;
     using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
-    using DataStream.Engine.Job.ViewModel;
     using WelmeLio.Core.Architecture.ZoneManager;
     using WelmeLio.Core.MVVM.Helper;
-    using WelmeLio.Core.Text.Common;
     using WelmeLio.Core.Text.Serialisation.Scripting;
     using static WelmeLio.Core.Text.Helper.TextFile.TextFileEncoding;
     using System;

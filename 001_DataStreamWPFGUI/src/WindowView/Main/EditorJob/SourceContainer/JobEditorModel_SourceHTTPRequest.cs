@@ -14,12 +14,12 @@ using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ListSync;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList;
-using WelmeLio.Core.Text.Common;
-using WelmeLio.Core.Text.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Windows.Input;
+using DataStream.Engine.Job.Rules.SourceContainer.Model;
+using WelmeLio.Core.Text.Helper;
 
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceContainer
 {

@@ -13,12 +13,13 @@ using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList;
 using WelmeLio.Core.MVVM.ViewModelList.Interface;
-using WelmeLio.Core.Text.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
+using DataStream.Engine.Job.Rules.SourceProfile.Model;
+using WelmeLio.Core.Text.Helper;
 
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceProfile
 {

@@ -4,22 +4,13 @@ using DataStream.WPFGUI.WindowView.Main.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.MVVM;
-using WelmeLio.Core.Styles;
 using System.Windows;
 using System.Windows.Controls;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ListSync;
-using WelmeLio.Core.SQLSyncDatabase.Task.Prepare.Table;
-using WelmeLio.Core.Data.Model.Validation;
-using WelmeLio.Core.Application.Helper;
 using WelmeLio.Core;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
-using WelmeLio.Core.Text.TextManipulation.Decoding;
-using WelmeLio.Core.Text.Sorting;
-using WelmeLio.Core.Text.Sorting.Searching;
-using WelmeLio.Core.TextTable.MVVM.ViewModelList;
-using WelmeLio.Core.WPFGUI.TextEditor.Document.Language.Language;
 using DataStream.WPFGUI.Component.ViewModel;
 
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceProfile

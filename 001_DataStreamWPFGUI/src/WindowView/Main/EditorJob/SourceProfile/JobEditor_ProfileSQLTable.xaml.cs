@@ -1,6 +1,5 @@
 using DataStream.Engine.Job.Rules;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.Styles;
 using System.Windows;
 using System.Windows.Controls;
 using DataStream.WPFGUI.WindowView.Main.Interface;
@@ -8,8 +7,6 @@ using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.Collections.Interfaces;
 using WelmeLio.Core.MVVM;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
-using WelmeLio.Core.Data.Model;
-using WelmeLio.Core.Data.Model.Repository;
 using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ListSync;
@@ -17,15 +14,11 @@ using DataStream.Engine.Job.Interface;
 using DataStream.Engine.Job.Helper;
 using WelmeLio.Core.MVVM.ViewModelList;
 using WelmeLio.Core.MVVM.ViewModelList.Interface;
-using WelmeLio.Core.Text.Common;
 using DataStream.WPFGUI.WindowView.Main.EditorJob.SourceContainer;
 using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.Text.Sorting;
-using WelmeLio.Core.TextTable.MVVM.ViewModel;
-using WelmeLio.Core.WPFGUI.TextEditor.Document.Language.Language;
 using DataStream.WPFGUI.Component.ViewModel;
 
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceProfile

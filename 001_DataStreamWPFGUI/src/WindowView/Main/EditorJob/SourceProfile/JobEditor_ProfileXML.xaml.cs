@@ -5,15 +5,11 @@ using DataStream.WPFGUI.WindowView.Main.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.MVVM;
-using WelmeLio.Core.Styles;
 using System.Windows;
 using System.Windows.Controls;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ListSync;
-using WelmeLio.Core.SQLSyncDatabase.Task.Prepare.Table;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
-using WelmeLio.Core.Data.Model.Validation;
-using WelmeLio.Core.Application.Helper;
 using WelmeLio.Core;
 using DataStream.WPFGUI.Component.ViewModel;
 

@@ -1,4 +1,3 @@
-using WelmeLio.ApplicationCore.WPF.Notifications.NotificationForge;
 using WelmeLio.Core.MVVM.Helper;
 using System.Collections.Generic;
 using System.Windows;

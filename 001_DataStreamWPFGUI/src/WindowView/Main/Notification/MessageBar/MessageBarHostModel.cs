@@ -4,6 +4,7 @@ using DataStream.WPFGUI.WindowView.Main.Notification.MessageBarItems;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.Architecture.ZoneManager;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 
 namespace DataStream.WPFGUI.WindowView.Main.Notification.MessageBar
 {
