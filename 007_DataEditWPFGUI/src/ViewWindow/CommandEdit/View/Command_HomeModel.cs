@@ -2,7 +2,6 @@ using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.WPFGUI.Command.GestureStorage;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.Command.Helper;
-using WelmeLio.Core.WPFGUI.Utility;
 using WelmeLio.Core.Text.Helper;
 
 using DataEdit.WPFGUI.ViewWindow.CommandEdit.Interface;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.Common;
-using WelmeLio.Core.Extensions.LamdaExtensions;
+using WelmeLio.Core.Extensions;
 
 namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit.View
 {

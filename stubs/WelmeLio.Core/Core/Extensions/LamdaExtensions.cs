@@ -1,21 +1,21 @@
-// Replacement for the framework's member accessor builders (WelmeLio.Core.Extensions.LamdaExtensions); called members only.
+// Replacement for the framework's member accessor builders (WelmeLio.Core.Extensions); called members only.
 using System;
 using System.Linq.Expressions;
 using LinqExpression = System.Linq.Expressions.Expression;
 
-namespace WelmeLio.Core.Extensions.LamdaExtensions
+namespace WelmeLio.Core.Extensions
 {
     /// <summary>Builds setters for a type's property or field named at run time.</summary>
     public static class LamdaExtensions
     {
         /// <summary>A setter of the named property: setter(instance, value).</summary>
-        public static Action<T, TProperty> GetPropertySetter<T, TProperty>(string propertyName)
+        public static Action<T, TProperty> GetPropertySetter<T, TProperty>(this string propertyName)
         {
             return BuildSetter<T, TProperty>(target => LinqExpression.Property(target, propertyName));
         }
 
         /// <summary>A setter of the named field: setter(instance, value).</summary>
-        public static Action<T, TProperty> GetFieldSetter<T, TProperty>(string fieldName)
+        public static Action<T, TProperty> GetFieldSetter<T, TProperty>(this string fieldName)
         {
             return BuildSetter<T, TProperty>(target => LinqExpression.Field(target, fieldName));
         }
