@@ -1,5 +1,5 @@
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
-using DataApp.Shared.WPFGUI.EditorDataCleaner;
+using DataEdit.Engine.DataCleanRule;
 using DataEdit.Engine.Actions.AsyncView.Shared;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;

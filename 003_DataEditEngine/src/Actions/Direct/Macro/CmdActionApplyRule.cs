@@ -1,5 +1,5 @@
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
-using DataApp.Shared.WPFGUI.EditorDataCleaner;
+using DataEdit.Engine.DataCleanRule;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Direct.Shared;

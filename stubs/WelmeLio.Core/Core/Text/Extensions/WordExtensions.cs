@@ -1,4 +1,4 @@
-// Replacement for the framework's word counting extension (WelmeLio.Core.Text.Extensions); called members only.
+// Replacement for the framework's word and character counting extensions (WelmeLio.Core.Text.Extensions); called members only.
 namespace WelmeLio.Core.Text.Extensions
 {
     public static class WordExtensions
@@ -25,6 +25,29 @@ namespace WelmeLio.Core.Text.Extensions
                 }
             }
             return count;
+        }
+
+        /// <summary>The number of characters that are not white space; 0 for null or empty text.</summary>
+        public static int CharacterCount(this string text)
+        {
+            int count = 0;
+            if (!string.IsNullOrEmpty(text))
+            {
+                foreach (char c in text)
+                {
+                    if (!char.IsWhiteSpace(c))
+                    {
+                        count++;
+                    }
+                }
+            }
+            return count;
+        }
+
+        /// <summary>Equality that counts null and empty text as the same value.</summary>
+        public static bool NullEquals(this string text, string other)
+        {
+            return string.Equals(text ?? string.Empty, other ?? string.Empty, System.StringComparison.Ordinal);
         }
     }
 }
