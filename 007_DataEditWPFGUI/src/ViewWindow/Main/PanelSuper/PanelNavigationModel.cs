@@ -1,9 +1,9 @@
-using DataApp.Shared.Engine.DataLocation.Actions;
-using DataApp.Shared.Engine.DataLocation.Container.Model;
-using DataApp.Shared.Engine.DataLocation.Location;
-using DataApp.Shared.Engine.DataLocation.Location.Implimentation;
-using DataApp.Shared.Engine.DataLocation.Location.Interface;
-using DataApp.Shared.Engine.DataLocation.LocationFilter;
+using DataEdit.Engine.DataLocation.Actions;
+using DataEdit.Engine.DataLocation.Container.Model;
+using DataEdit.Engine.DataLocation.Location;
+using DataEdit.Engine.DataLocation.Location.Implimentation;
+using DataEdit.Engine.DataLocation.Location.Interface;
+using DataEdit.Engine.DataLocation.LocationFilter;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;

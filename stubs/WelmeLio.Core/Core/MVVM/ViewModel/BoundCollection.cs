@@ -1,4 +1,5 @@
 // Replacement for the framework's bindable collection (WelmeLio.Core.MVVM.ViewModel); called members only.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -35,8 +36,34 @@ namespace WelmeLio.Core.MVVM.ViewModel
             return true;
         }
 
+        /// <summary>
+        /// With a comparer set, items added at the end go to their sorted place instead.
+        /// </summary>
+        public IComparer<T> SortComparer { get; set; }
+
+        /// <summary>The first item that matches, else the default.</summary>
+        public T Find(Func<T, bool> match)
+        {
+            foreach (T item in this)
+            {
+                if (match(item))
+                {
+                    return item;
+                }
+            }
+            return default(T);
+        }
+
         protected override void InsertItem(int index, T item)
         {
+            if (SortComparer != null && index == Count)
+            {
+                index = 0;
+                while (index < Count && SortComparer.Compare(this[index], item) <= 0)
+                {
+                    index++;
+                }
+            }
             base.InsertItem(index, item);
             OnItemAdded(item);
             OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);

@@ -1,6 +1,5 @@
-using DataApp.Shared.Engine.DataLocation.Contract;
-using DataApp.Shared.Engine.DataLocation.Location.Interface;
-using DataApp.Shared.Engine.DataLocation.Monitor.Interface;
+using DataEdit.Engine.DataLocation.Location.Interface;
+using DataEdit.Engine.DataLocation.Monitor.Interface;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model.Events;
 using System;

@@ -1,5 +1,4 @@
-using DataApp.Shared.Engine.DataLocation.Container.Model;
-using DataApp.Shared.Engine.DataLocation.Container.Model.Interface;
+using DataEdit.Engine.DataLocation.Container.Model;
 using DataEdit.WPFGUI.Messages.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model.Events;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;

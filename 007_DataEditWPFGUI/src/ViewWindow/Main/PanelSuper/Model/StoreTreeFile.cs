@@ -1,5 +1,4 @@
-using DataApp.Shared.Engine.DataLocation.Container.Model;
-using DataApp.Shared.Engine.DataLocation.Container.Model.Interface;
+using DataEdit.Engine.DataLocation.Container.Model;
 using WelmeLio.Core.Common;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model.Events;
 using System;

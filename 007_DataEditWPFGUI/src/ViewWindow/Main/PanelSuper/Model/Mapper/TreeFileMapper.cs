@@ -1,4 +1,4 @@
-using DataApp.Shared.Engine.DataLocation.Container.Model;
+using DataEdit.Engine.DataLocation.Container.Model;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model.Mapper
 {
