@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
+using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
+using DataEdit.Engine.Actions.Constant.Activity;
+using DataEdit.Engine.Actions.Direct.Macro;
+using DataEdit.Engine.Actions.Shared;
+using DataEdit.Engine.Document;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using Xunit;
+
+namespace DataEdit.Tests.Engine
+{
+    /// <summary>
+    /// A cell rule from the toolbox applied to the document, as the DataStream cleaners run it.
+    /// </summary>
+    public class RuleTests
+    {
+        [Fact]
+        public void ChangeCaseRuleAppliesToItsColumnAndNamesAndUndoes()
+        {
+            DataDocument document = TestData.Document(new[] { "name", "city" }, new[] { "ann", "leeds" }, new[] { "Bob", "york" });
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.AllRange());
+            ProcessorOperationCell_Base rule = new ProcessorOperationCell_Base(
+                new RuleOperationCell_ChangeCase() { Case = TextCase.Upper, Columns = new List<string>() { "city" } });
+
+            CmdActionApplyRule command = new CmdActionApplyRule() { ApplyScope = EditScopeMulti.Document, IndlcudeHeader = true };
+            ActionCapture capture = TestData.RunAsync(command, context, rule);
+
+            Assert.Equal("name,CITY", TestData.Names(view));
+            Assert.Equal("ann,LEEDS|Bob,YORK", TestData.Text(view));
+            Assert.Equal("3 cell(s) changed", command.ResultMessage);
+
+            capture.Undo();
+            Assert.Equal("name,city", TestData.Names(view));
+            Assert.Equal("ann,leeds|Bob,york", TestData.Text(view));
+        }
+    }
+}
