@@ -3,6 +3,7 @@ using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using IconHelper = WelmeLio.ApplicationCore.WPF.SettingsSpecialised.WindowHelper;
 
 namespace DataStream.WPFGUI.WindowView.ExecuteJob;
 

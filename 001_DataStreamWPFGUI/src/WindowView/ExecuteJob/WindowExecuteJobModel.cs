@@ -28,6 +28,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using static WelmeLio.ApplicationCore.WPF.Helper.EnvironmentHelper;
+using WelmeLio.Core.IO.Common;
 
 namespace DataStream.WPFGUI.WindowView.ExecuteJob;
 /// <summary>

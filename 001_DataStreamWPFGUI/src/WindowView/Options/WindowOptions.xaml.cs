@@ -4,6 +4,7 @@ using System.Windows.Input;
 using WelmeLio.ApplicationCore.WPF;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
+using IconHelper = WelmeLio.ApplicationCore.WPF.SettingsSpecialised.WindowHelper;
 
 namespace DataStream.WPFGUI.WindowView.Options
 {

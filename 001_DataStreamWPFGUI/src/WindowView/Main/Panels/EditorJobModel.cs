@@ -47,6 +47,7 @@ using WelmeLio.Core.MVVM.ViewModelList.Events;
 using WelmeLio.Core.MVVM.ViewModelList.Interface;
 using WelmeLio.Core.WPFGUI.Messages;
 using ZoneArea = WelmeLio.Core.Architecture.ZoneManager.ZoneArea;
+using static WelmeLio.ApplicationCore.WPF.Helper.EnvironmentHelper;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels
 {

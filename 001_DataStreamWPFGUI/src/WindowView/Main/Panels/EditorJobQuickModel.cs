@@ -32,6 +32,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Input;
 using WelmeLio.Core.Text.Helper;
+using static WelmeLio.ApplicationCore.WPF.Helper.EnvironmentHelper;
+using WelmeLio.ApplicationCore.WPF.Helper;
 
 namespace DataStream.WPFGUI.WindowView.Main.Panels
 {

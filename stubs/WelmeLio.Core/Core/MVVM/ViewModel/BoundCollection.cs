@@ -93,6 +93,16 @@ namespace WelmeLio.Core.MVVM.ViewModel
             OnCollectionChanged(NotifyCollectionChangedAction.Reset);
         }
 
+        /// <summary>Replaces the list's items with the given ones.</summary>
+        public void Load(IEnumerable<T> items)
+        {
+            Clear();
+            foreach (T item in items)
+            {
+                Add(item);
+            }
+        }
+
         public void Move(int oldIndex, int newIndex)
         {
             T item = this[oldIndex];

@@ -1,5 +1,6 @@
 // Replacement for the framework's view-model base (WelmeLio.Core); called members only.
 using System;
+using System.Threading;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Settings;
@@ -19,6 +20,7 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
     public class BaseViewModel : NotificationObject, IDisposable, IViewModel
     {
         private ZoneBase _zone;
+        private readonly SynchronizationContext _syncContext = SynchronizationContext.Current;
         private bool _disposed;
         private Setting _viewSettings;
 
@@ -99,6 +101,22 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
             _disposed = true;
             DisposeObject();
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Runs the handler on the thread that made the model (the view's thread), so work finished
+        /// on a background thread can update what the view binds to.
+        /// </summary>
+        protected void ThreadSafeHandler<T>(Action<T> handler, T argument)
+        {
+            if (_syncContext == null || _syncContext == SynchronizationContext.Current)
+            {
+                handler(argument);
+            }
+            else
+            {
+                _syncContext.Post(_ => handler(argument), null);
+            }
         }
 
         /// <summary>Releases what the model holds; overrides call the base last.</summary>
