@@ -6,7 +6,6 @@ using WelmeLio.Core.MVVM.Helper;
 using System.Windows.Input;
 using System.Linq;
 using WelmeLio.Core.WPFGUI.Command.Helper;
-using WelmeLio.Core.WPFGUI.Utility;
 using WelmeLio.Core.Text.Helper;
 
 using DataEdit.WPFGUI.ViewWindow.CommandEdit.Interface;
@@ -116,7 +115,7 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit.View
 					_listKeys = Enum<Key>.GetDisplayList(GestureHelper.IsUsable).ToList();
 					_listKeys.Sort((ListEntry<Key> left, ListEntry<Key> right) =>
 							{
-								return string.Compare(left.Name, right.Name);
+								return string.Compare(left.Display, right.Display);
 							});
 				}
 				return _listKeys;

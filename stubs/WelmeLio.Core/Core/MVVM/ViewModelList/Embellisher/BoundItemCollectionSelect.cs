@@ -33,6 +33,15 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             return this.FirstOrDefault(item => item.IsSelected);
         }
 
+        /// <summary>Selects the item at the index (none when it is out of range) and deselects the others.</summary>
+        public void SetSelectedIndex(int index)
+        {
+            for (int position = 0; position < Count; position++)
+            {
+                this[position].IsSelected = position == index;
+            }
+        }
+
         /// <summary>Selects (or deselects) every item.</summary>
         public void SelectAllItems(bool selected)
         {
