@@ -4,9 +4,9 @@ using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 
-using DataApp.Shared.WPFGUI.EditorDataCleaner.DataCleanContext;
-using DataApp.Shared.WPFGUI.EditorDataCleaner.DataCleanContext.Helper;
-using DataApp.Shared.WPFGUI.EditorDataCleaner.DataCleanContext.Interface;
+using DataEdit.Engine.DataCleanContext;
+using DataEdit.Engine.DataCleanContext.Helper;
+using DataEdit.Engine.DataCleanContext.Interface;
 using DataApp.Shared.Engine.DataClean;
 
 using DataEdit.Engine.Actions.Constant.Activity;
