@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DataApp.Shared.WPFGUI.Controls.Interface;
+using WelmeLio.Core.WPFGUI.Extensions.Interface;
 using WelmeLio.Core.WPFGUI.Extensions;
 
 namespace DataEdit.WPFGUI.Helper

@@ -6,7 +6,6 @@ using System.Linq;
 
 using WelmeLio.Core.TextTable.Shared;
 using DataApp.Shared.Engine.FormatList.Interface;
-using DataApp.Shared.Engine.Types;
 using DataEdit.WPFGUI.Macro.Migration.Helper;
 
 #endregion using...

@@ -4,7 +4,6 @@ using WelmeLio.Core.Architecture.Settings;
 using WelmeLio.Core.TextTable.Helper;
 using WelmeLio.Core.TextTable.Shared;
 using DataApp.Shared.Engine;
-using DataApp.Shared.Engine.Macro;
 using DataEdit.WPFGUI.Macro.Migration.Helper;
 
 #endregion using...
