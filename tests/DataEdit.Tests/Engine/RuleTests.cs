@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 using DataEdit.Engine.Actions.Constant.Activity;
@@ -34,6 +35,22 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("name,city", TestData.Names(view));
+            Assert.Equal("ann,leeds|Bob,york", TestData.Text(view));
+        }
+
+        [Fact]
+        public void CleanerRunsItsCellRulesOverTheViewAndUndoes()
+        {
+            DataDocument document = TestData.Document(new[] { "name", "city" }, new[] { "ann", "leeds" }, new[] { "Bob", "york" });
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.AllRange());
+            DataCleanRules cleaner = new DataCleanRules();
+            cleaner.CellOperators.Add(new RuleOperationCell_ChangeCase() { Case = TextCase.Upper, Columns = new List<string>() { "name" } });
+
+            ActionCapture capture = TestData.RunAsync(new CmdActionApplyCleaner(EditScopeMulti.Document), context, new DataCleanExecutor(cleaner));
+            Assert.Equal("ANN,leeds|BOB,york", TestData.Text(view));
+
+            capture.Undo();
             Assert.Equal("ann,leeds|Bob,york", TestData.Text(view));
         }
     }
