@@ -16,7 +16,7 @@ public class RowSelectorItem : NotificationObject
     /// </summary>
     public RowSelectorItem(RuleSelectionRow_Base rowSelector)
     {
-        _selectorID = rowSelector.ID;
+        _selectorID = rowSelector.ID.GetValueOrDefault();
         _selectorName = rowSelector.Name;
     }
 

@@ -8,7 +8,6 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob
     using WelmeLio.ApplicationCore.WPF.ViewModel;
     using WelmeLio.Core.Architecture.ZoneManager;
     using WelmeLio.Core.Extensions;
-    using WelmeLio.Core.Extensions.LamdaExtensions;
     using System.Collections.Generic;
     using System.Linq;
 

@@ -18,6 +18,8 @@ namespace WelmeLio.Core.Text.Extensions
             Windows = CRLF,
             CarriageReturn = CR,
             LineFeed = LF,
+            CRNL = CRLF,
+            NL = LF,
         }
 
         /// <summary>The format of the running system's line break.</summary>
