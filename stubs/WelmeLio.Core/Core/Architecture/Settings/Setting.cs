@@ -66,6 +66,89 @@ namespace WelmeLio.Core.Architecture.Settings
             return clean.Length == 0 ? this : new Setting(_store, _prefix + clean + "/");
         }
 
+        /// <summary>The settings at the path, or null when nothing is stored at or below it.</summary>
+        public Setting GotoPath(string path)
+        {
+            var below = AddPath(path);
+            lock (_store.Lock)
+            {
+                foreach (var key in _store.Values.Keys)
+                {
+                    if (key.StartsWith(below._prefix, StringComparison.OrdinalIgnoreCase) || string.Equals(key + "/", below._prefix, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return below;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>True when the path this setting stands for holds a value that is not empty.</summary>
+        public bool HasValue()
+        {
+            return !string.IsNullOrEmpty(Value);
+        }
+
+        /// <summary>The value held at the path this setting stands for, as text (null when none).</summary>
+        public string Value
+        {
+            get
+            {
+                lock (_store.Lock)
+                {
+                    if (_prefix.Length == 0 || !_store.Values.TryGetValue(_prefix.TrimEnd('/'), out JsonElement element))
+                    {
+                        return null;
+                    }
+                    return element.ValueKind == JsonValueKind.String ? element.GetString() : element.ValueKind == JsonValueKind.Null ? null : element.GetRawText();
+                }
+            }
+        }
+
+        /// <summary>The named settings directly below this one (values and groups).</summary>
+        public SettingChildren Children => new SettingChildren(this);
+
+        internal IEnumerable<string> ChildNames()
+        {
+            var names = new List<string>();
+            lock (_store.Lock)
+            {
+                foreach (var key in _store.Values.Keys)
+                {
+                    if (!key.StartsWith(_prefix, StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
+                    var rest = key.Substring(_prefix.Length);
+                    var slash = rest.IndexOf('/');
+                    var child = slash < 0 ? rest : rest.Substring(0, slash);
+                    if (child.Length > 0 && !names.Exists(name => string.Equals(name, child, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        names.Add(child);
+                    }
+                }
+            }
+            return names;
+        }
+
+        internal bool RemoveBelow(string name)
+        {
+            var below = AddPath(name)._prefix;
+            lock (_store.Lock)
+            {
+                var keys = new List<string>();
+                foreach (var key in _store.Values.Keys)
+                {
+                    if (key.StartsWith(below, StringComparison.OrdinalIgnoreCase) || string.Equals(key + "/", below, StringComparison.OrdinalIgnoreCase))
+                    {
+                        keys.Add(key);
+                    }
+                }
+                keys.ForEach(key => _store.Values.Remove(key));
+                return keys.Count > 0;
+            }
+        }
+
         /// <summary>Stores a value (as SetValue does).</summary>
         public object this[string path]
         {
