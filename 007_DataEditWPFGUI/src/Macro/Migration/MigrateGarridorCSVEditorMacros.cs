@@ -9,7 +9,7 @@ using DataEdit.WPFGUI.Macro.Migration.Templates;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Settings;
-using WelmeLio.Core.Text.Extensions.LineBreak;
+using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Helper.TextFile;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
