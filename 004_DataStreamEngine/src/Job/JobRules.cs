@@ -84,10 +84,10 @@ namespace DataStream.Engine.Job
 
         public JobRules()
         {
-            SourceContainers = Watch(new JobRuleContainer<RuleSource_Base>(JobClass.Sources));
-            SourceProfiles = Watch(new JobRuleContainer<RuleProfile_Base>(JobClass.SourceFormats));
-            CleanerReferences = Watch(new JobRuleContainer<CleanerReference>(JobClass.Cleaners));
-            OutputContainers = Watch(new JobRuleContainer<RuleOutput_Base>(JobClass.Outputs));
+            SourceContainers = Watch(new JobRuleContainer<RuleSource_Base>(JobClass.SourceContainers));
+            SourceProfiles = Watch(new JobRuleContainer<RuleProfile_Base>(JobClass.SourceProfiles));
+            CleanerReferences = Watch(new JobRuleContainer<CleanerReference>(JobClass.CleanerReferences));
+            OutputContainers = Watch(new JobRuleContainer<RuleOutput_Base>(JobClass.OutputContainers));
             OutputFormats = Watch(new JobRuleContainer<RuleFormat_Base>(JobClass.OutputFormats));
             OutputLoggers = Watch(new JobRuleContainer<RuleLogger_Base>(JobClass.OutputLoggers));
         }
@@ -130,7 +130,7 @@ namespace DataStream.Engine.Job
             return _changeCount > 0;
         }
 
-        public Boolean CanAutoSave => _fullPath != null && !QuickMode;
+        public Boolean CanAutoSave() => _fullPath != null && !QuickMode;
 
         public static JobRules CreateNew(Boolean undoEnabled)
         {
@@ -232,16 +232,16 @@ namespace DataStream.Engine.Job
             switch (jobClass)
             {
                 case JobClass.Source:
-                case JobClass.Sources:
+                case JobClass.SourceContainers:
                     return SourceContainers;
                 case JobClass.SourceFormat:
-                case JobClass.SourceFormats:
+                case JobClass.SourceProfiles:
                     return SourceProfiles;
                 case JobClass.Cleaner:
-                case JobClass.Cleaners:
+                case JobClass.CleanerReferences:
                     return CleanerReferences;
                 case JobClass.Output:
-                case JobClass.Outputs:
+                case JobClass.OutputContainers:
                     return OutputContainers;
                 case JobClass.OutputFormat:
                 case JobClass.OutputFormats:

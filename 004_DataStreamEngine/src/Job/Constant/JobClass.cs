@@ -11,11 +11,11 @@ namespace DataStream.Engine.Job.Constant
         OutputFormat,
         OutputLogger,
         Cleaner,
-        Sources,
-        SourceFormats,
-        Outputs,
+        SourceContainers,
+        SourceProfiles,
+        OutputContainers,
         OutputFormats,
         OutputLoggers,
-        Cleaners
+        CleanerReferences
     }
 }

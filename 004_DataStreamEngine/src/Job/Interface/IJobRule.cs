@@ -13,5 +13,7 @@ namespace DataStream.Engine.Job.Interface
         JobClass JobClass { get; }
 
         Boolean Enabled { get; }
+
+        IJobRuleContainer GetContainer();
     }
 }

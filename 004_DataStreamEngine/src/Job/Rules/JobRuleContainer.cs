@@ -1,5 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
+using WelmeLio.Core.Collections.Events;
+using WelmeLio.Core.Collections.Interfaces;
 using DataStream.Engine.Job.Constant;
 using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Interface;
@@ -7,7 +9,7 @@ using DataStream.Engine.Job.Interface;
 namespace DataStream.Engine.Job.Rules
 {
     /// <summary>A list of a Job's rules; each rule's Index is its position. Its Job hears of every add, removal and move.</summary>
-    public class JobRuleContainer<TRule> : Collection<TRule>, IJobRuleContainer where TRule : JobRule_Base
+    public class JobRuleContainer<TRule> : Collection<TRule>, IJobRuleContainer, IObservableCollectionIndexed<TRule> where TRule : JobRule_Base
     {
         public JobRuleContainer(JobClass jobClass)
         {
@@ -15,6 +17,9 @@ namespace DataStream.Engine.Job.Rules
         }
 
         public JobClass JobClass { get; }
+
+        /// <summary>Raised after each add, removal and move, for lists that views show.</summary>
+        public event CollectionChangeEventIndexedDelegate<TRule> CollectionChanged;
 
         /// <summary>Told of each change: the action, the rule and the index it had (Remove, Move) or has (Add).</summary>
         internal Action<JobRuleContainer<TRule>, JobChangeAction, TRule, Int32> Changed { get; set; }
@@ -52,6 +57,7 @@ namespace DataStream.Engine.Job.Rules
             base.InsertItem(newIndex, rule);
             Reindex();
             Changed?.Invoke(this, JobChangeAction.Move, rule, oldIndex);
+            CollectionChanged?.Invoke(this, new CollectionChangeEventIndexedEventArgs<TRule>(CollectionChangeAction.MoveItem, newIndex, oldIndex));
         }
 
         public void MoveItem(Int32 index, Location location)
@@ -64,6 +70,7 @@ namespace DataStream.Engine.Job.Rules
             base.InsertItem(index, item);
             Reindex();
             Changed?.Invoke(this, JobChangeAction.Add, item, index);
+            CollectionChanged?.Invoke(this, new CollectionChangeEventIndexedEventArgs<TRule>(CollectionChangeAction.AddItem, index));
         }
 
         protected override void RemoveItem(Int32 index)
@@ -72,6 +79,7 @@ namespace DataStream.Engine.Job.Rules
             base.RemoveItem(index);
             Reindex();
             Changed?.Invoke(this, JobChangeAction.Remove, rule, index);
+            CollectionChanged?.Invoke(this, new CollectionChangeEventIndexedEventArgs<TRule>(CollectionChangeAction.RemoveItem, index));
         }
 
         protected override void SetItem(Int32 index, TRule item)
