@@ -1,3 +1,5 @@
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+
 namespace DataApp.Shared.Engine.Actions.Model
 {
     /// <summary>
@@ -17,5 +19,8 @@ namespace DataApp.Shared.Engine.Actions.Model
 
         /// <summary>The index of the key column in the target.</summary>
         public int TargetIndex { get; }
+
+        /// <summary>The type the key values are compared as; text unless set.</summary>
+        public TextType DataType { get; set; } = TextType.Text;
     }
 }

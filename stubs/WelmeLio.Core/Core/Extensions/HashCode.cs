@@ -14,6 +14,14 @@ namespace WelmeLio.Core.Extensions
             }
         }
 
+        public static int HashObject(this int hash, System.Collections.IEqualityComparer comparer, object value)
+        {
+            unchecked
+            {
+                return hash * 31 + (value == null ? 0 : comparer.GetHashCode(value));
+            }
+        }
+
         public static int HashValue<T>(this int hash, T value) where T : struct
         {
             unchecked

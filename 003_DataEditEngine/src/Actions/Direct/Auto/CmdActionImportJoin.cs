@@ -1,8 +1,5 @@
-using DataApp.Shared.Constants;
 using DataApp.Shared.Engine.Actions.Model;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
-using DataApp.Shared.Engine.SourceExchange.Constant;
-using DataApp.Shared.Model.Source;
 using DataEdit.Engine.Actions.Constant;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Helper;
@@ -10,7 +7,6 @@ using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.Extensions;
 using WelmeLio.Core.Shared;
-using WelmeLio.Core.TextTable.Model.Common;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -18,7 +14,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Shared;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
-using WelmeLio.Core.TextTable.Storage.TextTable.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,7 +170,7 @@ namespace DataEdit.Engine.Actions.Direct.Auto
                 CellSelection selection = context.Presenter.Selection;
 
                 ResultMessage = $"{this._rowCountUpdate} rows(s) updated\nfrom {this._rowCountSource} source row(s)";
-                ResultLevel = Execution.MessageLevel.Success;
+                ResultLevel = Constant.Execution.MessageLevel.Success;
                 return new ActionCaptureGridChange(this, context, selection, this._editCapture);
             }
             else
