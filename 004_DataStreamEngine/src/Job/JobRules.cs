@@ -227,6 +227,12 @@ namespace DataStream.Engine.Job
         }
 
         /// <summary>The rule list of a kind of rule.</summary>
+        /// <summary>The list that holds rules of the rule's class.</summary>
+        public IJobRuleContainer GetJobClassContainer(IJobRule rule)
+        {
+            return GetJobClassContainer(rule.JobClass);
+        }
+
         public IJobRuleContainer GetJobClassContainer(JobClass jobClass)
         {
             switch (jobClass)

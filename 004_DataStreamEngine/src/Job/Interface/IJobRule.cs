@@ -4,7 +4,7 @@ using DataStream.Engine.Job.Constant;
 namespace DataStream.Engine.Job.Interface
 {
     /// <summary>A rule of a Job.</summary>
-    public interface IJobRule
+    public interface IJobRule : IJobRuleElement
     {
         Guid? ID { get; }
 
@@ -13,7 +13,5 @@ namespace DataStream.Engine.Job.Interface
         JobClass JobClass { get; }
 
         Boolean Enabled { get; }
-
-        IJobRuleContainer GetContainer();
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace WelmeLio.Core.MVVM.ViewModel.BoundTypes
 {
     /// <summary>A view item that can be selected (bound to a list box item's IsSelected).</summary>
-    public class ItemSelect<T> : ItemList<T>
+    public class ItemSelect<T> : ItemList<T>, ISelectableItem
     {
         private bool _isSelected;
 

@@ -42,6 +42,21 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             }
         }
 
+        /// <summary>Selects only the item of the model (none when the model is not listed).</summary>
+        public void SetSelectedItem(TModel model)
+        {
+            foreach (TItem item in this.ToList())
+            {
+                item.IsSelected = model != null && EqualityComparer<TModel>.Default.Equals(item.Model, model);
+            }
+        }
+
+        /// <summary>The index of the first selected item; -1 when none is.</summary>
+        public int FirstSelectedIndex()
+        {
+            return GetSelectedIndexes(false).DefaultIfEmpty(-1).First();
+        }
+
         /// <summary>Selects (or deselects) every item.</summary>
         public void SelectAllItems(bool selected)
         {

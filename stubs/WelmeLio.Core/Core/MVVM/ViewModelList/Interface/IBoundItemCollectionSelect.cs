@@ -17,6 +17,9 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Interface
 
         void RemoveAt(int index);
 
+        /// <summary>The index of the first selected item; -1 when none is.</summary>
+        int FirstSelectedIndex();
+
         /// <summary>The indexes of the selected items, ascending (descending when reversed).</summary>
         IEnumerable<int> GetSelectedIndexes(bool reversed);
 
