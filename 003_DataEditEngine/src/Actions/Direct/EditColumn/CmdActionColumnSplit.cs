@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
-using WelmeLio.Core.Text.Splitter.Model;
-using DataEdit.Engine.Actions.Constant;
+using WelmeLio.Core.Text.Parsing.Splitter.Model;
+using DataEdit.Engine.Actions.Constant.Activity;
+using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Direct.Shared;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Extensions;
-using WelmeLio.Core.Text.Splitter.Interface;
+using WelmeLio.Core.Text.Parsing.Splitter.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture;
