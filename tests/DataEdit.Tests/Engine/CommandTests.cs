@@ -7,6 +7,7 @@ using DataEdit.Engine.Actions.Direct.EditColumn;
 using DataEdit.Engine.Actions.Direct.EditRow;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Document;
+using WelmeLio.Core.Text.Parsing.Splitter;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
@@ -127,6 +128,28 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+        }
+
+        [Fact]
+        public void SplitByCharacterFillsNewColumnsAndJoinsTheRestIntoTheLast()
+        {
+            DataDocument document = TestData.Document(new[] { "Path" }, new[] { "a/b/c/d" }, new[] { "x" });
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.ColumnRange(0, 1));
+            CmdActionColumnSplitChar command = new CmdActionColumnSplitChar()
+            {
+                SplitColumn = view.Columns[0],
+                SplitOn = new StringSplitter("/"),
+                LeftToRight = true
+            };
+
+            ActionCapture capture = TestData.RunAsync(command, context, new object[] { view.Columns[0], "Second", "Rest" });
+            Assert.Equal("Path,Second,Rest", TestData.Names(view));
+            Assert.Equal("a,b,c/d|x,,", TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Path", TestData.Names(view));
+            Assert.Equal("a/b/c/d|x", TestData.Text(view));
         }
     }
 }
