@@ -6,6 +6,7 @@ using DataApp.Shared.Engine.ExchangeEdit.Container;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
 using DataEdit.Engine.Actions.AsyncExchange;
 using DataEdit.Engine.Actions.AsyncView;
+using DataEdit.Engine.Actions.Shared.CellStream;
 using DataEdit.Engine.Actions.Shared.RowStream;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.FilterFrame.Constant;
@@ -132,6 +133,33 @@ namespace DataEdit.Tests.Engine
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void CsvFileLoadsProgressivelyInCellPackets()
+        {
+            string source = Path.Combine(Path.GetTempPath(), "DataEditProgressive-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(source, "A,B\r\n1,2\r\n3,\"x,y\"\r\n5\r\n");
+            try
+            {
+                CellPacketQueue queue = new CellPacketQueue();
+                LoadFileTableProgressiveResult result = Run(new LoadFileTableProgressiveAction(), new LoadFileTableProgressiveParams()
+                {
+                    Source = AdapterMacros.CreateCSVFileAdaptor(source, new ConfigurationCSV(), null),
+                    Target = queue,
+                    CallbackRowUpdate = tracker => { }
+                });
+                Table table = new Table(queue.SchemaColumns);
+                new CellReceiver(table).ProcessQueue(queue, null);
+
+                Assert.Equal("A,B", TestData.Names(new ViewTable(table)));
+                Assert.Equal("1,2|3,x,y|5,", TestData.Text(new ViewTable(table)));
+                Assert.Equal(5UL, result.CellCount);
+            }
+            finally
+            {
+                File.Delete(source);
             }
         }
     }

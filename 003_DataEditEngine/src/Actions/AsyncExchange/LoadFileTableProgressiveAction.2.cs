@@ -7,6 +7,7 @@ using DataEdit.Engine.Contract;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using TextStoreEditable = WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataEdit.Engine.Actions.Shared.CellStream;

@@ -37,5 +37,30 @@ namespace DataEdit.Engine.Actions.Shared.CellStream
                 return _dataStore;
             }
         }
+
+        /// <summary>
+        /// Makes room for at least size slots (a cell count before each row, then its cells).
+        /// </summary>
+        public void CheckSize(int size)
+        {
+            _dataStore.CheckSize(size);
+        }
+
+        /// <summary>
+        /// Ends the packet after rowCount rows, so slots left from an earlier use are not read.
+        /// </summary>
+        public void Trim(int rowCount)
+        {
+            object[] store = (object[])_dataStore;
+            int position = 0;
+            for (int row = 0; row < rowCount && position < store.Length && store[position] is int cellCount; row++)
+            {
+                position += cellCount + 1;
+            }
+            if (position < store.Length)
+            {
+                store[position] = null;
+            }
+        }
     }
 }

@@ -30,6 +30,20 @@ namespace DataEdit.Engine.Actions.Shared.CellStream
             }
         }
 
+        /// <summary>The columns of the source being loaded.</summary>
+        public ColumnCollection SchemaColumns { get; set; }
+
+        /// <summary>The failure of the consumer, which stops the producer.</summary>
+        public System.Exception ReceiverError { get; set; }
+
+        /// <summary>A packet with room for rowCount rows of columnCount cells.</summary>
+        public CellPacket CreatePacket(int index, int columnCount, int rowCount)
+        {
+            CellPacket packet = CreatePacket(index);
+            packet.CheckSize(rowCount * (columnCount + 1));
+            return packet;
+        }
+
         public CellPacket CreatePacket(int index)
         {
             CellPacket packet;

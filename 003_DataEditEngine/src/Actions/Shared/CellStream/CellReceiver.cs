@@ -37,7 +37,15 @@ namespace DataEdit.Engine.Actions.Shared.CellStream
 
             while (dataBlock != null)
             {
-                _loadView.ApplyCellChunk(dataBlock.Store);
+                try
+                {
+                    _loadView.ApplyCellChunk(dataBlock.Store);
+                }
+                catch (Exception exception)
+                {
+                    blockQueue.ReceiverError = exception;
+                    throw;
+                }
 
                 // The chunk is recycled only after ApplyCellChunk has used it.
                 blockQueue.RecyclePacket(dataBlock);
