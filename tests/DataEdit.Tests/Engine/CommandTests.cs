@@ -79,6 +79,23 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void FillProcessExpressionReadsOtherColumnsByName()
+        {
+            DataDocument document = TestData.Document(new[] { "Price", "Qty", "Total" }, new[] { "2.5", "4", "" }, new[] { "x", "1", "" });
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.ColumnRange(2, 1));
+            CmdActionCellsFillProcess command = new CmdActionCellsFillProcess()
+            {
+                ApplyScope = EditScope.Document,
+                FillColumn = view.Columns[2],
+                Processor = new FillProcessor_Expression("[Price] * [Qty]", WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant.TextType.Double, System.Globalization.CultureInfo.InvariantCulture)
+            };
+
+            TestData.RunAsync(command, context, null);
+            Assert.Equal("2.5,4,10|x,1,", TestData.Text(view));
+        }
+
+        [Fact]
         public void ColumnsDeleteAndAddAreUndone()
         {
             DataDocument document = People();
