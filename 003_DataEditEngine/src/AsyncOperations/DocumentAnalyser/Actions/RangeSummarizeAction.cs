@@ -162,14 +162,13 @@ namespace DataEdit.Engine.AsyncOperations.DocumentAnalyser.Actions
         }
 
         /// <summary>
-        /// Parses with the number text type and the given culture; a parsed value that is not a
-        /// decimal yields null.
+        /// Parses with the number text type and the given culture, as a decimal.
         /// </summary>
         private decimal? GetNumber(string textValue)
         {
             if (_sortType.TryParseValue(_cultureInfo, textValue, out object parsed) == true)
             {
-                return (parsed as decimal?);
+                return Convert.ToDecimal(parsed, _cultureInfo);
             }
             else
             {
