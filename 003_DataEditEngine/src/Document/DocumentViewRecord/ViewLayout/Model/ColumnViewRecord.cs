@@ -13,7 +13,7 @@ namespace DataEdit.Engine.Document.DocumentViewRecord.ViewLayout.Model
     {
         private ColumnViewRecordCollection? _viewCollection = null;
         // the rule to select the column(s) to be applied
-        private ColumnMatch _selectMatch = ColumnMatch.DoesNot;
+        private ColumnMatch _selectMatch = ColumnMatch.Does;
         private ColumnComparision _selectComparision = ColumnComparision.Equal;
         private string _selectExpression = string.Empty;
 
