@@ -15,7 +15,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
     /// <summary>
     /// Saves the public properties of an object as JSON and reads them back. Properties marked
     /// [XmlIgnore] are left out. A property without a setter is written too, and on reading its
-    /// existing object or list is filled in. A property whose declared type has derived types records the
+    /// existing object or list is filled in. A property whose declared type is abstract records the
     /// concrete type, so it can be made again on reading. Enums are kept as numbers.
     /// </summary>
     public static class JSON
@@ -88,7 +88,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             // A type's static constructor may register converters for its own members.
             RuntimeHelpers.RunClassConstructor(typeInfo.Type.TypeHandle);
 
-            if (typeInfo.Kind == JsonTypeInfoKind.Object && !typeInfo.Type.IsSealed && !typeInfo.Type.IsInterface)
+            if (typeInfo.Kind == JsonTypeInfoKind.Object && typeInfo.Type.IsAbstract && !typeInfo.Type.IsInterface)
             {
                 AddDerivedTypes(typeInfo);
             }
@@ -127,7 +127,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             {
                 polymorphism.DerivedTypes.Add(new JsonDerivedType(derivedType, derivedType.Name));
             }
-            if (polymorphism.DerivedTypes.Count > (typeInfo.Type.IsAbstract ? 0 : 1))
+            if (polymorphism.DerivedTypes.Count > 0)
             {
                 typeInfo.PolymorphismOptions = polymorphism;
             }
