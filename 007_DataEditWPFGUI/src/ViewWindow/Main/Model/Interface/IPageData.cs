@@ -6,7 +6,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList;
-using DataApp.Shared.WPFGUI.ActivityPanels;
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;

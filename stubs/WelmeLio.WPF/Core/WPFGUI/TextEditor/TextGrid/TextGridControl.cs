@@ -12,6 +12,7 @@ using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Constant;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Support.Presenter;
 
 namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
 {
@@ -266,8 +267,17 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 BorderBrush = new SolidColorBrush(_colorScheme.GridLine),
                 BorderThickness = new Thickness(0, 0, 1, 1),
                 Background = new SolidColorBrush(presenter.BackgroundColor ?? (header ? _colorScheme.HeaderBackground : _colorScheme.Background)),
-                ToolTip = presenter.ToolTipVisibility == Visibility.Visible && !string.IsNullOrEmpty(presenter.ToolTipText) ? presenter.ToolTipText : null
+                ToolTip = presenter.ToolTipVisibility != TooltipVisibilityMode.Disabled && !string.IsNullOrEmpty(presenter.ToolTipText) ? presenter.ToolTipText : null
             };
+            if (presenter.ToolTipVisibility == TooltipVisibilityMode.OnOverflow)
+            {
+                // shown only when the text does not fit the cell
+                border.ToolTipOpening += (sender, e) =>
+                {
+                    text.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                    e.Handled = text.DesiredSize.Width <= text.ActualWidth;
+                };
+            }
             Grid.SetRow(border, gridRow);
             Grid.SetColumn(border, gridColumn);
             grid.Children.Add(border);
@@ -304,7 +314,17 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 return;
             }
 
-            _model.HandleCommand(this, CommandAction.Press, address, parameter, ref handled);
+            // Ctrl adds to the current choice (e.g. a further sort column) and follows a cell's link
+            bool control = (Keyboard.Modifiers & ModifierKeys.Control) != 0;
+            if (control && address.IsCell && parameter != null)
+            {
+                _model.HandleCommand(this, CommandAction.ExecContent, address, parameter, ref handled);
+                if (handled)
+                {
+                    return;
+                }
+            }
+            _model.HandleCommand(this, control ? CommandAction.Press | CommandAction.MultiSelect : CommandAction.Press, address, parameter, ref handled);
             if (!handled)
             {
                 if (address.IsCell)

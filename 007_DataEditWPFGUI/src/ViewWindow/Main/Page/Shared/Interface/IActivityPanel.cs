@@ -1,6 +1,5 @@
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
-using DataApp.Shared.WPFGUI.ActivityPanels;
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using System;

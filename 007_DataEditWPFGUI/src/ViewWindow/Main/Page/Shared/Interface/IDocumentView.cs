@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
-using WelmeLio.Core.Text.Collections.ValueBag;
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using DataEdit.Engine.Actions.Interface;

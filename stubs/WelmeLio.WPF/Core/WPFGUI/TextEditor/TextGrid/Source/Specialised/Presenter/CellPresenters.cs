@@ -1,7 +1,7 @@
 // Replacement for the framework's text-grid presenters (WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter); called members only.
-using System.Windows;
 using System.Windows.Media;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
+using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Support.Presenter;
 
 namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter
 {
@@ -38,6 +38,13 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter
 
         public string CellText { get; set; } = string.Empty;
 
+        /// <summary>The text shown (the same as CellText).</summary>
+        public string Text
+        {
+            get => CellText;
+            set => CellText = value;
+        }
+
         public Color? BackgroundColor { get; set; }
 
         public Color? TextColor { get; set; }
@@ -48,7 +55,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter
 
         public string ToolTipText { get; set; } = string.Empty;
 
-        public Visibility ToolTipVisibility { get; set; } = Visibility.Collapsed;
+        public TooltipVisibilityMode ToolTipVisibility { get; set; } = TooltipVisibilityMode.Disabled;
 
         /// <summary>The key of an image shown beside the text.</summary>
         public string IconImage { get; set; } = string.Empty;

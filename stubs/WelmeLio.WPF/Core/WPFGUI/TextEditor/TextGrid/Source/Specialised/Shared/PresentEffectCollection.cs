@@ -14,5 +14,18 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared
                 effect.Apply(cellPresenter);
             }
         }
+
+        /// <summary>Removes every effect of the given type.</summary>
+        public void Remove<TEffect>()
+            where TEffect : ICellPresentEffect
+        {
+            for (int index = Count - 1; index >= 0; index--)
+            {
+                if (this[index] is TEffect)
+                {
+                    RemoveAt(index);
+                }
+            }
+        }
     }
 }
