@@ -3,15 +3,20 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 
+using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
+using DataApp.Shared.Engine.Helper;
+using DataApp.Shared.WPFGUI.Macro;
 
 using DataEdit.Engine.Document.Constant;
 using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.Document.Events;
 using DataEdit.Engine.Document.Interface;
 
+using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.ActionUndoStructure;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 
 namespace DataEdit.Engine.Document
@@ -99,6 +104,11 @@ namespace DataEdit.Engine.Document
 
         public string Name => string.IsNullOrEmpty(_fileName) ? "Untitled" : Path.GetFileName(_fileName);
 
+        /// <summary>
+        /// The folder the document's file is in; null for a document with no file.
+        /// </summary>
+        public string FileLocation => string.IsNullOrEmpty(_fileName) ? null : Path.GetDirectoryName(_fileName);
+
         #endregion
 
         #region Create
@@ -137,7 +147,51 @@ namespace DataEdit.Engine.Document
             return new DataDocument(table, configuration) { DocumentRegion = dataView.Document?.DocumentRegion };
         }
 
+        /// <summary>
+        /// A new document holding what the clipboard holds: a cell block this program copied, or
+        /// else the clipboard text read with the given options and configuration.
+        /// </summary>
+        public static DataDocument FromClipboard(ExchangeOptionsCSV options, IConfiguration configuration)
+        {
+            CellBlock block;
+            string blockPath = ClipboardManager.GetCellBlockPath();
+            if (!string.IsNullOrEmpty(blockPath))
+            {
+                block = ClipboardManager.LoadCellBlock(blockPath);
+            }
+            else
+            {
+                block = ClipboardHelper.GetClipboardText(System.Windows.Clipboard.GetDataObject())?.ToCellBlock(options, configuration);
+            }
+
+            if (block == null)
+            {
+                throw new InvalidOperationException("The clipboard holds no data.");
+            }
+
+            Table table = new Table(block.Columns);
+            foreach (Row blockRow in block.Rows)
+            {
+                Row row = table.CreateRow();
+                for (int columnIndex = 0; columnIndex < block.Columns.Count; columnIndex++)
+                {
+                    row[table.Columns[columnIndex]] = blockRow[block.Columns[columnIndex]];
+                }
+                table.Rows.Add(row);
+            }
+            return new DataDocument(table, configuration);
+        }
+
         #endregion
+
+        /// <summary>
+        /// Tells the document's listeners that it changed without an edit of its cells (for
+        /// example new settings).
+        /// </summary>
+        public void MarkChanged()
+        {
+            RaiseDocumentChanged(DocumentChangeAction.Changed);
+        }
 
         /// <summary>
         /// Only a document read from a file it may write back to can be saved in place.

@@ -26,7 +26,7 @@ namespace DataEdit.WPFGUI.Helper
             foreach (Column colI in cellIterator.Columns())
                 {
                 var filterAdd = new Filter_Text_Compare(colI);
-                filterAdd.Match = ElementMatchText.Equal;
+                filterAdd.Match = ElementMatchText.Does;
                 filterAdd.CompareValue = filterValue;
                 filter.Filters.Add(filterAdd);
                 }
@@ -98,8 +98,8 @@ namespace DataEdit.WPFGUI.Helper
                         if (colI.ColumnType == TextType.Text)
                             {
                             var filterAdd = new Filter_Text_Compare(colI);
-                            filterAdd.Comparison = ComparisonText.Value;
-                            filterAdd.Match = inclusive ? ElementMatchText.Equal : ElementMatchText.Not;
+                            filterAdd.Comparison = ComparisonText.Equal;
+                            filterAdd.Match = inclusive ? ElementMatchText.Does : ElementMatchText.DoesNot;
                             filterAdd.CompareValue = strJ;
                             groupFilter.Filters.Add(filterAdd);
                             }
@@ -107,8 +107,8 @@ namespace DataEdit.WPFGUI.Helper
                             {
                             var filterAdd = new Filter_Value_Compare(colI);
                             filterAdd.FilterType = colI.ColumnType;
-                            filterAdd.Comparison = ComparisonValue.Value;
-                            filterAdd.Match = inclusive ? ElementMatchValue.Equal : ElementMatchValue.Not;
+                            filterAdd.Comparison = ComparisonValue.Equal;
+                            filterAdd.Match = inclusive ? ElementMatchValue.Is : ElementMatchValue.IsNot;
                             filterAdd.CompareValue = strJ;
                             groupFilter.Filters.Add(filterAdd);
                             }

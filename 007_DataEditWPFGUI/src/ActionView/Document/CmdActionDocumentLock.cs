@@ -39,7 +39,7 @@ namespace DataEdit.WPFGUI.ActionView.Document
                 return null;
             }
             //  Only Available for existing or New document
-            if (view.DataDocument.StorageStatus != StorageState.NoStorage && view.DataDocument.StorageStatus != StorageState.NewDocument)
+            if (view.DataDocument.StorageStatus != StorageState.Complete && view.DataDocument.StorageStatus != StorageState.None)
             {
                 return null;
             }
@@ -81,7 +81,7 @@ namespace DataEdit.WPFGUI.ActionView.Document
                 return false;
             }
             //  Only Available for existing or New document
-            if (view.DataDocument.StorageStatus != StorageState.NoStorage && view.DataDocument.StorageStatus != StorageState.NewDocument)
+            if (view.DataDocument.StorageStatus != StorageState.Complete && view.DataDocument.StorageStatus != StorageState.None)
             {
                 return false;
             }

@@ -23,7 +23,7 @@ namespace DataEdit.WPFGUI.ActionView.GridView
 	{
 		public CmdActionConstructSendSearch()
 		{
-			ActivateArea = ActivationArea.DataView;
+			ActivateArea = ActivationArea.Grid;
 		}
 
 		/// <summary>

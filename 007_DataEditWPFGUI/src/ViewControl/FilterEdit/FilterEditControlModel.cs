@@ -192,11 +192,11 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
       // The value comparisons are built by hand so the lists show operator symbols such as ">="
       // instead of the enum display names.
       this._comparisonValue = new List<ListEntry<ComparisonValue>>();
-      this._comparisonValue.Add(new ListEntry<ComparisonValue>("=", ComparisonValue.EQUAL));
-      this._comparisonValue.Add(new ListEntry<ComparisonValue>(">", ComparisonValue.GREATER));
-      this._comparisonValue.Add(new ListEntry<ComparisonValue>(">=", ComparisonValue.GREATER_EQUAL));
-      this._comparisonValue.Add(new ListEntry<ComparisonValue>("<", ComparisonValue.LESS));
-      this._comparisonValue.Add(new ListEntry<ComparisonValue>("<=", ComparisonValue.LESS_EQUAL));
+      this._comparisonValue.Add(new ListEntry<ComparisonValue>("=", ComparisonValue.Equal));
+      this._comparisonValue.Add(new ListEntry<ComparisonValue>(">", ComparisonValue.Greater_than));
+      this._comparisonValue.Add(new ListEntry<ComparisonValue>(">=", ComparisonValue.Greater_than_or_Equal));
+      this._comparisonValue.Add(new ListEntry<ComparisonValue>("<", ComparisonValue.Less_than));
+      this._comparisonValue.Add(new ListEntry<ComparisonValue>("<=", ComparisonValue.Less_than_or_Equal));
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                     if (_currentSuperPanel != null)
                     {
                         // Set activation area
-                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Panel_Super));
+                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.SuperPanel));
                     }
                     else
                     {
@@ -83,7 +83,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         _superPanelType = SuperPanelType.None;
 
                         // Reset Activation area
-                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Document));
+                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Grid));
                     }
 
                     // Visibility and width are derived from SuperPanelCurrent, so bindings on them
@@ -204,7 +204,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                     if (_currentSubPanel != null)
                     {
                         // Set activation area
-                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Panel_Sub));
+                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.SubPanel));
                     }
                     else
                     {
@@ -213,7 +213,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         _subPanelType = SubPanelType.None;
 
                         // Reset Activation area
-                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Document));
+                        this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Grid));
                     }
 
                     RaisePropertyChanged(nameof(SubPanelType));
@@ -556,7 +556,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         DataCleanRules dataCleaner = DataCleanRules.FromFile(file);
                         if (dataCleaner != null)
                         {
-                            DataCleaner_Run(dataCleaner, EditScopeMulti.Current);
+                            DataCleaner_Run(dataCleaner, EditScopeMulti.Document);
                             return;
                         }
                     }
@@ -842,12 +842,12 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 default:
                 // Any scope other than Update runs only on the current document. Update runs on
                 // every data page, with a new executor for each page.
-                case EditScopeMulti.Current:
+                case EditScopeMulti.Document:
                     DocumentCurrent?.StartCommandAction<CmdActionApplyCleaner>(
                         new CmdActionApplyCleaner(editScope),
                         dataCleaner.CreateExecutor());
                 break;
-                case EditScopeMulti.Update:
+                case EditScopeMulti.AllDocuments:
                     foreach (var documentPage in this.Pages.Iterate<IPageData>())
                     {
                         documentPage?.StartCommandAction<CmdActionApplyCleaner>(

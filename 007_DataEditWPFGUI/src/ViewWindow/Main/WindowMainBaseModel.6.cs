@@ -262,8 +262,7 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     /// </summary>
     private void ActionDocumentCopyPath(object objParams)
     {
-        // With no parameter the part defaults to Full, which no case below handles, so only an
-        // explicit Name, Directory or FileName parameter copies anything.
+        // With no parameter the part defaults to Full, the file's whole path.
         var pathContext = objParams.GetParameter(DataEdit.Engine.Document.Constant.PathPart.Full);
         var dataDocument = DocumentCurrent?.DataDocument;
         // Comparing with true treats a missing document, or a null result from the conditional
@@ -275,10 +274,10 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
                 case DataEdit.Engine.Document.Constant.PathPart.Name:
                     WelmeLio.ApplicationCore.WPF.Helper.ClipboardHelper.SetText(dataDocument.Name);
                     break;
-                case DataEdit.Engine.Document.Constant.PathPart.Directory:
+                case DataEdit.Engine.Document.Constant.PathPart.Path:
                     WelmeLio.ApplicationCore.WPF.Helper.ClipboardHelper.SetText(dataDocument.FileLocation);
                     break;
-                case DataEdit.Engine.Document.Constant.PathPart.FileName:
+                case DataEdit.Engine.Document.Constant.PathPart.Full:
                     WelmeLio.ApplicationCore.WPF.Helper.ClipboardHelper.SetText(dataDocument.FileName);
                     break;
 

@@ -483,7 +483,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                                 this.PageCurrent.PageActivated();
                             }));
                             // Control Box
-                            this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.DataView));
+                            this.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Grid));
                         }
                     }
                     // Legacy page change

@@ -93,7 +93,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
             // Escape hands activation back to the main view area across every scope the view model
             // sends to.
-            ViewModel?.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.ViewMain));
+            ViewModel?.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Grid));
         }
 
         private void WindowMainMulti_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)

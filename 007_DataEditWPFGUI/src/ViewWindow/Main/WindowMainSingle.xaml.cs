@@ -63,7 +63,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 return;
             }
 
-            ViewModel?.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.ViewMain));
+            ViewModel?.SendMessageScopeAll(() => new MsgActivateArea(ActivationArea.Grid));
         }
 
         private void WindowMainSingle_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)

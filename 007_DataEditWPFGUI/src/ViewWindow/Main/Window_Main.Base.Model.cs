@@ -288,7 +288,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 {
                     // Any command scope other than Customized runs the rules across the whole
                     // document.
-                    DataCleaner_Run(tmpOpenHandle.DataCleaner, tmpCommand.Scope == CommandScope.Customized ? EditScopeMulti.Customized : EditScopeMulti.All);
+                    DataCleaner_Run(tmpOpenHandle.DataCleaner, tmpCommand.Scope == CommandScope.Customized ? EditScopeMulti.Selection : EditScopeMulti.Document);
                 }
             }
         }
@@ -581,7 +581,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // nothing is sent if the panel changed in the meantime.
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() =>
             {
-                if (SubPanelCurrent is PanelViewLayoutModel) { WelmeLio.Core.MVVM.EntityRelationship.Helper.ModelHelper.SendMessageScopeOne(this, new MsgActivateArea(ActivationArea.ViewGoto)); }
+                if (SubPanelCurrent is PanelViewLayoutModel) { WelmeLio.Core.MVVM.EntityRelationship.Helper.ModelHelper.SendMessageScopeOne(this, new MsgActivateArea(ActivationArea.RowColumn)); }
             }));
         }
 

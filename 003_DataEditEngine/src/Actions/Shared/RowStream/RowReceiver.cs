@@ -28,7 +28,7 @@ namespace DataEdit.Engine.Actions.Shared.RowStream
         /// Returns true while blocks remain queued, so the caller knows to call again. When maxTime
         /// is null, it runs until no in-order block is available.
         /// </summary>
-        public bool ProcessQueue(RowPacketQueue blockQueue, TimeSpan? maxTime)
+        public bool ProcessQueue(RowPacketQueue blockQueue, TimeSpan? maxTime = null)
         {
             DateTime startTime = DateTime.Now;
 

@@ -228,22 +228,22 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit.Model
             {
                 switch (args.Action)
                 {
-                    case FilterChangeAction.Insert:
+                    case FilterChangeAction.Added:
                         var index = _FindPosition(args.Container, args.Item);
                         index = _InsertItemGroup(index, args.Item);
                         // The newly inserted item becomes selected.
                         _collectionTarget[index].IsSelected = true;
                         break;
 
-                    case FilterChangeAction.Remove:
+                    case FilterChangeAction.Removing:
                         // Removal takes out the item and every descendant by ID, since the flat
                         // list has a separate entry for each.
                         var childIDs = this.ResolveChildIDs(args.Item);
                         _collectionTarget.RemoveAll(childIDs);
                         break;
 
-                    case FilterChangeAction.Replace:
-                        // Replace is done as remove then insert, so the position is worked out
+                    case FilterChangeAction.Moved:
+                        // A move is done as remove then insert, so the position is worked out
                         // only after the old entries are gone.
                         childIDs = this.ResolveChildIDs(args.Item);
                         _collectionTarget.RemoveAll(childIDs);

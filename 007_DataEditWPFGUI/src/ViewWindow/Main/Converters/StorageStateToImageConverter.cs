@@ -22,11 +22,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Converters
             {
                 variableName = state.Value switch
                 {
-                    StorageState.New => null,
-                    StorageState.Unsaved => "save-filled-small",
+                    StorageState.None => null,
+                    StorageState.Saving => "save-filled-small",
 
-                    StorageState.Saved => "save-filled-small",
-                    StorageState.Committed => "warning-sign-small",
+                    StorageState.SaveFailed => "warning-sign-small",
 
                     _ => null,
                 };

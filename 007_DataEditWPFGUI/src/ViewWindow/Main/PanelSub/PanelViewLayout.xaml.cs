@@ -237,7 +237,7 @@ public partial class PanelViewLayout
     /// </summary>
     private bool MsgActivateArea_Handler(object sender, MsgActivateArea message)
     {
-        if (message.Area != Execution.ActivationArea.ColumnView)
+        if (message.Area != Execution.ActivationArea.RowColumn)
         {
             return false;
         }

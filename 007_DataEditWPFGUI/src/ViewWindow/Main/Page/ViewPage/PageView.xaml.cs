@@ -128,7 +128,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.ViewPage
                         popBlock.IsOpen = false;
                         e.Handled = true;
 
-                        ViewModel?.SendMessageScopeAll( ( ) => new MsgActivateArea( ActivationArea.Attend ) );
+                        ViewModel?.SendMessageScopeAll( ( ) => new MsgActivateArea( ActivationArea.Grid ) );
 
                         break;
                     }

@@ -75,7 +75,7 @@ public partial class ViewConstruct : UserControl
 	{
 		// Grid focus is only taken when the message comes from this view's own document page.
 		// Other senders fall through.
-		if (message.Area == ActivationArea.Document)
+		if (message.Area == ActivationArea.Grid)
 		{
 			if (sender == ViewModel?.DocumentPage)
 			{
@@ -90,7 +90,7 @@ public partial class ViewConstruct : UserControl
 		}
 
 		// Activity requests are handled for any sender.
-		if (message.Area == ActivationArea.Activity)
+		if (message.Area == ActivationArea.ActivityPanel)
 		{
 			Dispatcher.BeginInvoke(DispatcherPriority.Loaded, () =>
 			{

@@ -66,7 +66,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         public ViewDuplicateRowsModel ViewModel => DataContext as ViewDuplicateRowsModel;
         private bool ActivateGrid_Handler(object sender, MsgActivateArea message)
         {
-            if (message.Area == ActivationArea.AreaGrid)
+            if (message.Area == ActivationArea.Grid)
             {
                 // Grid focus is taken only for messages sent by this view's own page. Panel
                 // activation is not checked against the sender.
@@ -77,7 +77,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
                 }
             }
 
-            if (message.Area == ActivationArea.AreaPanel)
+            if (message.Area == ActivationArea.ActivityPanel)
             {
                 Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() => activityPanel.FindAndFocusChild()));
                 return true;

@@ -68,14 +68,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         /// </summary>
         private bool ActivateGrid_Handler(object sender, MsgActivateArea message)
         {
-            if (message.Area == ActivationArea.View)
+            if (message.Area == ActivationArea.Grid)
                 if (ReferenceEquals(sender, ViewModel?.DocumentPage))
                 {
                     Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => gridView.Focus()));
                     return true;
                 }
 
-            if (message.Area == ActivationArea.RightPanel)
+            if (message.Area == ActivationArea.ActivityPanel)
             {
                 Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => activityPanel.FindAndFocusChild()));
             }

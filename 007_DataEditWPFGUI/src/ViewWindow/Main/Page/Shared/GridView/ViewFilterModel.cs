@@ -143,7 +143,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
 					if (_filterRoot != null)
 					{
-                        _filterRoot.FilterRegionName = this.DocumentPage.DataDocument.DocumentRegionName;
+                        _filterRoot.FilterRegionName = this.DocumentPage.DataDocument.DocumentRegion.Name;
 
                         _filterEdit.SourceColumns = DocumentView.DataView.Source.Columns;
 						_filterEdit.Filter = _filterRoot;
@@ -237,9 +237,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 			// it is restarted.
 			switch (args.Action)
 			{
-				case FilterChangeAction.AddFilter:
-				case FilterChangeAction.ModifyFilter:
-				case FilterChangeAction.ToggleFilterEnabled:
+				case FilterChangeAction.Added:
+				case FilterChangeAction.Changing:
 					StopFilterProgressive();
 					break;
 			}
@@ -389,7 +388,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 				// Single slurp. Will process exactly what is currently in the queue.
 				// Will then re-signal if new packets arrived during this pass.
 				if (_rowReceiver.ProcessQueue(_rowPacketQueue,
-					timeBudget: TimeSpan.FromMilliseconds(85)))
+					maxTime: TimeSpan.FromMilliseconds(85)))
 				{
 					// Budget hit — schedule another pump to continue.
 					if (!_pumpPending)

@@ -62,7 +62,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 		{
 			// Returning true marks the message as handled. Content-area activation is taken only
 			// when it comes from this view's own page.
-			if (message.Area == ActivationArea.ContentArea)
+			if (message.Area == ActivationArea.Grid)
 			{
 				if (sender == ViewModel?.DocumentPage)
 				{

@@ -63,7 +63,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 		/// </summary>
 		bool ActivateGrid_Handler(object sender, MsgActivateArea message)
 		{
-			if (message.Area == ActivationArea.ContentArea)
+			if (message.Area == ActivationArea.Grid)
 			{
 				if (sender == ViewModel?.DocumentPage)
 				{

@@ -212,7 +212,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
                     {
                         this.GridView.NotifyRefresh();
 
-                        this.SendMessageScopeAll(() => { return new MsgActivateArea(DataEdit.Engine.Actions.Constant.Execution.ActivationArea.View); });
+                        this.SendMessageScopeAll(() => { return new MsgActivateArea(DataEdit.Engine.Actions.Constant.Execution.ActivationArea.Grid); });
                     }
 
                     this.ScopedMediator.SendAll<MsgActivityPanelChange>(this, () => { return new MsgActivityPanelChange(ChangeType.Changed); });

@@ -67,7 +67,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 
 		    // Assigned through the property so the culture is resolved and the cached sort is
 		    // marked stale.
-		    SortRegionName = DocumentPage.DataDocument.DocumentRegionName;
+		    SortRegionName = DocumentPage.DataDocument.DocumentRegion.Name;
 
 			EnvironmentHelper.InDesignMode();
 		}

@@ -676,7 +676,8 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
                 var columTarget = _viewSummary.Columns[i];
                 var newCompare = new DataEdit.Engine.FilterFrame.Filters.Filter_Text_Compare(columSource)
                 {
-                    Match = DataEdit.Engine.FilterFrame.Constant.ElementMatchText.StartText_IgnoreCase,
+                    Match = DataEdit.Engine.FilterFrame.Constant.ElementMatchText.Does,
+                    Comparison = DataEdit.Engine.FilterFrame.Constant.ComparisonText.Start_With,
                     CompareValue = row[columTarget],
                 };
                 filterRoot.Filters.Add(newCompare);

@@ -481,7 +481,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 					},
 					cmp);
 			}
-			else if (_editScopeApply == Engine.Actions.Constant.Activity.EditScopeMulti.Folder)
+			else if (_editScopeApply == Engine.Actions.Constant.Activity.EditScopeMulti.AllDocuments)
 			{
 				foreach (var doc in DocumentContainer?.Pages.Iterate())
 				{
@@ -505,7 +505,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			var doc = DocumentPage;
 			switch (_editScopeApply)
 			{
-				case Engine.Actions.Constant.Activity.EditScopeMulti.Folder:
+				case Engine.Actions.Constant.Activity.EditScopeMulti.AllDocuments:
 					// Folder scope is not tied to the active document's action context, so it is
 					// always enabled when a rule exists.
 					return true;
@@ -566,7 +566,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 						CleanerRuleCreation.CheckRowSelectorAll(cleaners, ruleNew);
 						CleanerRuleCreation.CheckColumnSelectorAll(cleaners, ruleNew);
 						break;
-					case Engine.Actions.Constant.Activity.EditScopeMulti.Folder:
+					case Engine.Actions.Constant.Activity.EditScopeMulti.AllDocuments:
 						CleanerRuleCreation.CheckRowSelectorAll(cleaners, ruleNew);
 						CleanerRuleCreation.CheckColumnSelectorAll(cleaners, ruleNew);
 						break;
@@ -957,7 +957,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 					case Engine.Actions.Constant.Activity.EditScopeMulti.Selection:
 						_toolBoxHighlight.Selection = _selectionSnapShot;
 						break;
-					case Engine.Actions.Constant.Activity.EditScopeMulti.Folder:
+					case Engine.Actions.Constant.Activity.EditScopeMulti.AllDocuments:
 					default:
 						_toolBoxHighlight.Selection = _selectionSnapShot;
 						break;
