@@ -120,6 +120,19 @@ namespace DataApp.Shared.Engine.FormatList
                 && _alwaysSurround == other._alwaysSurround;
         }
 
+        /// <summary>
+        /// True when the descriptor reads and writes text as this profile does (delimiters and header).
+        /// </summary>
+        public bool EqualsProfile(Interface.IDelimeterDescriptor other)
+        {
+            return other != null
+                && string.Equals(_fieldOpen, other.FieldOpen)
+                && string.Equals(_fieldClose, other.FieldClose)
+                && string.Equals(_fieldSeparate, other.FieldSeparate)
+                && string.Equals(_escapeCharacter, other.EscapeCharacter)
+                && _firstRowHeader == other.FirstRowHeader;
+        }
+
         private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
             if (Equals(field, value))

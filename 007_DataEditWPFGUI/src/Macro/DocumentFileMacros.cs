@@ -2,7 +2,6 @@ using WelmeLio.ApplicationCore.WPF.Banner.Helper;
 using WelmeLio.ApplicationCore.WPF.Banner.Interfaces;
 using DataEdit.WPFGUI.ViewWindow.Main;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
-using WelmeLio.Core.MVVM.Messaging;
 using WelmeLio.Core.MVVM.EntityRelationship.Service;
 using System.Windows;
 

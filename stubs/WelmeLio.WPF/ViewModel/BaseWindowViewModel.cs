@@ -63,6 +63,12 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         /// <summary>The mediator of the presenter's zone.</summary>
         public MessageMediator ParentMediator => _presenter?.Mediator;
 
+        /// <summary>True when the model is made inside a XAML designer rather than the program.</summary>
+        protected bool InDesignMode()
+        {
+            return Helper.EnvironmentHelper.InDesignMode();
+        }
+
         protected virtual void OnPresenterChanging()
         {
         }

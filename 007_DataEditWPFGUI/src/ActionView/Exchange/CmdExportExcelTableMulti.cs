@@ -97,7 +97,7 @@ namespace DataEdit.WPFGUI.ActionView.Exchange
 			if(_cellTruncatedCount > 0)
 			{
 				message += string.Format("\nWARNING: {0} cells truncated", _cellTruncatedCount);
-				ResultLevel = MessageLevel.Info;
+				ResultLevel = MessageLevel.Information;
 			}
 			ResultMessage = message;
 

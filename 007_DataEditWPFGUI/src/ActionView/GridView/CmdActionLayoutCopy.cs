@@ -52,7 +52,7 @@ namespace DataEdit.WPFGUI.ActionView.GridView
 			}
 
 			ResultMessage = "Layout copied";
-			ResultLevel = MessageLevel.Assert;
+			ResultLevel = MessageLevel.Success;
 
 			return null;
 		}

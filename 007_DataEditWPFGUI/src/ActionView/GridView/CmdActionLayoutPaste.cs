@@ -72,7 +72,7 @@ namespace DataEdit.WPFGUI.ActionView.GridView
 			// count is the number of views changed; for example 3 views on the page with all set
 			// gives "3 View Layout(s) Updated".
 			ResultMessage = string.Format("{0} View Layout(s) Updated", count);
-			ResultLevel = MessageLevel.Assert;
+			ResultLevel = MessageLevel.Success;
 
 			return null;
 		}

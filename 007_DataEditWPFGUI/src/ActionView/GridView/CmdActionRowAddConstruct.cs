@@ -80,7 +80,7 @@ namespace DataEdit.WPFGUI.ActionView.GridView
 				vConstruct.AutoSizeColumns(false);
 
 				ResultMessage = string.Format("{0} row(s) added to '{1}'", listRows.Count, vConstruct.DocumentView.DisplayName);
-				ResultLevel = MessageLevel.Assert;
+				ResultLevel = MessageLevel.Success;
 			}
 			return null;
 		}

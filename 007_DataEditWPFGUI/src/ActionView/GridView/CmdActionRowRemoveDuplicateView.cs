@@ -107,7 +107,7 @@ namespace DataEdit.WPFGUI.ActionView.GridView
 			}
 
 			ResultMessage = string.Format("{0} rows removed", _listRowsDelete.Count);
-			ResultLevel = MessageLevel.Assert;
+			ResultLevel = MessageLevel.Success;
 
 			return null;
 		}

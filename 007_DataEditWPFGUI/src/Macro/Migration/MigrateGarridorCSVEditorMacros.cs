@@ -92,7 +92,7 @@ namespace DataEdit.WPFGUI.Macro.Migration
       // file falls back to the default given here, for example port 80.
       if (File.Exists(applicationSettingsPath) == false) return;
 
-      SettingStore settings = new SettingStore(applicationSettingsPath);
+      Setting settings = new Setting(applicationSettingsPath);
       Setting sNetwork = settings.AddPath("Application\\Network");
 
       appFacilities.AppSettings["Proxy/Enabled"] = sNetwork.GetValue("ProxyUse", false);
@@ -113,7 +113,7 @@ namespace DataEdit.WPFGUI.Macro.Migration
       if (File.Exists(userSettingsPath) == false) return;
 
 
-      SettingStore settings = new SettingStore(userSettingsPath);
+      Setting settings = new Setting(userSettingsPath);
       Setting setGeneral = settings.AddPath("Application\\General");
 
       appFacilities.UserSettings["File/MaxCellSize"] = setGeneral.GetValue<int>("MaxCellSize", 128);
@@ -160,7 +160,7 @@ namespace DataEdit.WPFGUI.Macro.Migration
       if (File.Exists(userSettingsPath) == false) return;
 
 
-      SettingStore settings = new SettingStore(userSettingsPath);
+      Setting settings = new Setting(userSettingsPath);
 
       Setting setGeneral = settings.AddPath("MainWindow\\MRUList");
 
@@ -192,11 +192,11 @@ namespace DataEdit.WPFGUI.Macro.Migration
       bool bPresent;
       int nTargetIndex = 0;
 
-      SettingMacros.LoadFormats(new SettingStore(applicationSettingsPath), profilesSource);
+      SettingMacros.LoadFormats(new Setting(applicationSettingsPath), profilesSource);
 
       // An old format is skipped only when an existing profile matches it on the profile fields
       // and on every clipboard and file setting. File extensions are compared case-insensitively.
-      foreach (var fItem in profilesSource)
+      foreach (SeparatorFormat fItem in profilesSource)
         {
         // Check for existance
         bPresent = false;
@@ -224,7 +224,7 @@ namespace DataEdit.WPFGUI.Macro.Migration
           dpNew.FieldClose = fItem.FieldClose;          
           dpNew.FieldSeparate = fItem.FieldSeparate;
           dpNew.EscapeCharacter = fItem.EscapeCharacter;
-          dpNew.AlwaysSurround = fItem.AlwaysSurround;
+          dpNew.AlwaysSurround = fItem.AlwaysSurround == WelmeLio.Core.TextTable.Shared.CSVQuoteMode.AlwaysSurroundFields;
           dpNew.FirstRowHeader = fItem.FirstRowHeader;
           dpNew.ClipboardEnable = fItem.ClipboardEnable;
           dpNew.ClipboardDefault = fItem.ClipboardDefault;
@@ -256,15 +256,15 @@ namespace DataEdit.WPFGUI.Macro.Migration
           ViewLayoutRecord targetView = new ViewLayoutRecord();
 
 
-            foreach (var columnItem in templates)
+            foreach (TemplateColumn columnItem in templates)
               {
 
               ColumnViewRecord columnRecord =
                 new ColumnViewRecord
                 {
                   SelectExpression = columnItem.NameMask,
-                  SelectMatch = ColumnMatch.Wildcard,
-                  SelectComparision = ColumnComparision.Default,
+                  SelectMatch = ColumnMatch.Does,
+                  SelectComparision = ColumnComparision.Match_WildCard,
                   PlacementPosition = MigrateGarridorCSVEditorMacros.ToColumnPosition(columnItem.Placement),
                   PlacementOffset = 0,
                   ColumnType = columnItem.ColumnType,
@@ -341,11 +341,11 @@ namespace DataEdit.WPFGUI.Macro.Migration
       {
       switch (mergePosition)
         {
-        case TemplateColumn.MergePosition.Left: return ColumnPosition.AtLeftToFirst;
-        case TemplateColumn.MergePosition.Right: return ColumnPosition.AtRightToLast;
-        case TemplateColumn.MergePosition.TemplatePosition: return ColumnPosition.AtTemplateOrder;
+        case TemplateColumn.MergePosition.Left: return ColumnPosition.Start;
+        case TemplateColumn.MergePosition.Right: return ColumnPosition.End;
+        case TemplateColumn.MergePosition.TemplatePosition: return ColumnPosition.Layout;
         // DontMove and any unknown value both map to the default position.
-        default: return ColumnPosition.AtDefault;
+        default: return ColumnPosition.Source;
         }
       }
 

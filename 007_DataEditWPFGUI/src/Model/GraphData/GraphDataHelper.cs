@@ -51,7 +51,7 @@ namespace DataEdit.WPFGUI.Model.GraphData
                         Labels = graphRecords.Select((rec, index) => rec.Label).ToArray()
                     };
                     break;
-                case GraphType.Circle:
+                case GraphType.Pie:
                     // Each record becomes its own single-value pie series, so the slice name and
                     // tooltip share come from that record alone.
                     returnGraph = new GraphDataPie()

@@ -7,8 +7,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     using DataApp.Shared.Engine.DataClean;
     using DataApp.Shared.Engine.DataClean.Macro;
     using DataApp.Shared.Engine.FormatList;
-    using DataApp.Shared.WPFGUI.App.App.View.ApplicationLicence;
-    using DataApp.Shared.WPFGUI.App.App.View.ProgramOptions;
     using DataApp.Shared.WPFGUI.Model;
     using DataEdit.Engine.Actions;
     using DataEdit.Engine.Actions.Constant.Activity;
@@ -18,7 +16,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     using DataEdit.WPFGUI.Macro;
     using DataEdit.WPFGUI.Messages;
     using WelmeLio.ApplicationCore.WPF.Commands;
-    using WelmeLio.ApplicationCore.WPF.CommandServices;
     using WelmeLio.ApplicationCore.WPF.Helper;
     using WelmeLio.ApplicationCore.WPF.Interfaces;
     using WelmeLio.ApplicationCore.WPF.ViewModel;
@@ -30,7 +27,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
     using WelmeLio.Core.WPFGUI.Areas.Confirmation.Constant;
     using WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages;
-    using WelmeLio.Core.WPFGUI.Message;
     using System;
     using System.Collections.Generic;
     using System.Collections.Specialized;

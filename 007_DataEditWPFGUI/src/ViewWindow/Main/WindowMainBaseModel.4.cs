@@ -3,39 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-using WelmeLio.Core.MVVM.Converters;
-using WelmeLio.Core.MVVM.Core;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.Interface.DragDrop;
-using WelmeLio.Core.MVVM.Interface.Settings;
-using WelmeLio.Core.MVVM.Interface.Documents;
-using WelmeLio.Core.WPFGUI.Helper;
-using WelmeLio.Core.WPFGUI.Interface;
 
-using WelmeLio.Core.COM.WinClipboard.Helper;
-using WelmeLio.Core.COM.WinClipboard.File;
-using WelmeLio.Core.COM.WinClipboard.Azure;
-using WelmeLio.Core.COM.WinClipboard.Engine;
-using WelmeLio.Core.COM.WinClipboard.Helper.StreamHelper;
-using WelmeLio.Core.COM.WinClipboard.Command;
 
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.AppSetting;
 
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.ApplicationCore.Boot.Interface.Command;
 
-using WelmeLio.Core.String.Helper;
 
-using WelmeLio.Core.Excel.Helper.Iterator;
-using WelmeLio.Core.Excel;
-using WelmeLio.Core.Excel.WriteHelper;
 
-using WelmeLio.Core.WPFGUI.Editor.Interface;
-using WelmeLio.Core.WPFGUI.ViewModel.Dialog;
-using WelmeLio.Core.Input.InputArg;
-using WelmeLio.Core.Input.InputArg.ResultArg;
 
 
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;
@@ -49,13 +27,10 @@ using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
-using DataApp.Shared.WPFGUI.Resources.Glyphs;
 using DataEdit.Engine.Helper;
 using DataEdit.Engine.Actions.Model;
 using WelmeLio.Core.MVVM.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
-using WPFText=WelmeLio.Core.WPFGUI.Helper.WPFText;
-using ModeType=DataEdit.WPFGUI.ViewWindow.Main.Model.Constants.ModeType;
 using DataEdit.Engine.Actions.Direct.GridView;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.Engine.Actions.Direct.EditColumn;

@@ -1,7 +1,6 @@
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList.Helper;
-using DataApp.Shared.WPFGUI.Display.CheckController;
 using DataApp.Shared.WPFGUI.Macro;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params;
@@ -16,7 +15,6 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
-using WelmeLio.Core.MVVM.Enum;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Extensions;

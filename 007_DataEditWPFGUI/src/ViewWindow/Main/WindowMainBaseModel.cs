@@ -32,7 +32,6 @@ using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Constant;
 using WelmeLio.ApplicationCore.Boot.Messages;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.ApplicationCore.WPF.Control.MessageBar;
 using WelmeLio.ApplicationCore.WPF.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main

@@ -6,9 +6,7 @@ using DataEdit.WPFGUI.ViewWindow.Main.PanelMini;
 using WelmeLio.ApplicationCore.Boot.Messages;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.Messages.Constant;
-using WelmeLio.ApplicationCore.WPF.Constant.Settings;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.Reflection;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main
 {

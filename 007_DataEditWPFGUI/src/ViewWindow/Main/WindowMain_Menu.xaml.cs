@@ -9,7 +9,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Converters;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.WPFGUI.Enhancements.MarkupExtensions;
 using WelmeLio.Core.WPFGUI.FileCollection;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using DataEdit.WPFGUI.Contract;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using WelmeLio.Core.Architecture.EntityRelationship.Interfaces;
 using WelmeLio.Core.MVVM;
 using WelmeLio.Core.MVVM.EntityRelationship.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
@@ -13,7 +12,6 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Model;
 using DataEdit.WPFGUI.Messages.Constant;
-using WelmeLio.ApplicationCore.WPF.Command;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelMini
     {

@@ -15,7 +15,6 @@ using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
-using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
-using WelmeLio.Core.MVVM.ViewModelList.Shared;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.WPFGUI.Command.Model;
 using System.Collections.Generic;

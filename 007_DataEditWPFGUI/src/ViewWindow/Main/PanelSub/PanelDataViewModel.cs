@@ -6,7 +6,6 @@ using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ListSync;
-using WelmeLio.Core.MVVM.ListSync.Events;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
 using WelmeLio.Core.MVVM.ViewModelList.Events;

@@ -31,5 +31,8 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
 
         /// <summary>Reads again the settings the environment depends on (after the options changed).</summary>
         void RefreshSettings();
+
+        /// <summary>The company folder name the data paths are made under.</summary>
+        String GetCompanyPathName();
     }
 }

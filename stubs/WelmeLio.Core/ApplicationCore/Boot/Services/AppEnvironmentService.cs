@@ -87,7 +87,7 @@ namespace WelmeLio.ApplicationCore.Boot.Services
             return !String.IsNullOrEmpty(programFiles) && ExePath.StartsWith(programFiles, StringComparison.OrdinalIgnoreCase);
         }
 
-        protected String GetCompanyPathName()
+        public String GetCompanyPathName()
         {
             return COMPANY_PATH_NAME;
         }

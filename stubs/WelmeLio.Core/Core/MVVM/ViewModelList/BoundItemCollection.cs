@@ -241,6 +241,23 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             return _funcCreate(model);
         }
 
+        /// <summary>Stores a property value of the list; when it changed the view is told and true is returned.</summary>
+        protected bool SetAndNotify<TValue>(ref TValue field, TValue value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<TValue>.Default.Equals(field, value))
+            {
+                return false;
+            }
+            field = value;
+            RaisePropertyChanged(propertyName);
+            return true;
+        }
+
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+
         private int FindInsertIndex(TModel model)
         {
             if (SortComparer == null)

@@ -74,7 +74,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Notification.Model
 		{
 			get
 			{
-				return _messageLevel == MessageLevel.Normal;
+				return _messageLevel == MessageLevel.Information;
 			}
 		}
 
@@ -110,7 +110,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Notification.Model
 
 			_uniqueTag = null;
 			_messageDisplay = message;
-			_messageLevel = MessageLevel.Normal;
+			_messageLevel = MessageLevel.Information;
 			_dtCreated = DateTime.Now;
 		}
 
@@ -132,7 +132,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Notification.Model
 
 			_uniqueTag = uniqueTag;
 			_messageDisplay = message;
-			_messageLevel = MessageLevel.Normal;
+			_messageLevel = MessageLevel.Information;
 			_dtCreated = DateTime.Now;
 		}
 
@@ -158,15 +158,15 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Notification.Model
 			{
 				switch (_messageLevel)
 				{
-					case MessageLevel.Normal:
+					case MessageLevel.Information:
 					case MessageLevel.Success:
-					case MessageLevel.Decorator:
+					case MessageLevel.None:
 					default:
 						_isVisible = AgeMillSeconds < normalAge;
 						break;
 					
 					case MessageLevel.Warning:
-					case MessageLevel.Failure:
+					case MessageLevel.Error:
 						_isVisible = AgeMillSeconds < warningAge;
 						break;
 				}

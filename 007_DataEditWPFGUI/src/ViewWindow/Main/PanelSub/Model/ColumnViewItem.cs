@@ -19,7 +19,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model
         /// </summary>
         public int Ordinal { get { return Column.Column.Ordinal + 1; } }
         public string DisplayName { get { return Column.Column.Name; } }
-        public int Width { get { return Model.Width; } }
+        public int Width { get { return (int)Model.Width; } }
         public bool IsVisible { get { return Model.Visible; } }
         public bool IsHidden { get { return !Model.Visible; } }
         /// <summary>

@@ -9,7 +9,6 @@ using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Helper;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
-using WelmeLio.Core.Service;
 using System.Windows;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Shared

@@ -86,6 +86,11 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             return indexes;
         }
 
+        public TModel FirstSelectedItem()
+        {
+            return this.Where(item => item.IsSelected).Select(item => item.Model).FirstOrDefault();
+        }
+
         public T FirstSelectedItem<T>() where T : class
         {
             return this.Where(item => item.IsSelected).Select(item => item.Model).OfType<T>().FirstOrDefault();

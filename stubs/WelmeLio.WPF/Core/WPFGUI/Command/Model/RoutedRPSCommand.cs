@@ -21,6 +21,9 @@ namespace WelmeLio.Core.WPFGUI.Command.Model
         {
         }
 
+        /// <summary>The command's key (its name), as the command palette searches it.</summary>
+        public string ID => Name;
+
         /// <summary>The key of the image resource that shows the command.</summary>
         public string ImageResource { get; set; } = string.Empty;
 
