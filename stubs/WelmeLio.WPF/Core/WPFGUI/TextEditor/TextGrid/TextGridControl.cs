@@ -74,6 +74,17 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
 
         public int BottomRowVisible => Math.Min(_model?.RowCount ?? 0, MaxRowsShown) - 1;
 
+        /// <summary>The width a column is laid out at (NaN when it is not shown).</summary>
+        internal double GetShownColumnWidth(int column)
+        {
+            var grid = _scroll.Content as Grid;
+            if (grid == null || column < 0 || column + 1 >= grid.ColumnDefinitions.Count)
+            {
+                return double.NaN;
+            }
+            return grid.ColumnDefinitions[column + 1].ActualWidth;
+        }
+
         public void InvalidateAll()
         {
             if (!Dispatcher.CheckAccess())

@@ -37,7 +37,7 @@ using System.Windows.Input;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
 {
-    public abstract class ViewBaseModel<TView> : BaseComponentViewModel, IDocumentView where TView : class, IDataView
+    public abstract class ViewBaseModel<TView> : BaseComponentViewModel, IDocumentView, IChildViewModel where TView : class, IDataView
     {
         private readonly IPageDocument _documentPage;
         private bool _isVisible;

@@ -19,7 +19,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
     /// sizes, fonts, row height, scrolling, editors) are kept here and passed on to the grids that
     /// show the model (the attached views).
     /// </summary>
-    public class TextGridModelSimple : BaseComponentViewModel
+    public class TextGridModelSimple : BaseComponentViewModel, IFastGridModel
     {
         private readonly List<ITextGridView> _views = new List<ITextGridView>();
         private int _holdNotify;
@@ -329,6 +329,16 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
 
         /// <summary>The column widths set by hand (index = column; NaN: sized automatically).</summary>
         public IList<double> ColumnWidths => _columnWidths;
+
+        /// <summary>A column's width: the one set by hand, else the one a grid showing the model laid it out at (NaN: not shown).</summary>
+        public double GetColumnWidth(int column)
+        {
+            if (column >= 0 && column < _columnWidths.Count && !double.IsNaN(_columnWidths[column]))
+            {
+                return _columnWidths[column];
+            }
+            return Views.OfType<TextGridControl>().Select(grid => grid.GetShownColumnWidth(column)).FirstOrDefault(double.NaN);
+        }
 
         public void ManualSizeColumns(IList<double> columnWidths)
         {
