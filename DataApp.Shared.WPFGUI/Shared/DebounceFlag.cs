@@ -21,6 +21,11 @@ namespace DataApp.Shared.WPFGUI.Shared
             _changePending = changePending;
         }
 
+        public DebounceFlag(int debouceTime)
+            : this(debouceTime, false)
+        {
+        }
+
         public int DebouceTime
         {
             get { return _debouceTime; }
@@ -43,6 +48,19 @@ namespace DataApp.Shared.WPFGUI.Shared
             return false;
         }
 
+        /// <summary>
+        /// True once per pending change, when no mark came within the wait; the flag is then clear.
+        /// </summary>
+        public bool PerformChange()
+        {
+            if (PeekChange())
+            {
+                CompleteChange();
+                return true;
+            }
+            return false;
+        }
+
         public void CompleteChange()
         {
             _changePending = false;
@@ -52,6 +70,13 @@ namespace DataApp.Shared.WPFGUI.Shared
         {
             _changePending = true;
             _timeLastChange = DateTime.Now;
+        }
+
+        /// <summary>Marks a change that is ready at once, with no wait.</summary>
+        public void MarkChangeImmediate()
+        {
+            _changePending = true;
+            _timeLastChange = DateTime.MinValue;
         }
     }
 }

@@ -5,6 +5,7 @@ using DataApp.Shared.Engine.Exchange.Model;
 using DataApp.Shared.Engine.Exchange.Source.Descriptor;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Source.Instance.Profile;
+using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataApp.Shared.Engine.Exchange.Stage;
 using DataStream.Engine.Actions.Preview;
 using DataStream.Engine.Job;
@@ -51,6 +52,20 @@ namespace DataStream.Tests
             Assert.True(buffer.FetchRow(row));
             Assert.Equal(new[] { "pen", "2" }, row.Cells);
             Assert.False(buffer.FetchRow(row));
+        }
+
+        [Fact]
+        public void TheSourceTextShowsItsFirstLinesAsTheyStand()
+        {
+            using TestFolder folder = new TestFolder();
+            folder.Write("in/a.csv", "Name,Qty\n\"pen, blue\",2\ncup,5\n");
+            JobRules jobRules = JobRules.FromJson(folder.DirectoryJob(folder.Combine("in"), folder.Combine("out")));
+            JobExecutor executor = jobRules.CreateExecutor();
+            var source = Assert.IsAssignableFrom<ISourceDescriptorText>(executor.ResolveSources(new ProcessorContext(executor), true).Single());
+
+            String text = Messenger.Run<LoadSourceTextAction, LoadSourceTextParams, LoadSourceTextResult>(new LoadSourceTextParams { Source = source, LineCount = 2 }).Result;
+
+            Assert.Equal("Name,Qty" + Environment.NewLine + "\"pen, blue\",2" + Environment.NewLine, text);
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace DataStream.Engine.Job
         {
             SourceContainers = Watch(new JobRuleContainer<RuleSource_Base>(JobClass.SourceContainers));
             SourceProfiles = Watch(new JobRuleContainer<RuleProfile_Base>(JobClass.SourceProfiles));
-            CleanerReferences = Watch(new JobRuleContainer<CleanerReference>(JobClass.CleanerReferences));
+            CleanerReferences = Watch(new CleanerReferenceCollection());
             OutputContainers = Watch(new JobRuleContainer<RuleOutput_Base>(JobClass.OutputContainers));
             OutputFormats = Watch(new JobRuleContainer<RuleFormat_Base>(JobClass.OutputFormats));
             OutputLoggers = Watch(new JobRuleContainer<RuleLogger_Base>(JobClass.OutputLoggers));

@@ -11,6 +11,7 @@ namespace DataApp.Shared.Engine.Exchange.Model
         {
             Source = source;
             Target = target;
+            Created = DateTime.Now;
         }
 
         public String ID => (Source?.ID ?? String.Empty) + ">" + (Target?.ID ?? String.Empty);
@@ -26,6 +27,15 @@ namespace DataApp.Shared.Engine.Exchange.Model
         public String TargetName => Target?.Name;
 
         public String TargetLocation => Target?.Location;
+
+        /// <summary>When it was made: a pair listed again has a new stamp, though its ID is the same.</summary>
+        public DateTime Created { get; private set; }
+
+        /// <summary>A copy with the same ID and stamp.</summary>
+        public FileCleanPreview Clone()
+        {
+            return (FileCleanPreview)MemberwiseClone();
+        }
 
         /// <summary>Set by FileCleanConflictCheck when another source writes the same target.</summary>
         public Boolean Conflict { get; set; }

@@ -8,7 +8,7 @@ namespace DataApp.Shared.Engine.Exchange.Stage
     /// One row of a staged table: a cell per column of its table, addressed by position or by
     /// the column itself. A cell never set reads null.
     /// </summary>
-    public class StageRow : ITextRow
+    public class StageRow : IRowEx
     {
         private String[] _cells;
 

@@ -10,5 +10,11 @@ namespace DataApp.Shared.Engine.Exchange.Stage
         {
             return index >= 0 && index < Count;
         }
+
+        /// <summary>The place of the row with the ID, or -1.</summary>
+        public Int32 FindIDIndex(UInt64 id)
+        {
+            return FindIndex(row => (UInt64)row.ID == id);
+        }
     }
 }

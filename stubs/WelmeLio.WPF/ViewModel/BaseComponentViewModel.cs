@@ -1,4 +1,5 @@
 // Replacement for the framework's component view-model base (WelmeLio.ApplicationCore.WPF); called members only.
+using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
@@ -27,6 +28,12 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
             : base(parent?.Zone)
         {
             _parentModel = parent as BaseViewModel;
+        }
+
+        /// <summary>True when the model runs inside a XAML designer rather than the program.</summary>
+        protected static bool InDesignMode()
+        {
+            return EnvironmentHelper.InDesignMode();
         }
 
         /// <summary>The model that holds this one.</summary>

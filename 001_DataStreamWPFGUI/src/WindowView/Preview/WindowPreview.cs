@@ -6,15 +6,12 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.ComponentModel;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.WPFGUI.Visuals.Interop;
+using IconHelper = WelmeLio.ApplicationCore.WPF.SettingsSpecialised.WindowHelper;
 using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
-using WelmeLio.Core.WPFGUI.Visuals.Theme;
-using WelmeLio.Core.WPFGUI.Visuals.Enum;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.ApplicationCore.WPF.Banner.Helper;
 using WelmeLio.ApplicationCore.WPF.Banner.Interfaces;
 using WelmeLio.ApplicationCore.WPF.SettingsSpecialised;
-using WelmeLio.Core.Architecture.Diagnostics;
 
 namespace DataStream.WPFGUI.WindowView.Preview
 {

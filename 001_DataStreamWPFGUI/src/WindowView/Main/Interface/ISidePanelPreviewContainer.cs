@@ -1,3 +1,5 @@
+using DataApp.Shared.Engine.Exchange.Model;
+
 namespace DataStream.WPFGUI.WindowView.Main.Interface
 {
     /// <summary>
@@ -9,5 +11,10 @@ namespace DataStream.WPFGUI.WindowView.Main.Interface
         /// Gets the job page whose files are listed.
         /// </summary>
         IJobContainer JobContainer { get; }
+
+        /// <summary>
+        /// Gets the source and target pair that is selected, which the preview window shows.
+        /// </summary>
+        FileCleanPreview PreviewDescriptor { get; }
     }
 }

@@ -2,6 +2,7 @@ using DataApp.Shared.WPFGUI.Model;
 using DataStream.Engine.Job;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 using DataStream.WPFGUI.WindowView.Preview.PreviewStore;
+using WelmeLio.Core.TextTable.Storage.DataStore.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Preview.Interface

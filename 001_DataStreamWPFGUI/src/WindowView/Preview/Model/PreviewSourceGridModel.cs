@@ -1,14 +1,9 @@
 using DataApp.Shared.Engine.Exchange.Stage;
-using DataStream.Engine.Exchange.Stage.Mapping;
-using DataStream.WPFGUI.CommonUserControls.Visuals.TextEditor;
-using WelmeLio.Core.Common.Utility;
-using WelmeLio.Core.Extend;
 using WelmeLio.Core.TextTable.Storage.Shared.Extensions;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Helper;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
-using CellStatusEnum = WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Support.Helper.CellStatusEnum;
 
 namespace DataStream.WPFGUI.WindowView.Preview.Model
 {

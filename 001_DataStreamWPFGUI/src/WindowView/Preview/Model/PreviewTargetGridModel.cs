@@ -1,16 +1,10 @@
-using DataApp.Shared.Engine.Exchange.Model.Storage;
 using DataApp.Shared.Engine.Exchange.Stage;
-using DataStream.Engine.Exchange.Stage.Mapping;
-using DataStream.WPFGUI.CommonUserControls.Visuals.TextEditor;
 using DataStream.WPFGUI.WindowView.Preview.PreviewStore;
-using WelmeLio.Core.Common.Utility;
-using WelmeLio.Core.Extend;
 using WelmeLio.Core.TextTable.Storage.Shared.Extensions;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Helper;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
-using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Support.Helper;
 using System.Windows;
 using System.Windows.Media;
 

@@ -1,17 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.Data.Model.Assist.FileEntity;
-using WelmeLio.Core.Data.Model.Assist.FileEntity.Interface;
-using WelmeLio.Core.Data.Model.Assist.Link;
-using WelmeLio.Core.Data.Model.Assist.Link.Interface;
-using WelmeLio.Core.Data.Model.Library;
-using WelmeLio.Core.Data.Model.View;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.ApplicationCore.Boot;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.Data.Persistance.FileStorage.Support;
 using WelmeLio.Core.TextTable.Storage.Shared;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
@@ -20,15 +13,12 @@ using WelmeLio.Core.TextTable.Storage.DataStore.Interface;
 using DataStream.Engine.Job;
 using DataStream.WPFGUI.WindowView.Preview.PreviewStore;
 using DataApp.Shared.Engine.Exchange.Stage;
-using DataApp.Shared.WPFGUI.Model.Helper;
 using DataApp.Shared.WPFGUI.Model;
 using DataStream.WPFGUI.WindowView.Preview.Interface;
 using DataStream.WPFGUI.WindowView.Preview.Model;
-using DataApp.Shared.Engine.DataClean.Rules.Operation.Column.Shared;
 using DataStream.Engine.Job.CleanerManagement;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
-using DataApp.Shared.Engine.DataClean.Rules.Operation.Row.Shared;
 
 namespace DataStream.WPFGUI.WindowView.Preview.PanelsSide
 {

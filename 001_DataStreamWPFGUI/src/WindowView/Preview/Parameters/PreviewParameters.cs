@@ -1,10 +1,4 @@
-using WelmeLio.Core.MVVM.Helper.Interface;
-using WelmeLio.Core.Data.Model.View.Interface;
-using WelmeLio.Core.Data.Model.View;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.ApplicationCore.WPF.ParameterSet.Input.Interface;
-using WelmeLio.ApplicationCore.WPF.ParameterSet.Help;
-using WelmeLio.ApplicationCore.WPF.ParameterSet;
 using DataStream.WPFGUI.WindowView.Main.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Preview.Parameters

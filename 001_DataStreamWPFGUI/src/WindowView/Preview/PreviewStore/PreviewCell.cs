@@ -1,9 +1,3 @@
-using WelmeLio.Core.Analyse.Column.Shared;
-using WelmeLio.Core.ArrayHelper.Array2D.Interface;
-using WelmeLio.Core.Data.Model.Assist.Association;
-using WelmeLio.Core.Data.Model.Assist.Association.Interface;
-using WelmeLio.Core.Architecture.Diagnostics;
-
 namespace DataStream.WPFGUI.WindowView.Preview.PreviewStore
 {
     public struct PreviewCellLocation

@@ -4,7 +4,6 @@ using WelmeLio.Core.TextTable.Storage.DataStore.Storage;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 using DataApp.Shared.Engine.Exchange.Stage;
-using WelmeLio.Core.Architecture.Diagnostics;
 using DataApp.Shared.Engine.DataClean.Monitor;
 
 namespace DataStream.WPFGUI.WindowView.Preview.PreviewStore

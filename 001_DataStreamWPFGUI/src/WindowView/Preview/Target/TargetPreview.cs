@@ -1,16 +1,12 @@
 using DataApp.Shared.Engine.AsyncOperations.JobExecution.Interface;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
-using DataApp.Shared.Engine.Exchange.Stage.Interface;
 using DataApp.Shared.Engine.Exchange.Target.TableConsumer;
-using WelmeLio.Core.Architecture.ProgressNotification.Interface;
-using WelmeLio.Core.Architecture.ProgressNotification;
 using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.WPFGUI.WindowView.Preview.PreviewStore;
 using WelmeLio.Core.TextTable.Storage.Shared.Storage;
 using WelmeLio.Core.TextTable.Storage.DataStore.Interface;
 using WelmeLio.Core.TextTable.Storage.DataStore.Storage;
-using WelmeLio.Core.TextTable.Storage.TextStore.Storage;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 
 namespace DataStream.WPFGUI.WindowView.Preview.Target

@@ -103,6 +103,15 @@ namespace WelmeLio.Core.MVVM.ViewModel
             }
         }
 
+        /// <summary>Adds the items at the end, one by one.</summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                Add(item);
+            }
+        }
+
         public void Move(int oldIndex, int newIndex)
         {
             T item = this[oldIndex];

@@ -1,5 +1,6 @@
 // Replacement for the framework's table column (WelmeLio.Core.TextTable); called members only.
 using System;
+using System.IO;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 
@@ -18,6 +19,26 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
         public DataColumn(String name)
         {
             Name = name;
+        }
+
+        /// <summary>A new column made for the collection (it takes its ID when added).</summary>
+        public DataColumn(IDataColumnCollection columnsOwner)
+        {
+        }
+
+        /// <summary>A copy of a column: its name, and its ID unless bNewID asks for a new one.</summary>
+        public DataColumn(IDataColumnCollection columnsOwner, IColumnEx column, Boolean bNewID)
+        {
+            Name = column.Name;
+            ID = bNewID ? 0 : column.ID;
+            DataType = (column as DataColumn)?.DataType ?? TextType.None;
+        }
+
+        /// <summary>A column read back: its ID, then its name.</summary>
+        public DataColumn(IDataColumnCollection columnsOwner, BinaryReader binaryReader)
+        {
+            ID = binaryReader.ReadUInt32();
+            Name = binaryReader.ReadString();
         }
 
         public UInt32 ID { get; set; }

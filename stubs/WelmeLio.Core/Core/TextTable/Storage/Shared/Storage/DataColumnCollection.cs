@@ -31,7 +31,16 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
             return AddColumn(column);
         }
 
-        /// <summary>Adds a copy of the column with a new ID.</summary>
+        /// <summary>Adds a column made elsewhere; one with no ID (0) takes the next free ID.</summary>
+        public TColumn Add(TColumn column)
+        {
+            if (column.ID == 0)
+            {
+                column.ID = _nextID;
+            }
+            return AddColumn(column);
+        }
+
         /// <summary>Adds a column with the name and type.</summary>
         public TColumn Add(String name, TextType dataType)
         {
@@ -77,6 +86,12 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
         public TColumn FindID(UInt32 id)
         {
             return _columns.Find(c => c.ID == id);
+        }
+
+        /// <summary>The place of the column with the ID, or -1.</summary>
+        public Int32 FindIDIndex(UInt32 id)
+        {
+            return _columns.FindIndex(c => c.ID == id);
         }
 
         public Boolean ContainsID(UInt32 id)
