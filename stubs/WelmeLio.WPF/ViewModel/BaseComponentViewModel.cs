@@ -31,7 +31,7 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         }
 
         /// <summary>True when the model runs inside a XAML designer rather than the program.</summary>
-        protected static bool InDesignMode()
+        protected bool InDesignMode()
         {
             return EnvironmentHelper.InDesignMode();
         }

@@ -1,6 +1,5 @@
 // Replacement for the framework's window view-model base (WelmeLio.ApplicationCore.WPF); called members only.
 using WelmeLio.ApplicationCore.Boot.Messages;
-using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.ZoneManager;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
@@ -23,12 +22,6 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         public BaseWindowViewModel()
         {
             ApplicationInstance.Current.Mediator.Register<MsgLicenseChanged>(this, LicenseChanged_Handler);
-        }
-
-        /// <summary>True when the model runs inside a XAML designer rather than the program.</summary>
-        protected static bool InDesignMode()
-        {
-            return EnvironmentHelper.InDesignMode();
         }
 
         /// <summary>The model that opened this one (null when the application did).</summary>
