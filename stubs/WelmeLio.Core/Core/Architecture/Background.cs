@@ -62,6 +62,24 @@ namespace WelmeLio.Core.Architecture
             return monitor;
         }
 
+        /// <summary>
+        /// Queues a delegate with the given parameter, in turn with the actions, and returns its
+        /// tracker at once; complete gets the tracker when it has finished (on the worker thread).
+        /// </summary>
+        public ITracker<TResult> Start<TParameter, TResult>(TParameter parameter, Action<Monitor<TParameter, TResult>> execute, Action<ITracker<TResult>> complete)
+        {
+            var monitor = new Monitor<TParameter, TResult>(parameter);
+            TaskStarting?.Invoke(this, new TaskEventEventArgs(monitor));
+
+            _queue.Add(() =>
+            {
+                Messenger.Execute(monitor, execute, false);
+                complete?.Invoke(monitor);
+                TaskComplete?.Invoke(this, new TaskEventEventArgs(monitor));
+            });
+            return monitor;
+        }
+
         public void Dispose()
         {
             _queue.CompleteAdding();

@@ -34,5 +34,8 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
 
         /// <summary>The company folder name the data paths are made under.</summary>
         String GetCompanyPathName();
+
+        /// <summary>Starts freeing the memory that large results left behind, without waiting for it.</summary>
+        void StartMemoryCleanup();
     }
 }

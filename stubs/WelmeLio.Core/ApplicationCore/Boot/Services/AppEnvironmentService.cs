@@ -61,6 +61,11 @@ namespace WelmeLio.ApplicationCore.Boot.Services
         }
 
         /// <summary>The paths are fixed for the run, so there is nothing to read again.</summary>
+        public void StartMemoryCleanup()
+        {
+            System.Threading.Tasks.Task.Run(() => GC.Collect(GC.MaxGeneration, GCCollectionMode.Optimized, false));
+        }
+
         public virtual void RefreshSettings()
         {
         }

@@ -155,7 +155,7 @@ namespace WelmeLio.Core.Architecture.Settings
             set => SetValue(path, value);
         }
 
-        public T GetValue<T>(string path, T defaultValue)
+        public T GetValue<T>(string path, T defaultValue = default)
         {
             lock (_store.Lock)
             {

@@ -93,6 +93,20 @@ namespace WelmeLio.Core.MVVM.ViewModel
             OnCollectionChanged(NotifyCollectionChangedAction.Reset);
         }
 
+        /// <summary>Adds the item and gives the index it took (its sorted place when a comparer is set).</summary>
+        public new int Add(T item)
+        {
+            InsertItem(Count, item);
+            return IndexOf(item);
+        }
+
+        /// <summary>Inserts the item and gives the index it took.</summary>
+        public new int Insert(int index, T item)
+        {
+            InsertItem(index, item);
+            return IndexOf(item);
+        }
+
         /// <summary>Replaces the list's items with the given ones.</summary>
         public void Load(IEnumerable<T> items)
         {

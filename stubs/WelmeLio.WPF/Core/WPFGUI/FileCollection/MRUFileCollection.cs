@@ -51,6 +51,12 @@ namespace WelmeLio.Core.WPFGUI.FileCollection
             Trim();
         }
 
+        /// <summary>Adds an entry taken from another list (by its file name).</summary>
+        public void AddEntry(MRUEntry entry)
+        {
+            AddEntry(entry?.FileName);
+        }
+
         private void Trim()
         {
             while (_sizeLimit > 0 && Count > _sizeLimit)

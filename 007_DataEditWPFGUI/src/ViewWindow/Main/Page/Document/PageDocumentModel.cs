@@ -9,7 +9,6 @@ using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
-using DataApp.Shared.WPFGUI.ActivityPanels;
 using DataEdit.Engine.Actions.AsyncExchange;
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.Engine.Actions.Helper;
@@ -26,6 +25,7 @@ using DataEdit.Engine.Document.DocumentViewRecord.ViewSet;
 using DataEdit.Engine.Document.Events;
 using DataEdit.Engine.Document.Interface;
 using DataEdit.Engine.FilterFrame.Filters;
+using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.ActionView.Exchange;
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.Contract;
@@ -50,6 +50,7 @@ using WelmeLio.Core.Architecture;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.Logging;
+using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
@@ -358,8 +359,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
         public void RefreshSettings()
         {
             var facilities = ApplicationInstance.Current.Services.Locate<IAppFacilitiesService>();
-            _gridMainFontInfo = facilities.UserSettings.GetValue("Appearance/GridMain/Font", () => new FontInfo("Calibri"));
-            _cellEditFontInfo = facilities.UserSettings.GetValue("Appearance/EditMain/Font", () => new FontInfo("Calibri"));
+            _gridMainFontInfo = facilities.UserSettings.GetValue("Appearance/GridMain/Font", new FontInfo("Calibri"));
+            _cellEditFontInfo = facilities.UserSettings.GetValue("Appearance/EditMain/Font", new FontInfo("Calibri"));
             RaisePropertyChanged(nameof(GridMainFontInfo));
             RaisePropertyChanged(nameof(CellEditFontInfo));
         }
@@ -684,7 +685,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             }
 
             IAdapter adapter = CreateFileAdapter(_dataDocument.FileName, _dataDocument.Configuration);
-            Messenger.Run<SaveFileTableAction, SaveFileTableParams, SaveFileTableResult>(
+            Background.Messenger.Run<SaveFileTableAction, SaveFileTableParams, SaveFileTableResult>(
                 new SaveFileTableParams() { Target = adapter, Source = _dataDocument.DocumentTable, IsView = false });
             SetSaved(_dataDocument.FileName);
             return true;
@@ -819,7 +820,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                 return;
             }
 
-            ViewManager.ShowViewInline<WindowPrintPreviewModel>(this, new PrintDocumentParams(this));
+            ViewManager.ShowViewInline<WindowPrintPreviewModel>(this, re => re.Parameters = new PrintDocumentParams(this));
         }
 
         public void StartRangeSummary()
@@ -865,7 +866,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                             return;
                         }
 
-                        if (completed.Status == ActionState.Status.Completed)
+                        if (completed.Status == ActionState.Status.Successful)
                         {
                             ProcessCommandAction(commandAction, objParams);
                         }

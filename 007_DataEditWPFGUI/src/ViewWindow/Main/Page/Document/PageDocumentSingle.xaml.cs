@@ -87,7 +87,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
                         ViewModel?.SendMessageScopeAll(() =>
                         {
-                            return new MsgActivateArea(ActivationArea.Diff);
+                            return new MsgActivateArea(ActivationArea.Grid);
                         });
                         break;
                 }

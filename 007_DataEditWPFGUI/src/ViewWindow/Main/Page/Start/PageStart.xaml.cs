@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using WelmeLio.ApplicationCore.Boot.AppFileSystem.ApplicationFile.Management;
-using WelmeLio.ApplicationCore.Boot.Enum;
-using WelmeLio.ApplicationCore.Disposable;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.WPFGUI.Extensions;
 

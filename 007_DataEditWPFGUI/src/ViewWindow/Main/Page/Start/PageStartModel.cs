@@ -1,6 +1,7 @@
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.WPFGUI.FileCollection;
+using WelmeLio.Core.WPFGUI.Common;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using WelmeLio.Core.MVVM.EntityRelationship.Helper;

@@ -129,9 +129,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.ViewPage
         {
             switch (message.Change)
             {
-                // A target font change is accepted but no work is done for it. Every other change
-                // type falls through the same way.
-                case ChangeType.TargetFont:
+                // A change is accepted but no work is done for it.
+                case ChangeType.Changed:
                     
                     break;
             }

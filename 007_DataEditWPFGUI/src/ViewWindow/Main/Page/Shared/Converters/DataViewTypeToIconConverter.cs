@@ -53,13 +53,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Converters
         {
             switch (state)
             {
-                case DataViewType.Sheet:
+                case DataViewType.Main:
                     return "document-type-spreadsheet-small";
-                case DataViewType.Query:
+                case DataViewType.QuickFilter:
                     return "filter-execute-small";
                 case DataViewType.Filter:
                     return "filter-filled-small";
-                case DataViewType.Duplicate:
+                case DataViewType.DuplicateRows:
                     return "remove-duplicates-browse-small";
                 case DataViewType.Construct:
                     return "material-bricks-filled-small";

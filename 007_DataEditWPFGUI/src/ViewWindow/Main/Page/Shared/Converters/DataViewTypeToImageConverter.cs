@@ -47,16 +47,16 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Converters
 
             switch (state)
             {
-                case DataViewType.Sheet:
+                case DataViewType.Main:
                     res = "document-type-spreadsheet-small";
                     break;
-                case DataViewType.Query:
+                case DataViewType.QuickFilter:
                     res = "filter-execute-small";
                     break;
                 case DataViewType.Filter:
                     res = "filter-filled-small";
                     break;
-                case DataViewType.Duplicate:
+                case DataViewType.DuplicateRows:
                     res = "remove-duplicates-browse-small";
                     break;
                 case DataViewType.Construct:

@@ -177,7 +177,6 @@ public class ActivityPanelModelCollection : BoundCollection<IActivityPanel>
 			{
 				case ActivityPanelType.Search:
 				case ActivityPanelType.Replace:
-				case ActivityPanelType.Find:
 					if (!setPanelTypes.Contains(existing.PanelType))
 					{
 						toRemove = true;

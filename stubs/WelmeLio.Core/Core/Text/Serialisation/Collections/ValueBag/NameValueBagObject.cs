@@ -23,9 +23,14 @@ namespace WelmeLio.Core.Text.Serialisation.Collections.ValueBag
         }
 
         /// <summary>The value under name when it is a T, else defaultValue.</summary>
-        public T GetValue<T>(String name, T defaultValue)
+        public T GetValue<T>(String name, T defaultValue = default)
         {
             return _values.TryGetValue(name, out Object value) && value is T typed ? typed : defaultValue;
+        }
+
+        public void SetValue(String name, Object value)
+        {
+            _values[name] = value;
         }
     }
 }

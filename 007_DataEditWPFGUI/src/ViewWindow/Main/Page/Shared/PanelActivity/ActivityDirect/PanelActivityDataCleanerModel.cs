@@ -1,4 +1,3 @@
-using WelmeLio.Core.Architecture.Constant;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.Interface;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
@@ -16,7 +15,6 @@ using DataApp.Shared.WPFGUI.Model;
 using DataEdit.WPFGUI.Constant;
 using DataApp.Shared.Engine.DataClean;
 using WelmeLio.Core.Text.Extensions;
-using WelmeLio.Core.Architecture.Interface.DataSetting;
 using WelmeLio.Core.MVVM.Helper;
 using DataEdit.Engine.Actions.Constant.Activity;
 using WelmeLio.Core.WPFGUI.Messages;
@@ -264,7 +262,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
             // handle when the selection changes.
             DocumentContainer?.DataCleaner_EditorOpen(CleanerHandle.Clone());
 
-            if (_dataCleaner.CanAutoSave()) AppFacilities.UpdateLastLocation("Application/LastUtilityOpened", _dataCleaner.FileName);
+            if (_dataCleaner.CanAutoSave) AppFacilities.UpdateLastLocation("Application/LastUtilityOpened", _dataCleaner.FileName);
         }
 
         private bool CanCleanerEdit(object objParams)

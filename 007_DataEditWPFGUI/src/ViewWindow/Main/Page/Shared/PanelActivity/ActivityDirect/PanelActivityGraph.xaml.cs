@@ -1,6 +1,4 @@
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect.Model;
-using WelmeLio.ApplicationCore.WPF.Command;
-using WelmeLio.Core.WPFGUI.Helper;
 using WelmeLio.Core.WPFGUI.Messages;
 using System.Windows;
 using System.Windows.Controls;

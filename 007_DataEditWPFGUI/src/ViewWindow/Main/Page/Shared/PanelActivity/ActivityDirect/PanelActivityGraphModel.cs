@@ -10,9 +10,7 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Graph;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Graph.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.Architecture.Constant;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.Helper;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Helper;
@@ -58,7 +56,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 
             // Setting the property rather than the field creates and initialises the matching data
             // selector, since the field already holds the enum default.
-            GraphType = GraphType.GroupBarGraph;
+            GraphType = GraphType.Bar;
         }
 
 		#endregion
@@ -92,12 +90,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 
                     switch (_graphType)
                     {
-                        case GraphType.Plot2:
+                        case GraphType.Plot:
                             selector = new SubGraph_PlotModel(this);
                             break;
-                        case GraphType.BarGraph:
-                        case GraphType.GroupBarGraph:
-                        case GraphType.GroupLineGraph:
+                        case GraphType.Bar:
+                        case GraphType.Line:
                             selector = new SubGraph_GroupModel(this);
                             break;
                     }
@@ -377,11 +374,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
             {
                 if (plot.TypeY == TextType.Long || plot.TypeY == TextType.Double)
                 {
-                    return SummaryCalculation.RowAsAcronyms;
+                    return SummaryCalculation.Average;
                 }
             }
 
-            return SummaryCalculation.None;
+            return SummaryCalculation.Count;
         }
 
         #endregion

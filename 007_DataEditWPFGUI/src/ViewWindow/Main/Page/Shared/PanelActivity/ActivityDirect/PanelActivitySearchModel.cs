@@ -1,6 +1,7 @@
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect
 {
     using DataApp.Shared.Engine.DataClean;
+    using DataEdit.Engine.DataCleanRule;
     using DataApp.Shared.Engine.DataClean.Constant;
     using DataApp.Shared.Engine.DataClean.Events;
     using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
@@ -8,7 +9,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
     using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
     using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
     using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
-    using DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper;
     using DataApp.Shared.WPFGUI.EditorDataCleaner;
     using DataEdit.Engine.Actions.Constant.Activity;
     using DataEdit.Engine.Actions.Direct.Macro;

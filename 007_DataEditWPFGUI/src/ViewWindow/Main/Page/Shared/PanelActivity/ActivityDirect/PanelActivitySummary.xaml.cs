@@ -10,11 +10,8 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
-using WelmeLio.Core.Text.ManipulateText;
-using WelmeLio.Core.Text.ManipulateText.Data;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid;
-using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.TextGridManipulation;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect
 {

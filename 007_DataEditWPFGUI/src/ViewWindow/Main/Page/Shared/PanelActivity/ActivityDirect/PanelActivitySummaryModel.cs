@@ -28,7 +28,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 
-using WelmeLio.ApplicationCore.ApplicationIO;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.Windows;
 using WelmeLio.Core.Architecture.EntityRelationship;

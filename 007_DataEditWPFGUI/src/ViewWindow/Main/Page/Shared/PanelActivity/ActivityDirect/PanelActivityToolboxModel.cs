@@ -1,3 +1,5 @@
+using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
+using DataEdit.Engine.DataCleanRule;
 using System;
 using System.IO;
 using System.Text;
@@ -13,22 +15,18 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.DataClean.Events;
 using DataApp.Shared.Engine.DataClean.Macro;
-using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Rules.Line;
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
-using DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper;
 using DataApp.Shared.WPFGUI.EditorDataCleaner;
 
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.EntityRelationship.Helper;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.Collections.List.Indexed;
-using WelmeLio.Core.Collections.List.Indexed.Extensions;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
@@ -483,7 +481,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			}
 			else if (_editScopeApply == Engine.Actions.Constant.Activity.EditScopeMulti.AllDocuments)
 			{
-				foreach (var doc in DocumentContainer?.Pages.Iterate())
+				foreach (var doc in DocumentContainer?.Pages.Iterate<IPageData>())
 				{
 					doc.StartCommandAction<CmdActionApplyRule>(
 						new CmdActionApplyRule()

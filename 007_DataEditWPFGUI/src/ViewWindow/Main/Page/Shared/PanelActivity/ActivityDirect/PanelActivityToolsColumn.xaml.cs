@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.EntityRelationship.Message;
 using WelmeLio.Core.WPFGUI.Messages;
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.Contract;
@@ -11,7 +10,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.ColumnTools;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.MVVM.Command;
 using System;
 using System.Linq;
 using System.Windows.Controls;

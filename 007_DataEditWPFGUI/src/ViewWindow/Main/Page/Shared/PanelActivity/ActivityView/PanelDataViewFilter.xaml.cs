@@ -6,7 +6,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.ApplicationCore.WPF.PropertyGridEx.Entity;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.WPFGUI.Command;

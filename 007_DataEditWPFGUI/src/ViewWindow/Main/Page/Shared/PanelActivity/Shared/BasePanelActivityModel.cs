@@ -1,3 +1,4 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using System;
 using System.Windows.Input;
 using System.Windows.Threading;
@@ -9,12 +10,9 @@ using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
-using WelmeLio.Core.MVVM.EntityRelationship.BoundTypes.Registry;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
-using WelmeLio.Core.MVVM.ViewModel.BoundTypes.Base;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.WPFGUI.Command;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;

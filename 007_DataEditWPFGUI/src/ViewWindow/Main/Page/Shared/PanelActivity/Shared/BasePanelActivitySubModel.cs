@@ -1,3 +1,4 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using System.Windows.Input;
 using DataEdit.Engine.Document.Interface;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
@@ -8,7 +9,6 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 

@@ -1,3 +1,4 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using DataEdit.Engine.Document.Interface;
 using DataEdit.WPFGUI.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
@@ -7,8 +8,6 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ViewModel;
-using WelmeLio.Core.MVVM.ViewModel.BoundTypes.Base;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 using System.Windows.Threading;
 using DataEdit.WPFGUI.Messages;

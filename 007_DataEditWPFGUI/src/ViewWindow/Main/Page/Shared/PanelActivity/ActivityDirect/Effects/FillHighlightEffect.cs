@@ -9,7 +9,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
-using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Presenter;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect.Effects;

@@ -1,10 +1,10 @@
+using DataEdit.Engine.DataCleanRule;
 using DataApp.Shared.WPFGUI.AppearanceManagement.Model;
 using DataApp.Shared.WPFGUI.EditorDataCleaner;
 using DataApp.Shared.WPFGUI.Services;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Text.Extensions;
-using WelmeLio.Core.TextTable.Storage.Shared.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Presenter;

@@ -1,3 +1,4 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditCell;
 using DataEdit.Engine.Actions.Direct.EditCell.FillProcessor;
@@ -13,7 +14,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect.E
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.CellTools;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
@@ -48,7 +48,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       this._fillCalculations = Enum<FillCalulation>.GetDisplayList().ToList<ListEntry<FillCalulation>>();
       // This overwrites the scope that SettingsLoad read: a block selection at open time always
       // means ActiveBlock, otherwise AllData.
-      this._editScopeApply = this.GridView.Selection.IsBlock() ? DataEdit.Engine.Actions.Constant.Activity.EditScope.ActiveBlock : DataEdit.Engine.Actions.Constant.Activity.EditScope.AllData;
+      this._editScopeApply = this.GridView.Selection.IsBlock() ? DataEdit.Engine.Actions.Constant.Activity.EditScope.Selection : DataEdit.Engine.Actions.Constant.Activity.EditScope.Document;
       EnvironmentHelper.InDesignMode();
     }
 
@@ -131,7 +131,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
           int lastRow;
           // AllData covers every row, so for 10 rows the range is 0 to 9. With no rows lastRow is
           // -1, below firstRow.
-          if (this._editScopeApply == EditScope.AllData)
+          if (this._editScopeApply == EditScope.Document)
           {
             firstRow = 0;
             lastRow = documentView.Rows.Count - 1;
@@ -169,7 +169,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       if (this._columnTarget == null)
         return false;
       // Block scope needs a non-empty selection, or no rows would be filled.
-      if (this._editScopeApply == EditScope.ActiveBlock && this.GridView.Selection.IsEmpty())
+      if (this._editScopeApply == EditScope.Selection && this.GridView.Selection.IsEmpty())
         return false;
       return CmdActionCellsFillProcess.CanExecute(this.DocumentPage.ActionContext, objParam);
     }
@@ -190,7 +190,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       effect.Processor = this.Processor;
       // A null selection tells the effect to cover all rows. Block scope copies the current
       // selection so that later selection changes do not reach the preview.
-      effect.Selection = this._editScopeApply == EditScope.AllData ? (CellSelection) null : new CellSelection((ICellSelection) this.GridView.Selection);
+      effect.Selection = this._editScopeApply == EditScope.Document ? (CellSelection) null : new CellSelection((ICellSelection) this.GridView.Selection);
       effect.ShowChanges = this._showChanges;
       effect.HighlightChanges = this._highlightChanges;
       return true;

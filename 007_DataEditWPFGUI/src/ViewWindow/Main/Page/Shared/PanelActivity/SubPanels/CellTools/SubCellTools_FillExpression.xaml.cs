@@ -1,4 +1,3 @@
-using DataApp.Shared.WPFGUI.Controls.ExpressionEditor;
 using ICSharpCode.AvalonEdit;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;

@@ -1,3 +1,5 @@
+using WelmeLio.Core.Text.Serialisation.Scripting.Interfaces;
+using WelmeLio.Core.Text.Serialisation.Scripting.Parser;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,15 +18,12 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect.E
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Helper;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.Expression.Helper;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.Text.Helper;
-using WelmeLio.Core.Text.Scripting.Interfaces;
-using WelmeLio.Core.Text.Scripting.Parser;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.CellTools
@@ -96,7 +95,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
 
             // The saved scope is overridden on each open: a block selection forces block rows,
             // anything else all rows.
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.BlockRows : EditScope.AllRows;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
 
             EnvironmentHelper.InDesignMode();
         }
@@ -177,7 +176,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
                         int rowStart;
                         int rowEnd;
 
-                        if (_editScopeApply == EditScope.AllRows)
+                        if (_editScopeApply == EditScope.Document)
                         {
                             rowStart = 0;
                             // On an empty view this yields rowStart 0 and rowEnd -1, an empty
@@ -338,7 +337,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
 
             // Block scope needs a non-empty grid selection, otherwise there would be no rows to
             // fill.
-            if (_editScopeApply == EditScope.BlockRows && GridView.Selection.IsEmpty())
+            if (_editScopeApply == EditScope.Selection && GridView.Selection.IsEmpty())
             {
                 return false;
             }
@@ -376,7 +375,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
                 // Null selection means the effect covers all rows; otherwise a copy of the current
                 // selection is taken.
                 effectFill.Selection =
-                    _editScopeApply == EditScope.AllRows ?
+                    _editScopeApply == EditScope.Document ?
                         null :
                         new CellSelection(GridView.Selection);
                 effectFill.ShowChanges = _showChanges;
@@ -455,7 +454,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
         {
             _textDocumentSource.Text = ViewSettings.GetValue("Expression", string.Empty);
             _textTypeFallback = ViewSettings.GetValue("FallbackType", TextType.None);
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.AllRows);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _showChanges = ViewSettings.GetValue("ShowChanges", true);
             _highlightChanges = ViewSettings.GetValue("HighlightChanges", true);
         }

@@ -1,14 +1,8 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
-using DataApp.Shared.Engine.ExchangeEdit.Extensions;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList.Helper;
-using DataApp.Shared.Engine.FormatList.NamedList;
 using DataApp.Shared.WPFGUI.Macro;
-using DataApp.Shared.WPFGUI.ViewWindow.Fields.Params;
-using DataApp.Shared.WPFGUI.ViewWindow.ImportCSV;
-using DataApp.Shared.WPFGUI.ViewWindow.ImportCSV.Params;
-using DataApp.Shared.WPFGUI.ViewWindow.TableEditor;
-using DataApp.Shared.WPFGUI.ViewWindow.TableEditor.Params;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditCell;
 using DataEdit.Engine.Actions.Direct.EditCell.FillProcessor;
@@ -32,7 +26,6 @@ using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.MVVM;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
@@ -94,7 +87,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
             ExchangeLoad();
 
             /* Apply scope default - block if selection otherwise all */
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Block : EditScope.All;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
 
             EnvironmentHelper.InDesignMode();
         }
@@ -207,7 +200,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
                         // All covers every row of the data view. Otherwise only the top-to-bottom
                         // rows of the current selection bounds are processed, so a block on rows
                         // 3..7 initialises rows 3 to 7 inclusive.
-                        if (_editScopeApply == EditScope.All)
+                        if (_editScopeApply == EditScope.Document)
                         {
                             rowBeg = 0;
                             rowEnd = dataCell.Rows.Count - 1;
@@ -388,7 +381,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
 
             // A block scope needs a non-empty selection, and an empty lookup list blocks the
             // apply.
-            if ((_editScopeApply == EditScope.Block) && GridView.Selection.IsEmpty()) return false;
+            if ((_editScopeApply == EditScope.Selection) && GridView.Selection.IsEmpty()) return false;
 
             if (_fillTable.Rows.Count < 1) return false;
 
@@ -407,7 +400,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
                 effect.Processor = Processor;
 
                 // A null selection tells the effect to cover every row.
-                effect.Selection = (_editScopeApply == EditScope.All) ? null : new CellSelection(GridView.Selection);
+                effect.Selection = (_editScopeApply == EditScope.Document) ? null : new CellSelection(GridView.Selection);
                 effect.ShowChanges = _showChanges;
                 effect.HighlightChanges = _highlightChanges;
 
@@ -481,7 +474,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
             Dictionary<string, string> lookup = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
             // A null default is passed only for Unchanged. Every other missing action supplies the
             // default text, even when that text is empty.
-            string lookDefault = (_missingAction == LookupMissing.Unchanged) ? null : _missingDefault;
+            string lookDefault = (_missingAction == LookupMissing.Leave) ? null : _missingDefault;
             // Empty keys are skipped, and a later row overwrites an earlier one with the same key,
             // compared ignoring case in the current culture. So rows "abc"→1 and "ABC"→2 give a
             // single entry "ABC"→2 after the sort order.
@@ -497,9 +490,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
         private void SettingsLoad()
         {
             /* Internal Settings */
-            _missingAction = ViewSettings.GetValue(nameof(MissingAction), LookupMissing.Unchanged);
+            _missingAction = ViewSettings.GetValue(nameof(MissingAction), LookupMissing.Leave);
             _missingDefault = ViewSettings.GetValue(nameof(MissingDefault), "#MISSING#");
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.All);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _showChanges = ViewSettings.GetValue(nameof(ShowChanges), true);
             _highlightChanges = ViewSettings.GetValue(nameof(HighlightChanges), true);
         }

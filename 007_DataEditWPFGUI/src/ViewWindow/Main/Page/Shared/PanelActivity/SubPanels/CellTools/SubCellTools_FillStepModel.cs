@@ -1,9 +1,9 @@
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using System;
 using WelmeLio.ApplicationCore.WPF;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 using DataEdit.Engine.Actions.Constant.Activity;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using DataEdit.Engine.Document.Interface;
 using DataEdit.Engine.Actions.Direct.EditCell;
 using DataEdit.Engine.Actions.Direct.EditCell.FillProcessor;
@@ -55,7 +55,7 @@ public class SubCellTools_FillStepModel : BasePanelActivitySubModel
 		ExchangeLoad();
 		// Decided after the settings load, so the saved scope is replaced: a block selection gives
 		// Selected, anything else gives FullData.
-		_editScopeApply = (base.GridView.Selection.IsBlock() ? EditScope.Selected : EditScope.FullData);
+		_editScopeApply = (base.GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document);
 		EnvironmentHelper.InDesignMode();
 	}
 
@@ -182,7 +182,7 @@ public class SubCellTools_FillStepModel : BasePanelActivitySubModel
 				{
 					int startRow;
 					int endRow;
-					if (_editScopeApply == EditScope.FullData)
+					if (_editScopeApply == EditScope.Document)
 					{
 						startRow = 0;
 						// For an empty table this gives endRow -1, one less than startRow.
@@ -234,7 +234,7 @@ public class SubCellTools_FillStepModel : BasePanelActivitySubModel
 			return false;
 		}
 		// Scope Selected with nothing selected has no rows to fill.
-		if (_editScopeApply == EditScope.Selected && base.GridView.Selection.IsEmpty())
+		if (_editScopeApply == EditScope.Selection && base.GridView.Selection.IsEmpty())
 		{
 			return false;
 		}
@@ -261,7 +261,7 @@ public class SubCellTools_FillStepModel : BasePanelActivitySubModel
 			fillHighlightEffect.FillColumn = _columnTarget?.Column;
 			fillHighlightEffect.Processor = Processor;
 			// null selection means the whole table is shown as affected.
-			fillHighlightEffect.Selection = ((_editScopeApply == EditScope.FullData) ? null : new CellSelection(base.GridView.Selection));
+			fillHighlightEffect.Selection = ((_editScopeApply == EditScope.Document) ? null : new CellSelection(base.GridView.Selection));
 			fillHighlightEffect.ShowChanges = _showChanges;
 			fillHighlightEffect.HighlightChanges = _highlightChanges;
 			return true;
@@ -299,7 +299,7 @@ public class SubCellTools_FillStepModel : BasePanelActivitySubModel
 		_intNumberStart = ViewSettings.GetValue("NumberStart", 1);
 		_intNumberStep = ViewSettings.GetValue("NumberStep", 1);
 		_sortDirection = ViewSettings.GetValue("SortDirection", SortDirection.Ascending);
-		_editScopeApply = ViewSettings.GetValue("EditScope", EditScope.FullData);
+		_editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
 		_showChanges = ViewSettings.GetValue("ShowChanges", defaultValue: true);
 		_highlightChanges = ViewSettings.GetValue("HighlightChanges", defaultValue: true);
 	}

@@ -1,3 +1,4 @@
+using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using System.Collections.Specialized;
 using DataEdit.Engine.Actions.Direct.EditColumn;
@@ -56,7 +57,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Co
 
         protected override void PANEL_ActionExecute(object objParam)
         {
-            Model.Interface.IPageData? pageData = DocumentPage;
+            IPageData? pageData = DocumentPage;
 
             var pivotGroups = _columnSelectPivot.GetPivotGroups();
 

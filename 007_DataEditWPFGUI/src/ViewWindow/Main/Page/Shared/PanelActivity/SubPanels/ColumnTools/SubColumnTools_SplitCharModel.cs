@@ -1,3 +1,4 @@
+using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.Engine.Actions.Direct.EditColumn;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.WPFGUI.Model;

@@ -1,3 +1,4 @@
+using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.Engine.Actions.Direct.EditColumn;
 using DataEdit.WPFGUI.Model;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectIndex;

@@ -1,12 +1,11 @@
 #region Using Directives
 
+using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.MVVM.Disposable;
-using WelmeLio.Core.Text.Collections.ValueBag;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;

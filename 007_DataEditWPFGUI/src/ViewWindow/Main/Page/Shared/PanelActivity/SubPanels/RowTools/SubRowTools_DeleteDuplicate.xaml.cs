@@ -57,7 +57,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         #region private
         private readonly ColumnSelectMultiControlModel _columnSelectMulti = new(true);
         private EditScope _editScopeApply;
-        private RowPreservation _keepRow = RowPreservation.KeepFirst;
+        private RowPreservation _keepRow = RowPreservation.First;
         private bool _matchCase;
         private bool _ignoreSymbols;
         #endregion
@@ -97,8 +97,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
             // and any other selection gives Table. So only the saved keep mode, match case and
             // ignore symbols carry over between sessions.
             _editScopeApply = GridView.Selection.IsBlock()
-                                  ? EditScope.Block
-                                  : EditScope.Table;
+                                  ? EditScope.Selection
+                                  : EditScope.Document;
         }
 
         //=====================================================================
@@ -313,8 +313,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         {
             // Keys and types must match SettingsSave. The defaults are whole table, keep the first
             // copy, case-insensitive, and symbols counted.
-            _editScopeApply = this.ViewSettings.GetValue("EditScope", EditScope.Table);
-            _keepRow = this.ViewSettings.GetValue("KeepRow", RowPreservation.KeepFirst);
+            _editScopeApply = this.ViewSettings.GetValue("EditScope", EditScope.Document);
+            _keepRow = this.ViewSettings.GetValue("KeepRow", RowPreservation.First);
             _matchCase = this.ViewSettings.GetValue("MatchCase", false);
             _ignoreSymbols = this.ViewSettings.GetValue("IgnoreSymbols", false);
         }

@@ -91,7 +91,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         /// </summary>
         private void SettingsLoad()
         {
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.ActiveCell);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _ignoreSymbols = ViewSettings.GetValue("IgnoreSymbols", false);
         }
         /// <summary>
@@ -117,7 +117,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
             ApplySharedColumnSelection(_columnSelectMulti);
             // This replaces the scope loaded from settings. A block selection in the grid gives
             // Selected, anything else gives ActiveCell.
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selected : EditScope.ActiveCell;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
         }
     }
 }

@@ -17,7 +17,6 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
-using AS = WelmeLio.Core.Architecture.AppServices;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.RowTools
 {
@@ -144,7 +143,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         }
         private void SettingsLoad()
         {
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.ActiveCell);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _matchCase = ViewSettings.GetValue("MatchCase", false);
             _ignoreSymbols = ViewSettings.GetValue("IgnoreSymbols", false);
             _seperatorSpecific = ViewSettings.GetValue("SeperatorSpecific", ",");
@@ -174,7 +173,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
             ApplySharedColumnSelection(_columnSelectMulti);
             // This replaces the loaded scope. A block selection in the grid gives Selected,
             // otherwise ActiveCell.
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selected : EditScope.ActiveCell;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
 
             EnvironmentHelper.InDesignMode();
         }

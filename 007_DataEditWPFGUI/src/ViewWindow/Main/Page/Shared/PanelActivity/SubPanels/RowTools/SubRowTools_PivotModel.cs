@@ -63,7 +63,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
 
             // The scope follows the current selection: a block selection gives Selection, anything
             // else gives RowFilter.
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.RowFilter;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
 
             // Applies the column-count rule to the loaded PivotHeader, so a saved From_Column
             // drops to None when there are fewer than two columns.
@@ -306,7 +306,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         /// </summary>
         private void SettingsLoad()
         {
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.RowFilter);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _pivotHeader = ViewSettings.GetValue("PivotHeader", PivotHeader.From_Column);
             _breakRowOn = ViewSettings.GetValue("RowBreakOn", PivotRowBreak.Blank_Row);
             _breakRowOnTextValue = ViewSettings.GetValue("RowBreakOnText", ",");

@@ -52,7 +52,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
 
             _seperatorTypes = Enum<SeperatorTypeSplit>.GetDisplayList().ToList();
             // A block selection gives Selection scope, anything else gives RowFilter.
-            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.RowFilter;
+            _editScopeApply = GridView.Selection.IsBlock() ? EditScope.Selection : EditScope.Document;
 
             EnvironmentHelper.InDesignMode();
         }
@@ -193,7 +193,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
         /// </summary>
         private void SettingsLoad()
         {
-            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.RowFilter);
+            _editScopeApply = ViewSettings.GetValue("EditScope", EditScope.Document);
             _splitOn = ViewSettings.GetValue("SplitOn", SeperatorTypeSplit.Text);
             _splitOnText = ViewSettings.GetValue("SplitOnText", ",");
             _rowDuplicateAction = ViewSettings.GetValue("DuplicateAction", RowDuplicateAction.Leave_Empty);
