@@ -274,7 +274,7 @@ namespace DataEdit.WPFGUI.Navigator
                     return new NavigatorView(_pageDocumentModel.ViewCurrent);
                 case "main":
                     // "main" picks the first view of data type; with none, the node wraps null.
-                    return new NavigatorView(_pageDocumentModel.Views.Find(view => view.ViewType == DataEdit.Engine.Document.Constant.DataViewType.Data));
+                    return new NavigatorView(_pageDocumentModel.Views.Find(view => view.ViewType == DataEdit.Engine.Document.Constant.DataViewType.Main));
             }
 
             return null;

@@ -654,7 +654,7 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     {
         // DocumentCurrent is null when no document is open; the conditional access then makes this
         // a no-op, which matches the matching CanExecute check.
-        DocumentCurrent?.ShowDataView(DataViewType.Quick);
+        DocumentCurrent?.ShowDataView(DataViewType.QuickFilter);
     }
     /// <summary>
     /// Determines whether the action to show quick filter can be executed based on the current document state.
@@ -662,7 +662,7 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     private bool CanViewShowQuickFilter(object objParam)
     {
         var pageContext = DocumentCurrent;
-        return pageContext != null && pageContext.CanShowDataView(DataViewType.Quick);
+        return pageContext != null && pageContext.CanShowDataView(DataViewType.QuickFilter);
 
     }
 

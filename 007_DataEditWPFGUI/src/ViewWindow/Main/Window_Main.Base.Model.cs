@@ -88,7 +88,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
             switch (applicationScope)
             {
-                case LayoutApplicationScope.All:
+                case LayoutApplicationScope.AllDocuments:
                     // Pages that do not hold data, such as non-document pages, are skipped.
                     foreach (var tmpPage0 in _documentPages)
                     {
@@ -114,7 +114,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
                     break;
 
-                case LayoutApplicationScope.Current:
+                case LayoutApplicationScope.View:
                     DocumentCurrent?.ViewCurrent.ApplyLayout(viewLayout);
                     break;
             }

@@ -81,20 +81,20 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
         public CommandBindingCollection RoutedCommandBindings => _routedCommandBindings ?? (_routedCommandBindings = new CommandBindingCollection()
         {
             new CommandBinding(PagePerRowCommands.RowAddAbove,
-                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Above)
-                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Above)),
+                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.BeforePosition)
+                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.BeforePosition)),
             new CommandBinding(PagePerRowCommands.RowAddBelow,
-                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Below)
-                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Below)),
+                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.AfterPosition)
+                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.AfterPosition)),
             new CommandBinding(PagePerRowCommands.RowAddAppend,
                                 (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Append)
                               , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsAdd, CellPlacement.Append)),
             new CommandBinding(PagePerRowCommands.RowDuplicateAbove,
-                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.Above)
-                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.Above)),
+                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.BeforePosition)
+                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.BeforePosition)),
             new CommandBinding(PagePerRowCommands.RowDuplicateBelow,
-                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.Below)
-                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.Below)),
+                                (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.AfterPosition)
+                              , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsDuplicate, CellPlacement.AfterPosition)),
             new CommandBinding(PagePerRowCommands.RowDelete,
                                 (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandRowsDelete)
                               , (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandRowsDelete)),

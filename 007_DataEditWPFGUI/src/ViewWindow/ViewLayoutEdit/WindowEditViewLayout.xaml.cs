@@ -101,16 +101,16 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit
                     new CommandBinding(ViewLayoutCommands.ShowGuide, (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandShowOption),
                         (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandShowOption)),
 
-                    new CommandBinding(ViewLayoutCommands.LayoutApply, (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.Columns),
-                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.Columns)),
+                    new CommandBinding(ViewLayoutCommands.LayoutApply, (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.View),
+                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.View)),
 
                     new CommandBinding(ViewLayoutCommands.LayoutApplyViews,
-                        (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.ViewLayout),
-                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.ViewLayout)),
+                        (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.Document),
+                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.Document)),
 
                     new CommandBinding(ViewLayoutCommands.LayoutApplyDocuments,
-                        (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.DocumentLayout),
-                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.DocumentLayout)),
+                        (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.AllDocuments),
+                        (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandApply, LayoutApplicationScope.AllDocuments)),
 
                     new CommandBinding(ViewLayoutCommands.SaveLayout, (sender, args) => CommandMap.Exceute(sender, args, ViewModel?.CommandSave),
                         (sender, args) => CommandMap.CanExceute(sender, args, ViewModel?.CommandSave)),

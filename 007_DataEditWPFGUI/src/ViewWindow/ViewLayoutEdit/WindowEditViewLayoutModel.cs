@@ -495,7 +495,7 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit
         private void ActionApply(object? objParam)
         {
             // With no scope given, the layout is applied to the page.
-            LayoutApplicationScope applicationScope = objParam.GetParameter(LayoutApplicationScope.Page);
+            LayoutApplicationScope applicationScope = objParam.GetParameter(LayoutApplicationScope.Document);
             Layout_Apply(applicationScope);
         }
         private bool ActionCanApply(object? objParam)

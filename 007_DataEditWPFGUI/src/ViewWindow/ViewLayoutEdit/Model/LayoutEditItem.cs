@@ -38,8 +38,8 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Model
             // -1 means the position is not yet computed. Ordinal fills it in from the owner when
             // first read.
             _nOrdinal = -1;
-            _selectMatch = ColumnMatch.Equal;
-            _selectComparision = ColumnComparision.None;
+            _selectMatch = ColumnMatch.Does;
+            _selectComparision = ColumnComparision.Equal;
             _selectExpression = name;
             _placementPosition = default(ColumnPosition);
             _placementOffset = 0;
@@ -238,7 +238,7 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Model
 
         ColumnPosition IColumnViewRecord.PlacementPosition
         {
-            get { return _placementPosition ?? ColumnPosition.Add; }
+            get { return _placementPosition ?? ColumnPosition.Source; }
         }
 
         int IColumnViewRecord.PlacementOffset

@@ -58,7 +58,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
         public override DataViewType ViewType
         {
-            get { return DataViewType.Search; }
+            get { return DataViewType.Construct; }
         }
 
         public ITracker TaskFilterData

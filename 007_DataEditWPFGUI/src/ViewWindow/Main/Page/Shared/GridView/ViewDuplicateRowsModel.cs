@@ -78,7 +78,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
         #region ItemProperties
 
-        public override DataViewType ViewType => DataViewType.Duplicates;
+        public override DataViewType ViewType => DataViewType.DuplicateRows;
 
         public ColumnSelectMultiControlModel ColumnsSelect => _columnSelectMulti;
 
@@ -283,7 +283,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
             DocumentContainer.UpdateStatus();
             DocumentPage.UpdateStatus();
             // Counts the rows now in the view.
-            DocumentPage.ShowNotification(typeof(ViewDuplicateRowsModel), string.Format("{0} duplicates found.", DocumentView.DataView.Rows.Count), MessageLevel.Info);
+            DocumentPage.ShowNotification(typeof(ViewDuplicateRowsModel), string.Format("{0} duplicates found.", DocumentView.DataView.Rows.Count), MessageLevel.Information);
             AppEnvironment.StartMemoryCleanup();
         }
 
