@@ -66,7 +66,7 @@ namespace DataApp.Shared.Engine.Exchange.Model
         }
 
         /// <summary>True when the task changed since the last call (or always with forceUpdate).</summary>
-        public Boolean CheckChanged(Boolean forceUpdate)
+        public Boolean CheckChanged(Boolean forceUpdate = false)
         {
             DateTime lastChange = _tracker.LastChange;
             Boolean changed = forceUpdate || lastChange != _lastSeenChange;

@@ -1,4 +1,5 @@
 // Replacement for the framework's window view-model base (WelmeLio.ApplicationCore.WPF); called members only.
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.ApplicationCore.Boot.Messages;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.ZoneManager;
@@ -43,6 +44,9 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         }
 
         public override BaseViewModel Holder => _presenter;
+
+        /// <summary>The application's licence service.</summary>
+        public IAppLicenseService AppLicenses => ApplicationInstance.Current.Services.Locate<IAppLicenseService>();
 
         /// <summary>
         /// The zone of the window's document area, below the window's zone; made when first asked

@@ -12,7 +12,7 @@ using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
 using DataStream.WPFGUI.WindowView.ExecuteJob.Parameters;
 using DataStream.WPFGUI.WindowView.Main.Interface;
-using WelmeLio.ApplicationCore.Boot.Product.Licensing;
+using WelmeLio.ApplicationCore.Boot.Product.Licensing.Constants;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.AsyncWorker;
@@ -85,7 +85,7 @@ public class WindowExecuteJobModel : BaseWindowViewModel
     {
         // Any mode other than the full application counts as lite, so an unrecognised mode is
         // limited rather than unlimited.
-        _liteMode = !(AppLicenses.ApplicationMode == Constants.ApplicationMode.Full);
+        _liteMode = !(AppLicenses.ApplicationMode == ApplicationMode.Full);
         _jobExecuteManager = new JobExecuteManager(_liteMode);
 
         if (!InDesignMode())

@@ -12,11 +12,27 @@ namespace DataStream.Engine.Job.Rules
     /// What every rule of a Job shares: its ID (other rules link to it by ID), its position in
     /// its list, and whether it takes part when the Job runs.
     /// </summary>
-    public abstract class JobRule_Base : IJobRule, IJobRuleElement, INotifyPropertyChanged
+    public abstract class JobRule_Base : IJobRule, IJobRuleElement, INotifyPropertyChanged, ICloneable
     {
         private Boolean _enabled = true;
+        private String _name;
 
         public Guid? ID { get; set; } = Guid.NewGuid();
+
+        /// <summary>The name the user gives the rule (none by default).</summary>
+        public String Name
+        {
+            get => _name;
+            set => SetProperty(ref _name, value);
+        }
+
+        /// <summary>The kind of rule, e.g. "Source" or "OutputFormat".</summary>
+        [JsonIgnore]
+        public String ClassName => JobClass.ToString();
+
+        /// <summary>The rule's type, e.g. "RuleSource_Directory".</summary>
+        [JsonIgnore]
+        public String TypeName => GetType().Name;
 
         [JsonIgnore]
         public Int32 Index { get; internal set; }
@@ -61,6 +77,11 @@ namespace DataStream.Engine.Job.Rules
         public JobRule_Base Clone()
         {
             return (JobRule_Base)JsonSerializer.Deserialize(JsonSerializer.Serialize(this, GetType(), JobRules.SerializerOptions), GetType(), JobRules.SerializerOptions);
+        }
+
+        Object ICloneable.Clone()
+        {
+            return Clone();
         }
 
         protected Boolean SetProperty<T>(ref T field, T value, [CallerMemberName] String propertyName = null)

@@ -34,9 +34,10 @@ namespace WelmeLio.Core.MVVM.Mapper
             return null;
         }
 
-        public TValue Create<TKey, TValue>(TKey key, params object[] args) where TValue : class
+        /// <summary>The created object as TValue; default when there is none or it is not a TValue.</summary>
+        public TValue Create<TKey, TValue>(TKey key, params object[] args)
         {
-            return Create((object)key, args) as TValue;
+            return Create((object)key, args) is TValue value ? value : default;
         }
     }
 }

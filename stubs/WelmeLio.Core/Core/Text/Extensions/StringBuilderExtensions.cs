@@ -21,5 +21,15 @@ namespace WelmeLio.Core.Text.Extensions
             }
             return builder;
         }
+
+        /// <summary>Appends the value, after the separator when the builder already holds text.</summary>
+        public static StringBuilder Append(this StringBuilder builder, string value, string separator)
+        {
+            if (builder.Length > 0)
+            {
+                builder.Append(separator);
+            }
+            return builder.Append(value);
+        }
     }
 }

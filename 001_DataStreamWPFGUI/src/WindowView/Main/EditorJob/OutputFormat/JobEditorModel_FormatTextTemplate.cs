@@ -21,7 +21,6 @@ using DataStream.WPFGUI.WindowView.EditorScript;
 using DataStream.WPFGUI.WindowView.EditorScript.Parameters;
 
 using WelmeLio.Core.Architecture.ZoneManager;
-using WelmeLio.Core.FileSystem.Models;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Serialisation.Scripting;
 using WelmeLio.Core.Text.Serialisation.Scripting.PageCompiler.OutputString;
@@ -95,7 +94,7 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputFormat
             // dialect only when a different one is asked for.
             _previewDialect = ScriptDialect.PageTemplate;
             _outputCompiler = new OutputCompilerString();
-            _pageProcessorRepeat = new PageProcessorRepeat(new TokenParserDirect(), _outputCompiler, true);
+            _pageProcessorRepeat = new PageProcessorRepeat(new TokenParserDirectASP(), _outputCompiler, true);
 
             _pageProcessorRepeat.TokenSource.Add(_dataPresenter);
             // System values are registered under the name "System", beside the table columns.

@@ -6,6 +6,14 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Model
     /// <summary>A table an SQL table profile reads.</summary>
     public class TableMarker : JobRuleItem
     {
+        /// <summary>How a table name is matched.</summary>
+        public enum NameCompareType
+        {
+            Exact,
+            StartsWith,
+            Contains
+        }
+
         private String _tableName;
 
         public String TableName

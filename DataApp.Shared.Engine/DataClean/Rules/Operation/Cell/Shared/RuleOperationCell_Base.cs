@@ -40,6 +40,10 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared
         [JsonIgnore]
         public abstract RuleTypeOperatorCell RuleType { get; }
 
+        /// <summary>The columns the rule works on, as one label (null when it works on every column).</summary>
+        [JsonIgnore]
+        public String ColumnSelector => Columns == null || Columns.Count == 0 ? null : String.Join(", ", Columns);
+
         public override Object CreateProcessor()
         {
             return new ProcessorOperationCell_Base(this);

@@ -1,7 +1,9 @@
 // Replacement for the framework's selectable bound item collection (WelmeLio.Core.MVVM); called members only.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using WelmeLio.Core.MVVM.Interface;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.MVVM.ViewModelList.Events;
 using WelmeLio.Core.MVVM.ViewModelList.Interface;
@@ -11,7 +13,7 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
     public delegate void BoundSelectChangeEventDelegate<TModel, TItem>(BoundItemCollection<TModel, TItem> sender, BoundSelectChangeEventArgs<TModel> args) where TItem : ItemList<TModel>;
 
     /// <summary>A bound item collection whose items can be selected; SelectionChanged is raised when an item's selection changes.</summary>
-    public class BoundItemCollectionSelect<TModel, TItem> : BoundItemCollection<TModel, TItem>, IBoundItemCollectionSelect where TItem : ItemSelect<TModel>
+    public class BoundItemCollectionSelect<TModel, TItem> : BoundItemCollection<TModel, TItem>, IBoundItemCollectionSelect, IListCollectionSelect where TItem : ItemSelect<TModel>
     {
         public event BoundSelectChangeEventDelegate<TModel, TItem> SelectionChanged;
 
@@ -193,6 +195,16 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
                     item.IsSelected = isSelected;
                 }
             }
+        }
+
+        void IListCollectionSelect.UpdateVirtualisedViewItems(IList added, IList removed)
+        {
+            UpdateVirtualisedViewItems(added.OfType<TItem>(), removed.OfType<TItem>());
+        }
+
+        void IListCollectionSelect.UpdateViewItemsNotIn(IList items, bool syncItems)
+        {
+            UpdateViewItemsNotIn(items.OfType<TItem>(), syncItems);
         }
 
         /// <summary>The models of the selected items, in list order.</summary>
