@@ -4,16 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.CoreObject.Validation;
 using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.WPFGUI.Command.GestureStorage;
 using WelmeLio.Core.WPFGUI.Command.Helper;
 using WelmeLio.Core.WPFGUI.Messages;
-using WelmeLio.Core.WPFGUI.Utility;
 using DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind;
-using DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind.Constant;
 using DataApp.Shared.WPFGUI.EditorCleanerGroup;
 using DataApp.Shared.WPFGUI.Model;
 using DataEdit.WPFGUI.Contract;
@@ -138,7 +135,7 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit.View
 					_listKeys = Enum<Key>.GetDisplayList(GestureHelper.IsUsable).ToList();
 					_listKeys.Sort((ListEntry<Key> left, ListEntry<Key> right) =>
 							{
-								return string.Compare(left.Name, right.Name);
+								return string.Compare(left.Display, right.Display);
 							});
 				}
 				return _listKeys;

@@ -11,6 +11,7 @@ using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.Text.Helper;
 using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.Text.Parsing.Constant;
+using WelmeLio.Core.WPFGUI.Common;
 using WelmeLio.Core.WPFGUI.FileCollection;
 using WelmeLio.Core.WPFGUI.FontManagment.Model;
 

@@ -90,6 +90,12 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             return -1;
         }
 
+        /// <summary>Index of the item that wraps the model (found as the indexer finds it); -1 when none does.</summary>
+        public int IndexOf(TModel model)
+        {
+            return IndexOf(itemModel => _equalityComparer.Equals(itemModel, model));
+        }
+
         /// <summary>The first model that passes the test; default when none does.</summary>
         public TModel Find(Func<TModel, bool> predicate)
         {
@@ -148,12 +154,12 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             return index;
         }
 
-        /// <summary>Inserts an item for the model at the index, whatever the SortComparer.</summary>
-        public TItem Insert(int index, TModel model)
+        /// <summary>Inserts an item for the model at the index, whatever the SortComparer; returns the index.</summary>
+        public int Insert(int index, TModel model)
         {
             TItem item = CreateItem(model);
             Insert(index, item);
-            return item;
+            return index;
         }
 
         public bool Remove(TModel model)

@@ -26,6 +26,22 @@ namespace WelmeLio.Core.MVVM.ViewModelListSync
             }
         }
 
+        /// <summary>Removes the items whose key is among the keys; returns how many were removed.</summary>
+        public int RemoveAll(IEnumerable<TKey> keys)
+        {
+            var setKeys = new HashSet<TKey>(keys);
+            int removed = 0;
+            for (int index = Count - 1; index >= 0; index--)
+            {
+                if (setKeys.Contains(this[index].Key))
+                {
+                    RemoveAt(index);
+                    removed++;
+                }
+            }
+            return removed;
+        }
+
         /// <summary>The first model that matches; default when none does.</summary>
         public TModel Find(Func<TModel, bool> predicate)
         {

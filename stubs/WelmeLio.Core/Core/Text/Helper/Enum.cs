@@ -6,11 +6,12 @@ using System.Linq;
 
 namespace WelmeLio.Core.Text.Helper
 {
-    public static class Enum<T> where T : struct, System.Enum
+    /// <summary>T is an enum, or a nullable enum (whose lists can begin with an entry for "no value").</summary>
+    public static class Enum<T>
     {
         public static IEnumerable<T> GetValues()
         {
-            return System.Enum.GetValues(typeof(T)).Cast<T>();
+            return System.Enum.GetValues(Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)).Cast<T>();
         }
 
         /// <summary>
@@ -24,9 +25,15 @@ namespace WelmeLio.Core.Text.Helper
                               .ToList();
         }
 
+        /// <summary>Every value as a drop-down entry, after a first entry (shown by the caption) for no value.</summary>
+        public static IEnumerable<ListEntry<T>> GetDisplayList(string nullCaption)
+        {
+            return new[] { new ListEntry<T>(nullCaption, default) }.Concat(GetDisplayList()).ToList();
+        }
+
         private static string Display(T value)
         {
-            var field = typeof(T).GetField(value.ToString());
+            var field = (Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)).GetField(value.ToString());
             var description = field?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
             return description?.Description ?? value.ToString();
         }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace WelmeLio.Core.Text.Helper
 {
@@ -20,7 +21,8 @@ namespace WelmeLio.Core.Text.Helper
             Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             if (type.IsEnum)
             {
-                foreach (object value in Enum.GetValues(type))
+                // an enum value with two names is listed once
+                foreach (object value in Enum.GetValues(type).Cast<object>().Distinct())
                 {
                     Add(new ListEntry<T>((T)value));
                 }

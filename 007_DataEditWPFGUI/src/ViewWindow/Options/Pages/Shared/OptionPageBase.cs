@@ -12,8 +12,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Options.Pages.Shared
     {
         private ISettingsContainer _settingsContainer;
 
-        protected OptionPageBase(WindowOptionsModel settingsContainer)
-            : base(settingsContainer)
+        protected OptionPageBase(ISettingsContainer settingsContainer)
+            : base(settingsContainer as IViewModel)
         {
             _settingsContainer = settingsContainer;
         }

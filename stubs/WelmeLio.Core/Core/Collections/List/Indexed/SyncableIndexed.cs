@@ -137,6 +137,12 @@ namespace WelmeLio.Core.Collections.List.Indexed
             OnCollectionChanged(CollectionChangeAction.Move, index, newIndex);
         }
 
+        /// <summary>Moves the item by offset places, as MoveItem(index, offset) does.</summary>
+        public void MoveItem(T item, int offset)
+        {
+            MoveItem(IndexOf(item), offset);
+        }
+
         public int IndexOf(T item)
         {
             lock (_items) { return _items.IndexOf(item); }

@@ -43,6 +43,32 @@ namespace WelmeLio.Core.MVVM.ViewModelListSync.Embellisher
             return this.Where(item => item.IsSelected).Select(item => item.Model).ToList();
         }
 
+        /// <summary>Takes a list box's selection change into the items (also for items whose containers are virtualised).</summary>
+        public void UpdateVirtualisedViewItems(IEnumerable<TItem> added, IEnumerable<TItem> removed)
+        {
+            foreach (TItem item in removed)
+            {
+                item.IsSelected = false;
+            }
+            foreach (TItem item in added)
+            {
+                item.IsSelected = true;
+            }
+        }
+
+        /// <summary>Sets the selection of every item that is not one of the given items.</summary>
+        public void UpdateViewItemsNotIn(IEnumerable<TItem> items, bool isSelected)
+        {
+            HashSet<TItem> keep = new HashSet<TItem>(items);
+            foreach (TItem item in this)
+            {
+                if (!keep.Contains(item))
+                {
+                    item.IsSelected = isSelected;
+                }
+            }
+        }
+
         /// <summary>Selects the items whose models match and clears the others.</summary>
         public void SetSelectedItems(Func<TModel, bool> predicate)
         {

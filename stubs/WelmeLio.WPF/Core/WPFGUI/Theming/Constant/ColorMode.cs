@@ -5,6 +5,7 @@ namespace WelmeLio.Core.WPFGUI.Theming.Constant
     public enum ColorMode
     {
         System,
+        FollowWindows = System,
         Light,
         Dark
     }

@@ -347,7 +347,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
         }
 
         /// <summary>Sizes the columns to their content (all columns, or those without a width set by hand).</summary>
-        public void AutoSizeColumns(bool allColumns)
+        public void AutoSizeColumns(bool allColumns = true)
         {
             if (allColumns)
             {
