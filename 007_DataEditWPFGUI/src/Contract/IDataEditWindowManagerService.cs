@@ -1,5 +1,6 @@
 using WelmeLio.ApplicationCore.Boot.Local;
 using WelmeLio.Core.Architecture.Interface;
+using WelmeLio.ApplicationCore.Boot.Interfaces;
 using DataEdit.Engine.Document;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataEdit.WPFGUI.Constant;

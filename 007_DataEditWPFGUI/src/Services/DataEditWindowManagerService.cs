@@ -437,7 +437,7 @@ namespace DataEdit.WPFGUI.Services
         /// Find or create the main choice window.
         /// </summary>
         /// <returns>The window which has been activated.</returns>
-        private TWindow FindCreateWindow<TWindow>() where TWindow : WindowMainBaseModel
+        private TWindow FindCreateWindow<TWindow>() where TWindow : WindowMainBaseModel, new()
         {
             if (_viewManager == null)
             {

@@ -51,12 +51,28 @@ namespace DataApp.Shared.Engine.ExchangeEdit.Macro
                     case ConfigurationCSV configurationCSV:
                         return new TargetCSV(configurationCSV, _container);
                     case ConfigurationHTML configurationHTML:
-                        return new TargetMarkup(true, configurationHTML.HasHeader, _container);
+                        return new TargetMarkup(true, configurationHTML.HasHeader, _container, TableStyle(configurationHTML));
                     case ConfigurationMarkdown configurationMarkdown:
                         return new TargetMarkup(false, configurationMarkdown.HasHeader, _container);
                 }
                 throw new NotSupportedException("No writer for " + Configuration?.GetType().Name);
             }
+        }
+
+        /// <summary>The CSS of an HTML table: its font and whether text wraps.</summary>
+        private static string TableStyle(ConfigurationHTML configuration)
+        {
+            var style = new System.Text.StringBuilder();
+            if (!string.IsNullOrEmpty(configuration.FontName))
+            {
+                style.Append("font-family:").Append(configuration.FontName).Append(';');
+            }
+            if (configuration.FontSize > 0)
+            {
+                style.Append("font-size:").Append(configuration.FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append("pt;");
+            }
+            style.Append(configuration.WrapText ? "white-space:normal;" : "white-space:nowrap;");
+            return style.ToString();
         }
     }
 }

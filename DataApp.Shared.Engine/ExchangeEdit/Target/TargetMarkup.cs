@@ -17,13 +17,21 @@ namespace DataApp.Shared.Engine.ExchangeEdit.Target
         private readonly bool _html;
         private readonly bool _hasHeader;
         private readonly IContainer _container;
+        private readonly string _tableStyle;
         private TextWriter _writer;
 
         public TargetMarkup(bool html, bool hasHeader, IContainer container)
+            : this(html, hasHeader, container, null)
+        {
+        }
+
+        /// <summary>An HTML table with the style given on its table element (none when empty).</summary>
+        public TargetMarkup(bool html, bool hasHeader, IContainer container, string tableStyle)
         {
             _html = html;
             _hasHeader = hasHeader;
             _container = container;
+            _tableStyle = tableStyle;
         }
 
         public void Open(IColumnCollection columns)
@@ -31,7 +39,7 @@ namespace DataApp.Shared.Engine.ExchangeEdit.Target
             _writer = new StreamWriter(_container.OpenWrite(), new UTF8Encoding(false));
             if (_html)
             {
-                _writer.Write("<table>\r\n");
+                _writer.Write(string.IsNullOrEmpty(_tableStyle) ? "<table>\r\n" : "<table style=\"" + WebUtility.HtmlEncode(_tableStyle) + "\">\r\n");
             }
             if (_hasHeader)
             {

@@ -72,6 +72,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit
             {
                 _parameters.ActionSave(CreateCollection());
                 _saved = true;
+                _parameters.ActionSaved?.Invoke();
             }
             return _saved;
         }

@@ -15,6 +15,11 @@ namespace WelmeLio.ApplicationCore.WPF.Helper
             return Join(applicationName, Mark(text, changed), instance);
         }
 
+        public static string MakeApplicationTitle(string applicationName, string text, bool changed)
+        {
+            return Join(applicationName, Mark(text, changed));
+        }
+
         public static string MakeFileTitle(string fileKind, string fileName, bool changed)
         {
             return Join(Mark(fileName, changed), fileKind);

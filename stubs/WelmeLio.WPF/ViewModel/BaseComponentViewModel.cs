@@ -56,6 +56,13 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
 
         public override BaseViewModel Holder => _parentModel;
 
+        /// <summary>The new parent holds the model from now on, and its zone is the model's.</summary>
+        public override void MoveToNewParentModel(BaseViewModel newParent)
+        {
+            ParentModel = newParent;
+            base.MoveToNewParentModel(newParent);
+        }
+
         protected virtual void OnParentModelChanging()
         {
         }

@@ -8,6 +8,7 @@ using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core;
 using WelmeLio.Core.WPFGUI;
 using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.Architecture.EntityRelationship.Helper;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.MVVM.EntityRelationship.Helper;

@@ -19,6 +19,7 @@ using DataEdit.Engine;
 using DataEdit.Engine.Actions;
 using DataEdit.Engine.Actions.Constant;
 using DataEdit.Engine.Actions.Constant.Execution;
+using ActivationArea = DataEdit.Engine.Actions.Constant.Execution.ActivationArea;
 using DataEdit.Engine.Actions.Direct.Auto;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.Document.Constant;
@@ -742,6 +743,17 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     /// <summary>
     /// Closes the currently active data view, if it is not the main data view.
     /// </summary>
+    /// <summary>
+    /// Closes the notice shown in the message bar.
+    /// </summary>
+    private void ActionMessageBarClose(object objParam)
+    {
+        MessageBar?.CloseMessageBar();
+    }
+    private bool CanMessageBarClose(object objParam)
+    {
+        return MessageBar?.HaveMessage == true;
+    }
     private void ActionViewCloseCurrent(object objParam)
     {
         // A view page can be passed to close that specific view; otherwise the active view of the

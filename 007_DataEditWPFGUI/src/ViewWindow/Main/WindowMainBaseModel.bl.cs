@@ -153,6 +153,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             get { return _cmdViewDuplicateCurrent ?? (_cmdViewDuplicateCurrent = new RelayCommand(ActionViewDuplicateCurrent, CanViewDuplicateCurrent)); }
         }
 
+        public ICommand CommandMessageBarClose
+        {
+            get { return _cmdMessageBarClose ?? (_cmdMessageBarClose = new RelayCommand(ActionMessageBarClose, CanMessageBarClose)); }
+        }
+
         public ICommand CommandViewCloseCurrent
         {
             get { return _cmdViewCloseCurrent ?? (_cmdViewCloseCurrent = new RelayCommand(ActionViewCloseCurrent, CanViewCloseCurrent)); }
@@ -408,7 +413,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
             // The index returned by Add is selected straight away, so the moved document becomes
             // the active page in the target window.
-            int intIndex = winModel.Pages.Add(document as IPageBase);
+            int intIndex = winModel.Pages.Add(document as IPage);
             winModel.PageIndex = intIndex;
         }
 

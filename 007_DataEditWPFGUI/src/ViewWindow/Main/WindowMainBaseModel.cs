@@ -12,6 +12,7 @@ using DataEdit.WPFGUI.ViewWindow.Main.Events;
 using DataEdit.WPFGUI.ViewWindow.Main.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
+using DataEdit.WPFGUI.ViewWindow.Main.Notification.MessageBar;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSuper;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Document;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
@@ -80,6 +81,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         private double _gridWidth = double.MinValue;
         private double _gridHeight = double.MinValue;
+        private double _minSuperPanelWidth = 150;
+        private double _minSubPanelWidth = 150;
         private double _maxSuperPanelWidth = double.MinValue;
         private double _maxSubPanelWidth = double.MinValue;
 
@@ -228,6 +231,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         private RelayCommand? _cmdViewDuplicateCurrent = null;
         private RelayCommand? _cmdViewCloseCurrent = null;
+        private RelayCommand? _cmdMessageBarClose = null;
 
         private RelayCommand? _cmdViewShowFilterAddInclusive = null;
         private RelayCommand? _cmdViewShowFilterAddExclusive = null;
@@ -290,7 +294,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // checks for null before calling it.
             this._appUpdateService = ApplicationInstance.Current.Services.TryLocate<IAppUpdateService>();
             this._navigatorApp = new NavigatorApp(this);
-            this._messageBarHostModel = new MessageBarHostModel();
+            this._messageBarHostModel = new MessageBarHostModel(this);
             // The page collection is handed DocumentPages_CreateStart as its start-page factory.
             // The CollectionChanged handler subscribed next is removed again in DisposeObject.
             this._documentPages = new CenterPageCollection(DocumentPages_CreateStart);
@@ -376,9 +380,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // showing it, so it is not shown again on every activation.
             if ((this._appUpdateService != null) && (this._appUpdateService.ShouldShowUpdate() == true) && (this._appUpdateService.HaveUpdate() == true))
             {
-                // Accepting the notice closes every window through the window manager, not only
-                // this one.
-                this._messageBarHostModel.ShowNewVersionMessage(_CloseAllWindows);
+                this._messageBarHostModel.ShowNewVersionMessage();
                 this._appUpdateService.PauseUpdate();
             }
             // Base

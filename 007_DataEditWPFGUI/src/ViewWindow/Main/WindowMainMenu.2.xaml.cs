@@ -1,10 +1,8 @@
-using DataApp.Shared.WPFGUI.Banner;
 using Fluent;
 using WelmeLio.ApplicationCore.WPF.Banner.Interfaces;
 using WelmeLio.Core.MVVM.Helper;
 using System.Windows;
 using System.Windows.Input;
-using VersionChecker = WelmeLio.ApplicationCore.WPF.Info.VersionChecker;
 using DataEdit.WPFGUI.Commands;
 using WelmeLio.Core.MVVM;
 using WelmeLio.Core.WPFGUI;
@@ -13,9 +11,7 @@ using DataEdit.Engine.Document;
 using System.Xaml;
 using DataEdit.WPFGUI.Navigator;
 using WelmeLio.ApplicationCore.WPF.Commands;
-using DataApp.Shared.WPFGUI.Properties;
 using System.Drawing.Printing;
-using WelmeLio.Core.TextTable.Text;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main
 {
@@ -120,18 +116,18 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentCopyName,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Document),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Document)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Name),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Name)
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentCopyPath,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Folder),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Folder)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Path),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Path)
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentCopyFilePath,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.FullName),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.FullName)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Full),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCopyPath, DataEdit.Engine.Document.Constant.PathPart.Full)
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentClose,
@@ -195,13 +191,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 NavigationExCommands.ActivateAreaNavigationPanel,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.NavigationPanel),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.NavigationPanel)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.SuperPanel),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.SuperPanel)
                             ),
                             new CommandBinding(
                                 NavigationExCommands.ActivateAreaPropertiesPanel,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.PropertiesPanel),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.PropertiesPanel)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.SubPanel),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandActivateArea, DataEdit.Engine.Actions.Constant.Execution.ActivationArea.SubPanel)
                             ),
                             new CommandBinding(
                                 NavigationExCommands.ActivateAreaActivityPanel,
@@ -782,18 +778,18 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 GridViewCommands.PasteInsert,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 GridViewCommands.PasteAppend,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
                             ),
                             new CommandBinding(
                                 GridViewCommands.PasteTransparent,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Underlay),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Underlay)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.OverwriteTransparent),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandPaste, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.OverwriteTransparent)
                             ),
                             new CommandBinding(
                                 ApplicationCommands.Delete,
@@ -912,8 +908,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsAddLeft,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsAddRight,
@@ -922,13 +918,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsAddAppend,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsDuplicateLeft,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsDuplicateRight,
@@ -1032,13 +1028,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 RowCommands.RowPagePerRow,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandShowPagePerRow, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandShowPagePerRow, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandShowPagePerRow, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandShowPagePerRow, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsAddAbove,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsAddBelow,
@@ -1047,13 +1043,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 RowCommands.RowsAddAppend,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.MarginAppend)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsDuplicateAbove,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Insert)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.BeforePosition)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsDuplicateBelow,

@@ -13,6 +13,7 @@ using WelmeLio.Core.WPFGUI.FileCollection;
 using WelmeLio.Core.WPFGUI.SettingsSpecialised;
 using DataEdit.WPFGUI.Contract;
 using System.Windows;
+using WelmeLio.Core.WPFGUI.Enhancements.MarkupExtensions;
 using System.Windows.Controls;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main

@@ -15,8 +15,17 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit.Params
             ActionSave = actionSave;
         }
 
+        /// <summary>The same, with an action run once the edited copy is stored (the editor shows the file associations then).</summary>
+        public DataProfileEditParams(DataProfileCollection dataProfiles, Action<DataProfileCollection> actionSave, Action actionSaved)
+            : this(dataProfiles, actionSave)
+        {
+            ActionSaved = actionSaved;
+        }
+
         public DataProfileCollection DataProfiles { get; }
 
         public Action<DataProfileCollection> ActionSave { get; }
+
+        public Action ActionSaved { get; }
     }
 }

@@ -7,6 +7,7 @@ using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.Helper;
 using WelmeLio.Core.MVVM.ListSync;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
+using WelmeLio.Core.MVVM.ViewModelList;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
 using WelmeLio.Core.MVVM.ViewModelList.Events;
 

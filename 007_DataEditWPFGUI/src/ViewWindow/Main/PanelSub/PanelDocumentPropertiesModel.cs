@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using DataApp.Shared.Engine.ActionsEdit;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;

@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DataEdit.Engine.Actions.Constant;
+using Activity = DataEdit.Engine.Actions.Constant.Activity;
+using Execution = DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.WPFGUI.Commands;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model;

@@ -656,11 +656,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub {
             // while 80, 80, 120 give null.
             Int32? width = null;
             foreach(ColumnView colView in _viewColumns.GetSelectedItems()) {
-                if(colView.Width != width) {
+                if((int)colView.Width != width) {
                     if(width != null) {
                         return null;
                     } //if
-                    width = colView.Width;
+                    width = (int)colView.Width;
                 } //if
             } //foreach
             return width;

@@ -83,7 +83,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper
             _openPages = new BoundItemCollectionSelect<IPage, PageItem>(x => new PageItem(x));
             // The wildcard is built from the initial search text, which is null at this point.
             // This is the same call the SearchText setter makes.
-            _wildCard = Search.MakeOpenWildcard(_searchText);
+            _wildCard = _searchText.MakeOpenWildcard();
 
             
             //File Locations
@@ -150,7 +150,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper
                 // the location trees are then re-filtered.
                 if (SetAndNotify(ref _searchText, value))
                 {
-                    _wildCard = Search.MakeOpenWildcard(_searchText);
+                    _wildCard = _searchText.MakeOpenWildcard();
                     _fileFilter = null;
                     RefreshDocumentList();
                     RefreshLocationList();
@@ -784,7 +784,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper
             if (string.IsNullOrEmpty(_searchText))
                 return (true);
             // The last argument to IsWildcardMatch is true.
-            return (Search.IsWildcardMatch(page.Title, _wildCard, true));
+            return (page.Title.IsWildcardMatch(_wildCard, true));
         }
 
         private void RefreshLocationList()

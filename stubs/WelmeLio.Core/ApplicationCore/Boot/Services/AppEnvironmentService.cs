@@ -60,12 +60,12 @@ namespace WelmeLio.ApplicationCore.Boot.Services
             return MakeDirectory(Path.Combine(TempDataPath, CleanNameForPath(name) + "_" + Guid.NewGuid().ToString("N")));
         }
 
-        /// <summary>The paths are fixed for the run, so there is nothing to read again.</summary>
         public void StartMemoryCleanup()
         {
             System.Threading.Tasks.Task.Run(() => GC.Collect(GC.MaxGeneration, GCCollectionMode.Optimized, false));
         }
 
+        /// <summary>The paths are fixed for the run, so there is nothing to read again.</summary>
         public virtual void RefreshSettings()
         {
         }

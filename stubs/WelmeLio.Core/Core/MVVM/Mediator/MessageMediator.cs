@@ -22,11 +22,13 @@ namespace WelmeLio.Core.MVVM.Mediator
         private readonly object _lock = new object();
         private readonly List<Registration> _registrations = new List<Registration>();
 
-        public void Register<TMessage>(object recipient, Func<object, TMessage, bool> handler)
+        public void Register<TMessage>(object sender, Func<object, TMessage, bool> function)
         {
+            object recipient = sender;
+            Func<object, TMessage, bool> handler = function;
             if (handler == null)
             {
-                throw new ArgumentNullException(nameof(handler));
+                throw new ArgumentNullException(nameof(function));
             }
 
             lock (_lock)

@@ -44,6 +44,12 @@ namespace WelmeLio.Core.Text.Extensions
             return count;
         }
 
+        /// <summary>Equality, by the comparison given, that counts null and empty text as the same value.</summary>
+        public static bool NullEquals(this string text, string other, System.StringComparison comparison)
+        {
+            return string.Equals(text ?? string.Empty, other ?? string.Empty, comparison);
+        }
+
         /// <summary>Equality that counts null and empty text as the same value.</summary>
         public static bool NullEquals(this string text, string other)
         {

@@ -18,21 +18,21 @@ namespace WelmeLio.Core.MVVM.Helper
                 (sender, args) => CanExceute(sender, args, command, parameter));
         }
 
-        public static void Exceute(object sender, ExecutedRoutedEventArgs args, ICommand command, object parameter = null)
+        public static void Exceute(object sender, ExecutedRoutedEventArgs e, ICommand execute, object parameter = null)
         {
-            object value = parameter ?? args.Parameter;
-            if (command != null && command.CanExecute(value))
+            object value = parameter ?? e.Parameter;
+            if (execute != null && execute.CanExecute(value))
             {
-                command.Execute(value);
+                execute.Execute(value);
             }
 
-            args.Handled = true;
+            e.Handled = true;
         }
 
-        public static void CanExceute(object sender, CanExecuteRoutedEventArgs args, ICommand command, object parameter = null)
+        public static void CanExceute(object sender, CanExecuteRoutedEventArgs e, ICommand canExecute, object parameter = null)
         {
-            args.CanExecute = command != null && command.CanExecute(parameter ?? args.Parameter);
-            args.Handled = true;
+            e.CanExecute = canExecute != null && canExecute.CanExecute(parameter ?? e.Parameter);
+            e.Handled = true;
         }
     }
 }

@@ -148,7 +148,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Model.Interface
         /// <param name="viewType">The view type to create</param>
         /// <param name="viewRecord">The view set to associate with the view.</param>
         /// <returns>The active view index</returns>
-        int ShowDataView(DataViewType viewType, ViewSetRecordShared viewRecord);
+        int ShowDataView(DataViewType viewType, ViewSetRecordShared viewRecord = null);
 
         /// <summary>
         /// Test if the view can show the specified data view.
@@ -163,7 +163,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Model.Interface
         /// <param name="documentSource">The view to filter</param>
         /// <param name="filter">The filter to be applied.</param>
         /// <returns>The view index</returns>
-        int ShowFilterView(IDataView documentSource, Filter_Root filter);
+        int ShowFilterView(IDataView documentSource = null, Filter_Root filter = null);
 
         /// <summary>
         /// Copy the document view.
@@ -298,7 +298,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Model.Interface
         /// </summary>
         /// <param name="closeOnComplete">A value indicating if the window should close when complete.</param>
         /// <returns>A value indicating if the document has been saved</returns>
-        bool Document_Save(bool closeOnComplete);
+        bool Document_Save(bool closeOnComplete = false);
 
         /// <summary>
         ///  Save the document without progress notification.

@@ -46,10 +46,11 @@ namespace WelmeLio.Core.Collections.List.Indexed
 
         public int ChangeCount => _changeCount;
 
-        public void Add(T item)
+        /// <summary>Adds the item at the end; gives its index (-1 when the filter refuses it).</summary>
+        public int Add(T item)
         {
             if (!OnAddFilter(item))
-                return;
+                return -1;
             int index;
             lock (_items)
             {
@@ -57,6 +58,12 @@ namespace WelmeLio.Core.Collections.List.Indexed
                 index = _items.Count - 1;
             }
             OnCollectionChanged(CollectionChangeAction.Add, index);
+            return index;
+        }
+
+        void ICollection<T>.Add(T item)
+        {
+            Add(item);
         }
 
         public void Insert(int index, T item)

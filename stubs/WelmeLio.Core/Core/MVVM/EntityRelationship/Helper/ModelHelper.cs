@@ -12,7 +12,7 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Helper
         /// The nearest model of type T above the model: along the holders (ParentModel /
         /// Presenter), else among the models registered in its zone and the zones above.
         /// </summary>
-        public static T FindParent<T>(IViewModel model) where T : class
+        public static T FindParent<T>(this IViewModel model) where T : class
         {
             for (var parent = ParentOf(model); parent != null; parent = ParentOf(parent))
             {
@@ -28,6 +28,12 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Helper
         public static bool SendMessageScopeAll<TMessage>(this IViewModel model, Func<TMessage> createMessage)
         {
             return model.Mediator.SendAll(model, createMessage);
+        }
+
+        /// <summary>Offers the message to the handlers of the model's zone until one handles it.</summary>
+        public static bool SendMessageScopeOne<TMessage>(this IViewModel model, TMessage message)
+        {
+            return model.Mediator.SendOne(model, message);
         }
 
         private static IViewModel ParentOf(IViewModel model)

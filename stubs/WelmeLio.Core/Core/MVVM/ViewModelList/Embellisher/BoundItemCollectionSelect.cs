@@ -59,6 +59,28 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             return GetSelectedIndexes(false).DefaultIfEmpty(-1).First();
         }
 
+        /// <summary>The index of the last selected item; -1 when none is.</summary>
+        public int LastSelectedIndex()
+        {
+            for (int index = Count - 1; index >= 0; index--)
+            {
+                if (this[index].IsSelected)
+                {
+                    return index;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>Selects the items whose model the predicate accepts and deselects the others.</summary>
+        public void SetSelectedItems(Func<TModel, bool> predicate)
+        {
+            foreach (TItem item in this)
+            {
+                item.IsSelected = predicate(item.Model);
+            }
+        }
+
         /// <summary>Selects (or deselects) every item.</summary>
         public void SelectAllItems(bool selected)
         {

@@ -45,12 +45,6 @@ namespace WelmeLio.Core.WPFGUI.EntityRelationship.Helper
             return model.Zone == null && toApplication && ApplicationInstance.Current.Mediator.SendOne(model, message);
         }
 
-        /// <summary>Offers the message to the handlers of the model's zone until one handles it.</summary>
-        public static bool SendMessageScopeOne<TMessage>(this IViewModel model, TMessage message)
-        {
-            return model.Mediator.SendOne(model, message);
-        }
-
         private static DependencyObject Parent(DependencyObject element)
         {
             if (element is Visual || element is System.Windows.Media.Media3D.Visual3D)

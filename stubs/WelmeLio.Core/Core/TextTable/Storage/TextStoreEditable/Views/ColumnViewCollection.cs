@@ -142,6 +142,16 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             ChangeCount++;
         }
 
+        /// <summary>Gives the columns one width.</summary>
+        public void SetWidths(IEnumerable<ColumnView> viewColumns, int width)
+        {
+            foreach (ColumnView item in viewColumns)
+            {
+                item.Width = width;
+            }
+            ChangeCount++;
+        }
+
         /// <summary>Marks the columns changed so that watchers refresh.</summary>
         public void NudgeChangeCount()
         {
