@@ -7,9 +7,9 @@ using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised;
 namespace DataApp.Shared.WPFGUI.Shared
 {
     /// <summary>
-    /// Keeps the column widths of a grid and of the view it shows in step: the widths the view
-    /// holds (e.g. from a view layout) size the grid's columns, and a width the user gives a grid
-    /// column is kept on the view's column.
+    /// Keeps the column widths of a grid and of the view it shows in step: the widths the view's
+    /// columns hold (e.g. from a view layout) size the grid's columns, and a width the user gives a
+    /// grid column is kept on the view's column.
     /// </summary>
     public class GridViewWidthBridge
     {
@@ -24,15 +24,14 @@ namespace DataApp.Shared.WPFGUI.Shared
         }
 
         /// <summary>
-        /// Sizes the grid's columns from the widths the view's shown columns hold (a column without
-        /// a width is sized to its content).
+        /// Sizes the grid's columns by the widths the view's columns hold (a column without one is
+        /// sized to its content).
         /// </summary>
         public void SyncGridWidths()
         {
-            List<double> widths = _view.ViewColumns.Where(columnView => columnView.Visible)
-                .Select(columnView => columnView.Width > 0 ? columnView.Width : double.NaN)
-                .ToList();
-            if (widths.Any(width => !double.IsNaN(width)))
+            Dictionary<uint, double> widths = _view.ViewColumns.Where(columnView => columnView.Width > 0)
+                .ToDictionary(columnView => columnView.ID, columnView => columnView.Width);
+            if (widths.Count > 0)
             {
                 _gridModel.ManualSizeColumns(widths);
             }
@@ -47,19 +46,7 @@ namespace DataApp.Shared.WPFGUI.Shared
                 return;
             }
             _view.ViewColumns[index].Width = width;
-
-            // the grid keeps the width too, so that a redraw does not size the column again
-            int shownIndex = _view.Columns.IndexOf(column);
-            if (shownIndex >= 0)
-            {
-                List<double> widths = _gridModel.ColumnWidths.ToList();
-                while (widths.Count <= shownIndex)
-                {
-                    widths.Add(double.NaN);
-                }
-                widths[shownIndex] = width;
-                _gridModel.ManualSizeColumns(widths);
-            }
+            SyncGridWidths();
         }
     }
 }

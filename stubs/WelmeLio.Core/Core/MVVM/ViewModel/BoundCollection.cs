@@ -54,6 +54,22 @@ namespace WelmeLio.Core.MVVM.ViewModel
             return default(T);
         }
 
+        /// <summary>True when index is that of an item.</summary>
+        public bool IndexInRange(int index)
+        {
+            return index >= 0 && index < Count;
+        }
+
+        /// <summary>The index brought into range: the nearest item's index, -1 when there is none.</summary>
+        public int TrimIndex(int index)
+        {
+            if (Count == 0)
+            {
+                return -1;
+            }
+            return Math.Max(0, Math.Min(index, Count - 1));
+        }
+
         protected override void InsertItem(int index, T item)
         {
             if (SortComparer != null && index == Count)

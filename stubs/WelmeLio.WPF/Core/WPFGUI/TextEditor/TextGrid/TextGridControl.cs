@@ -208,13 +208,12 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             int rows = Math.Min(Math.Max(0, _model.RowCount), MaxRowsShown);
             bool rowHeaders = _model.GetRowHeaderVisible();
             double maxWidth = ActualWidth > 0 ? ActualWidth * _model.GetMaxColumnWidthPerc() : double.PositiveInfinity;
-            var widths = _model.ColumnWidths;
             var bounds = GridSelection?.Bounds ?? CellRect.Empty;
 
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             for (int column = 0; column < columns; column++)
             {
-                double width = column < widths.Count ? widths[column] : double.NaN;
+                double width = _model.GetManualColumnWidth(column);
                 grid.ColumnDefinitions.Add(new ColumnDefinition
                 {
                     Width = double.IsNaN(width) ? GridLength.Auto : new GridLength(width),

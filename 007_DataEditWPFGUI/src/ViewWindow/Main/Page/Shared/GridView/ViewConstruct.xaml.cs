@@ -12,6 +12,7 @@ using WelmeLio.ApplicationCore.WPF.Interfaces;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using DataEdit.WPFGUI.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView;
 
@@ -39,7 +40,7 @@ public partial class ViewConstruct : UserControl
 		// Focus once the view is actually ready
 		Dispatcher.BeginInvoke(DispatcherPriority.Loaded, () =>
 		{
-			activityPanel.FindAndFocusChild();
+			FocusHelper.FindAndFocusChild(activityPanel);
 		});
 	}
 
@@ -94,7 +95,7 @@ public partial class ViewConstruct : UserControl
 		{
 			Dispatcher.BeginInvoke(DispatcherPriority.Loaded, () =>
 			{
-				activityPanel.FindAndFocusChild();
+				FocusHelper.FindAndFocusChild(activityPanel);
 			});
 
 			return true;

@@ -12,6 +12,7 @@ using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Metric;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using DataEdit.WPFGUI.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 {
@@ -40,7 +41,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         {
             // Queued at Loaded priority so it runs after pending layout and render work, once the
             // panel's children exist.
-            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() => activityPanel.FindAndFocusChild()));
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() => FocusHelper.FindAndFocusChild(activityPanel)));
         }
 
         private void View_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -79,7 +80,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
             if (message.Area == ActivationArea.ActivityPanel)
             {
-                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() => activityPanel.FindAndFocusChild()));
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() => FocusHelper.FindAndFocusChild(activityPanel)));
                 return true;
             }
                 

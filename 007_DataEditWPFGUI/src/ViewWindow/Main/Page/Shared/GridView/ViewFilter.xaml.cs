@@ -9,6 +9,7 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.WPFGUI.EntityRelationship.Helper;
 using WelmeLio.Core.WPFGUI.Extensions;
+using DataEdit.WPFGUI.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 {
@@ -38,7 +39,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         private void View_Loaded(object sender, RoutedEventArgs e)
         {
             // Posted at Loaded priority so focus is set after the panel's children exist.
-            Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => activityPanel.FindAndFocusChild()));
+            Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => FocusHelper.FindAndFocusChild(activityPanel)));
         }
 
         private void View_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -77,7 +78,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
             if (message.Area == ActivationArea.ActivityPanel)
             {
-                Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => activityPanel.FindAndFocusChild()));
+                Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new System.Action(() => FocusHelper.FindAndFocusChild(activityPanel)));
             }
 
             return false;

@@ -408,7 +408,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 			// Trigger auto-size after the first batch lands — gives the user immediate feedback
 			// that the filter is producing visible rows.
 			if (isFirstRow)
-				RefreshAutoSize(fast: false, sample: false);
+				RefreshAutoSize(inline: false, allColumns: false);
 
 			DocumentContainer.UpdateStatus();
 			DocumentPage.UpdateStatus();
@@ -444,7 +444,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 				ReleaseNotify();
 			}
 
-			RefreshAutoSize(fast: false, sample: true);        // sample: true on completion
+			RefreshAutoSize(inline: false, allColumns: true);        // all columns on completion
 			DocumentContainer.UpdateStatus();
 			DocumentPage.UpdateStatus();
 

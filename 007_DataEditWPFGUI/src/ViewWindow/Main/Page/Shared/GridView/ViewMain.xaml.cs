@@ -8,6 +8,7 @@ using WelmeLio.Core.WPFGUI.EntityRelationship.Helper;
 using WelmeLio.Core.WPFGUI.Extensions;
 using System.Windows;
 using System.Windows.Threading;
+using DataEdit.WPFGUI.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 {

@@ -32,5 +32,11 @@ namespace WelmeLio.Core.Text.Serialisation.Collections.ValueBag
         {
             _values[name] = value;
         }
+
+        /// <summary>Removes every value.</summary>
+        public void Clear()
+        {
+            _values.Clear();
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
     /// Steps row by row through a rectangle of a table or view (clipped to it): first the column
     /// headers when included, then the cells.
     /// </summary>
-    public class CellIteratorSource : CellIteratorBase
+    public class CellIteratorSource : CellIterator
     {
         public CellIteratorSource(ICellSource source)
             : this(source, new CellRect(source))
@@ -57,27 +57,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
                     yield return new Cell(column, row);
                 }
             }
-        }
-
-        protected override Cell StepToCell(int step)
-        {
-            if (IncludeColumns)
-            {
-                if (step < Bounds.Width) { return Cell.ColumnCell(Bounds.LeftColumn + step); }
-                step -= Bounds.Width;
-            }
-            return new Cell(Bounds.LeftColumn + step % Bounds.Width, Bounds.TopRow + step / Bounds.Width);
-        }
-
-        protected override int CellToStep(Cell cell)
-        {
-            int headers = IncludeColumns ? Bounds.Width : 0;
-            if (cell.IsColumnHead)
-            {
-                return IncludeColumns && Bounds.ContainsColumn(cell.Column) ? cell.Column - Bounds.LeftColumn : -1;
-            }
-            if (!IncludeCells || !Bounds.Contains(cell)) { return -1; }
-            return headers + (cell.Row - Bounds.TopRow) * Bounds.Width + (cell.Column - Bounds.LeftColumn);
         }
     }
 }

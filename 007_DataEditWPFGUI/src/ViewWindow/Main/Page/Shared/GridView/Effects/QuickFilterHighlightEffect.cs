@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.WPFGUI.Extensions;
@@ -144,8 +145,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Effects
                 // If no multipy wildcard use both sides
                 if (!item.Contains("*"))
                 {
-                    tmpValue = Search.MakeOpenWildcard(
-                        item);
+                    tmpValue = item.MakeOpenWildcard();
                 }
                 else
                 {
@@ -173,8 +173,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Effects
 
             foreach (var item in _filterList)
             {
-                if (Search.IsWildcardMatch(
-                        value,
+                if (value.IsWildcardMatch(
                         item,
                         true))
                 {

@@ -31,7 +31,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
         private double _maxRowHeightPerc = 0.2;
         private LineSizeMode _rowHeightMode = LineSizeMode.FixedSize;
         private double _fontSize = 12;
-        private IList<double> _columnWidths = new List<double>();
+        private Dictionary<object, double> _columnWidths = new Dictionary<object, double>();
 
         public TextGridModelSimple()
         {
@@ -61,6 +61,15 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
         public PresentEffectCollection RowHeaderEffects { get; } = new PresentEffectCollection();
 
         public PresentEffectCollection CellEffects { get; } = new PresentEffectCollection();
+
+        /// <summary>Removes every effect laid over the headers and cells.</summary>
+        public void ClearAllEffects()
+        {
+            GridHeaderEffects.Clear();
+            ColumnHeaderEffects.Clear();
+            RowHeaderEffects.Clear();
+            CellEffects.Clear();
+        }
 
         /// <summary>The grids that show the model.</summary>
         public IReadOnlyList<ITextGridView> Views => _views;
@@ -327,22 +336,29 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
             return SetFontSize(points * 96.0 / 72.0);
         }
 
-        /// <summary>The column widths set by hand (index = column; NaN: sized automatically).</summary>
-        public IList<double> ColumnWidths => _columnWidths;
+        /// <summary>A column's width set by hand (by the ID its header presents), NaN when it has none.</summary>
+        public double GetManualColumnWidth(int column)
+        {
+            var header = new CellPresenterColumnHeader(column, CellState.Measurement);
+            PresentColumnHeader(header);
+            return header.ColumnID != null && _columnWidths.TryGetValue(header.ColumnID, out double width) ? width : double.NaN;
+        }
 
         /// <summary>A column's width: the one set by hand, else the one a grid showing the model laid it out at (NaN: not shown).</summary>
         public double GetColumnWidth(int column)
         {
-            if (column >= 0 && column < _columnWidths.Count && !double.IsNaN(_columnWidths[column]))
+            double width = GetManualColumnWidth(column);
+            if (!double.IsNaN(width))
             {
-                return _columnWidths[column];
+                return width;
             }
             return Views.OfType<TextGridControl>().Select(grid => grid.GetShownColumnWidth(column)).FirstOrDefault(double.NaN);
         }
 
-        public void ManualSizeColumns(IList<double> columnWidths)
+        /// <summary>Sets the widths of columns by hand, by column ID (the others are sized to their content).</summary>
+        public void ManualSizeColumns(IDictionary<uint, double> columnWidths)
         {
-            _columnWidths = columnWidths ?? new List<double>();
+            _columnWidths = (columnWidths ?? new Dictionary<uint, double>()).ToDictionary(item => (object)item.Key, item => item.Value);
             NotifyRefresh();
         }
 
@@ -351,7 +367,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised
         {
             if (allColumns)
             {
-                _columnWidths = new List<double>();
+                _columnWidths.Clear();
             }
             NotifyRefresh();
         }
