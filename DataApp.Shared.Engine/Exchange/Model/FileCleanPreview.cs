@@ -1,6 +1,8 @@
 using System;
+using System.Text;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
+using WelmeLio.Core.Encrypt.Hash.FNV;
 
 namespace DataApp.Shared.Engine.Exchange.Model
 {
@@ -14,7 +16,11 @@ namespace DataApp.Shared.Engine.Exchange.Model
             Created = DateTime.Now;
         }
 
-        public String ID => (Source?.ID ?? String.Empty) + ">" + (Target?.ID ?? String.Empty);
+        /// <summary>
+        /// The pair's number, the same each time the same source and target are listed (a 64 bit
+        /// FNV-1a hash of their IDs), so a choice can be found again after a refresh.
+        /// </summary>
+        public Int64 ID => BitConverter.ToInt64(new FNV1a(64).ComputeHash(Encoding.UTF8.GetBytes((Source?.ID ?? String.Empty) + ">" + (Target?.ID ?? String.Empty))), 0);
 
         public ISourceDescriptor Source { get; }
 
