@@ -72,15 +72,6 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             return -1;
         }
 
-        /// <summary>Selects the items whose model the predicate accepts and deselects the others.</summary>
-        public void SetSelectedItems(Func<TModel, bool> predicate)
-        {
-            foreach (TItem item in this)
-            {
-                item.IsSelected = predicate(item.Model);
-            }
-        }
-
         /// <summary>Selects (or deselects) every item.</summary>
         public void SelectAllItems(bool selected)
         {
