@@ -220,6 +220,15 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             UpdateViewItemsNotIn(items.OfType<TItem>(), syncItems);
         }
 
+        /// <summary>Selects the items whose models match and clears the others.</summary>
+        public void SetSelectedItems(Func<TModel, bool> predicate)
+        {
+            foreach (TItem item in this)
+            {
+                item.IsSelected = predicate(item.Model);
+            }
+        }
+
         /// <summary>The models of the selected items, in list order.</summary>
         public IEnumerable<TModel> GetSelectedItems()
         {
