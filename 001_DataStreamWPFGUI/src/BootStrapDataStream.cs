@@ -8,7 +8,7 @@ namespace DataStream.WPFGUI
 	using WelmeLio.ApplicationCore.WPF.Interfaces;
 	using WelmeLio.ApplicationCore.WPF.Services;
 	using WelmeLio.Core.Architecture.ZoneManager;
-	using WelmeLio.Core.WPFGUI.Interfaces;
+	using WelmeLio.Core.MVVM.EntityRelationship.Service;
 	using WelmeLio.Core.WEB.Interface;
 	using WelmeLio.Core.WEB.Service;
 	using DataApp.Shared.WPFGUI.ViewWindow.EditorToken;

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using DataStream.Engine.Job;
+using DataStream.Engine.Job.CleanerManagement;
 using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Helper;
+using DataStream.Engine.Job.Interface;
+using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
+using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using Xunit;
 
 namespace DataStream.Tests
@@ -41,6 +45,34 @@ namespace DataStream.Tests
             jobRules.UndoBroker.UndoStack.Redo();
             Assert.Equal(new[] { first, second }, jobRules.SourceContainers);
             Assert.Equal(1, second.Index);
+        }
+
+        /// <summary>
+        /// Cut/copy and paste in the Job editor: the rules go on the clipboard as IJobRule[] JSON
+        /// and come back as the same kinds of rule with their settings, into another Job.
+        /// </summary>
+        [Fact]
+        public void RulesCopiedAsJSONPasteIntoAnotherJob()
+        {
+            JobRules jobRules = JobRules.CreateNew(false);
+            jobRules.SourceContainers.Add(new RuleSource_Directory { DirectoryPath = "in" });
+            jobRules.OutputFormats.Add(new RuleFormat_CSV { FieldSeparate = ";", NameTemplate = "<%SourceName%>_out" });
+            jobRules.CleanerReferences.Add(new CleanerReferenceEmbedded());
+            IJobRule[] copied = { jobRules.SourceContainers[0], jobRules.OutputFormats[0], jobRules.CleanerReferences[0] };
+
+            IJobRule[] pasted = JSON.Decode<IJobRule[]>(JSON.Encode(copied));
+            JobRules target = JobRules.CreateNew(false);
+            foreach (IJobRule rule in pasted)
+            {
+                target.GetJobClassContainer(rule).Insert(0, rule);
+            }
+
+            Assert.Equal("in", Assert.IsType<RuleSource_Directory>(Assert.Single(target.SourceContainers)).DirectoryPath);
+            RuleFormat_CSV format = Assert.IsType<RuleFormat_CSV>(Assert.Single(target.OutputFormats));
+            Assert.Equal(";", format.FieldSeparate);
+            Assert.Equal(copied[1].ID, format.ID);
+            Assert.IsType<CleanerReferenceEmbedded>(Assert.Single(target.CleanerReferences));
+            Assert.Equal("data_out.csv", format.TargetName(new ProcessorContext(null), "data.txt"));
         }
     }
 }

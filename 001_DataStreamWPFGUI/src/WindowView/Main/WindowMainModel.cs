@@ -4,12 +4,10 @@ using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using DataApp.Shared.WPFGUI.EditorCleanerGroup;
 using DataApp.Shared.WPFGUI.Macro;
 using DataApp.Shared.WPFGUI.Model;
-using DataApp.Shared.WPFGUI.Model.Helper;
 using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataStream.Engine.Job;
 using DataStream.Engine.Job.CleanerManagement;
 using DataStream.Engine.Job.Helper;
-using DataStream.Engine.Job.Macro;
 using DataStream.WPFGUI.Contract;
 using DataStream.WPFGUI.Macro;
 using DataStream.WPFGUI.Messages;
@@ -45,6 +43,7 @@ using WelmeLio.Core.MVVM.Extensions;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages;
 using WelmeLio.Core.WPFGUI.Common;
+using WelmeLio.Core.WPFGUI.FileCollection;
 using WelmeLio.Core.WPFGUI.Messages;
 using System;
 using System.Collections;
@@ -259,7 +258,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
             string strOpen = objParam.GetParameter("Yes");
             // The third argument is true only when the parameter is exactly "Yes", and the
             // parameter defaults to "Yes" when none is given.
-            string strFileName = JobBatch.MakeBatchFile(jobContainer.JobRules, ((AppEnvironmentService)InteractiveService).ExeDirectory, strOpen == "Yes");
+            string strFileName = JobBatch.MakeBatchFile(jobContainer.JobRules, AppEnvironment.ExeDirectory, strOpen == "Yes");
 
             ZoneApplication.Current.Mediator.SendOne<MsgShowFile>(this, new MsgShowFile(strFileName));
         }

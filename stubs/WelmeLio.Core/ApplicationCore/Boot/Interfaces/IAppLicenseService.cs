@@ -10,5 +10,8 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
 
         /// <summary>The licence the program runs under; null when none is held.</summary>
         Product.Licensing.Model.LicenseDetail PrimaryLicense { get; }
+
+        /// <summary>The licences held.</summary>
+        Product.Licensing.Model.LicenseCollection Licenses { get; }
     }
 }

@@ -11,5 +11,8 @@ namespace WelmeLio.ApplicationCore.Boot.Services
 
         /// <summary>No licence is held.</summary>
         public Product.Licensing.Model.LicenseDetail PrimaryLicense => null;
+
+        /// <summary>No licence is held.</summary>
+        public Product.Licensing.Model.LicenseCollection Licenses { get; } = new Product.Licensing.Model.LicenseCollection();
     }
 }

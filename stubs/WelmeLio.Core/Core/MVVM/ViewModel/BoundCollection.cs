@@ -142,6 +142,21 @@ namespace WelmeLio.Core.MVVM.ViewModel
             }
         }
 
+        /// <summary>Removes every item that matches, each raising its change; returns how many were removed.</summary>
+        public int RemoveAll(Func<T, bool> match)
+        {
+            int removed = 0;
+            for (int index = Count - 1; index >= 0; index--)
+            {
+                if (match(this[index]))
+                {
+                    RemoveAt(index);
+                    removed++;
+                }
+            }
+            return removed;
+        }
+
         public void Move(int oldIndex, int newIndex)
         {
             T item = this[oldIndex];

@@ -1,4 +1,6 @@
 // Replacement for the framework's licence details (WelmeLio.ApplicationCore.Boot); called members only.
+using WelmeLio.ApplicationCore.Boot.Product.Licensing.Constants;
+
 namespace WelmeLio.ApplicationCore.Boot.Product.Licensing.Model
 {
     /// <summary>What a held licence tells about its product's pages.</summary>
@@ -9,5 +11,8 @@ namespace WelmeLio.ApplicationCore.Boot.Product.Licensing.Model
 
         /// <summary>The page the product is downloaded from.</summary>
         public string DownloadURL { get; set; } = string.Empty;
+
+        /// <summary>The mode the licence grants.</summary>
+        public ApplicationMode Mode { get; set; } = ApplicationMode.Lite;
     }
 }
