@@ -1,6 +1,6 @@
 namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputLogger
 {
-    using DataStream.Engine.Job.Rules.OutputFormat.Shared;
+    using DataStream.Engine.Job.Rules.OutputLogger.Shared;
     using WelmeLio.Core.Architecture.ZoneManager;
 
     /// <summary>
@@ -8,14 +8,14 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputLogger
     /// </summary>
     /// <seealso cref="WelmeLio.ApplicationCore.WPF.ViewModel.BaseComponentViewModel" />
     /// <seealso cref="WelmeLio.Core.Extensions.ICleanableObject" />
-    public class JobEditorModel_Logger_Multi : JobEditorModel_BaseMulti<RuleFormat_Base>
+    public class JobEditorModel_Logger_Multi : JobEditorModel_BaseMulti<RuleLogger_Base>
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="JobEditorModel_Logger_Multi"/> class.
         /// </summary>
         /// <param name="modelZone">The root zone of the model.</param>
         /// <param name="rulesEdit">The logger instance to edit.</param>
-        public JobEditorModel_Logger_Multi(ZoneBase modelZone, RuleFormat_Base[] rulesEdit) : base(modelZone, rulesEdit)
+        public JobEditorModel_Logger_Multi(ZoneBase modelZone, RuleLogger_Base[] rulesEdit) : base(modelZone, rulesEdit)
         {
         }
 
