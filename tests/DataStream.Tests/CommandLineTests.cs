@@ -57,6 +57,31 @@ namespace DataStream.Tests
             Assert.Equal("Name\r\nann\r\n", File.ReadAllText(folder.Combine("in", "Output", "people.csv")));
         }
 
+        /// <summary>
+        /// The quick Job: a file, then a directory, set into the Job's first rules (no rules
+        /// added), saved and run.
+        /// </summary>
+        [Fact]
+        public void QuickJobSetFromAFileThenADirectoryRunsTheDirectory()
+        {
+            using TestFolder folder = new TestFolder();
+            String file = folder.Write("one/people.csv", "Name\nann\n");
+            folder.Write("two/a.csv", "Name\nbob\n");
+            folder.Write("two/b.csv", "Name\ncid\n");
+            DataStream.Engine.Job.JobRules jobRules = DataStream.Engine.Job.JobRules.CreateNew(false);
+            DataStream.Engine.Job.Helper.JobCreation.AddFile(jobRules, file, false);
+            DataStream.Engine.Job.Helper.JobCreation.AddDirectory(jobRules, folder.Combine("two"), false);
+            String job = folder.Combine("quick.datajob");
+            jobRules.SaveAs(job);
+
+            String output = CommandLineRunner.Run(job);
+
+            Assert.Single(jobRules.SourceContainers);
+            Assert.Single(jobRules.SourceProfiles);
+            Assert.Contains("Processed 2 files:", output);
+            Assert.Equal("Name\r\nbob\r\n", File.ReadAllText(folder.Combine("two", "Output", "a.csv")));
+        }
+
         [Fact]
         public void OptionsOverrideJobVariables()
         {
