@@ -178,7 +178,7 @@ namespace DataStream.WPFGUI.WindowView.Preview
 		private PageIDBuffer PageNameBuffer
 		{
 			get => _pageIndexBuffer;
-			set => SetAndNotify(ref _pageIndexBuffer, value);
+			set => SetAndNotify(ref _pageIndexBuffer, value, nameof(PageIndexBuffer));
 		}
 
 		#endregion
