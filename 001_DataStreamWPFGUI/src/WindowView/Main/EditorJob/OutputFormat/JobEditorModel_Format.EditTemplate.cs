@@ -34,7 +34,7 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputFormat
 
     public partial class JobEditorModel_FormatSQLTable
     {
-        private void ActionEditTemplate(object objParam) => EditTemplate("Table Name", Rule.TableName, text => { Rule.TableName = text; RaisePropertyChanged(nameof(Rule)); });
+        private void ActionEditTemplate(object objParam) => EditTemplate("Table Name", Rule.TableName, text => Rule.TableName = text);
     }
 
     public partial class JobEditorModel_FormatSQLiteDb
@@ -64,7 +64,6 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputFormat
                 if (ViewManager.ShowViewInline<WindowEditorScriptModel>(this, model => model.Parameters = parameters) == true)
                 {
                     Rule.Row = parameters.ScriptText;
-                    RaisePropertyChanged(nameof(Rule));
                 }
             }
             finally

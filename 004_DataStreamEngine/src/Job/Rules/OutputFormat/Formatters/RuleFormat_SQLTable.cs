@@ -38,7 +38,13 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
             Fail
         }
 
-        public String TableName { get; set; }
+        private String _tableName;
+
+        public String TableName
+        {
+            get => _tableName;
+            set => SetProperty(ref _tableName, value);
+        }
 
         public TableMissingAction MissingAction { get; set; } = TableMissingAction.Create;
 

@@ -23,7 +23,13 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Formatters
 
         public String Header { get; set; } = String.Empty;
 
-        public String Row { get; set; } = String.Empty;
+        private String _row = String.Empty;
+
+        public String Row
+        {
+            get => _row;
+            set => SetProperty(ref _row, value);
+        }
 
         public String Footer { get; set; } = String.Empty;
 
