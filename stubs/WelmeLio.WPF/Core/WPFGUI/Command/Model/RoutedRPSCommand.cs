@@ -11,6 +11,11 @@ namespace WelmeLio.Core.WPFGUI.Command.Model
     /// </summary>
     public class RoutedRPSCommand : RoutedUICommand
     {
+        /// <summary>A command made in XAML, standing for the command named by CommandSource.</summary>
+        public RoutedRPSCommand()
+        {
+        }
+
         public RoutedRPSCommand(string key, Type providerTypeDefined)
             : this(key, key, providerTypeDefined)
         {
@@ -29,5 +34,8 @@ namespace WelmeLio.Core.WPFGUI.Command.Model
 
         /// <summary>What the command does, for tooltips and the command palette.</summary>
         public string HelpText { get; set; } = string.Empty;
+
+        /// <summary>The command this one stands for (set in XAML).</summary>
+        public ICommand CommandSource { get; set; }
     }
 }
