@@ -39,6 +39,21 @@ namespace ICSharpCode.AvalonEdit.Document
 
         public IList<DocumentLine> Lines => _lines ?? (_lines = SplitLines());
 
+        /// <summary>The undo history of edits (its SizeLimit 0 keeps none).</summary>
+        public UndoStack UndoStack { get; } = new UndoStack();
+
+        public void Insert(int offset, string text)
+        {
+            Replace(offset, 0, text);
+        }
+
+        public void Replace(int offset, int length, string text)
+        {
+            offset = Math.Max(0, Math.Min(offset, _text.Length));
+            length = Math.Max(0, Math.Min(length, _text.Length - offset));
+            Text = _text.Substring(0, offset) + (text ?? string.Empty) + _text.Substring(offset + length);
+        }
+
         /// <summary>The text of the line, without its line break.</summary>
         public string GetText(DocumentLine line)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataCleanContext.Interface;
 using WelmeLio.Core.TextTable.Storage.Shared.Interface;
@@ -39,6 +40,12 @@ namespace DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared
             }
             CellContext cellContext = new CellContext(context.Index + 1, column.Name, name => CellOf(context, row, name), _random);
             return Rule.Process(value, cellContext);
+        }
+
+        /// <summary>What the rule finds in a cell's text, to highlight (null when it finds nothing).</summary>
+        public virtual Regex GetMatchExpression()
+        {
+            return Rule.CreateMatchExpression();
         }
 
         /// <summary>Whether the rule changes the cell.</summary>

@@ -41,5 +41,15 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
             }
             return value.Replace(Find, Replace ?? String.Empty, comparison);
         }
+
+        public override Regex CreateMatchExpression()
+        {
+            if (String.IsNullOrEmpty(Find))
+            {
+                return null;
+            }
+            String pattern = UseRegularExpression ? Find : Regex.Escape(Find);
+            return new Regex(WholeCell ? "^(?:" + pattern + ")$" : pattern, MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+        }
     }
 }

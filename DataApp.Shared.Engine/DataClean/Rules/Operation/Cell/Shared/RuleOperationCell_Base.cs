@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Text.RegularExpressions;
 using DataApp.Shared.Engine.DataClean.Constant;
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules;
@@ -62,6 +64,21 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared
         public virtual String[] Split(String value)
         {
             return null;
+        }
+
+        /// <summary>The text a find rule looks for, as a pattern (none for rules that do not find text).</summary>
+        public virtual Regex CreateMatchExpression()
+        {
+            return null;
+        }
+
+        /// <summary>A copy of the rule with all its settings, as a rule of its own (a new ID).</summary>
+        public RuleOperationCell_Base Clone()
+        {
+            JsonSerializerOptions options = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
+            RuleOperationCell_Base copy = JsonSerializer.Deserialize<RuleOperationCell_Base>(JsonSerializer.Serialize<RuleOperationCell_Base>(this, options), options);
+            copy.ID = Guid.NewGuid();
+            return copy;
         }
     }
 }

@@ -3,6 +3,7 @@ using WelmeLio.Core.WPFGUI.Messages;
 using System.Windows;
 using System.Windows.Controls;
 using WelmeLio.Core.WPFGUI.Extensions;
+using WelmeLio.Core.WPFGUI.Helper;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDirect
 {

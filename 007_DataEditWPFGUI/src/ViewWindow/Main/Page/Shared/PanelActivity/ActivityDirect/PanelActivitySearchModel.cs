@@ -10,6 +10,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
     using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
     using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
     using DataApp.Shared.WPFGUI.EditorDataCleaner;
+    using DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper;
     using DataEdit.Engine.Actions.Constant.Activity;
     using DataEdit.Engine.Actions.Direct.Macro;
     using DataEdit.Engine.Actions.Interface;

@@ -53,7 +53,7 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
 {
     private readonly IColumnCollection _sourceColumns;
     private readonly ColumnItemCollection _sourceColumnView;
-    private readonly ColumnSelectMultiControlModel _columnSelectMulti = new ColumnSelectMultiControlModel(useDisplayItems: true);
+    private readonly ColumnSelectMultiControlModel _columnSelectMulti = new ColumnSelectMultiControlModel(true);
 
     private ColumnItem? _columnSummarize;
     private TextType _columnType;

@@ -21,9 +21,11 @@ using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using DataApp.Shared.WPFGUI.EditorDataCleaner;
+using DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper;
 
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
+using WelmeLio.Core.Architecture.EntityRelationship.Helper;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.Logging.Extentions;
 using WelmeLio.Core.Collections.List.Indexed;
@@ -990,7 +992,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			strNew = _processorContext.ProcessValue(cell.Column, cell.Row, strOriged);
 
 			// What was the difference
-			return (!StringExtensions.NullEquals(strOriged, strNew));
+			return (!WordExtensions.NullEquals(strOriged, strNew));
 		}
 
 		/// <summary>

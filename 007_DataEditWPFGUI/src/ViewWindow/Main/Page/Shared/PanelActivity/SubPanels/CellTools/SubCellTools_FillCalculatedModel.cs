@@ -260,7 +260,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       NameValueBagObject panelExchange = this.DocumentPage?.ViewCurrent?.PanelExchange;
       this.ColumnSource = this._sourceColumnView.FromID(panelExchange?.GetValue<uint?>("COL_ONE"));
       // With no stored target, the first selected column of the page is used.
-      this.ColumnTarget = this._sourceColumnView.FromID(panelExchange?.GetValue<uint?>("COL_TWO", this.DocumentPage?.FirstSelectedColumnID()));
+      this.ColumnTarget = this._sourceColumnView.FromID(panelExchange?.GetValue<uint?>("COL_TWO", this.DocumentPage?.ViewCurrent?.FirstSelectedColumnID()));
     }
 
     private void ExchangeSave()

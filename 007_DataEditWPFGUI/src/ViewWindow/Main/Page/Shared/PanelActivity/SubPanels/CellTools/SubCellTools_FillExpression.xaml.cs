@@ -1,3 +1,4 @@
+using DataApp.Shared.WPFGUI.Controls.ExpressionEditor;
 using ICSharpCode.AvalonEdit;
 using WelmeLio.ApplicationCore.WPF.Interfaces;
 using WelmeLio.Core.Architecture.EntityRelationship;

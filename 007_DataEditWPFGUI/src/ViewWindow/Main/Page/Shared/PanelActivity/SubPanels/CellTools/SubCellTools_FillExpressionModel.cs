@@ -24,6 +24,7 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.Text.Helper;
+using WelmeLio.Core.Expression.Helper;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.CellTools

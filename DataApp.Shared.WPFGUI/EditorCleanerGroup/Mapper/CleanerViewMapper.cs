@@ -1,0 +1,22 @@
+using DataApp.Shared.Engine.DataClean.Rules;
+using DataApp.Shared.WPFGUI.EditorCleanerGroup.Model;
+
+namespace DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper
+{
+    /// <summary>
+    /// Makes the editor view model of a Cleaner rule, shown in the centre panel of an editor.
+    /// </summary>
+    public static class CleanerViewMapper
+    {
+        /// <summary>The editor of the rule as a TViewModel, or the default when it is not one (or no rule).</summary>
+        public static TViewModel CreateEditorViewModel<TRule, TViewModel>(object parent, TRule rule) where TRule : CleanRule_Base
+        {
+            if (rule == null)
+            {
+                return default(TViewModel);
+            }
+
+            return new CleanerRuleEditorModel(rule) is TViewModel viewModel ? viewModel : default(TViewModel);
+        }
+    }
+}
