@@ -1,3 +1,9 @@
+using DataEdit.Engine.Document;
+using DataApp.Shared.Engine.ExchangeEdit.Extensions;
+using DataApp.Shared.WPFGUI.ViewWindow.ImportCSV;
+using DataApp.Shared.WPFGUI.ViewWindow.ImportCSV.Params;
+using DataApp.Shared.WPFGUI.ViewWindow.TableEditor;
+using DataApp.Shared.WPFGUI.ViewWindow.TableEditor.Params;
 using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
@@ -273,7 +279,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
 
             try
             {
-                Table clipTableData = DocumentCreation.FromClipboard(configCSV, config);
+                Table clipTableData = DataDocument.FromClipboard(configCSV, config).DocumentTable;
 
                 // The row count is read before the clear, and the clipboard rows are inserted at
                 // that index into the now-empty table.
