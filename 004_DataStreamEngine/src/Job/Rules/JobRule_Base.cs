@@ -79,9 +79,12 @@ namespace DataStream.Engine.Job.Rules
             return (JobRule_Base)JsonSerializer.Deserialize(JsonSerializer.Serialize(this, GetType(), JobRules.SerializerOptions), GetType(), JobRules.SerializerOptions);
         }
 
+        /// <summary>A duplicate: the same settings under a new ID, so it stands beside its original in a Job.</summary>
         Object ICloneable.Clone()
         {
-            return Clone();
+            JobRule_Base duplicate = Clone();
+            duplicate.ID = Guid.NewGuid();
+            return duplicate;
         }
 
         protected Boolean SetProperty<T>(ref T field, T value, [CallerMemberName] String propertyName = null)
