@@ -15,6 +15,15 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared
             }
         }
 
+        /// <summary>Adds the effect unless the list holds it already.</summary>
+        public void AddIfAbsent(ICellPresentEffect effect)
+        {
+            if (!Contains(effect))
+            {
+                Add(effect);
+            }
+        }
+
         /// <summary>Removes every effect of the given type.</summary>
         public void Remove<TEffect>()
             where TEffect : ICellPresentEffect
