@@ -18,7 +18,10 @@ namespace DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind
         private bool _changed;
 
         /// <summary>True once a command was added, removed or moved since the last reset.</summary>
-        public bool HasChanged => _changed;
+        public bool HasChanged()
+        {
+            return _changed;
+        }
 
         public void ResetChanged()
         {
@@ -35,6 +38,23 @@ namespace DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind
         {
             _changed = true;
             base.OnCollectionChanged(changeAction, intIndex, intOtherIndex);
+        }
+
+        /// <summary>Replaces the commands with copies of the given ones (their own gestures, not shared).</summary>
+        public void SetFromCopy(IEnumerable<CleanerCommand> commands)
+        {
+            Load(commands.Select(command => new CleanerCommand()
+            {
+                FileName = command.FileName,
+                Gesture = new GestureItem(command.Gesture),
+                Scope = command.Scope
+            }).ToList());
+        }
+
+        /// <summary>The commands whose cleaner file exists.</summary>
+        public IEnumerable<CleanerCommand> ValidCommands()
+        {
+            return this.Where(command => command.IsValid).ToList();
         }
 
         /// <summary>Reads the commands saved in the file.</summary>

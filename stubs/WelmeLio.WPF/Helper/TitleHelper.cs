@@ -25,6 +25,12 @@ namespace WelmeLio.ApplicationCore.WPF.Helper
             return Join(Mark(fileName, changed), fileKind);
         }
 
+        /// <summary>The title of a tool window: its text, marked when it has unsaved changes (unknown: unmarked).</summary>
+        public static string MakeWindowTitle(string text, bool? changed = false)
+        {
+            return Mark(text, changed == true);
+        }
+
         private static string Mark(string text, bool changed)
         {
             return changed && !String.IsNullOrEmpty(text) ? text + "*" : text;

@@ -29,7 +29,7 @@ namespace DataEdit.Engine.Actions.Interface
         void SelectColumns(Int32 position, Int32 count);
         void SelectRows(Int32 position, Int32 count);
         void SelectCells(CellRect range);
-        void SelectAll(bool select);
+        void SelectAll(bool select = true);
 
         void CheckSelection();
 

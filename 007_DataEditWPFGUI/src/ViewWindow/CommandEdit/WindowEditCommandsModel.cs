@@ -28,7 +28,6 @@ using WelmeLio.Core.MVVM.ViewModelList.Interface;
 using WelmeLio.Core.MVVM.ListSync;
 using System.Collections;
 using WelmeLio.Core.WPFGUI.Command.GestureStorage;
-using WelmeLio.Core.WPFGUI.Command.Macro;
 using WelmeLio.Core.WPFGUI.Command.Model;
 using WelmeLio.Core.WPFGUI.Messages;
 using DataApp.Shared.WPFGUI.Helper;

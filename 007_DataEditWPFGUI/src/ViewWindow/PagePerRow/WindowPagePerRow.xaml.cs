@@ -143,7 +143,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
             if (this.ViewModel == null) return;
 
             this.ViewModel.CompleteOperation((e.Parameter ?? paramsAlt) as string);
-            this.Close(null);
+            this.Close();
         }
 
         private bool CanClose(object sender, CanExecuteRoutedEventArgs e, object paramsAlt)

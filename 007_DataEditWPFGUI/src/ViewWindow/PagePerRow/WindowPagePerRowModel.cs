@@ -1,3 +1,4 @@
+using CellPlacement = DataEdit.Engine.Actions.Constant.Activity.CellPlacement;
 using System;
 using System.Collections.Specialized;
 using System.Windows;
@@ -322,14 +323,14 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 			{
 				return false;
 			}
-			// Insert is the placement used when the parameter gives none. Insert and Replicate
+			// Before is the placement used when the parameter gives none. Before and After
 			// need the current row to exist in the view. Append also works from a read-only
 			// document, since ReadOnly is checked only for the other placements.
-			CellPlacement cellPlacement = objParam.GetParameter(CellPlacement.Insert);
+			CellPlacement cellPlacement = objParam.GetParameter(CellPlacement.BeforePosition);
 			switch (cellPlacement)
 			{
-				case CellPlacement.Insert:
-				case CellPlacement.Replicate:
+				case CellPlacement.BeforePosition:
+				case CellPlacement.AfterPosition:
 					if (ReadOnly)
 					{
 						return false;
@@ -374,11 +375,11 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 			{
 				return false;
 			}
-			CellPlacement cellPlacement = objParam.GetParameter(CellPlacement.Insert);
+			CellPlacement cellPlacement = objParam.GetParameter(CellPlacement.BeforePosition);
 			switch (cellPlacement)
 			{
-				case CellPlacement.Insert:
-				case CellPlacement.Replicate:
+				case CellPlacement.BeforePosition:
+				case CellPlacement.AfterPosition:
 					if (ReadOnly)
 					{
 						return false;

@@ -8,8 +8,6 @@ using WelmeLio.ApplicationCore.Boot.Interfaces;
 using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind;
-using DataApp.Shared.WPFGUI.Source.Interface;
-using DataApp.Shared.WPFGUI.EditorDataCleaner.CommandBind.Constant;
 
 namespace DataEdit.WPFGUI.ViewWindow.CommandEdit.Params
 {

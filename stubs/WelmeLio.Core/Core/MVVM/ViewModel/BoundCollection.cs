@@ -41,6 +41,15 @@ namespace WelmeLio.Core.MVVM.ViewModel
         /// </summary>
         public IComparer<T> SortComparer { get; set; }
 
+        private int _changeCount;
+
+        /// <summary>Counts the edits made through the list's items (the owner resets it when saved).</summary>
+        public int ChangeCount
+        {
+            get => _changeCount;
+            set => SetAndNotify(ref _changeCount, value);
+        }
+
         /// <summary>The first item that matches, else the default.</summary>
         public T Find(Func<T, bool> match)
         {

@@ -1,4 +1,5 @@
 // Replacement for the framework's routed-command to view-model command bridge (WelmeLio.Core.MVVM); called members only.
+using System;
 using System.Windows.Input;
 
 namespace WelmeLio.Core.MVVM.Helper
@@ -32,6 +33,20 @@ namespace WelmeLio.Core.MVVM.Helper
         public static void CanExceute(object sender, CanExecuteRoutedEventArgs e, ICommand canExecute, object parameter = null)
         {
             e.CanExecute = canExecute != null && canExecute.CanExecute(parameter ?? e.Parameter);
+            e.Handled = true;
+        }
+
+        /// <summary>Runs a window's own handler for the routed command, handing it the fixed parameter.</summary>
+        public static void Exceute(object sender, ExecutedRoutedEventArgs e, Action<object, ExecutedRoutedEventArgs, object> execute, object parameter = null)
+        {
+            execute?.Invoke(sender, e, parameter);
+            e.Handled = true;
+        }
+
+        /// <summary>Asks a window's own test whether the routed command can run, handing it the fixed parameter.</summary>
+        public static void CanExceute(object sender, CanExecuteRoutedEventArgs e, Func<object, CanExecuteRoutedEventArgs, object, bool> canExecute, object parameter = null)
+        {
+            e.CanExecute = canExecute != null && canExecute(sender, e, parameter);
             e.Handled = true;
         }
     }

@@ -44,13 +44,19 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             }
         }
 
-        /// <summary>Selects only the item of the model (none when the model is not listed).</summary>
-        public void SetSelectedItem(TModel model)
+        /// <summary>Selects only the item of the model (none when the model is not listed); returns that item or null.</summary>
+        public TItem SetSelectedItem(TModel model)
         {
+            TItem selected = null;
             foreach (TItem item in this.ToList())
             {
                 item.IsSelected = model != null && EqualityComparer<TModel>.Default.Equals(item.Model, model);
+                if (item.IsSelected && selected == null)
+                {
+                    selected = item;
+                }
             }
+            return selected;
         }
 
         /// <summary>The index of the first selected item; -1 when none is.</summary>
@@ -150,6 +156,32 @@ namespace WelmeLio.Core.MVVM.ViewModelList.Embellisher
             {
                 Move(index, index + 1);
             }
+        }
+
+        /// <summary>Moves the selected items, in their order, to the start of the list.</summary>
+        public void SelectionMoveTop()
+        {
+            int target = 0;
+            foreach (int index in GetSelectedIndexes(false).ToList())
+            {
+                Move(index, target++);
+            }
+        }
+
+        /// <summary>Moves the selected items, in their order, to the end of the list.</summary>
+        public void SelectionMoveBottom()
+        {
+            int target = Count - 1;
+            foreach (int index in GetSelectedIndexes(true).ToList())
+            {
+                Move(index, target--);
+            }
+        }
+
+        /// <summary>The selected items, in list order.</summary>
+        public IEnumerable<TItem> GetSelected()
+        {
+            return this.Where(item => item.IsSelected).ToList();
         }
 
         protected override void OnItemAdded(TItem item)

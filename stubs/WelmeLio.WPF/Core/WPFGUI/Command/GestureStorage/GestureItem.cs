@@ -53,6 +53,27 @@ namespace WelmeLio.Core.WPFGUI.Command.GestureStorage
             }
         }
 
+        /// <summary>The Shift modifier, as one flag of Modifiers.</summary>
+        public bool ModifierShift
+        {
+            get => (_modifiers & ModifierKeys.Shift) != 0;
+            set => Modifiers = value ? _modifiers | ModifierKeys.Shift : _modifiers & ~ModifierKeys.Shift;
+        }
+
+        /// <summary>The Control modifier, as one flag of Modifiers.</summary>
+        public bool ModifierControl
+        {
+            get => (_modifiers & ModifierKeys.Control) != 0;
+            set => Modifiers = value ? _modifiers | ModifierKeys.Control : _modifiers & ~ModifierKeys.Control;
+        }
+
+        /// <summary>The Alt modifier, as one flag of Modifiers.</summary>
+        public bool ModifierAlt
+        {
+            get => (_modifiers & ModifierKeys.Alt) != 0;
+            set => Modifiers = value ? _modifiers | ModifierKeys.Alt : _modifiers & ~ModifierKeys.Alt;
+        }
+
         public bool IsEmpty => _key == Key.None;
 
         /// <summary>The key alone, as shown to the user.</summary>
