@@ -30,6 +30,10 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             nameof(GridSelection), typeof(CellSelection), typeof(TextGridControl),
             new FrameworkPropertyMetadata(new CellSelection(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextGridControl)d).InvalidateAll()));
 
+        public static readonly DependencyProperty VisibleRangeProperty = DependencyProperty.Register(
+            nameof(VisibleRange), typeof(CellRect), typeof(TextGridControl),
+            new FrameworkPropertyMetadata(CellRect.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         private readonly ScrollViewer _scroll = new ScrollViewer { HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
         private readonly Popup _editorPopup = new Popup { StaysOpen = false, Placement = PlacementMode.Bottom };
         private readonly TextBox _editor = new TextBox { MinWidth = 120 };
@@ -46,6 +50,14 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             _editor.TextChanged += (sender, e) => _model?.EditingValueChanged(this);
             _editor.KeyDown += Editor_KeyDown;
             DataContextChanged += (sender, e) => Attach(e.NewValue as TextGridModelSimple);
+            _scroll.ScrollChanged += (sender, e) => UpdateVisibleRange();
+        }
+
+        /// <summary>The rows and columns in sight (told to the model's view through a binding).</summary>
+        public CellRect VisibleRange
+        {
+            get => (CellRect)GetValue(VisibleRangeProperty);
+            set => SetValue(VisibleRangeProperty, value);
         }
 
         public TextGridColorScheme ColorScheme
@@ -70,9 +82,42 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             set => _editor.Text = value ?? string.Empty;
         }
 
-        public int TopRowVisible => 0;
+        public int TopRowVisible => VisibleRange.IsEmpty() ? 0 : VisibleRange.TopRow;
 
-        public int BottomRowVisible => Math.Min(_model?.RowCount ?? 0, MaxRowsShown) - 1;
+        public int BottomRowVisible => VisibleRange.IsEmpty() ? Math.Min(_model?.RowCount ?? 0, MaxRowsShown) - 1 : VisibleRange.BottomRow;
+
+        /// <summary>Works out the rows and columns the scroll position shows.</summary>
+        private void UpdateVisibleRange()
+        {
+            var grid = _scroll.Content as Grid;
+            if (grid == null || grid.RowDefinitions.Count < 2 || grid.ColumnDefinitions.Count < 2)
+            {
+                VisibleRange = CellRect.Empty;
+                return;
+            }
+            double top = _scroll.VerticalOffset, bottom = top + _scroll.ViewportHeight;
+            double left = _scroll.HorizontalOffset, right = left + _scroll.ViewportWidth;
+            int topRow = -1, bottomRow = -1, leftColumn = -1, rightColumn = -1;
+            for (int index = 1; index < grid.RowDefinitions.Count; index++)
+            {
+                RowDefinition row = grid.RowDefinitions[index];
+                if (row.Offset + row.ActualHeight > top && row.Offset < bottom)
+                {
+                    topRow = topRow < 0 ? index - 1 : topRow;
+                    bottomRow = index - 1;
+                }
+            }
+            for (int index = 1; index < grid.ColumnDefinitions.Count; index++)
+            {
+                ColumnDefinition column = grid.ColumnDefinitions[index];
+                if (column.Offset + column.ActualWidth > left && column.Offset < right)
+                {
+                    leftColumn = leftColumn < 0 ? index - 1 : leftColumn;
+                    rightColumn = index - 1;
+                }
+            }
+            VisibleRange = topRow < 0 || leftColumn < 0 ? CellRect.Empty : new CellRect(topRow, bottomRow, leftColumn, rightColumn);
+        }
 
         /// <summary>The width a column is laid out at (NaN when it is not shown).</summary>
         internal double GetShownColumnWidth(int column)

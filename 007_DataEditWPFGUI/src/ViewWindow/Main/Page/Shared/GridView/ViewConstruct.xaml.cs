@@ -4,7 +4,6 @@ using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Constant;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
-using WelmeLio.Core.MVVM.MessageMediation;
 using WelmeLio.Core.WPFGUI.EntityRelationship.Helper;
 using WelmeLio.Core.WPFGUI.Extensions;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid;

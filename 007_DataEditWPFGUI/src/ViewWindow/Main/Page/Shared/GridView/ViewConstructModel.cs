@@ -7,7 +7,6 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityView;
 using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using WelmeLio.ApplicationCore.WPF.Helper;
-using WelmeLio.Core.Architecture.Action.Operation;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;

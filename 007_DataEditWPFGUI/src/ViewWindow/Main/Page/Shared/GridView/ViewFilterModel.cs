@@ -19,12 +19,8 @@ using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityView;
 using WelmeLio.ApplicationCore.WPF.Helper;
 using WelmeLio.Core.Architecture.EntityRelationship;
-using WelmeLio.Core.Architecture.Framework.Mediator;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.MVVM.Helper;
-using WelmeLio.Core.TextTable.Foundation.Traversal;
-using WelmeLio.Core.TextTable.Interfaces.General;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Enums;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Interface;
 using System;
@@ -34,8 +30,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using ModelTextStoreDataColumn = WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views.ViewColumn;
-using ModelTextStoreDataRow = WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views.ViewRow;
 using ModelTextStoreDataView = WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views.View;
 
 namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView

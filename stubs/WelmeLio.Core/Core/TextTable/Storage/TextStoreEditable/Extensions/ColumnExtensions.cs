@@ -1,6 +1,8 @@
 // Replacement for the framework's text-table store (WelmeLio.Core); called members only.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions
@@ -10,6 +12,17 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Extensions
     /// </summary>
     public static class ColumnExtensions
     {
+        /// <summary>The columns' display names as one phrase: "A", "A and B", "A, B and C".</summary>
+        public static string MakeColumnsDescription(this IEnumerable<Column> columns)
+        {
+            List<string> names = columns.Where(column => column != null).Select(column => column.DisplayName()).ToList();
+            if (names.Count <= 1)
+            {
+                return names.FirstOrDefault() ?? string.Empty;
+            }
+            return string.Join(", ", names.Take(names.Count - 1)) + " and " + names[names.Count - 1];
+        }
+
         /// <summary>
         /// Parses the text as the type; on failure value is null and the result false. Text (and no
         /// type) always succeeds with the text itself.

@@ -47,6 +47,12 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             Owner.Move(this, Index + offset);
         }
 
+        /// <summary>Moves the column to the given place in the view.</summary>
+        public void MoveItemTo(int index)
+        {
+            Owner.Move(this, index);
+        }
+
         public override string ToString()
         {
             return Column.DisplayName();
