@@ -4,13 +4,16 @@ using DataEdit.Engine.Document;
 using DataEdit.Engine.Document.DocumentViewRecord.Helper;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout.Model;
+using DataEdit.Engine.Document.DocumentViewRecord.ViewSet;
+using DataEdit.Engine.Document.DocumentViewRecord.ViewSet.Model;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
 
 namespace DataEdit.Tests.Engine
 {
     /// <summary>
-    /// A view layout saved to a file and applied to another document (the clipboard paths need WPF).
+    /// A view layout saved to a file and applied to another document, and a view set saved and read
+    /// back (the clipboard paths need WPF).
     /// </summary>
     public class ViewRecordTests
     {
@@ -40,6 +43,36 @@ namespace DataEdit.Tests.Engine
                 loaded.Columns.ApplyTo(other);
                 Assert.Equal("C,A", TestData.Names(other));
                 Assert.Equal("3,1", TestData.Text(other));
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+    
+        [Fact]
+        public void ViewSetKeepsEachViewsKindThroughItsFile()
+        {
+            DataDocument document = Letters();
+            ViewSetRecordDuplicateRows duplicates = new ViewSetRecordDuplicateRows { MatchCase = true };
+            duplicates.ColumnsSelected.Add(new ColumnSelectRecord(document.DocumentTable.Columns[1]));
+            ViewSetRecordCollection viewSet = new ViewSetRecordCollection
+            {
+                new ViewSetRecordQuickFilter { FilterExpression = "2", FilterInvert = true },
+                duplicates,
+            };
+            string fileName = Path.Combine(Path.GetTempPath(), "de-tests-" + System.Guid.NewGuid() + ".viewset");
+            try
+            {
+                viewSet.ToFile(fileName);
+                ViewSetRecordCollection loaded = DocumentViewRecordExtensions.FromFile(fileName, Letters().DocumentTable.Columns);
+
+                ViewSetRecordQuickFilter quickFilter = Assert.IsType<ViewSetRecordQuickFilter>(loaded[0]);
+                Assert.Equal("2", quickFilter.FilterExpression);
+                Assert.True(quickFilter.FilterInvert);
+                ViewSetRecordDuplicateRows duplicateRows = Assert.IsType<ViewSetRecordDuplicateRows>(loaded[1]);
+                Assert.True(duplicateRows.MatchCase);
+                Assert.Equal("B", Assert.Single(duplicateRows.ColumnsSelected).Column.Name);
             }
             finally
             {

@@ -1,5 +1,6 @@
 // Replacement for the framework's object-to-JSON serialiser (WelmeLio.Core.Text.SerialObject); called members only, on System.Text.Json.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,8 +16,11 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
     /// <summary>
     /// Saves the public properties of an object as JSON and reads them back. Properties marked
     /// [XmlIgnore] are left out. A property without a setter is written too, and on reading its
-    /// existing object or list is filled in. A property whose declared type is abstract records the
-    /// concrete type, so it can be made again on reading. Enums are kept as numbers.
+    /// existing object or list is filled in; one with a setter that is not public is read back
+    /// through it, and an object whose parameterless constructor is not public is made through it.
+    /// A property whose declared type has derived types records the concrete type, so it can be
+    /// made again on reading; one typed by an interface that is no list is left out. Enums are
+    /// kept as numbers.
     /// </summary>
     public static class JSON
     {
@@ -88,7 +92,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             // A type's static constructor may register converters for its own members.
             RuntimeHelpers.RunClassConstructor(typeInfo.Type.TypeHandle);
 
-            if (typeInfo.Kind == JsonTypeInfoKind.Object && typeInfo.Type.IsAbstract && !typeInfo.Type.IsInterface)
+            if (typeInfo.Kind == JsonTypeInfoKind.Object && !typeInfo.Type.IsSealed && !typeInfo.Type.IsInterface)
             {
                 AddDerivedTypes(typeInfo);
             }
@@ -96,11 +100,37 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             if (typeInfo.Kind != JsonTypeInfoKind.Object)
                 return;
 
+            // A type whose parameterless constructor is not public is still made through it,
+            // never through a public constructor that takes other objects.
+            ConstructorInfo constructor = typeInfo.Type.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, Type.EmptyTypes);
+            if (constructor != null && !typeInfo.Type.IsAbstract)
+            {
+                typeInfo.CreateObject = () => constructor.Invoke(null);
+            }
+
             foreach (JsonPropertyInfo propertyInfo in typeInfo.Properties.ToList())
             {
                 if (propertyInfo.AttributeProvider is MemberInfo memberInfo && memberInfo.IsDefined(typeof(XmlIgnoreAttribute), true))
                 {
                     typeInfo.Properties.Remove(propertyInfo);
+                    continue;
+                }
+
+                // A property typed by an interface that is no list holds a live object that cannot
+                // be made again on reading (a filter record's source view), so it is left out
+                // unless a registered converter reads it.
+                if (propertyInfo.PropertyType.IsInterface && !typeof(IEnumerable).IsAssignableFrom(propertyInfo.PropertyType)
+                    && !RegisteredConverters.Handles(propertyInfo.PropertyType))
+                {
+                    typeInfo.Properties.Remove(propertyInfo);
+                    continue;
+                }
+
+                // A property with a setter that is not public is read back through that setter.
+                if (propertyInfo.Set == null && propertyInfo.AttributeProvider is PropertyInfo property
+                    && property.GetSetMethod(true) is MethodInfo setter)
+                {
+                    propertyInfo.Set = (target, value) => setter.Invoke(target, new[] { value });
                     continue;
                 }
 
@@ -127,7 +157,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
             {
                 polymorphism.DerivedTypes.Add(new JsonDerivedType(derivedType, derivedType.Name));
             }
-            if (polymorphism.DerivedTypes.Count > 0)
+            if (polymorphism.DerivedTypes.Count > (typeInfo.Type.IsAbstract ? 0 : 1))
             {
                 typeInfo.PolymorphismOptions = polymorphism;
             }
@@ -136,6 +166,11 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
         private class RegisteredConverters : JsonConverterFactory
         {
             public override bool CanConvert(Type typeToConvert)
+            {
+                return Find(typeToConvert) != null;
+            }
+
+            public static bool Handles(Type typeToConvert)
             {
                 return Find(typeToConvert) != null;
             }
