@@ -48,6 +48,20 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void DeleteCellsShiftsTheCellsBelowUpAndUndoPutsThemBack()
+        {
+            DataDocument document = People();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, CellSelection.CellRange(new CellRect(0, 0, 1, 1)));
+
+            ActionCapture capture = new CmdActionCellsDelete().Execute(context, MovementCell.Up);
+            Assert.Equal("Ann,|Bob,|Cy,York|Di,", TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Ann,Leeds|Bob,|Cy,|Di,York", TestData.Text(view));
+        }
+
+        [Fact]
         public void ReadOnlyDocumentRefusesEdits()
         {
             DataDocument document = People();

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
+using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Container;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
@@ -9,6 +11,7 @@ using DataEdit.Engine.Actions.AsyncView;
 using DataEdit.Engine.Actions.Shared.CellStream;
 using DataEdit.Engine.Actions.Shared.RowStream;
 using DataEdit.Engine.Document;
+using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.FilterFrame.Constant;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Helper;
@@ -16,6 +19,7 @@ using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
@@ -66,6 +70,28 @@ namespace DataEdit.Tests.Engine
 
             Assert.Equal("North,York,7", TestData.Text(filtered));
             Assert.Contains(" AND ", root.MakeDescription());
+        }
+
+        [Fact]
+        public void SearchWithACellRuleFillsAConstructViewWithRowsItWouldChange()
+        {
+            DataDocument document = Sales();
+            DocumentViewConstruct construct = new DocumentViewConstruct(document, document.MainView);
+            ProcessorOperationCell_Base rule = new ProcessorOperationCell_Base(new RuleOperationCell_TextReplace() { Find = "ee", Replace = "x" });
+
+            // the City column only, as the search panel sends the selection's bounds
+            RowPacketQueue queue = new RowPacketQueue();
+            Run(new ProgressiveSearchAction(), new ProgressiveSearchParams()
+            {
+                Source = document.MainView.DataView,
+                Target = queue,
+                CellProcessor = rule,
+                Bounds = new CellRect(0, 4, 1, 1),
+                CallbackRowUpdate = tracker => { }
+            });
+            new RowReceiver(construct.DataView).ProcessQueue(queue);
+
+            Assert.Equal("North,Leeds,10|North,Leeds,10", TestData.Text(construct.DataView));
         }
 
         [Fact]
