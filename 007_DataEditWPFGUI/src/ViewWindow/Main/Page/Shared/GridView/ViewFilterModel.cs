@@ -244,12 +244,12 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 			var record = viewRecord as ViewSetRecordFilter;
 
 			// The base record is applied first. A record that is not a ViewSetRecordFilter gives
-			// no source and an empty filter.
+			// the source and filter the view was opened with, else an empty filter.
 			ViewRecord_ApplyRecord(viewRecord);
 
-			_documentSource = record?.Source;
+			_documentSource = record?.Source ?? DocumentView.Source;
 
-			Filter = record?.Filter;
+			Filter = record?.Filter ?? DocumentView.Filter;
 
 			if (Filter == null)
 				Filter = new Filter_Root();
