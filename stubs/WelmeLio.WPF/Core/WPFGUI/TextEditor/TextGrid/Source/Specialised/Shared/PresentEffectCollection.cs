@@ -15,13 +15,18 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Source.Specialised.Shared
             }
         }
 
-        /// <summary>Adds the effect unless the list holds it already.</summary>
-        public void AddIfAbsent(ICellPresentEffect effect)
+        /// <summary>Adds the effect unless the list holds an effect of its type already.</summary>
+        public void AddIfAbsent<TEffect>(TEffect effect)
+            where TEffect : ICellPresentEffect
         {
-            if (!Contains(effect))
+            foreach (var existing in this)
             {
-                Add(effect);
+                if (existing is TEffect)
+                {
+                    return;
+                }
             }
+            Add(effect);
         }
 
         /// <summary>Removes every effect of the given type.</summary>
