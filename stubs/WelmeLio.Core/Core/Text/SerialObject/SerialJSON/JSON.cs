@@ -152,7 +152,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
                 UnknownDerivedTypeHandling = JsonUnknownDerivedTypeHandling.FailSerialization,
             };
             IEnumerable<Type> derivedTypes = typeInfo.Type.Assembly.GetTypes()
-                .Where(type => !type.IsAbstract && typeInfo.Type.IsAssignableFrom(type));
+                .Where(type => !type.IsAbstract && !type.ContainsGenericParameters && typeInfo.Type.IsAssignableFrom(type));
             foreach (Type derivedType in derivedTypes)
             {
                 polymorphism.DerivedTypes.Add(new JsonDerivedType(derivedType, derivedType.Name));
