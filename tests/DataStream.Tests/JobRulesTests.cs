@@ -74,5 +74,24 @@ namespace DataStream.Tests
             Assert.IsType<CleanerReferenceEmbedded>(Assert.Single(target.CleanerReferences));
             Assert.Equal("data_out.csv", format.TargetName(new ProcessorContext(null), "data.txt"));
         }
+
+        /// <summary>
+        /// The editor opens a Job made from a file through its new-Job path (InitialiseNew): the
+        /// Job keeps the file's rules and gets no second, empty set; an empty Job gets the defaults.
+        /// </summary>
+        [Fact]
+        public void NewJobDefaultsFillOnlyAnEmptyJob()
+        {
+            JobRules fromFile = JobCreation.FromFile("in/people.csv", true);
+            JobCreation.InitialiseNew(fromFile);
+            JobRules empty = JobRules.CreateNew(true);
+            JobCreation.InitialiseNew(empty);
+
+            Assert.Single(fromFile.SourceContainers);
+            Assert.Single(fromFile.SourceProfiles);
+            Assert.Single(fromFile.OutputContainers);
+            Assert.Single(fromFile.OutputFormats);
+            Assert.Single(empty.SourceContainers);
+        }
     }
 }

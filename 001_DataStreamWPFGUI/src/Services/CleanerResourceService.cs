@@ -29,6 +29,15 @@ namespace DataStream.WPFGUI.Services
 
         #endregion
 
+        /// <summary>
+        /// The bootstrap registers this as a plain service, which the application's start does not
+        /// reach, so the default values are read from the settings when the service is made.
+        /// </summary>
+        public CleanerResourceService()
+        {
+            RefreshDefaultValues();
+        }
+
         #region Properties
 
         public OpenCleanerCache OpenCleanerCache

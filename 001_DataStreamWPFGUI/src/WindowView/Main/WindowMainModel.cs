@@ -1172,8 +1172,8 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     }
 
     private void Document_AfterSave(IStreamPage cleanerPage) {
-        if (cleanerPage is EditorJobModel) MRUJob_AddFile(cleanerPage.Name);
-        if (cleanerPage is EditorCleanerModel) MRUCleaner_AddFile(cleanerPage.Name);
+        if (cleanerPage is EditorJobModel) MRUJob_AddFile(cleanerPage.FileName);
+        if (cleanerPage is EditorCleanerModel) MRUCleaner_AddFile(cleanerPage.FileName);
 
         CleanerChanged(cleanerPage);
     }

@@ -21,9 +21,16 @@ namespace DataStream.Engine.Job.Helper
     {
         public const String OUTPUT_DIRECTORY = "Output";
 
-        /// <summary>Adds a directory source with a CSV profile and a directory output with a CSV format, linked.</summary>
+        /// <summary>
+        /// Adds a directory source with a CSV profile and a directory output with a CSV format,
+        /// linked, to a Job that has no rules yet (one made from a file or directory keeps its own).
+        /// </summary>
         public static void InitialiseNew(JobRules jobRules)
         {
+            if (jobRules.SourceContainers.Count > 0 || jobRules.OutputContainers.Count > 0)
+            {
+                return;
+            }
             RuleSource_Directory source = new RuleSource_Directory();
             RuleOutput_Directory output = new RuleOutput_Directory();
             jobRules.SourceContainers.Add(source);
