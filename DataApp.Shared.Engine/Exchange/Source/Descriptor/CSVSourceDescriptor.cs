@@ -9,19 +9,12 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
     /// <summary>A delimited text item (CSV and the like).</summary>
     public class CSVSourceDescriptor : TextSourceDescriptor
     {
-        private readonly CSVSourceInstance _instance;
-
         public CSVSourceDescriptor(ISourceContainerDescriptor container, CSVSourceInstance instance, String location, String name)
-            : base(container, location, name)
+            : base(container, instance, location, name)
         {
-            _instance = instance;
         }
 
-        public CSVSourceInstance Instance => _instance;
-
-        public override ISourceInstanceDescriptor GetInstance() => _instance;
-
-        protected override TextSourceInstance TextInstance => _instance;
+        public CSVSourceInstance Instance => (CSVSourceInstance)TextInstance;
 
         public override ISource CreateSource(ILogTarget logTarget)
         {

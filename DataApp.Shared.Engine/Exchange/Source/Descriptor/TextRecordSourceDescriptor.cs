@@ -9,23 +9,16 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
     /// <summary>A text item read by token, XML, JSON or HTML table profile (the reader follows the instance's type).</summary>
     public class TextRecordSourceDescriptor : TextSourceDescriptor
     {
-        private readonly TextSourceInstance _instance;
-
         public TextRecordSourceDescriptor(ISourceContainerDescriptor container, TextSourceInstance instance, String location, String name)
-            : base(container, location, name)
+            : base(container, instance, location, name)
         {
-            _instance = instance;
         }
 
-        public TextSourceInstance Instance => _instance;
-
-        public override ISourceInstanceDescriptor GetInstance() => _instance;
-
-        protected override TextSourceInstance TextInstance => _instance;
+        public TextSourceInstance Instance => TextInstance;
 
         public override ISource CreateSource(ILogTarget logTarget)
         {
-            switch (_instance)
+            switch (TextInstance)
             {
                 case TokenSourceInstance token:
                     return new SourceToken(this, token);
@@ -36,7 +29,7 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
                 case HTMLTableSourceInstance html:
                     return new SourceHTMLTable(this, html);
                 default:
-                    throw new NotSupportedException(_instance?.GetType().Name);
+                    throw new NotSupportedException(TextInstance?.GetType().Name);
             }
         }
     }

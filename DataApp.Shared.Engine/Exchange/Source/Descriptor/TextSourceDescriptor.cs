@@ -9,12 +9,15 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
     /// <summary>A source whose item is text read with a text profile.</summary>
     public abstract class TextSourceDescriptor : SourceDescriptorBase, ISourceDescriptorText
     {
-        protected TextSourceDescriptor(ISourceContainerDescriptor container, String location, String name)
+        protected TextSourceDescriptor(ISourceContainerDescriptor container, TextSourceInstance instance, String location, String name)
             : base(container, location, name)
         {
+            TextInstance = instance;
         }
 
-        protected abstract TextSourceInstance TextInstance { get; }
+        protected TextSourceInstance TextInstance { get; }
+
+        public override ISourceInstanceDescriptor GetInstance() => TextInstance;
 
         public ITextReader CreateReader()
         {

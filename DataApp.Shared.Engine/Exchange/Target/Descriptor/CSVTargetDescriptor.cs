@@ -10,15 +10,12 @@ using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
 {
     /// <summary>A delimited text output.</summary>
-    public class CSVTargetDescriptor : TargetDescriptorBase
+    public class CSVTargetDescriptor : TargetDescriptorBase<CSVTargetInstanceDescriptor>
     {
-        private readonly CSVTargetInstanceDescriptor _profile;
-
         /// <summary>An output in the container's location.</summary>
         public CSVTargetDescriptor(ITargetContainerDescriptor container, CSVTargetInstanceDescriptor profile, String location, String name)
-            : base(container, location, name)
+            : base(container, profile, location, name)
         {
-            _profile = profile;
         }
 
         /// <summary>An output file given by its full path.</summary>
@@ -27,13 +24,9 @@ namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
         {
         }
 
-        public CSVTargetInstanceDescriptor Profile => _profile;
-
-        public override ITargetInstanceDescriptor GetProfile() => _profile;
-
         public override ITarget CreateTarget(String groupName, NameValueBagObject valueBag, ILogTarget logTarget)
         {
-            return new TargetCSV(this, _profile, groupName, valueBag, logTarget);
+            return new TargetCSV(this, Profile, groupName, valueBag, logTarget);
         }
     }
 }

@@ -8,23 +8,16 @@ using WelmeLio.Core.Text.Serialisation.Collections.ValueBag;
 namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
 {
     /// <summary>A text output in token, HTML, XML, JSON or text template format (the writer follows the profile's type).</summary>
-    public class TextRecordTargetDescriptor : TargetDescriptorBase
+    public class TextRecordTargetDescriptor : TargetDescriptorBase<TextTargetInstance>
     {
-        private readonly TextTargetInstance _profile;
-
         public TextRecordTargetDescriptor(ITargetContainerDescriptor container, TextTargetInstance profile, String location, String name)
-            : base(container, location, name)
+            : base(container, profile, location, name)
         {
-            _profile = profile;
         }
-
-        public TextTargetInstance Profile => _profile;
-
-        public override ITargetInstanceDescriptor GetProfile() => _profile;
 
         public override ITarget CreateTarget(String groupName, NameValueBagObject valueBag, ILogTarget logTarget)
         {
-            switch (_profile)
+            switch (Profile)
             {
                 case TokenTargetInstance token:
                     return new TargetToken(this, token, groupName, valueBag, logTarget);
@@ -37,7 +30,7 @@ namespace DataApp.Shared.Engine.Exchange.Target.Descriptor
                 case TextTemplateTargetInstance template:
                     return new TargetTextTemplate(this, template, groupName, valueBag, logTarget);
                 default:
-                    throw new NotSupportedException(_profile?.GetType().Name);
+                    throw new NotSupportedException(Profile?.GetType().Name);
             }
         }
     }
