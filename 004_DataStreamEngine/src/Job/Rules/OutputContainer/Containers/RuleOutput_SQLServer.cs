@@ -2,15 +2,13 @@ using System;
 using DataApp.Shared.Engine.Exchange.Target.Instance.Container;
 using DataApp.Shared.Engine.Exchange.Target.Interface;
 using DataStream.Engine.Job.Rules.OutputContainer.Shared;
-using WelmeLio.Core.Data.FactorySql;
 using WelmeLio.Core.Data.Persistance.Management;
-using WelmeLio.Core.Encrypt;
 using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.OutputContainer.Containers
 {
     /// <summary>Writes tables to a database on SQL Server (with SQL table formats). UserPassword is kept encrypted.</summary>
-    public class RuleOutput_SQLServer : RuleOutput_Base
+    public class RuleOutput_SQLServer : RuleOutput_Base, ISQLServerRule
     {
         public RuleOutput_SQLServer()
         {
@@ -63,21 +61,9 @@ namespace DataStream.Engine.Job.Rules.OutputContainer.Containers
             return !String.IsNullOrWhiteSpace(ServerName) && !String.IsNullOrWhiteSpace(DataBaseName);
         }
 
-        /// <summary>The data source of the rule's database, with its credentials unless integrated security is used.</summary>
-        public DataSource CreateDataSource(ProcessorContext context)
-        {
-            DataSource dataSource = new DataSource(new SqlDataObjectFactory(), context.ExpandVariables(ServerName), context.ExpandVariables(DataBaseName));
-            if (!UseIntegratedSecurity)
-            {
-                dataSource.UserName = UserName;
-                dataSource.Password = PasswordHelper.DecryptString(UserPassword);
-            }
-            return dataSource;
-        }
-
         public override ITargetContainerDescriptor CreateTargetContainer(ProcessorContext context)
         {
-            DataSource dataSource = CreateDataSource(context);
+            DataSource dataSource = ((ISQLServerRule)this).CreateDataSource(context);
             return new SQLTargetContainer(dataSource.OpenConnection) { ContainerID = ID };
         }
 

@@ -6,15 +6,12 @@ using DataStream.Engine.Job.Rules.SourceContainer.Shared;
 using DataStream.Engine.Job.Rules.SourceProfile.Model;
 using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
 using DataStream.Engine.Job.Rules.SourceProfile.Shared;
-using WelmeLio.Core.Data.FactorySql;
-using WelmeLio.Core.Data.Persistance.Management;
-using WelmeLio.Core.Encrypt;
 using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
 {
     /// <summary>A database on SQL Server; its SQL table profiles name the tables read. UserPassword is kept encrypted.</summary>
-    public class RuleSource_SQLServer : RuleSource_Base
+    public class RuleSource_SQLServer : RuleSource_Base, ISQLServerRule
     {
         public RuleSource_SQLServer()
         {
@@ -67,25 +64,13 @@ namespace DataStream.Engine.Job.Rules.SourceContainer.Containers
             return !String.IsNullOrWhiteSpace(ServerName) && !String.IsNullOrWhiteSpace(DataBaseName);
         }
 
-        /// <summary>The data source of the rule's database, with its credentials unless integrated security is used.</summary>
-        public DataSource CreateDataSource(ProcessorContext context)
-        {
-            DataSource dataSource = new DataSource(new SqlDataObjectFactory(), context.ExpandVariables(ServerName), context.ExpandVariables(DataBaseName));
-            if (!UseIntegratedSecurity)
-            {
-                dataSource.UserName = UserName;
-                dataSource.Password = PasswordHelper.DecryptString(UserPassword);
-            }
-            return dataSource;
-        }
-
         public override IEnumerable<ISourceDescriptor> ResolveSources(ProcessorContext context, RuleProfile_Base profile)
         {
             if (profile is not RuleProfile_SQLTable tableProfile)
             {
                 yield break;
             }
-            SQLSourceContainer container = new SQLSourceContainer { ContainerID = ID, DataSource = CreateDataSource(context) };
+            SQLSourceContainer container = new SQLSourceContainer { ContainerID = ID, DataSource = ((ISQLServerRule)this).CreateDataSource(context) };
             foreach (TableMarker table in tableProfile.Tables)
             {
                 if (!String.IsNullOrWhiteSpace(table.TableName))
