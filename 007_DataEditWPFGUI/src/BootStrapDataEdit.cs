@@ -6,6 +6,8 @@ using DataApp.Shared.WPFGUI.ViewWindow.ImportCSV;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText;
 using DataApp.Shared.WPFGUI.ViewWindow.TableEditor;
 using DataApp.Shared.WPFGUI.ViewWindow.TableViewer;
+using DataEdit.Engine.Contract;
+using DataEdit.Engine.Service;
 using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.Macro.Migration;
 using DataEdit.WPFGUI.Services;
@@ -48,6 +50,8 @@ namespace DataEdit.WPFGUI
         {
             RegisterScopedService<IDataEditResourceService, DataEditResourceService>();
             RegisterScopedService<IDataEditWindowManagerService, DataEditWindowManagerService>();
+            // The engine's licence limits (the Lite row limit on save and copy) are read through it.
+            RegisterScopedService<IDataEditLicenseService, DataEditLicenseService>();
             RegisterScopedService<IAppVisualService, DataEditAppVisualService>();
 
             // Register MVVM WPF GUI services.

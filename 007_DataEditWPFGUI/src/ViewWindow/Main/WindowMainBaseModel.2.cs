@@ -584,12 +584,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             IConfiguration config = new ConfigurationCSV()
                                             .ApplyDefaults(AppFacilities.AppSettings, false);
 
-            int nPageIndex = _dataEditWindowManager.NewDocument(DataDocument.CreateNew(10, 20, config));
-            // The page is selected before Document_AfterCreate so that DocumentCurrent refers to
-            // the page just added.
-            PageIndex = nPageIndex;
-
-            DocumentCurrent?.Document_AfterCreate();
+            // The window manager picks the window for the document (by window mode); that window
+            // selects the new page and runs its Document_AfterCreate.
+            _dataEditWindowManager.NewDocument(DataDocument.CreateNew(10, 20, config));
         }
 
         internal void Document_New(IAdapter adapter, int?[] columnMappings)

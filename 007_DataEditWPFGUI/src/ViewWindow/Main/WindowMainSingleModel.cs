@@ -131,7 +131,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                     {
                         // Pages are matched to views by reference, so every page wrapping a
                         // removed view is dropped.
-                        Pages.RemoveAll(page => ReferenceEquals(page.ViewCurrent, view));
+                        Pages.RemoveAll(page => ReferenceEquals((page as IPageData)?.ViewCurrent, view));
                     }
                     break;
                 case NotifyCollectionChangedAction.Reset:

@@ -25,6 +25,7 @@ using DataApp.Shared.WPFGUI.ViewWindow.ExportText;
 using DataApp.Shared.WPFGUI.ViewWindow.ExportText.Params;
 using DataEdit.Engine.Actions.Direct.Exchange;
 using DataEdit.WPFGUI.ActionView.Navigation;
+using DataEdit.WPFGUI.ViewWindow.CommandEdit;
 using DataEdit.WPFGUI.ViewWindow.CommandEdit.Params;
 using DataEdit.WPFGUI.ViewWindow.Main.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;

@@ -12,6 +12,7 @@ using DataApp.Shared.Engine.ExchangeEdit.Macro;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.WPFGUI.ViewControl.ConfigEditor.Model;
+using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Shared;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
@@ -82,7 +83,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub
                     // While the editor itself is changing the profile, the editor is not reset
                     // from it; without this flag the two would update each other in a loop.
                     if (!_configPropertyChange)
-                        _configEditorModel.SetFrom(_profileSelected);
+                        _configEditorModel.SetFrom(_profileSelected?.ToConfiguration(false));
                 }
             }
         }

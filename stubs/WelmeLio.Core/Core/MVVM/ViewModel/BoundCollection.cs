@@ -132,6 +132,19 @@ namespace WelmeLio.Core.MVVM.ViewModel
             return IndexOf(item);
         }
 
+        /// <summary>The index of the first item the match accepts; -1 when none does.</summary>
+        public int IndexOf(Func<T, bool> match)
+        {
+            for (int index = 0; index < Count; index++)
+            {
+                if (match(this[index]))
+                {
+                    return index;
+                }
+            }
+            return -1;
+        }
+
         /// <summary>Replaces the list's items with the given ones.</summary>
         public void Load(IEnumerable<T> items)
         {

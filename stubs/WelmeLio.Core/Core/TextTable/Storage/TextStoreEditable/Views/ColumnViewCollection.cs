@@ -49,7 +49,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             }
         }
 
-        /// <summary>Grows by one on every change of the view's columns.</summary>
         /// <summary>The view of a column (null when the column is not in the view).</summary>
         public ColumnView this[Column column]
         {
@@ -60,6 +59,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             }
         }
 
+        /// <summary>Grows by one on every change of the view's columns.</summary>
         public int ChangeCount { get; private set; }
 
         /// <summary>True when the view's columns differ from the table's (order or hidden ones).</summary>

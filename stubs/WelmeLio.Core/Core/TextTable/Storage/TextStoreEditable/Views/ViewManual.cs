@@ -49,6 +49,17 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             }
         }
 
+        /// <summary>Appends the rows of the table that the view does not show yet.</summary>
+        public void AppendSyncView(IEnumerable<Row> rows)
+        {
+            var shown = new HashSet<Row>(_rows);
+            Row[] added = rows.Where(row => row != null && shown.Add(row)).ToArray();
+            if (added.Length > 0)
+            {
+                _rows.AppendBlock(added);
+            }
+        }
+
         /// <summary>Takes the rows out of the view (they stay in the table).</summary>
         public void RemoveView(IEnumerable<Row> rows)
         {
