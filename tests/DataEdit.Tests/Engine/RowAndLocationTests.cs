@@ -11,8 +11,6 @@ using DataEdit.Engine.DataLocation.Container.Model;
 using DataEdit.Engine.DataLocation.Location.Implimentation;
 using DataEdit.Engine.DataLocation.LocationFilter;
 using DataEdit.Engine.Document;
-using WelmeLio.Core.Architecture.AsyncWorker;
-using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
@@ -24,15 +22,6 @@ namespace DataEdit.Tests.Engine
     /// </summary>
     public class RowAndLocationTests
     {
-        private static TResult Run<TParameter, TResult>(IAsynAction<TParameter, TResult> action, TParameter parameter)
-        {
-            Monitor<TParameter, TResult> monitor = new Monitor<TParameter, TResult>(parameter);
-            monitor.MarkStarted();
-            action.Initialise(monitor);
-            action.Execute(monitor);
-            return monitor.Result;
-        }
-
         [Fact]
         public void RowBecomesTheHeaderAndBackWithTheHasHeaderFlag()
         {
@@ -66,7 +55,7 @@ namespace DataEdit.Tests.Engine
             string Filter(string text, bool matchAll, bool invert)
             {
                 RowPacketQueue queue = new RowPacketQueue();
-                Run(new ProgressiveQuickFilterAction(), new ProgressiveQuickFilterParams()
+                TestData.Run(new ProgressiveQuickFilterAction(), new ProgressiveQuickFilterParams()
                 {
                     Source = document.MainView.DataView,
                     Target = queue,
@@ -98,14 +87,14 @@ namespace DataEdit.Tests.Engine
                 FilterAcceptReject filter = new FilterAcceptReject();
                 filter.AcceptFilter.Add("*.csv");
 
-                FetchItemsResult listed = Run(new FetchItemsAction(), new FetchItemsParams() { Location = location, RootPath = "", Filter = filter });
+                FetchItemsResult listed = TestData.Run(new FetchItemsAction(), new FetchItemsParams() { Location = location, RootPath = "", Filter = filter });
                 Assert.Equal(new[] { "sub", "a.csv" }, listed.Items.Select(item => item.Name));
 
-                Run(new MoveItemsAction(), new MoveItemsParams() { Location = location, PathFrom = "a.csv", PathTo = Path.Combine("sub", "a.csv") });
+                TestData.Run(new MoveItemsAction(), new MoveItemsParams() { Location = location, PathFrom = "a.csv", PathTo = Path.Combine("sub", "a.csv") });
                 Assert.True(File.Exists(Path.Combine(root, "sub", "a.csv")));
                 Assert.False(File.Exists(Path.Combine(root, "a.csv")));
 
-                Run(new DeleteItemsAction(), new DeleteItemsParams() { Location = location, FilePaths = new[] { "b.txt" }, FolderPaths = new[] { "sub" } });
+                TestData.Run(new DeleteItemsAction(), new DeleteItemsParams() { Location = location, FilePaths = new[] { "b.txt" }, FolderPaths = new[] { "sub" } });
                 Assert.Empty(Directory.GetFileSystemEntries(root));
             }
             finally

@@ -109,6 +109,16 @@ namespace DataEdit.Tests.Engine
             return string.Join(",", view.Columns.Select(column => column.Name));
         }
 
+        /// <summary>Runs a background action as the GUI's worker runs it: Initialise, then Execute under a monitor.</summary>
+        public static TResult Run<TParameter, TResult>(IAsynAction<TParameter, TResult> action, TParameter parameter)
+        {
+            Monitor<TParameter, TResult> monitor = new Monitor<TParameter, TResult>(parameter);
+            monitor.MarkStarted();
+            action.Initialise(monitor);
+            action.Execute(monitor);
+            return monitor.Result;
+        }
+
         /// <summary>Runs an async command as the GUI does: ExecuteAsync under a monitor, then Execute.</summary>
         public static ActionCapture RunAsync(ICommandActionAsync command, ActionContext context, object parameter)
         {

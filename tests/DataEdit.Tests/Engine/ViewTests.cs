@@ -15,8 +15,6 @@ using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.FilterFrame.Constant;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Helper;
-using WelmeLio.Core.Architecture.AsyncWorker;
-using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -32,15 +30,6 @@ namespace DataEdit.Tests.Engine
     /// </summary>
     public class ViewTests
     {
-        private static TResult Run<TParameter, TResult>(IAsynAction<TParameter, TResult> action, TParameter parameter)
-        {
-            Monitor<TParameter, TResult> monitor = new Monitor<TParameter, TResult>(parameter);
-            monitor.MarkStarted();
-            action.Initialise(monitor);
-            action.Execute(monitor);
-            return monitor.Result;
-        }
-
         private static DataDocument Sales()
         {
             return TestData.Document(new[] { "Region", "City", "Amount" },
@@ -58,7 +47,7 @@ namespace DataEdit.Tests.Engine
             root.Filters.Add(new Filter_Text_Compare(table.Columns[1]) { Comparison = ComparisonText.Start_With, CompareValue = "Le", Match = ElementMatchText.DoesNot });
 
             RowPacketQueue queue = new RowPacketQueue();
-            Run(new ProgressiveFilterAction(), new ProgressiveFilterParams()
+            TestData.Run(new ProgressiveFilterAction(), new ProgressiveFilterParams()
             {
                 Source = document.MainView.DataView,
                 Target = queue,
@@ -81,7 +70,7 @@ namespace DataEdit.Tests.Engine
 
             // the City column only, as the search panel sends the selection's bounds
             RowPacketQueue queue = new RowPacketQueue();
-            Run(new ProgressiveSearchAction(), new ProgressiveSearchParams()
+            TestData.Run(new ProgressiveSearchAction(), new ProgressiveSearchParams()
             {
                 Source = document.MainView.DataView,
                 Target = queue,
@@ -100,7 +89,7 @@ namespace DataEdit.Tests.Engine
             DataDocument document = Sales();
             Table table = document.DocumentTable;
 
-            FindDuplicateRowsResult result = Run(new FindDuplicateRowsAction(), new FindDuplicateRowsParams()
+            FindDuplicateRowsResult result = TestData.Run(new FindDuplicateRowsAction(), new FindDuplicateRowsParams()
             {
                 Source = table,
                 Columns = new[] { table.Columns[0], table.Columns[1] }
@@ -115,7 +104,7 @@ namespace DataEdit.Tests.Engine
             DataDocument document = Sales();
             View view = document.MainView.DataView;
 
-            SummaryCalculateResult result = Run(new SummaryCalculateAction(), new SummaryCalculateParams()
+            SummaryCalculateResult result = TestData.Run(new SummaryCalculateAction(), new SummaryCalculateParams()
             {
                 Source = view,
                 ColumnsChangeOf = new[] { view.Columns[0] },
@@ -140,7 +129,7 @@ namespace DataEdit.Tests.Engine
                 File.WriteAllText(source, "Name,Note\r\nAnn,\"says \"\"hi\"\", twice\"\r\nBob,\"two\r\nlines\"\r\nCy\r\n");
                 ConfigurationCSV configuration = new ConfigurationCSV() { LineSeperator = LineBreak.Format.CRLF };
 
-                LoadFileTableResult loaded = Run(new LoadFileTableAction(), new LoadFileTableParams()
+                LoadFileTableResult loaded = TestData.Run(new LoadFileTableAction(), new LoadFileTableParams()
                 {
                     Source = AdapterMacros.CreateCSVFileAdaptor(source, configuration, ExchangeOptionsCSV.Default())
                 });
@@ -149,7 +138,7 @@ namespace DataEdit.Tests.Engine
                 Assert.Equal("Ann,says \"hi\", twice|Bob,two\r\nlines|Cy,", TestData.Text(new ViewTable(table)));
 
                 string target = Path.Combine(folder, "out.csv");
-                Run(new SaveFileTableAction(), new SaveFileTableParams()
+                TestData.Run(new SaveFileTableAction(), new SaveFileTableParams()
                 {
                     Target = AdapterMacros.CreateCSVFileAdaptor(target, configuration, null),
                     Source = new ViewTable(table)
@@ -170,7 +159,7 @@ namespace DataEdit.Tests.Engine
             try
             {
                 CellPacketQueue queue = new CellPacketQueue();
-                LoadFileTableProgressiveResult result = Run(new LoadFileTableProgressiveAction(), new LoadFileTableProgressiveParams()
+                LoadFileTableProgressiveResult result = TestData.Run(new LoadFileTableProgressiveAction(), new LoadFileTableProgressiveParams()
                 {
                     Source = AdapterMacros.CreateCSVFileAdaptor(source, new ConfigurationCSV(), null),
                     Target = queue,
