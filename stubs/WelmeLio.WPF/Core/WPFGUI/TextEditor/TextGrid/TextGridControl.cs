@@ -41,6 +41,8 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
         private TextGridModelSimple _model;
         private TextGridColorScheme _colorScheme = new TextGridColorScheme();
         private Cell _editCell = Cell.Empty;
+        private Cell _anchorCell = Cell.Empty;
+        private CellRect _dragFillSource = CellRect.Empty;
 
         public TextGridControl()
         {
@@ -297,6 +299,10 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                     {
                         ((Border)element).Background = new SolidColorBrush(_colorScheme.Selection);
                     }
+                    if (row == bounds.BottomRow && column == bounds.RightColumn)
+                    {
+                        AddFillHandle((Border)element, bounds);
+                    }
                     _cells[new Cell(column, row)] = element;
                 }
             }
@@ -385,6 +391,9 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 if (address.IsCell)
                 {
                     GridSelection = CellSelection.FromCell(address.Column, address.Row);
+                    // a drag from here selects the block up to the cell the mouse is over
+                    _anchorCell = address;
+                    CaptureMouse();
                 }
                 else if (address.IsColumnHead)
                 {
@@ -396,6 +405,122 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 }
             }
             Focus();
+        }
+
+        /// <summary>
+        /// The handle at the bottom-right corner of the selected block: dragged, it fills the cells it
+        /// covers by repeating the block (the model previews and commits the fill).
+        /// </summary>
+        private void AddFillHandle(Border cellBorder, CellRect source)
+        {
+            var text = cellBorder.Child;
+            cellBorder.Child = null;
+            var handle = new Border
+            {
+                Width = 6,
+                Height = 6,
+                Background = new SolidColorBrush(_colorScheme.Foreground),
+                HorizontalAlignment = HorizontalAlignment.Right,
+                VerticalAlignment = VerticalAlignment.Bottom,
+                Cursor = Cursors.Cross
+            };
+            handle.MouseLeftButtonDown += (sender, e) =>
+            {
+                e.Handled = true;
+                if (_model != null && _model.BeginDragFill(this, source))
+                {
+                    _dragFillSource = source;
+                    CaptureMouse();
+                }
+            };
+            var host = new Grid();
+            host.Children.Add(text);
+            host.Children.Add(handle);
+            cellBorder.Child = host;
+        }
+
+        /// <summary>The data cell under a point of the control (Cell.Empty when there is none).</summary>
+        private Cell CellAt(Point point)
+        {
+            var grid = _scroll.Content as Grid;
+            if (grid == null)
+            {
+                return Cell.Empty;
+            }
+            Point inGrid = TranslatePoint(point, grid);
+            int row = -1, column = -1;
+            for (int index = 1; index < grid.RowDefinitions.Count; index++)
+            {
+                RowDefinition definition = grid.RowDefinitions[index];
+                if (inGrid.Y >= definition.Offset && inGrid.Y < definition.Offset + definition.ActualHeight)
+                {
+                    row = index - 1;
+                    break;
+                }
+            }
+            for (int index = 1; index < grid.ColumnDefinitions.Count; index++)
+            {
+                ColumnDefinition definition = grid.ColumnDefinitions[index];
+                if (inGrid.X >= definition.Offset && inGrid.X < definition.Offset + definition.ActualWidth)
+                {
+                    column = index - 1;
+                    break;
+                }
+            }
+            return row < 0 || column < 0 ? Cell.Empty : new Cell(column, row);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (e.LeftButton != MouseButtonState.Pressed || (_anchorCell.IsEmpty && _dragFillSource.IsEmpty()))
+            {
+                return;
+            }
+            Cell cell = CellAt(e.GetPosition(this));
+            if (cell.IsEmpty)
+            {
+                return;
+            }
+            // the block from the anchor (or the fill's source) to the cell under the mouse
+            CellRect from = _dragFillSource.IsEmpty() ? new CellRect(_anchorCell) : _dragFillSource;
+            var range = new CellRect(Math.Min(from.TopRow, cell.Row), Math.Max(from.BottomRow, cell.Row),
+                Math.Min(from.LeftColumn, cell.Column), Math.Max(from.RightColumn, cell.Column));
+            if (range != GridSelection?.Bounds)
+            {
+                GridSelection = CellSelection.CellRange(range);
+            }
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            _anchorCell = Cell.Empty;
+            if (!_dragFillSource.IsEmpty())
+            {
+                CellRect source = _dragFillSource;
+                _dragFillSource = CellRect.Empty;
+                _model?.CommitDragFill(this, source, GridSelection?.Bounds ?? source);
+            }
+            if (IsMouseCaptured)
+            {
+                ReleaseMouseCapture();
+            }
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e.Key == Key.Escape && !_dragFillSource.IsEmpty())
+            {
+                CellRect source = _dragFillSource;
+                _dragFillSource = CellRect.Empty;
+                _model?.CancelDragFill(this, source);
+                GridSelection = CellSelection.CellRange(source);
+                ReleaseMouseCapture();
+                e.Handled = true;
+                return;
+            }
+            base.OnKeyDown(e);
         }
     }
 }
