@@ -6,6 +6,7 @@ using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Helper;
 using DataStream.Engine.Job.Interface;
 using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
+using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using Xunit;
@@ -92,6 +93,26 @@ namespace DataStream.Tests
             Assert.Single(fromFile.OutputContainers);
             Assert.Single(fromFile.OutputFormats);
             Assert.Single(empty.SourceContainers);
+        }
+
+        /// <summary>
+        /// The quick Job links the file logger its type list picks through MakeAutomaticLinks: the
+        /// format then logs to it, and once the logger is taken away the link goes with it.
+        /// </summary>
+        [Fact]
+        public void AutomaticLinksJoinFormatsToTheLogger()
+        {
+            JobRules jobRules = JobRules.CreateNew(false);
+            JobCreation.AddFile(jobRules, "in/people.csv", false);
+            RuleLogger_File logger = new RuleLogger_File { DirectoryPath = "logs" };
+            jobRules.OutputLoggers.Add(logger);
+
+            jobRules.MakeAutomaticLinks();
+            Assert.Equal(logger.ID, Assert.Single(jobRules.OutputFormats).LoggerID);
+
+            jobRules.OutputLoggers.Remove(logger);
+            jobRules.MakeAutomaticLinks();
+            Assert.Null(Assert.Single(jobRules.OutputFormats).LoggerID);
         }
     }
 }

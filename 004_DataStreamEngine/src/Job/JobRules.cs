@@ -260,7 +260,10 @@ namespace DataStream.Engine.Job
             }
         }
 
-        /// <summary>Links each profile and format that has no (or a missing) container to the first container of its side.</summary>
+        /// <summary>
+        /// Links each profile and format that has no (or a missing) container to the first container
+        /// of its side, and each format that has no (or a missing) logger to the first logger.
+        /// </summary>
         public void MakeAutomaticLinks()
         {
             foreach (RuleProfile_Base profile in SourceProfiles.Where(p => SourceContainers.Find(p.ContainerID) == null))
@@ -270,6 +273,10 @@ namespace DataStream.Engine.Job
             foreach (RuleFormat_Base format in OutputFormats.Where(f => OutputContainers.Find(f.ContainerID) == null))
             {
                 format.ContainerID = OutputContainers.FirstOrDefault()?.ID;
+            }
+            foreach (RuleFormat_Base format in OutputFormats.Where(f => OutputLoggers.Find(f.LoggerID) == null))
+            {
+                format.LoggerID = OutputLoggers.FirstOrDefault()?.ID;
             }
         }
 
