@@ -114,5 +114,20 @@ namespace DataStream.Tests
             jobRules.MakeAutomaticLinks();
             Assert.Null(Assert.Single(jobRules.OutputFormats).LoggerID);
         }
+
+        /// <summary>A Job opened from its file, as the editor opens it, undoes a rule added to it.</summary>
+        [Fact]
+        public void JobOpenedFromItsFileUndoesAnAddedRule()
+        {
+            using TestFolder folder = new TestFolder();
+            String file = folder.Combine("people.datajob");
+            JobCreation.FromFile("in/people.csv", false).SaveAs(file);
+            JobRules jobRules = JobRules.FromFile(file);
+
+            jobRules.SourceContainers.Add(new RuleSource_Directory());
+            jobRules.UndoBroker.UndoStack.Undo();
+
+            Assert.Single(jobRules.SourceContainers);
+        }
     }
 }

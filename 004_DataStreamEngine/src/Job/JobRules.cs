@@ -142,6 +142,7 @@ namespace DataStream.Engine.Job
             JobRules jobRules = FromJson(File.ReadAllText(fileName));
             jobRules._fullPath = Path.GetFullPath(fileName);
             jobRules.Name ??= Path.GetFileNameWithoutExtension(fileName);
+            jobRules.UndoEnabled = true;
             return jobRules;
         }
 

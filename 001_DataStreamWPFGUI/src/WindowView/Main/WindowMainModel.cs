@@ -1010,6 +1010,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     public EditorCleanerModel Cleaner_Open(ZoneArea zoneArea, string strFileName) {
         var editorCleaner = new EditorCleanerModel(zoneArea);
         var openCleaner = SharedResources.OpenCleanerCache.Open(strFileName, () => DataCleanRules.FromFile(strFileName));
+        openCleaner.DataCleaner.UndoEnabled = true;
         editorCleaner.CleanerHandle = openCleaner;
 
         return editorCleaner;
@@ -1018,6 +1019,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     public EditorCleanerModel Cleaner_Open(ZoneArea zoneArea, CleanerReference cleanerReference) {
         var editorCleaner = new EditorCleanerModel(zoneArea);
         OpenCleanerHandle openCleaner = SharedResources.OpenCleanerCache.Open(cleanerReference);
+        openCleaner.DataCleaner.UndoEnabled = true;
         editorCleaner.CleanerHandle = openCleaner;
 
         return editorCleaner;
