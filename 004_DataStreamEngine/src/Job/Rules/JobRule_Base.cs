@@ -1,10 +1,9 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using DataStream.Engine.Job.Constant;
 using DataStream.Engine.Job.Interface;
+using DataStream.Engine.Job.Rules.Model;
 
 namespace DataStream.Engine.Job.Rules
 {
@@ -12,7 +11,7 @@ namespace DataStream.Engine.Job.Rules
     /// What every rule of a Job shares: its ID (other rules link to it by ID), its position in
     /// its list, and whether it takes part when the Job runs.
     /// </summary>
-    public abstract class JobRule_Base : IJobRule, IJobRuleElement, INotifyPropertyChanged, ICloneable
+    public abstract class JobRule_Base : RuleModel_Base, IJobRule, IJobRuleElement, ICloneable
     {
         private Boolean _enabled = true;
         private String _name;
@@ -50,8 +49,6 @@ namespace DataStream.Engine.Job.Rules
         [JsonIgnore]
         public Boolean IsExecutable => Enabled && CanExecute();
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
         /// <summary>The list and Job the rule is in, kept by the Job as rules are added and removed.</summary>
         internal IJobRuleContainer Container { get; set; }
 
@@ -85,17 +82,6 @@ namespace DataStream.Engine.Job.Rules
             JobRule_Base duplicate = Clone();
             duplicate.ID = Guid.NewGuid();
             return duplicate;
-        }
-
-        protected Boolean SetProperty<T>(ref T field, T value, [CallerMemberName] String propertyName = null)
-        {
-            if (Equals(field, value))
-            {
-                return false;
-            }
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-            return true;
         }
     }
 }
