@@ -9,7 +9,6 @@ using DataEdit.Engine.Actions.Direct.EditRow;
 using DataEdit.WPFGUI.Messages;
 using DataEdit.WPFGUI.Messages.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
-using DataEdit.WPFGUI.ViewWindow.PagePerRow.Constant;
 using DataEdit.WPFGUI.ViewWindow.PagePerRow.Model;
 using DataEdit.WPFGUI.ViewWindow.PagePerRow.Params;
 using WelmeLio.ApplicationCore.WPF.Helper;
