@@ -18,6 +18,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         protected override void DisposeObject()
         {
+            // The window owns the document it holds and disposes it with itself.
+            _pageDocument?.Dispose();
             _DocumentCurrent = null;
             base.DisposeObject();
         }
@@ -29,8 +31,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
         public override IPageData DocumentCurrent => _pageDocument;
         /// <summary>
-        /// Setting a different document unhooks and disposes the previous one, so this model owns
-        /// whichever document it holds; assigning the same instance does nothing.
+        /// Setting a different document unhooks the previous one; assigning the same instance does
+        /// nothing. A page removed from the pages is disposed by the page collection, a page
+        /// detached (moved to another window) lives on there.
         /// </summary>
         private IPageDocument _DocumentCurrent
         {
@@ -41,11 +44,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 {
                     if (_pageDocument != null)
                     {
-                        // Handlers are removed before disposal so a document being torn down
-                        // cannot raise events back into this window.
+                        // Handlers are removed so the document cannot raise events back into
+                        // this window.
                         _pageDocument.CurrentViewChanged -= Views_CurrentViewChanged;
                         _pageDocument.Views.CollectionChanged -= Views_CollectionChanged;
-                        _pageDocument.Dispose();
                         _pageDocument = null;
                     }
 
@@ -86,8 +88,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         {
             if (page is IPageDocument)
             {
-                // Removing any document page closes and disposes the held document, not only when
-                // it is the same instance.
+                // Removing or detaching any document page lets go of the held document, not only
+                // when it is the same instance.
                 _DocumentCurrent = null;
             }
 

@@ -11,6 +11,7 @@ using DataEdit.WPFGUI.Contract;
 using DataEdit.WPFGUI.Helper;
 using DataEdit.WPFGUI.Messages;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
+using WelmeLio.ApplicationCore.WPF.Banner.Interfaces;
 using WelmeLio.ApplicationCore.WPF.Commands;
 using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.WPFGUI.Extensions;
@@ -21,9 +22,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
     /// <summary>
     /// The base of the single and multi document main windows. It binds the routed commands to the
     /// commands of the main view model (<see cref="ViewCommandBindings"/>) and holds the focus and
-    /// popup placement helpers both windows use.
+    /// popup placement helpers both windows use. It shows the document messages (the Lite row limit)
+    /// as a banner.
     /// </summary>
-    public partial class WindowMain_BaseView : ThemeWindow
+    public partial class WindowMain_BaseView : ThemeWindow, IBannerWindow
     {
         #region Fields
 
