@@ -1,5 +1,6 @@
 using DataEdit.Engine.Actions.Constant.Execution;
 using DataEdit.WPFGUI.Messages;
+using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;
 using WelmeLio.Core.MVVM.EntityRelationship.Helper;
 using System.Windows;
 using System.Windows.Controls;
@@ -62,6 +63,19 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                                 PopupPrimaryAxis.Horizontal);
 
             return [topRight, rightEnd, LeftBottom, LeftTop];
+        }
+
+        /// <summary>
+        /// A closed block panel is no longer the page's, so the next command that opens one opens
+        /// it again (the page's BlockPanel opens the popup).
+        /// </summary>
+        private void popBlock_Closed(object sender, System.EventArgs e)
+        {
+            if (ViewModel != null)
+            {
+                ViewModel.BlockPanel = BlockPanelType.None;
+            }
+            popBlock.ClearValue(Popup.IsOpenProperty);
         }
 
         private void popBlock_PreviewKeyDown(object sender, KeyEventArgs e)
