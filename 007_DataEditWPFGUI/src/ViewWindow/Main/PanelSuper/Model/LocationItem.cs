@@ -160,9 +160,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model
             }
             set
             {
-                // The change notification is raised under the field name rather than the property
-                // name.
-                if (SetAndNotify(ref _itemEditing, value, nameof(_itemEditing)))
+                if (SetAndNotify(ref _itemEditing, value, nameof(ItemEditing)))
                 {
                     if (null != _itemEditing)
                     {
