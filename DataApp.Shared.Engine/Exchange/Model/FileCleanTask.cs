@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution.Interface;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution.Result.Process;
@@ -18,9 +19,10 @@ namespace DataApp.Shared.Engine.Exchange.Model
 {
     /// <summary>
     /// Reads one source, cleans every row with the Job's Cleaners and writes the target (one
-    /// output per group when the Cleaners split rows into groups).
+    /// output per group when the Cleaners split rows into groups). Its watchers (the run's file
+    /// list) hear of a change in its state when it is checked.
     /// </summary>
-    public class FileCleanTask : IDataCleanTask
+    public class FileCleanTask : IDataCleanTask, INotifyPropertyChanged
     {
         private readonly DataCleanTracker _tracker = new DataCleanTracker();
         private DateTime _lastSeenChange;
@@ -30,6 +32,8 @@ namespace DataApp.Shared.Engine.Exchange.Model
             Source = source;
             Target = target;
         }
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public ISourceDescriptor Source { get; }
 
@@ -71,6 +75,10 @@ namespace DataApp.Shared.Engine.Exchange.Model
             DateTime lastChange = _tracker.LastChange;
             Boolean changed = forceUpdate || lastChange != _lastSeenChange;
             _lastSeenChange = lastChange;
+            if (changed)
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(String.Empty));
+            }
             return changed;
         }
 
