@@ -79,6 +79,7 @@ namespace DataStream.Tests
         /// <summary>
         /// The editor opens a Job made from a file through its new-Job path (InitialiseNew): the
         /// Job keeps the file's rules and gets no second, empty set; an empty Job gets the defaults.
+        /// Neither opens with rules to undo.
         /// </summary>
         [Fact]
         public void NewJobDefaultsFillOnlyAnEmptyJob()
@@ -93,6 +94,8 @@ namespace DataStream.Tests
             Assert.Single(fromFile.OutputContainers);
             Assert.Single(fromFile.OutputFormats);
             Assert.Single(empty.SourceContainers);
+            Assert.False(fromFile.UndoBroker.UndoStack.CanUndo());
+            Assert.False(empty.UndoBroker.UndoStack.CanUndo());
         }
 
         /// <summary>

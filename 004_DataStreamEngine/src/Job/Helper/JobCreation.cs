@@ -23,7 +23,8 @@ namespace DataStream.Engine.Job.Helper
 
         /// <summary>
         /// Adds a directory source with a CSV profile and a directory output with a CSV format,
-        /// linked, to a Job that has no rules yet (one made from a file or directory keeps its own).
+        /// linked, to a Job that has no rules yet (one made from a file or directory keeps its own);
+        /// the default rules are no steps to undo.
         /// </summary>
         public static void InitialiseNew(JobRules jobRules)
         {
@@ -31,12 +32,15 @@ namespace DataStream.Engine.Job.Helper
             {
                 return;
             }
+            Boolean undoEnabled = jobRules.UndoEnabled;
+            jobRules.UndoEnabled = false;
             RuleSource_Directory source = new RuleSource_Directory();
             RuleOutput_Directory output = new RuleOutput_Directory();
             jobRules.SourceContainers.Add(source);
             jobRules.SourceProfiles.Add(new RuleProfile_CSV { ContainerID = source.ID });
             jobRules.OutputContainers.Add(output);
             jobRules.OutputFormats.Add(new RuleFormat_CSV { ContainerID = output.ID });
+            jobRules.UndoEnabled = undoEnabled;
         }
 
         public static void InitialiseEmbeddedCleaner(CleanerReferenceEmbedded cleanerReference)
@@ -52,16 +56,18 @@ namespace DataStream.Engine.Job.Helper
 
         public static JobRules FromFile(String fileName, Boolean undoEnabled)
         {
-            JobRules jobRules = JobRules.CreateNew(undoEnabled);
+            JobRules jobRules = JobRules.CreateNew(false);
             AddFile(jobRules, fileName, true);
+            jobRules.UndoEnabled = undoEnabled;
             jobRules.Name = Path.GetFileNameWithoutExtension(fileName);
             return jobRules;
         }
 
         public static JobRules FromDirectory(String directory, Boolean undoEnabled)
         {
-            JobRules jobRules = JobRules.CreateNew(undoEnabled);
+            JobRules jobRules = JobRules.CreateNew(false);
             AddDirectory(jobRules, directory, true);
+            jobRules.UndoEnabled = undoEnabled;
             jobRules.Name = Path.GetFileName(directory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
             return jobRules;
         }
