@@ -616,6 +616,9 @@ namespace DataStream.WPFGUI.WindowView.Preview
 			{
 				switch (args.Action)
 				{
+					case JobChangeAction.Add:
+					case JobChangeAction.Remove:
+					case JobChangeAction.Change:
 					case JobChangeAction.AppendChild:
 					case JobChangeAction.RemoveChild:
 					case JobChangeAction.UpdateChild:
