@@ -183,13 +183,13 @@ namespace DataEdit.Engine.FilterFrame.Filters
 
             switch (changeAction)
             {
-                case CollectionChangeAction.Added:
-                    // Only Added and Removed are reported; other actions on this overload are
+                case CollectionChangeAction.Add:
+                    // Only Add and Remove are reported; other actions on this overload are
                     // ignored. The child is read at the given position, so the notice must come
                     // while it is still there.
                     OnFilterChanged(FilterChangeAction.Added, sender, sender.Filters[intPosition]);
                     break;
-                case CollectionChangeAction.Removed:
+                case CollectionChangeAction.Remove:
                     OnFilterChanged(FilterChangeAction.Removing, sender, sender.Filters[intPosition]);
                     break;
             }
@@ -202,11 +202,11 @@ namespace DataEdit.Engine.FilterFrame.Filters
                 return;
             }
 
-            if (changeAction == CollectionChangeAction.Moved)
+            if (changeAction == CollectionChangeAction.Move)
             {
-                // Detail is the signed distance moved, e.g. a child moved from index 2 to 5
-                // reports 5 - 2 = 3.
-                OnFilterChanged(FilterChangeAction.Moved, sender, sender.Filters[intPosition], (intPosition - intOtherIndex));
+                // The child is now at intOtherIndex. Detail is the signed distance moved, e.g. a
+                // child moved from index 2 to 5 reports 5 - 2 = 3.
+                OnFilterChanged(FilterChangeAction.Moved, sender, sender.Filters[intOtherIndex], (intOtherIndex - intPosition));
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using System.Windows.Input;
 
 using WelmeLio.Core.WPFGUI.Enhancements.AttachedProperties.Interfaces;
 using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
@@ -6,6 +7,9 @@ using System.Linq;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using DataEdit.WPFGUI.Model;
 using DataEdit.WPFGUI.ViewControl.FilterEdit.Model;
+using WelmeLio.Core.MVVM.Command.Modifier;
+using WelmeLio.Core.MVVM.Helper;
+using WelmeLio.Core.WPFGUI.Command.Model;
 
 namespace DataEdit.WPFGUI.ViewControl.FilterEdit;
 
@@ -22,6 +26,59 @@ public partial class FilterEditControl : IViewModelContainer
     public FilterEditControl()
     {
         InitializeComponent();
+        CommandManager.AddExecutedHandler(this, OnEditCommandExecuted);
+        CommandManager.AddCanExecuteHandler(this, OnEditCommandCanExecute);
+    }
+    #endregion
+
+    #region Edit commands
+    /// <summary>
+    /// The model command that a list editor command of the XAML's buttons stands for in its place: apply on the
+    /// source list adds the selected columns as text conditions ('As is'), formatted as value conditions (compared
+    /// as their type), merged adds a group; apply on a chosen row (its delete image) removes that row; clear filter
+    /// clears the search text. Cancel and return value have no counterpart in the model.
+    /// </summary>
+    private ICommand EditCommand(ICommand command, object parameter, out object modelParameter)
+    {
+        modelParameter = null;
+        if (command is RoutedRPSCommand routed)
+            command = routed.CommandSource;
+
+        if (command == CMCommands.ApplyChanges)
+            return parameter is FilterViewItem ? ViewModel?.CommandRemoveColumn : ViewModel?.CommandAddColumn;
+        if (command == CMCommands.ApplyChanges_Formatted)
+        {
+            modelParameter = "value";
+            return ViewModel?.CommandAddColumn;
+        }
+        if (command == CMCommands.ApplyChanges_Merged)
+            return ViewModel?.CommandAddGroup;
+        if (command == CMCommands.ClearFilter)
+            return ViewModel?.CommandClearSearch;
+        return null;
+    }
+
+    private void OnEditCommandExecuted(object sender, ExecutedRoutedEventArgs e)
+    {
+        ICommand command = EditCommand(e.Command, e.Parameter, out object parameter);
+        if (command == null)
+            return;
+
+        // A row's delete image removes that row: it becomes the selection the model removes.
+        if (e.Parameter is FilterViewItem viewItem)
+            ViewModel.ViewColumnsSort.SetSelectedItems(filter => filter == viewItem.Filter);
+        CommandMap.Exceute(sender, e, command, parameter);
+    }
+
+    private void OnEditCommandCanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+        ICommand command = EditCommand(e.Command, e.Parameter, out object parameter);
+        if (command == null)
+            return;
+
+        // Any row's delete image is live; the model refuses the root row when it runs.
+        e.CanExecute = (e.Parameter is FilterViewItem) || command.CanExecute(parameter ?? e.Parameter);
+        e.Handled = true;
     }
     #endregion
 

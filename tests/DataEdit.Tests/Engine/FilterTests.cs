@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using DataEdit.Engine.FilterFrame.Events;
+using DataEdit.Engine.FilterFrame.Filters;
+using DataEdit.Engine.FilterFrame.Filters.Shared;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using Xunit;
+
+namespace DataEdit.Tests.Engine
+{
+    /// <summary>
+    /// The filter tree as the filter editor edits it: each insert, move and removal reaches the
+    /// root's FilterChanged, which the editor's list and the filter view follow.
+    /// </summary>
+    public class FilterTests
+    {
+        [Fact]
+        public void FilterEditsReachTheRootsFilterChangedWithTheElementConcerned()
+        {
+            Table table = TestData.Document(new[] { "Region", "City" }, new[] { "North", "Leeds" }).DocumentTable;
+            Filter_Root root = new Filter_Root();
+            Filter_Group group = new Filter_Group();
+            Filter_Element first = new Filter_Text_Compare(table.Columns[0]);
+            Filter_Element second = new Filter_Value_Length(table.Columns[1]);
+            List<string> heard = new List<string>();
+            root.FilterChanged += (sender, args) => heard.Add(args.Action + ":" + (args.Item == group ? "group" : args.Item == first ? "first" : args.Item == second ? "second" : "?"));
+
+            root.Filters.Insert(0, group);
+            group.Filters.Insert(0, first);
+            group.Filters.Insert(1, second);
+            group.Filters.MoveItem(first, 1);
+            group.Filters.Remove(second);
+
+            Assert.Equal(new[] { "Added:group", "Added:first", "Added:second", "Moved:first", "Removing:second" }, heard);
+            Assert.Equal(new Filter_Element[] { first }, group.Filters);
+        }
+    }
+}
