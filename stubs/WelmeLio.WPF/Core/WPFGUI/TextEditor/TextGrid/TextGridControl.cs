@@ -51,6 +51,8 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             _editorPopup.Child = _editor;
             _editor.TextChanged += (sender, e) => _model?.EditingValueChanged(this);
             _editor.KeyDown += Editor_KeyDown;
+            // clicking away from the open editor keeps what was typed
+            _editorPopup.Closed += (sender, e) => HideEditor(true);
             DataContextChanged += (sender, e) => Attach(e.NewValue as TextGridModelSimple);
             _scroll.ScrollChanged += (sender, e) => UpdateVisibleRange();
         }
@@ -184,6 +186,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             var cell = _editCell;
             _editCell = Cell.Empty;
             _editorPopup.IsOpen = false;
+            _model.IsEditing = false;
             if (cell.IsColumnHead)
             {
                 if (commit)
@@ -219,6 +222,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
         private void OpenEditor(Cell cell, string text)
         {
             _editCell = cell;
+            _model.IsEditing = true;
             _editor.Text = text ?? string.Empty;
             _editorPopup.PlacementTarget = _cells.TryGetValue(cell.IsColumnHead ? new Cell(cell.Column, -1) : cell, out var element) ? element : this;
             _editorPopup.IsOpen = true;
