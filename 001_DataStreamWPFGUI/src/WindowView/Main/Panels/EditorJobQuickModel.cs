@@ -1113,13 +1113,12 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
         }
 
         /// <summary>
-        /// Removal and clear changes are ignored, so trimming a collection never rebuilds or drops
-        /// the editor. Only an add or other change reaches the code below.
+        /// Clear changes are ignored. The editor is rebuilt whenever the collection is left holding
+        /// one rule, so after a sync's insert and trim (or the undo of one) it edits the rule that stays.
         /// </summary>
         private void SourceContainers_CollectionChanged(WelmeLio.Core.Collections.Interfaces.IObservableCollectionIndexed<RuleSource_Base> sender, WelmeLio.Core.Collections.Events.CollectionChangeEventIndexedEventArgs<RuleSource_Base> args)
         {
             if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.ClearCollection) return;
-            if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.RemoveItem) return;
 
             // The hold stops the tag setter below from calling SyncSourceContainer. Without it,
             // setting the tag would insert another rule from inside this handler, which would
@@ -1141,13 +1140,12 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
         }
 
         /// <summary>
-        /// This follows the same rules as SourceContainers_CollectionChanged: removals and clears
-        /// are ignored, and the editor is rebuilt only at a count of exactly one.
+        /// This follows the same rules as SourceContainers_CollectionChanged: clears are ignored,
+        /// and the editor is rebuilt only at a count of exactly one.
         /// </summary>
         private void SourceProfiles_CollectionChanged(WelmeLio.Core.Collections.Interfaces.IObservableCollectionIndexed<RuleProfile_Base> sender, WelmeLio.Core.Collections.Events.CollectionChangeEventIndexedEventArgs<RuleProfile_Base> args)
         {
             if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.ClearCollection) return;
-            if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.RemoveItem) return;
 
             _syncHold = true;
             if (sender.Count == 1)
@@ -1165,7 +1163,6 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
         private void OutputContainers_CollectionChanged(WelmeLio.Core.Collections.Interfaces.IObservableCollectionIndexed<RuleOutput_Base> sender, WelmeLio.Core.Collections.Events.CollectionChangeEventIndexedEventArgs<RuleOutput_Base> args)
         {
             if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.ClearCollection) return;
-            if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.RemoveItem) return;
 
             _syncHold = true;
             if (sender.Count == 1)
@@ -1183,7 +1180,6 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
         private void OutputLoggers_CollectionChanged(WelmeLio.Core.Collections.Interfaces.IObservableCollectionIndexed<RuleLogger_Base> sender, WelmeLio.Core.Collections.Events.CollectionChangeEventIndexedEventArgs<RuleLogger_Base> args)
         {
             if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.ClearCollection) return;
-            if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.RemoveItem) return;
 
             // This is the same anti-loop hold as in the other collection handlers.
             _syncHold = true;
@@ -1209,7 +1205,6 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
         private void OutputFormats_CollectionChanged(WelmeLio.Core.Collections.Interfaces.IObservableCollectionIndexed<RuleFormat_Base> sender, WelmeLio.Core.Collections.Events.CollectionChangeEventIndexedEventArgs<RuleFormat_Base> args)
         {
             if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.ClearCollection) return;
-            if (args.ChangeAction == WelmeLio.Core.Collections.Events.CollectionChangeAction.RemoveItem) return;
 
             _syncHold = true;
             if (sender.Count == 1)
