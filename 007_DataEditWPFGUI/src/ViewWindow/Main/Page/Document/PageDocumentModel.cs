@@ -11,6 +11,7 @@ using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
 using DataEdit.Engine.Actions.AsyncExchange;
 using DataEdit.Engine.Actions.Constant.Execution;
+using DataEdit.Engine.Actions.Direct.Edit;
 using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
@@ -71,7 +72,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
     {
         #region Fields
 
-        private readonly IPageContainer _documentContainer;
         private readonly Background _processor = Background.CreatePrivate(System.Threading.ThreadPriority.Normal, 1);
         private readonly DocumentViewModelCollection _views = new DocumentViewModelCollection();
         private readonly BoundCollection<IDocumentView> _filterViews = new BoundCollection<IDocumentView>();
@@ -104,7 +104,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
         private PageDocumentModel(WindowMainBaseModel documentContainer, DataDocument dataDocument)
             : base(documentContainer)
         {
-            _documentContainer = documentContainer;
             _popupMessageHistory = new Popup_MessageHistoryModel(_notificationHistory);
 
             RefreshSettings();
@@ -167,6 +166,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             if (_dataDocument != null)
             {
                 _dataDocument.PropertyChanged -= DataDocument_PropertyChanged;
+                _dataDocument.DocumentChanged -= DataDocument_DocumentChanged;
                 _dataDocument.Dispose();
                 _dataDocument = null;
             }
@@ -194,7 +194,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
         public bool DocumentLocked => _dataDocument?.ReadOnly ?? false;
 
-        public bool ClosePending => _closePending;
+        public bool ClosePending => _closePending || _closeOnSaved;
 
         public StorageState? StorageStatus => _dataDocument?.StorageStatus;
 
@@ -208,14 +208,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             RaisePropertyChanged(nameof(Title));
             RaisePropertyChanged(nameof(TitleExpanded));
             RaisePropertyChanged(nameof(Name));
-            _documentContainer?.Windows_Changed();
+            DocumentContainer?.Windows_Changed();
         }
 
         #endregion
 
         #region IPageData: properties
 
-        public IPageContainer DocumentContainer => _documentContainer;
+        public IPageContainer DocumentContainer => ParentModel as IPageContainer;
 
         public bool IsDocumentPage => true;
 
@@ -642,7 +642,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             // The Lite licence saves no more rows than its limit.
             return _dataDocument != null
                 && !IsProcessing
-                && _dataDocument.SourceCanAutoSave()
+                && _dataDocument.CanSave(!_dataDocument.SourceCanAutoSave())
                 && !ActionHelper.LocalLicenseService.IsOverRowLimit(_dataDocument.DocumentTable);
         }
 
@@ -668,7 +668,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
         public bool Document_Save(bool closeOnComplete)
         {
-            if (!Document_CanSave())
+            if (!Document_CanSave() || !_dataDocument.SourceCanAutoSave())
             {
                 return Document_SaveAs(closeOnComplete);
             }
@@ -679,7 +679,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
         public bool Document_SaveNow()
         {
-            if (!Document_CanSave())
+            if (!Document_CanSave() || !_dataDocument.SourceCanAutoSave())
             {
                 return false;
             }
@@ -759,6 +759,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             _views.Clear();
             _viewIndex = -1;
             documentOld.PropertyChanged -= DataDocument_PropertyChanged;
+            documentOld.DocumentChanged -= DataDocument_DocumentChanged;
             documentOld.Dispose();
 
             SetDocument(document);
@@ -768,7 +769,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
         public void Document_Refresh()
         {
-            _dataDocument?.RaiseDocumentChanged(DocumentChangeAction.Changed);
             foreach (IDocumentView view in _views)
             {
                 view.UpdateStatus();
@@ -889,6 +889,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                 return;
             }
 
+            int rowCount = _dataDocument.DocumentTable.Rows.Count;
             this.ScopedMediator.SendAll(this, () => new MsgActionExecution(ExecutionType.Start));
             try
             {
@@ -898,12 +899,17 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                     _dataDocument.UndoBroker.UndoStack.Push(capture);
                 }
 
-                if (capture != null || commandAction.StructureChange)
+                if (capture != null || commandAction.StructureChange || commandAction is CmdActionUndo || commandAction is CmdActionRedo)
                 {
                     SetChanged();
                 }
 
                 RefreshAfterCommand(commandAction);
+                if (_dataDocument.DocumentTable.Rows.Count != rowCount)
+                {
+                    // The Lite banner follows the row count.
+                    DocumentContainer?.UpdateLiteMessage();
+                }
             }
             catch (Exception ex)
             {
@@ -1047,6 +1053,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
                     Document_Refresh();
                     UpdateTitle();
+                    DocumentContainer?.UpdateLiteMessage();
                 })));
 
             _notifications.Trackers.Add(new NotificationTracker(tracker));
@@ -1115,7 +1122,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                         _dataDocument.StorageStatus = StorageState.Complete;
                     }
 
-                    _documentContainer?.Document_AfterSave(this);
+                    DocumentContainer?.Document_AfterSave(this);
 
                     if (_closeOnSaved)
                     {
@@ -1166,6 +1173,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
         {
             _dataDocument = dataDocument;
             _dataDocument.PropertyChanged += DataDocument_PropertyChanged;
+            _dataDocument.DocumentChanged += DataDocument_DocumentChanged;
 
             // The main view is always the first view of the page.
             AddViewModel(CreateViewModel(_dataDocument.MainView), null);
@@ -1241,6 +1249,15 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
                 case nameof(DataEdit.Engine.Document.DataDocument.ReadOnly):
                     RaisePropertyChanged(nameof(DocumentLocked));
                     break;
+            }
+        }
+
+        private void DataDocument_DocumentChanged(DataDocument sender, DocumentChangeEventArgs args)
+        {
+            // A change the engine reports (for example new settings) marks the document changed.
+            if (args.Action == DocumentChangeAction.Changed)
+            {
+                SetChanged();
             }
         }
 
