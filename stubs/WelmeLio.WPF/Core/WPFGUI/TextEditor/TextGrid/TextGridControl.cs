@@ -316,7 +316,7 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
         {
             var text = new TextBlock
             {
-                Text = presenter.CellText ?? string.Empty,
+                Text = header ? presenter.CellText ?? string.Empty : LineText(presenter.CellText ?? string.Empty),
                 Margin = new Thickness(4, 1, 4, 1),
                 TextTrimming = TextTrimming.CharacterEllipsis,
                 FontStyle = presenter.IsItalic ? FontStyles.Italic : FontStyles.Normal,
@@ -325,6 +325,10 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 TextAlignment = presenter.LeftAlign ? TextAlignment.Left : TextAlignment.Right,
                 Foreground = new SolidColorBrush(presenter.TextColor ?? (header ? _colorScheme.HeaderForeground : _colorScheme.Foreground))
             };
+            if (!header)
+            {
+                SizeLines(text);
+            }
             var border = new Border
             {
                 Child = text,
@@ -351,6 +355,41 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             var parameter = presenter.ClickParameter;
             border.MouseLeftButtonDown += (sender, e) => Cell_Click(address, parameter, e);
             return border;
+        }
+
+        /// <summary>A cell's text as the row height mode shows it: one-line modes show its first line.</summary>
+        private string LineText(string text)
+        {
+            switch (_model.GetRowHeightMode())
+            {
+                case LineSizeMode.Single:
+                case LineSizeMode.Line:
+                case LineSizeMode.FixedSize:
+                case LineSizeMode.FixedSizeLine:
+                case LineSizeMode.Size:
+                case LineSizeMode.SizeToContent:
+                    int end = text.IndexOfAny(new[] { '\r', '\n' });
+                    return end < 0 ? text : text.Substring(0, end);
+                default:
+                    return text;
+            }
+        }
+
+        /// <summary>
+        /// Lays a cell's text out by the row height mode: wrapped, or all its lines; a row is never
+        /// taller than the model's share of the grid's height.
+        /// </summary>
+        private void SizeLines(TextBlock text)
+        {
+            LineSizeMode mode = _model.GetRowHeightMode();
+            if (mode == LineSizeMode.Wrap)
+            {
+                text.TextWrapping = TextWrapping.Wrap;
+            }
+            if (ActualHeight > 0)
+            {
+                text.MaxHeight = Math.Max(text.FontSize * 1.5, ActualHeight * _model.GetMaxRowHeightPerc());
+            }
         }
 
         private void Cell_Click(Cell address, object parameter, MouseButtonEventArgs e)
