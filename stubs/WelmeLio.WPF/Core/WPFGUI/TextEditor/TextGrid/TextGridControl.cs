@@ -563,7 +563,51 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                 e.Handled = true;
                 return;
             }
+            if (_model != null && _editCell.IsEmpty && MoveSelection(e.Key, (Keyboard.Modifiers & ModifierKeys.Shift) != 0))
+            {
+                e.Handled = true;
+                return;
+            }
+            if (e.Key == Key.F2 && _model != null)
+            {
+                ShowCellEditor(false);
+                e.Handled = true;
+                return;
+            }
             base.OnKeyDown(e);
+        }
+
+        /// <summary>
+        /// The arrow keys move the selected cell (Shift: stretch the selected block from its first
+        /// cell); true when the key was one of them.
+        /// </summary>
+        private bool MoveSelection(Key key, bool extend)
+        {
+            int rowStep = key == Key.Up ? -1 : key == Key.Down ? 1 : 0;
+            int columnStep = key == Key.Left ? -1 : key == Key.Right ? 1 : 0;
+            if (rowStep == 0 && columnStep == 0)
+            {
+                return false;
+            }
+            CellRect bounds = GridSelection?.Bounds ?? CellRect.Empty;
+            int rows = Math.Min(_model.RowCount, MaxRowsShown), columns = _model.ColumnCount;
+            if (rows == 0 || columns == 0)
+            {
+                return true;
+            }
+            if (bounds.IsEmpty())
+            {
+                GridSelection = CellSelection.FromCell(0, 0);
+                return true;
+            }
+            int anchorRow = Math.Max(0, bounds.TopRow), anchorColumn = Math.Max(0, bounds.LeftColumn);
+            int row = Math.Max(0, Math.Min(rows - 1, (extend ? bounds.BottomRow : anchorRow) + rowStep));
+            int column = Math.Max(0, Math.Min(columns - 1, (extend ? bounds.RightColumn : anchorColumn) + columnStep));
+            GridSelection = extend
+                ? CellSelection.CellRange(new CellRect(Math.Min(anchorRow, row), Math.Max(anchorRow, row), Math.Min(anchorColumn, column), Math.Max(anchorColumn, column)))
+                : CellSelection.FromCell(column, row);
+            ScrollIntoView(new Cell(column, row));
+            return true;
         }
     }
 }
