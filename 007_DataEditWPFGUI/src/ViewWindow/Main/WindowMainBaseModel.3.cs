@@ -276,7 +276,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 {
                     // Any page still ClosePending at this point is processing, so exit waits for a
                     // later tick that runs after it finishes.
-                    if (!_documentPages.OfType<IPageData>().Any((page) => page.ClosePending && !page.IsProcessing))
+                    if (!_documentPages.OfType<IPageData>().Any((page) => page.ClosePending))
                     {
                         // The flag is cleared before Exit is sent again, so the new exit request
                         // is treated as a fresh close rather than deferred a second time.
