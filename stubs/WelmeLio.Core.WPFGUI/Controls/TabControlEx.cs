@@ -8,9 +8,10 @@ namespace WelmeLio.Core.WPFGUI.Controls
 {
     /// <summary>
     /// The tab control of the editor's pages and activity panels: one tab per bound item (a view
-    /// model), whose content is the item's view, the class named as the model less "Model" in the
-    /// model's namespace and assembly (e.g. ViewMainModel shown by ViewMain), with the model as its
-    /// DataContext. An item without such a view is shown as WPF shows any object.
+    /// model), whose content is the item's view: the template the resources hold for the model's
+    /// type, else the class named as the model less "Model" in the model's namespace and assembly
+    /// (e.g. PageStartModel shown by PageStart), with the model as its DataContext. An item without
+    /// either is shown as WPF shows any object.
     /// </summary>
     public class TabControlEx : TabControl
     {
@@ -31,6 +32,19 @@ namespace WelmeLio.Core.WPFGUI.Controls
                 }
 
                 Type modelType = item.GetType();
+
+                // a template the resources give the model's type (or a base type) comes first
+                if (container is FrameworkElement element)
+                {
+                    for (Type type = modelType; type != null && type != typeof(object); type = type.BaseType)
+                    {
+                        if (element.TryFindResource(new DataTemplateKey(type)) is DataTemplate resourceTemplate)
+                        {
+                            return resourceTemplate;
+                        }
+                    }
+                }
+
                 lock (_templates)
                 {
                     if (!_templates.TryGetValue(modelType, out DataTemplate template))
