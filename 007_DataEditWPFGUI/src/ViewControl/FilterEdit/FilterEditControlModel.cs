@@ -114,6 +114,11 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
     /// </summary>
     private readonly List<ListEntry<ComparisonValue>> _comparisonValue;
 
+    /// <summary>
+    /// Defines the _groupMatch
+    /// </summary>
+    private readonly List<ListEntry<GroupMatch>> _groupMatch;
+
 
     /// <summary>
     /// Defines the _cmdClearSearch
@@ -197,6 +202,7 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
       this._comparisonValue.Add(new ListEntry<ComparisonValue>(">=", ComparisonValue.Greater_than_or_Equal));
       this._comparisonValue.Add(new ListEntry<ComparisonValue>("<", ComparisonValue.Less_than));
       this._comparisonValue.Add(new ListEntry<ComparisonValue>("<=", ComparisonValue.Less_than_or_Equal));
+      this._groupMatch = Enum<GroupMatch>.GetDisplayList().ToList();
     }
 
     /// <summary>
@@ -420,6 +426,14 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
     public IEnumerable<ListEntry<ComparisonValue>> ComparisonsValue
     {
       get { return _comparisonValue; }
+    }
+
+    /// <summary>
+    /// Gets the group matches
+    /// </summary>
+    public IEnumerable<ListEntry<GroupMatch>> GroupMatches
+    {
+      get { return _groupMatch; }
     }
 
 
