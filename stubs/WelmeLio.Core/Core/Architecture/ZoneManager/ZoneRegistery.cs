@@ -6,8 +6,9 @@ using System.Linq;
 namespace WelmeLio.Core.Architecture.ZoneManager
 {
     /// <summary>
-    /// The view models that live in one zone. Set keeps one model per type (it replaces an
-    /// earlier one of the same type), Add keeps any number, Destroy removes and disposes.
+    /// The view models that live in one zone. Set keeps one model per type (it replaces, and
+    /// disposes, an earlier one of the type; setting null takes it away), Add keeps any number,
+    /// Destroy removes and disposes.
     /// </summary>
     public class ZoneRegistery
     {
@@ -22,12 +23,12 @@ namespace WelmeLio.Core.Architecture.ZoneManager
         /// <summary>Registers the model as the one model of type T in the zone; returns it.</summary>
         public T Set<T>(T model)
         {
-            var existing = _models.OfType<T>().Where(m => m.GetType() == model?.GetType()).Cast<object>().ToList();
+            var existing = _models.OfType<T>().Cast<object>().ToList();
             foreach (var old in existing)
             {
                 if (!ReferenceEquals(old, model))
                 {
-                    Remove(old);
+                    Destroy(old);
                 }
             }
 
