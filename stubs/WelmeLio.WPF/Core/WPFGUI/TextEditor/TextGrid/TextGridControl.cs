@@ -354,7 +354,57 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             var address = new Cell(presenter.Column, presenter.Row);
             var parameter = presenter.ClickParameter;
             border.MouseLeftButtonDown += (sender, e) => Cell_Click(address, parameter, e);
+            if (address.IsColumnHead || address.IsRowHead)
+            {
+                AddCommandArea(border, presenter, address, parameter);
+            }
             return border;
+        }
+
+        /// <summary>
+        /// A header's command area (the sort mark of a column, the record mark of a row): clicked, the
+        /// model is told (Press, AreaClicked; with Ctrl also MultiSelect, Toggle), e.g. to sort by the
+        /// column or show the row's record; a click elsewhere on a header selects its column or row.
+        /// </summary>
+        private void AddCommandArea(Border headerBorder, CellPresenterBase presenter, Cell address, object parameter)
+        {
+            string mark = "\u203A";
+            if (presenter is CellPresenterColumnHeader columnHeader)
+            {
+                mark = columnHeader.SortImage.Contains("up") ? "\u25B2" : columnHeader.SortImage.Contains("down") ? "\u25BC" : "\u21C5";
+            }
+            var area = new TextBlock
+            {
+                Text = mark,
+                Margin = new Thickness(2, 1, 2, 1),
+                HorizontalAlignment = HorizontalAlignment.Right,
+                VerticalAlignment = VerticalAlignment.Center,
+                Foreground = new SolidColorBrush(_colorScheme.HeaderForeground),
+                Cursor = Cursors.Hand
+            };
+            area.MouseLeftButtonDown += (sender, e) =>
+            {
+                e.Handled = true;
+                if (_model == null)
+                {
+                    return;
+                }
+                bool handled = false;
+                CommandAction action = CommandAction.Press | CommandAction.AreaClicked;
+                if ((Keyboard.Modifiers & ModifierKeys.Control) != 0)
+                {
+                    action |= CommandAction.MultiSelect | CommandAction.Toggle;
+                }
+                _model.HandleCommand(this, action, address, parameter, ref handled);
+                Focus();
+            };
+            var text = headerBorder.Child;
+            headerBorder.Child = null;
+            var host = new DockPanel();
+            DockPanel.SetDock(area, Dock.Right);
+            host.Children.Add(area);
+            host.Children.Add(text);
+            headerBorder.Child = host;
         }
 
         /// <summary>A cell's text as the row height mode shows it: one-line modes show its first line.</summary>
@@ -428,7 +478,10 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
                     return;
                 }
             }
-            _model.HandleCommand(this, control ? CommandAction.Press | CommandAction.MultiSelect : CommandAction.Press, address, parameter, ref handled);
+            if (address.IsCell)
+            {
+                _model.HandleCommand(this, control ? CommandAction.Press | CommandAction.MultiSelect : CommandAction.Press, address, parameter, ref handled);
+            }
             if (!handled)
             {
                 if (address.IsCell)
