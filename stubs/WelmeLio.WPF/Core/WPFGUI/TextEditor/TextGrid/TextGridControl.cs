@@ -401,10 +401,41 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
             var text = headerBorder.Child;
             headerBorder.Child = null;
             var host = new DockPanel();
+            if (address.IsColumnHead)
+            {
+                var sizer = MakeColumnSizer(address.Column);
+                DockPanel.SetDock(sizer, Dock.Right);
+                host.Children.Add(sizer);
+            }
             DockPanel.SetDock(area, Dock.Right);
             host.Children.Add(area);
             host.Children.Add(text);
             headerBorder.Child = host;
+        }
+
+        /// <summary>The grip at a column header's right edge: dragged, it sets the column's width, which the model is told.</summary>
+        private FrameworkElement MakeColumnSizer(int column)
+        {
+            var sizer = new Thumb { Width = 4, Cursor = Cursors.SizeWE, Opacity = 0 };
+            sizer.DragDelta += (sender, e) =>
+            {
+                var grid = _scroll.Content as Grid;
+                if (grid == null || column + 1 >= grid.ColumnDefinitions.Count)
+                {
+                    return;
+                }
+                ColumnDefinition definition = grid.ColumnDefinitions[column + 1];
+                definition.Width = new GridLength(Math.Max(12, definition.ActualWidth + e.HorizontalChange));
+            };
+            sizer.DragCompleted += (sender, e) =>
+            {
+                var grid = _scroll.Content as Grid;
+                if (_model != null && grid != null && column + 1 < grid.ColumnDefinitions.Count && grid.ColumnDefinitions[column + 1].Width.IsAbsolute)
+                {
+                    _model.ColumnWidthChanged(column, grid.ColumnDefinitions[column + 1].Width.Value);
+                }
+            };
+            return sizer;
         }
 
         /// <summary>A cell's text as the row height mode shows it: one-line modes show its first line.</summary>
