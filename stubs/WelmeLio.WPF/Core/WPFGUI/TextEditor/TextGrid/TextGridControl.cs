@@ -18,9 +18,12 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid
 {
     /// <summary>
     /// Shows a TextGridModelSimple (its DataContext): a header row, row headers and up to
-    /// MaxRowsShown rows of cells, each filled in by the model's Present methods. A click selects a
-    /// cell (GridSelection) and is passed to the model as a command; a double click opens the cell
-    /// or column editor, whose Enter commits and Escape cancels.
+    /// MaxRowsShown rows of cells, each filled in by the model's Present methods, laid out by its
+    /// font size, row height mode and column widths. A click selects a cell, column or row
+    /// (GridSelection; a drag or Shift+arrows a block) and is passed to the model as a command, as is
+    /// a click on a header's command area; a double click (or F2) opens the cell or column editor,
+    /// whose Enter commits and Escape cancels; the selected block's corner handle drags a fill; a
+    /// header's edge sets the column's width. The rows and columns in sight are told in VisibleRange.
     /// </summary>
     public class TextGridControl : ContentControl, ITextGridView
     {
