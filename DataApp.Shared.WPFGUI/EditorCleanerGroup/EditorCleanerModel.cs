@@ -10,6 +10,7 @@ using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using DataApp.Shared.WPFGUI.Model;
+using DataApp.Shared.WPFGUI.Model.Interface;
 using DataApp.Shared.WPFGUI.Shared.Interface;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.ZoneManager;
@@ -23,7 +24,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
     /// move and undo commands on the rule selected. The window that holds the page is told of
     /// changes, saves and the close, so the jobs that use the cleaner stay in step.
     /// </summary>
-    public class EditorCleanerModel : BaseComponentViewModel, IStreamPage, ICleanerContainer
+    public class EditorCleanerModel : BaseComponentViewModel, IStreamPage, ICleanerContainer, IOpenCleanerRef
     {
         /// <summary>
         /// The clipboard format of copied cleaner rules (a cleaner holding them, as JSON).
@@ -92,6 +93,12 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
         }
 
         public DataCleanRules DataCleaner => _dataCleaner;
+
+        /// <summary>
+        /// The job reference an embedded cleaner was opened for; the open cleaner list reports
+        /// the page by it, or by its file.
+        /// </summary>
+        public Guid? ReferenceID => _cleanerHandle?.ReferenceID;
 
         /// <summary>
         /// Whether the cleaner is the copy embedded in a job, which is saved through the job.

@@ -12,7 +12,7 @@ namespace DataApp.Shared.WPFGUI.Model
     /// </summary>
     public class OpenCleanerCache
     {
-        private const string EMBEDDED_PREFIX = "embedded:";
+        internal const string EMBEDDED_PREFIX = "embedded:";
         private const string NEW_PREFIX = "new:";
 
         private readonly Dictionary<string, Entry> _entries = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);

@@ -35,6 +35,11 @@ namespace DataApp.Shared.WPFGUI.Model
         public bool IsEmbedded => _entry?.IsEmbedded ?? false;
 
         /// <summary>
+        /// The ID of the job's cleaner reference that an embedded copy is held for, or null.
+        /// </summary>
+        public Guid? ReferenceID => IsEmbedded && Guid.TryParse(Key.Substring(OpenCleanerCache.EMBEDDED_PREFIX.Length), out Guid referenceID) ? referenceID : null;
+
+        /// <summary>
         /// A further hold on the same cleaner.
         /// </summary>
         public OpenCleanerHandle Clone()

@@ -86,6 +86,23 @@ public class OpenCleanerCollection : NotificationObject, INotifyCollectionChange
 		return false;
 	}
 
+	/// <summary>
+	/// Tells the listeners that the cleaner of an open item was edited, saved or reloaded: a
+	/// Replace event with the item as both its old and new value, at its index.
+	/// </summary>
+	public bool Replace(ICleanerContainer value)
+	{
+		int intIndex = _lstItems.IndexOf(value);
+
+		if(intIndex == -1)
+			return false;
+
+		_intChangeCount++;
+		_collectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, value, value, intIndex));
+
+		return true;
+	}
+
 	public ICleanerContainer? Find(string fileName)
 	{
 		// Matches on file name ignoring case; a container without a cleaner has a null file name

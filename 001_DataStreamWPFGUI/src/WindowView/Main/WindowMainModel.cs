@@ -832,6 +832,9 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
 
     public void CleanerChanged(IStreamPage sender) {
         _checkPageState = true;
+
+        // The job panels and the preview that show this cleaner refresh on the Replace.
+        if (sender is ICleanerContainer container) _openCleaners.Replace(container);
     }
 
     public bool CleanerSaving(IStreamPage sender) {
@@ -870,6 +873,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
                 // so jobs that use that file stop seeing the unsaved edits.
                 if (editorCleaner.CleanerHandle.DataCleaner.HasChanged()) {
                     SharedResources.OpenCleanerCache.RefreshExternal(editorCleaner.DataCleaner.FileName, file => DataCleanRules.FromFile(file));
+                    _openCleaners.Replace(editorCleaner);
                 }
             }
         }
