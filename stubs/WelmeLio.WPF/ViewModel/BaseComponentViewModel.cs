@@ -27,7 +27,9 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
         public BaseComponentViewModel(IViewModel parent)
             : base(parent?.Zone)
         {
-            _parentModel = parent as BaseViewModel;
+            // Set through ParentModel, so the model registers with its zone's mediator in
+            // OnParentModelChanged as it does after a move.
+            ParentModel = parent as BaseViewModel;
         }
 
         /// <summary>True when the model runs inside a XAML designer rather than the program.</summary>
@@ -49,6 +51,11 @@ namespace WelmeLio.ApplicationCore.WPF.ViewModel
 
                 OnParentModelChanging();
                 _parentModel = value;
+                // The model joins the new parent's zone before OnParentModelChanged registers there.
+                if (value != null)
+                {
+                    Zone = value.Zone;
+                }
                 OnParentModelChanged();
                 RaisePropertyChanged(nameof(ParentModel));
             }

@@ -52,6 +52,8 @@ using WelmeLio.Core.Architecture.EntityRelationship;
 using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Architecture.Logging;
 using WelmeLio.Core.Architecture.AsyncWorker;
+using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
+using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
@@ -172,6 +174,47 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             }
 
             base.DisposeObject();
+        }
+
+        /// <summary>
+        /// The views, and through them their activity panels, leave the old window's mediator
+        /// before the page moves to another window.
+        /// </summary>
+        protected override void OnParentModelChanging()
+        {
+            foreach (IChildViewModel view in _views.OfType<IChildViewModel>())
+            {
+                view.ParentModelChanging();
+            }
+            base.OnParentModelChanging();
+        }
+
+        /// <summary>
+        /// The views and their activity panels live in the page's zone, so they follow it.
+        /// </summary>
+        protected override void OnZoneChanged()
+        {
+            foreach (IDocumentView view in _views)
+            {
+                ((BaseViewModel)view).Zone = Zone;
+                foreach (BaseViewModel panel in view.ActivityPanels.OfType<BaseViewModel>())
+                {
+                    panel.Zone = Zone;
+                }
+            }
+            base.OnZoneChanged();
+        }
+
+        /// <summary>
+        /// Once the page is in the new window's zone, the views and their panels register there.
+        /// </summary>
+        protected override void OnParentModelChanged()
+        {
+            foreach (IChildViewModel view in _views.OfType<IChildViewModel>())
+            {
+                view.ParentModelChanged();
+            }
+            base.OnParentModelChanged();
         }
 
         #endregion
