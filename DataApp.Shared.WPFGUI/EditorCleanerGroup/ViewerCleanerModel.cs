@@ -15,7 +15,9 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
         private OpenCleanerHandle _cleanerHandle;
 
         /// <summary>
-        /// The handle on the cleaner shown; the holder keeps ownership of it.
+        /// The handle on the cleaner shown; the viewer owns it and disposes the one it replaces
+        /// (the job's Cleaner panels set null when they close), so the cache drops a cleaner no
+        /// one shows and opens it afresh from the job or file next time.
         /// </summary>
         public OpenCleanerHandle CleanerHandle
         {
@@ -24,6 +26,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
             {
                 if (!ReferenceEquals(_cleanerHandle, value))
                 {
+                    _cleanerHandle?.Dispose();
                     _cleanerHandle = value;
                     RefreshCleaner();
                 }
