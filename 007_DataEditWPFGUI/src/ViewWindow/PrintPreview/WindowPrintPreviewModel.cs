@@ -2,6 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Drawing.Printing;
 using System.Globalization;
+using System.Linq;
+using System.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -30,6 +32,9 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
         private readonly PaperMeasure _paper = new PaperMeasure();
         private readonly ObservableCollection<PrintTablePage> _pages = new ObservableCollection<PrintTablePage>();
         private double _previewScale = 0.75;
+        private string _printerName;
+        private PaperSize[] _paperSizes = new PaperSize[0];
+        private PaperSize _paperSize;
 
         public WindowPrintPreviewModel()
         {
@@ -37,6 +42,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
             _paper.SetPaperSize(new PaperSize("A4", 827, 1169));
             _paper.SetPrinterMargins(new Thickness(50));
             _paper.Repaginate += (sender, e) => Paginate();
+            PrinterName = new PrinterSettings().PrinterName;
         }
 
         public PrintDocumentParams Parameters
@@ -49,6 +55,40 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
                 RaisePropertyChanged(nameof(Parameters));
                 RaisePropertyChanged(nameof(Title));
                 RaisePropertyChanged(nameof(ViewColumns));
+            }
+        }
+
+        /// <summary>The installed printers.</summary>
+        public string[] PrinterNames => PrinterSettings.InstalledPrinters.Cast<string>().ToArray();
+
+        /// <summary>The printer printed to (the default at first); its paper sizes fill PaperSizes.</summary>
+        public string PrinterName
+        {
+            get => _printerName;
+            set
+            {
+                if (SetAndNotify(ref _printerName, value))
+                {
+                    var settings = new PrinterSettings { PrinterName = value };
+                    _paperSizes = settings.IsValid ? settings.PaperSizes.Cast<PaperSize>().ToArray() : new PaperSize[0];
+                    RaisePropertyChanged(nameof(PaperSizes));
+                }
+            }
+        }
+
+        /// <summary>The paper sizes of the printer.</summary>
+        public PaperSize[] PaperSizes => _paperSizes;
+
+        /// <summary>The paper size chosen; the pages are cut to it.</summary>
+        public PaperSize PaperSize
+        {
+            get => _paperSize;
+            set
+            {
+                if (SetAndNotify(ref _paperSize, value))
+                {
+                    _paper.SetPaperSize(value);
+                }
             }
         }
 
@@ -104,11 +144,16 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
         }
 
         /// <summary>
-        /// Sends the pages to the printer the user picks.
+        /// Sends the pages to the printer the user picks (the chosen printer at first).
         /// </summary>
         public bool Print()
         {
             var dialog = new PrintDialog();
+            if (!string.IsNullOrEmpty(_printerName))
+            {
+                dialog.PrintQueue = new LocalPrintServer().GetPrintQueue(_printerName);
+            }
+
             if (dialog.ShowDialog() != true)
             {
                 return false;
