@@ -85,28 +85,14 @@ namespace DataStream.Tests
         }
 
         [Fact]
-        public void SqlServerOutputWritesATable()
-        {
-            using TestFolder folder = new TestFolder();
-            DataSource.LocalStoreDirectory = folder.Combine("sql");
-            String container = "\"$rule\": \"sql_server\", \"ServerName\": \"127.0.0.1\", \"DataBaseName\": \"Shop\"";
-
-            String output = RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\"");
-
-            Assert.Contains("Stock - Processed 2 rows", output);
-            DataSource dataSource = new DataSource(new SqlDataObjectFactory(), "127.0.0.1", "Shop");
-            Assert.Equal("pen=2;<cup>=5", ReadTable(dataSource.OpenConnection(), "Stock"));
-        }
-
-        [Fact]
-        public void SqlTableActionsHandleAMissingAndAnExistingTable()
+        public void SqlServerOutputWritesATableAndItsActionsHandleAMissingAndAnExistingTable()
         {
             using TestFolder folder = new TestFolder();
             DataSource.LocalStoreDirectory = folder.Combine("sql");
             String container = "\"$rule\": \"sql_server\", \"ServerName\": \"127.0.0.1\", \"DataBaseName\": \"Shop\"";
 
             Assert.Contains("The table 'Stock' does not exist", RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\", \"MissingAction\": \"Fail\""));
-            RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\"");
+            Assert.Contains("Stock - Processed 2 rows", RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\""));
             RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\", \"ExistsAction\": \"Clear\"");
             Assert.Contains("The table 'Stock' exists already", RunJob(folder, container, "\"$rule\": \"sql_table\", \"TableName\": \"Stock\", \"ExistsAction\": \"Fail\""));
 

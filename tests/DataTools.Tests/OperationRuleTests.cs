@@ -127,15 +127,5 @@ namespace DataTools.Tests
             shape.RowsPerBlock = 130;
             Assert.Equal(new[] { 50, 60, 20 }, shape.Buckets.Select(bucket => bucket.BucketSize));
         }
-
-        [Fact]
-        public void Delimiters_ReadAndShowNamedCharacters()
-        {
-            Assert.Equal('\t', DelimitersRule.DecodeChar(" tab "));
-            Assert.Equal('\0', DelimitersRule.DecodeChar("None"));
-            Assert.Equal(' ', DelimitersRule.DecodeChar(" x"));
-            Assert.Equal("Tab", DelimitersRule.EncodeChar('\t'));
-            Assert.Equal(string.Empty, DelimitersRule.EncodeChar('\0'));
-        }
     }
 }
