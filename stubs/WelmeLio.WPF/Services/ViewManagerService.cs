@@ -114,7 +114,8 @@ namespace WelmeLio.ApplicationCore.WPF.Services
 
         public int CloseView<TModel>(BaseViewModel parent) where TModel : BaseViewModel
         {
-            var closing = _open.Where(v => v.Model is TModel && (parent == null || ReferenceEquals(v.Presenter, parent))).ToList();
+            // A view shown with no presenter belongs to no window, so any window's request closes it.
+            var closing = _open.Where(v => v.Model is TModel && (parent == null || v.Presenter == null || ReferenceEquals(v.Presenter, parent))).ToList();
             foreach (var open in closing)
             {
                 open.Window.Close();
