@@ -224,12 +224,7 @@ namespace DataEdit.Tests.Engine
             Assert.False(document.Configuration.HasHeader);
         }
 
-        /// <summary>
-        /// Skipped: detect types throws "Collection was modified" in Execute, as setting a column's
-        /// type makes the text-table stand-in rebuild the view's column list that the command walks
-        /// (stubs/WelmeLio.Core ColumnViewCollection.Shown); unskip once that is mended.
-        /// </summary>
-        [Fact(Skip = "Detect types: the view's column list is rebuilt while Execute walks it (text-table stand-in)")]
+        [Fact]
         public void DetectedNumberColumnSortsByValueWhereTextSortedByText()
         {
             DataDocument document = TestData.Document(new[] { "Amount" }, new[] { "10" }, new[] { "9" }, new[] { "-3" }, new[] { "100" });

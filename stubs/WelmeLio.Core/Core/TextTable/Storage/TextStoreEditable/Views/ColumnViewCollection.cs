@@ -219,7 +219,13 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
                 if (_shownChangeCount != ChangeCount)
                 {
                     _shownChangeCount = ChangeCount;
-                    _shown.Reset(_items.Where(item => item.Visible).Select(item => item.Column));
+                    // A column's own change (its type, its name) keeps the list as it is, so a caller
+                    // walking the view's columns while it sets them is not cut off.
+                    List<Column> shown = _items.Where(item => item.Visible).Select(item => item.Column).ToList();
+                    if (!shown.SequenceEqual(_shown))
+                    {
+                        _shown.Reset(shown);
+                    }
                 }
                 return _shown;
             }
