@@ -146,5 +146,36 @@ namespace DataStream.Tests
             Assert.Contains("Cannot complete the Job because there are 1 file conflicts", output);
             Assert.False(Directory.Exists(folder.Combine("out")));
         }
+
+        [Fact]
+        public void BatchFileRunsTheSavedJobWithTheCommandLine()
+        {
+            using TestFolder folder = new TestFolder();
+            String input = folder.Write("in/people.csv", "Name\nann\n");
+            DataStream.Engine.Job.JobRules jobRules = DataStream.Engine.Job.Helper.JobCreation.FromFile(input, false);
+            jobRules.SaveAs(folder.Combine("people.datajob"));
+
+            String batch = DataStream.Engine.Job.Helper.JobBatch.MakeBatchFile(jobRules, folder.Combine("bin"), true);
+
+            Assert.Equal(folder.Combine("people.bat"), batch);
+            Assert.Equal("@echo off\n\"" + folder.Combine("bin", "DataStream.Command.exe") + "\" \"" + folder.Combine("people.datajob") + "\" %*\npause\n", File.ReadAllText(batch).Replace("\r\n", "\n"));
+        }
+
+        [Fact]
+        public void NewCleanerSavedToAFileRunsFromAJob()
+        {
+            using TestFolder folder = new TestFolder();
+            folder.Write("in/a.csv", "Name\nann\n");
+            DataApp.Shared.Engine.DataClean.DataCleanRules cleaner = DataApp.Shared.Engine.DataClean.DataCleanRules.CreateNew(true);
+            DataApp.Shared.Engine.DataClean.Macro.CleanerCreation.InitialiseNew(cleaner);
+            cleaner.CellOperators.Add(new DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules.RuleOperationCell_ChangeCase { Case = DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules.TextCase.Upper });
+            cleaner.SaveAs(folder.Combine("new.dataclean"));
+            String job = folder.Write("job.datajob", folder.DirectoryJob(folder.Combine("in"), folder.Combine("out"), cleaners: "{ \"$rule\": \"external\", \"FileName\": \"new.dataclean\" }"));
+
+            String output = CommandLineRunner.Run(job);
+
+            Assert.Contains("with Cleaners 'New Cleaner'", output);
+            Assert.Equal("Name\r\nANN\r\n", File.ReadAllText(folder.Combine("out", "a.csv")));
+        }
     }
 }

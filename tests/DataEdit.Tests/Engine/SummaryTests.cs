@@ -1,13 +1,19 @@
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using DataEdit.Engine.Actions.AsyncView;
 using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Actions;
 using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Actions.Model;
+using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Interface;
+using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager;
+using DataEdit.Engine.Helper;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.SummaryFrame.Constant;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
+using WelmeLio.Core.TextTable.Shared;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
 
@@ -61,6 +67,42 @@ namespace DataEdit.Tests.Engine
             Assert.Equal(2m, summary.CellCountNumber);
             Assert.Equal(14m, summary.NumberTotal);
             Assert.Equal(7m, summary.NumberAverage);
+        }
+
+        /// <summary>
+        /// The search panel's match count and the document check run on the idle analysis
+        /// manager; find next and previous step from cell to matching cell.
+        /// </summary>
+        [Fact]
+        public void AnalysisManagerCountsMatchesAndChecksTheDocumentAndFindSteps()
+        {
+            DataDocument document = TestData.Document(new[] { "Note", "Qty" },
+                new[] { "red, fox", "4" }, new[] { "", "10" }, new[] { "fox", "" });
+            View view = document.MainView.DataView;
+            bool IsFox(ICell cell) => !cell.IsColumnHead && view[cell.Row, cell.Column].Contains("fox");
+
+            IAnalysisTracker<long?> count;
+            IAnalysisTracker<DocumentSummary> check;
+            using (CountdownEvent completed = new CountdownEvent(2))
+            using (AnalysisManager manager = new AnalysisManager())
+            {
+                count = manager.StartAction(new CountMatchesAction(new CellIterator(new CellRect(view)), IsFox), tracker => completed.Signal());
+                check = manager.StartAction(new CheckDocumentAction(view, DelimeterSet.CreateCSV()), tracker => completed.Signal());
+                Assert.True(completed.Wait(10000));
+            }
+
+            Assert.Equal(2L, count.Result);
+            Assert.Equal(6UL, check.Result.CellCount);
+            Assert.Equal(2UL, check.Result.CellCountEmpty);
+            Assert.Equal(1UL, check.Result.CellCountDelimiters);
+
+            CellIterator iterator = new CellIterator(new CellRect(view));
+            iterator.MoveFirst();
+            Assert.True(iterator.FindNext(false, IsFox));
+            Assert.Equal(2, iterator.Position.Row);
+            Assert.True(iterator.FindPrevious(false, IsFox));
+            Assert.Equal(0, iterator.Position.Row);
+            Assert.False(iterator.FindPrevious(false, IsFox));
         }
     }
 }
