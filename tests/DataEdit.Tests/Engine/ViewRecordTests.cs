@@ -1,11 +1,15 @@
 using System.IO;
 using System.Linq;
+using DataEdit.Engine.Actions.Constant.Activity;
+using DataEdit.Engine.Actions.Direct.GridView;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.Document.DocumentViewRecord.Helper;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout.Model;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewSet;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewSet.Model;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
 
@@ -78,6 +82,27 @@ namespace DataEdit.Tests.Engine
             {
                 File.Delete(fileName);
             }
+        }
+
+        [Fact]
+        public void ViewColumnsHideMoveSortAndResetLeavingTheTable()
+        {
+            DataDocument document = TestData.Document(new[] { "Name", "Empty", "City", "Age" }, new[] { "Ann", " ", "Leeds", "3" });
+            View view = document.MainView.DataView;
+
+            new CmdActionColumnMoveView().Execute(TestData.Context(document, CellSelection.ColumnRange(0, 1)), MovementHorizontal.Right);
+            Assert.Equal("Empty,Name,City,Age", TestData.Names(view));
+            new CmdActionColumnVisibleView().Execute(TestData.Context(document, CellSelection.ColumnRange(3, 1)), false);
+            Assert.Equal("Empty,Name,City", TestData.Names(view));
+            TestData.RunAsync(new CmdActionColumnsViewHideEmpty(), TestData.Context(document, CellSelection.AllRange()), null);
+            Assert.Equal("Name,City", TestData.Names(view));
+            new CmdActionColumnSortView().Execute(TestData.Context(document, CellSelection.AllRange()), SortDirection.Ascending);
+            Assert.Equal("City,Name", TestData.Names(view));
+            Assert.Equal("Leeds,Ann", TestData.Text(view));
+            Assert.Equal("Name,Empty,City,Age", TestData.Names(new ViewTable(document.DocumentTable)));
+
+            new CmdActionColumnsResetView().Execute(TestData.Context(document, CellSelection.AllRange()), null);
+            Assert.Equal("Name,Empty,City,Age", TestData.Names(view));
         }
     }
 }

@@ -5,7 +5,9 @@ using DataApp.Shared.Engine.DataClean.Processors.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Container;
+using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
+using DataApp.Shared.Engine.FormatList;
 using DataEdit.Engine.Actions.AsyncExchange;
 using DataEdit.Engine.Actions.AsyncView;
 using DataEdit.Engine.Actions.Shared.CellStream;
@@ -15,6 +17,7 @@ using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.FilterFrame.Constant;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Helper;
+using DataEdit.Engine.Helper;
 using WelmeLio.Core.Text.Extensions;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -171,6 +174,34 @@ namespace DataEdit.Tests.Engine
                 Assert.Equal("A,B", TestData.Names(new ViewTable(table)));
                 Assert.Equal("1,2|3,x,y|5,", TestData.Text(new ViewTable(table)));
                 Assert.Equal(5UL, result.CellCount);
+            }
+            finally
+            {
+                File.Delete(source);
+            }
+        }
+
+        [Fact]
+        public void DataProfileAndCompressedNameConfigureTheFileLoad()
+        {
+            string source = Path.Combine(Path.GetTempPath(), "DataEditProfile-" + Guid.NewGuid().ToString("N") + ".csv.gz");
+            using (var gzip = new System.IO.Compression.GZipStream(File.Create(source), System.IO.Compression.CompressionLevel.Fastest))
+            {
+                gzip.Write(System.Text.Encoding.UTF8.GetBytes("A;B\r\n'x;y';2\r\n"));
+            }
+            try
+            {
+                DataProfile profile = new DataProfile() { FieldSeparate = ";", FieldOpen = "'", FieldClose = "'", FirstRowHeader = true };
+                IConfiguration configuration = profile.ToConfiguration(false).FileNameToCompressed(source);
+
+                LoadFileTableResult loaded = TestData.Run(new LoadFileTableAction(), new LoadFileTableParams()
+                {
+                    Source = AdapterMacros.CreateAdaptor(configuration, ExchangeOptionsCSV.Default(), new FileContainer(source))
+                });
+
+                Assert.Equal("A,B", TestData.Names(new ViewTable(loaded.Result)));
+                Assert.Equal("x;y,2", TestData.Text(new ViewTable(loaded.Result)));
+                Assert.Equal("out.csv.gz", configuration.CompressedToFileName("out.csv"));
             }
             finally
             {
