@@ -8,6 +8,8 @@ using DataEdit.Engine.Document;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using System.Collections.Generic;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using Xunit;
 
 namespace DataEdit.Tests.Engine
@@ -63,6 +65,29 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Name,Empty,Code/ab12,,x|,,|cd34,,y", TestData.Names(view) + "/" + TestData.Text(view));
+        }
+
+        [Fact]
+        public void SchemaEditRenamesMovesAddsFilledAndDeletesColumnsAndUndoes()
+        {
+            DataDocument document = TestData.Document(new[] { "Name", "City", "Age" }, new[] { "Ann", "Leeds", "3" }, new[] { "Bob", "York", "4" });
+            View view = document.MainView.DataView;
+            Table table = document.DocumentTable;
+            CmdActionColumnsUpdate command = new CmdActionColumnsUpdate()
+            {
+                NewColumns = new List<ColumnSchemaEdit>()
+                {
+                    new ColumnSchemaEdit() { ColumnID = table.Columns[1].ID, Ordinal = 0, Name = "Town", StorageType = TextType.Text },
+                    new ColumnSchemaEdit() { ColumnID = table.Columns[0].ID, Ordinal = 1, Name = "Name", StorageType = TextType.Text },
+                    new ColumnSchemaEdit() { Ordinal = 2, Name = "Copy", StorageType = TextType.Text, FillColumnID = table.Columns[0].ID },
+                }
+            };
+
+            ActionCapture capture = command.Execute(TestData.Context(document, CellSelection.AllRange()), null);
+            Assert.Equal("Town,Name,Copy/Leeds,Ann,Ann|York,Bob,Bob", TestData.Names(view) + "/" + TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Name,City,Age/Ann,Leeds,3|Bob,York,4", TestData.Names(view) + "/" + TestData.Text(view));
         }
     }
 }

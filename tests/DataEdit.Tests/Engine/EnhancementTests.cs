@@ -7,7 +7,11 @@ using System.Threading.Tasks;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditCell;
 using DataEdit.Engine.Actions.Shared;
+using DataEdit.Engine.DataEnhancement.Actions;
 using DataEdit.Engine.DataEnhancement.Constant;
+using WelmeLio.Core.Architecture.ZoneManager;
+using WelmeLio.Core.WEB.Interface;
+using WelmeLio.Core.WEB.Service;
 using DataEdit.Engine.Document;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -22,23 +26,23 @@ namespace DataEdit.Tests.Engine
     /// </summary>
     public class EnhancementTests
     {
-        [Fact]
-        public void FillRemoteCallsTheServerPerRowAndWritesTheReplyPaths()
+        /// <summary>A local server on 127.0.0.1 answering each "?name=" request with a JSON reply about the name.</summary>
+        private static HttpListener StartServer(out int port)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            using HttpListener listener = new HttpListener();
+            HttpListener listener = new HttpListener();
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             listener.Start();
-            Task server = Task.Run(() =>
+            Task.Run(() =>
             {
                 while (listener.IsListening)
                 {
                     HttpListenerContext request;
-                    try { request = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+                    try { request = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; } catch (InvalidOperationException) { return; }
                     string name = request.Request.QueryString["name"];
                     byte[] body = Encoding.UTF8.GetBytes("{\"result\":{\"city\":\"City of " + name + "\",\"size\":" + name.Length + "}}");
                     request.Response.ContentType = "application/json";
@@ -46,6 +50,13 @@ namespace DataEdit.Tests.Engine
                     request.Response.Close();
                 }
             });
+            return listener;
+        }
+
+        [Fact]
+        public void FillRemoteCallsTheServerPerRowAndWritesTheReplyPaths()
+        {
+            using HttpListener listener = StartServer(out int port);
 
             DataDocument document = TestData.Document(new[] { "Name", "City", "Size" },
                 new[] { "Ann", "", "" }, new[] { "Bo b", "", "" }, new[] { "Cy", "", "" });
@@ -72,6 +83,32 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Ann,,|Bo b,,|Cy,,", TestData.Text(view));
+        }
+
+        [Fact]
+        public void PreviewFetchOfOneRowListsTheReplysPaths()
+        {
+            var services = ZoneApplication.Current.Services;
+            if (!services.IsRegistered<IInternetEnvironmentService>())
+            {
+                services.RegisterService<IInternetEnvironmentService, InternetEnvironmentService>(false);
+            }
+            using HttpListener listener = StartServer(out int port);
+
+            FetchSingleActionResult result = new FetchSingleActionAction()
+            {
+                RequestVerb = "get",
+                RequestUrlTemplate = $"http://127.0.0.1:{port}/lookup?name=<%Name%>",
+                RequestHeaders = new Dictionary<string, string>(),
+                ExchangeDialect = Dialect.JSON,
+                QueryValues = new Dictionary<string, string>() { { "Name", "Bo b" } }
+            }.Execute(() => true);
+            listener.Stop();
+
+            Assert.Equal($"http://127.0.0.1:{port}/lookup?name=Bo%20b", result.RequestUrl);
+            Assert.Equal(HttpStatusCode.OK, result.ResponseCode);
+            Assert.Contains("result/city", result.ResponsePaths);
+            Assert.Contains("result/size", result.ResponsePaths);
         }
     }
 }
