@@ -2,7 +2,10 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using DataApp.Shared.Engine.Actions.Preview;
 using DataApp.Shared.Engine.Exchange.Shaper.Constant;
+using DataApp.Shared.Engine.Exchange.Source.Interface;
+using DataTools.Engine.Macro;
 using DataTools.Engine.Helper;
 using DataTools.Engine.Actions.Preview;
 using DataTools.Engine.Operation.Definition;
@@ -230,6 +233,24 @@ namespace DataTools.Tests
             // Definitions saved when the quoting choice was a yes/no flag still load.
             var older = JSON.Decode<OperationDefinition_DeduplicateRow>("{\"DelimetersOutput\": {\"AlwaysSurroundField\": true}}");
             Assert.Equal(CSVQuoteMode.AlwaysSurroundFields, older.DelimetersOutput.AlwaysSurroundField);
+        }
+
+        [Fact]
+        public void Preview_ShowsTheSourceFilesFirstLinesAsTextAndAsRows()
+        {
+            using var runner = new OperationRunner();
+            string source = runner.Write("people.csv", "id,name", "1,\"Anne, B\"", "2,Bob");
+            var delimiters = new OperationDefinition_DeduplicateRow().DelimitersSourceSource;
+            var descriptor = DelimeterHelper.CreateSourceDescriptor(delimiters, source, runner.CreateContext().FuncResolveProfile);
+            var parameters = new LoadSourceTextParams { Source = Assert.IsAssignableFrom<ISourceDescriptorText>(descriptor), LineCount = 2 };
+
+            string text = runner.Complete(Messenger.Start<LoadSourceTextAction, LoadSourceTextParams, LoadSourceTextResult>(parameters, runner.Completed)).Result;
+            var table = runner.LoadTable(delimiters, source);
+
+            Assert.Equal("id,name" + System.Environment.NewLine + "1,\"Anne, B\"" + System.Environment.NewLine, text);
+            Assert.Equal(new[] { "id", "name" }, table.Columns.Select(column => column.Name));
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal("Anne, B", table.Rows[0][1]);
         }
 
         private static OperationDefinition_SplitRow SplitDefinition(OperationRunner runner, string source, SplitShape_Base shape)
