@@ -913,8 +913,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsAddRight,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition)
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsAddAppend,
@@ -928,8 +928,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsDuplicateRight,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandColumnsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition)
                             ),
                             new CommandBinding(
                                 ColumnCommands.ColumnsDelete,
@@ -1038,8 +1038,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 RowCommands.RowsAddBelow,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsAdd, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsAddAppend,
@@ -1053,8 +1053,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 RowCommands.RowsDuplicateBelow,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.Append)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandRowsDuplicate, DataEdit.Engine.Actions.Constant.Activity.CellPlacement.AfterPosition)
                             ),
                             new CommandBinding(
                                 RowCommands.RowsDelete,
