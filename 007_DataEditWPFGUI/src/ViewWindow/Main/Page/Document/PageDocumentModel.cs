@@ -16,6 +16,8 @@ using DataEdit.Engine.Actions.Helper;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Actions.Shared.CellStream;
+using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Actions;
+using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Actions.Model;
 using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Interface;
 using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager;
 using DataEdit.Engine.Document;
@@ -56,7 +58,9 @@ using WelmeLio.Core.MVVM.EntityRelationship.Implimentation;
 using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 using WelmeLio.Core.MVVM.ViewModel;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using WelmeLio.Core.WPFGUI.FontManagment.Model;
 using WelmeLio.Core.WPFGUI.Messages;
 
@@ -98,6 +102,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
         private bool _showDocumentSummary;
         private bool _showRangeSummaryText;
         private bool _showRangeSummaryNumbers;
+        private RangeSummary _rangeSummary;
+        private IAnalysisTracker<RangeSummary> _taskRangeSummary;
 
         #endregion
 
@@ -363,6 +369,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
         {
             get { return _showRangeSummaryNumbers; }
             set { _showRangeSummaryNumbers = value; RaisePropertyChanged(nameof(ShowRangeSummaryNumbers)); }
+        }
+
+        /// <summary>The summary of the current view's selection the status bar's popups show (null until one is counted).</summary>
+        public RangeSummary RangeSummary
+        {
+            get { return _rangeSummary; }
+            private set { _rangeSummary = value; RaisePropertyChanged(nameof(RangeSummary)); }
         }
 
         private bool DocumentChanged => _changedSinceSave;
@@ -866,9 +879,28 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             ViewManager.ShowViewInline<WindowPrintPreviewModel>(this, re => re.Parameters = new PrintDocumentParams(this));
         }
 
+        /// <summary>
+        /// Counts the current view's selection in the background (a new count replaces a running
+        /// one); only the latest count's result is shown.
+        /// </summary>
         public void StartRangeSummary()
         {
-            ViewCurrent?.UpdateStatus();
+            IDocumentView view = ViewCurrent;
+            view?.UpdateStatus();
+            if (view == null || _analysisManager == null)
+            {
+                return;
+            }
+
+            View dataView = view.DocumentView.DataView;
+            var action = new RangeSummarizeAction(dataView, new CellIteratorSource(dataView, view.Selection.Bounds), System.Globalization.CultureInfo.CurrentCulture);
+            _taskRangeSummary = _analysisManager.StartAction(action, tracker => Application.Current?.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (ReferenceEquals(tracker, _taskRangeSummary) && tracker.Error == null)
+                {
+                    RangeSummary = tracker.Result;
+                }
+            })));
         }
 
         #endregion
