@@ -68,6 +68,8 @@ namespace DataEdit.WPFGUI.Services
           {
           _procFileAsc = new Process();
           _procFileAsc.StartInfo.FileName = pathApp;
+          // through the shell, so Windows can ask for the rights the tool's manifest requires
+          _procFileAsc.StartInfo.UseShellExecute = true;
 
           // Exited is raised only when EnableRaisingEvents is true; without it the field would
           // never be cleared and the helper could not be launched again.
