@@ -11,7 +11,7 @@ namespace DataStream.Engine.Job.CleanerManagement
     [JsonDerivedType(typeof(CleanerReferenceExternal), "external")]
     public abstract class CleanerReference : JobRule_Base
     {
-        public override JobClass JobClass => JobClass.Cleaner;
+        public override JobClass JobClass => JobClass.CleanerReferences;
 
         /// <summary>The file the Cleaner is kept in (null for an embedded one).</summary>
         public String FileName()

@@ -1,6 +1,6 @@
 namespace DataStream.Engine.Job.Constant
 {
-    /// <summary>The kinds of rule a Job holds (singular) and their lists (plural).</summary>
+    /// <summary>The kinds of rule a Job holds: a rule and its list report the plural value; GetJobClassContainer also takes the singular.</summary>
     public enum JobClass
     {
         Undefined,

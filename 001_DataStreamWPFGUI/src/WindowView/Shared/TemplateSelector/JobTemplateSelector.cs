@@ -20,27 +20,27 @@ namespace DataStream.WPFGUI.WindowView.Shared.TemplateSelector
 			{
 				switch (expRule.JobClass)
 				{
-					case JobClass.Source:
+					case JobClass.SourceContainers:
 						strKey = "DataStream.Job.Templates.SourceContainer.View";
 						break;
 
-					case JobClass.SourceFormat:
+					case JobClass.SourceProfiles:
 						strKey = "DataStream.Job.Templates.SourceFormat.View";
 						break;
 
-					case JobClass.Cleaner:
+					case JobClass.CleanerReferences:
 						strKey = "DataStream.Job.Templates.CleanerReference.View";
 						break;
 
-					case JobClass.Output:
+					case JobClass.OutputContainers:
 						strKey = "DataStream.Job.Templates.OutputContainer.View";
 						break;
 
-					case JobClass.OutputLogger:
+					case JobClass.OutputLoggers:
 						strKey = "DataStream.Job.Templates.OutputLogger.View";
 						break;
 
-					case JobClass.OutputFormat:
+					case JobClass.OutputFormats:
 						strKey = "DataStream.Job.Templates.OutputFormat.View";
 						break;
 

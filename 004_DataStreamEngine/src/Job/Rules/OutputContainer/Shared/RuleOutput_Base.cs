@@ -14,7 +14,7 @@ namespace DataStream.Engine.Job.Rules.OutputContainer.Shared
     [JsonDerivedType(typeof(RuleOutput_SQLServer), "sql_server")]
     public abstract class RuleOutput_Base : JobRule_Base, IContainerTarget
     {
-        public override JobClass JobClass => JobClass.Output;
+        public override JobClass JobClass => JobClass.OutputContainers;
 
         public abstract ITargetContainerDescriptor CreateTargetContainer(ProcessorContext context);
 

@@ -29,7 +29,7 @@ namespace DataStream.Engine.Job.Rules.OutputFormat.Shared
         private Boolean _splitFile;
         private Guid? _splitRowSelectorID;
 
-        public override JobClass JobClass => JobClass.OutputFormat;
+        public override JobClass JobClass => JobClass.OutputFormats;
 
         public Guid? ContainerID
         {

@@ -11,7 +11,7 @@ namespace DataStream.Engine.Job.Rules.OutputLogger.Shared
     [JsonDerivedType(typeof(RuleLogger_File), "file")]
     public abstract class RuleLogger_Base : JobRule_Base
     {
-        public override JobClass JobClass => JobClass.OutputLogger;
+        public override JobClass JobClass => JobClass.OutputLoggers;
 
         public abstract ILoggerDescriptor CreateLoggerDescriptor(ProcessorContext context);
     }

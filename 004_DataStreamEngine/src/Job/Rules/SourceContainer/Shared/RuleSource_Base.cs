@@ -16,7 +16,7 @@ namespace DataStream.Engine.Job.Rules.SourceContainer.Shared
     [JsonDerivedType(typeof(RuleSource_HTTPRequest), "http_request")]
     public abstract class RuleSource_Base : JobRule_Base
     {
-        public override JobClass JobClass => JobClass.Source;
+        public override JobClass JobClass => JobClass.SourceContainers;
 
         /// <summary>The items of this container that the profile reads, as source descriptors.</summary>
         public abstract IEnumerable<ISourceDescriptor> ResolveSources(ProcessorContext context, RuleProfile_Base profile);

@@ -18,7 +18,7 @@ namespace DataStream.Engine.Job.Rules.SourceProfile.Shared
     {
         private Guid? _containerID;
 
-        public override JobClass JobClass => JobClass.SourceFormat;
+        public override JobClass JobClass => JobClass.SourceProfiles;
 
         public Guid? ContainerID
         {
