@@ -318,7 +318,7 @@ namespace DataStream.Engine.Job
                         RecordUndo(new JobUndoAction(() => container.Insert(Math.Min(index, container.Count), rule), () => container.Remove(rule), rule));
                         break;
                     case JobChangeAction.Move:
-                        RecordUndo(new JobUndoAction(() => container.MoveItem(container.IndexOf(rule), index), () => container.MoveItem(container.IndexOf(rule), current), rule));
+                        RecordUndo(new JobUndoAction(() => container.MoveItem(container.IndexOf(rule), index - current), () => container.MoveItem(container.IndexOf(rule), current - index), rule));
                         break;
                 }
             }

@@ -17,7 +17,8 @@ namespace DataStream.Engine.Job.Interface
 
         void RemoveAt(Int32 index);
 
-        void MoveItem(Int32 oldIndex, Int32 newIndex);
+        /// <summary>Moves the item at index by offset places (-1 one place up, 1 one down; nothing past either end).</summary>
+        void MoveItem(Int32 index, Int32 offset);
 
         /// <summary>Moves the item one place up or down (nothing at either end).</summary>
         void MoveItem(Int32 index, Location location);

@@ -46,8 +46,9 @@ namespace DataStream.Engine.Job.Rules
             Insert(index, (TRule)rule);
         }
 
-        public void MoveItem(Int32 oldIndex, Int32 newIndex)
+        public void MoveItem(Int32 oldIndex, Int32 offset)
         {
+            Int32 newIndex = oldIndex + offset;
             if (oldIndex == newIndex || newIndex < 0 || newIndex >= Count)
             {
                 return;
@@ -62,7 +63,7 @@ namespace DataStream.Engine.Job.Rules
 
         public void MoveItem(Int32 index, Location location)
         {
-            MoveItem(index, location == Location.Up ? index - 1 : index + 1);
+            MoveItem(index, location == Location.Up ? -1 : 1);
         }
 
         protected override void InsertItem(Int32 index, TRule item)

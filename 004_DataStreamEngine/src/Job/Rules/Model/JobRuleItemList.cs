@@ -21,11 +21,6 @@ namespace DataStream.Engine.Job.Rules.Model
             Insert(index, (TItem)rule);
         }
 
-        void IJobRuleContainer.MoveItem(Int32 oldIndex, Int32 newIndex)
-        {
-            MoveItem(oldIndex, newIndex - oldIndex);
-        }
-
         public void MoveItem(Int32 index, Location location)
         {
             MoveItem(index, location == Location.Up ? -1 : 1);
