@@ -149,6 +149,17 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation
             return !IsEmpty() && Bounds.ContainsRow(row);
         }
 
+        /// <summary>Two selections are equal when they have the same shape and cells.</summary>
+        public override bool Equals(object obj)
+        {
+            return obj is CellSelection other && Shape == other.Shape && Bounds == other.Bounds;
+        }
+
+        public override int GetHashCode()
+        {
+            return System.HashCode.Combine(Shape, Bounds);
+        }
+
         #endregion
 
         #region Use
