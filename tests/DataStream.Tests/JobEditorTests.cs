@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using DataStream.Engine.Job;
+using DataStream.Engine.Job.CleanerManagement;
+using DataStream.Engine.Job.Constant;
+using DataStream.Engine.Job.Interface;
+using DataStream.Engine.Job.Rules.OutputContainer.Containers;
+using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
+using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
+using DataStream.Engine.Job.Rules.SourceContainer.Containers;
+using DataStream.Engine.Job.Rules.SourceContainer.Model;
+using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
+using WelmeLio.Core.Text.SerialObject.SerialJSON;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using Xunit;
+
+namespace DataStream.Tests
+{
+    /// <summary>The engine calls behind the Job editor's paste and move buttons and the preview's cell sync.</summary>
+    public class JobEditorTests
+    {
+        /// <summary>Paste picks the editor's list view by the pasted rule's JobClass: it is the class of the list the rule goes into.</summary>
+        [Fact]
+        public void PastedRulesReportTheClassOfTheirList()
+        {
+            JobRules jobRules = JobRules.CreateNew(false);
+            IJobRule[] copied = { new RuleSource_Directory(), new RuleProfile_CSV(), new CleanerReferenceExternal(), new RuleOutput_Directory(), new RuleFormat_CSV(), new RuleLogger_File() };
+            JobClass[] lists = { JobClass.SourceContainers, JobClass.SourceProfiles, JobClass.CleanerReferences, JobClass.OutputContainers, JobClass.OutputFormats, JobClass.OutputLoggers };
+
+            IJobRule[] pasted = JSON.Decode<IJobRule[]>(JSON.Encode(copied));
+
+            Assert.Equal(lists, pasted.Select(rule => rule.JobClass));
+            Assert.Equal(lists, pasted.Select(rule => jobRules.GetJobClassContainer(rule).JobClass));
+        }
+
+        /// <summary>Move Up / Move Down call MoveItem(index, -1 / 1) on the rule's list: one place, undone in place; a rule's item list moves the same way.</summary>
+        [Fact]
+        public void MoveUpAndDownMoveOnePlace()
+        {
+            JobRules jobRules = JobRules.CreateNew(true);
+            RuleSource_Directory[] rules = Enumerable.Range(0, 4).Select(index => new RuleSource_Directory { DirectoryPath = "ABCD"[index].ToString() }).ToArray();
+            foreach (RuleSource_Directory rule in rules)
+            {
+                jobRules.SourceContainers.Add(rule);
+            }
+            string Order() => string.Concat(jobRules.SourceContainers.Select(rule => ((RuleSource_Directory)rule).DirectoryPath));
+
+            rules[2].GetContainer().MoveItem(2, -1);
+            Assert.Equal("ACBD", Order());
+            rules[2].GetContainer().MoveItem(1, 1);
+            rules[2].GetContainer().MoveItem(2, 1);
+            Assert.Equal("ABDC", Order());
+            rules[0].GetContainer().MoveItem(0, -1);
+            Assert.Equal("ABDC", Order());
+            jobRules.UndoBroker.UndoStack.Undo();
+            Assert.Equal("ABCD", Order());
+
+            RuleSource_HTTPRequest request = new RuleSource_HTTPRequest();
+            WebResource first = new WebResource();
+            request.WebResources.Add(first);
+            request.WebResources.Add(new WebResource());
+            ((IJobRuleContainer)request.WebResources).MoveItem(0, 1);
+            Assert.Equal(1, request.WebResources.IndexOf(first));
+        }
+
+        /// <summary>The preview's cell setters stop syncing once the new selection equals the old: two selections of the same cells are equal.</summary>
+        [Fact]
+        public void SelectionsOfTheSameCellsAreEqual()
+        {
+            IEqualityComparer<CellSelection> comparer = EqualityComparer<CellSelection>.Default;
+
+            Assert.True(comparer.Equals(CellSelection.FromCell(2, 3), new CellSelection(new Cell(2, 3))));
+            Assert.Equal(comparer.GetHashCode(CellSelection.FromCell(2, 3)), comparer.GetHashCode(new CellSelection(new Cell(2, 3))));
+            Assert.False(comparer.Equals(CellSelection.FromCell(2, 3), CellSelection.FromCell(3, 2)));
+            Assert.False(comparer.Equals(CellSelection.RowRange(3, 1), CellSelection.CellRange(new CellRect(3, 3, 0, CellRect.Unbounded))));
+        }
+    }
+}
