@@ -238,22 +238,16 @@ namespace DataStream.Engine.Job
         {
             switch (jobClass)
             {
-                case JobClass.Source:
                 case JobClass.SourceContainers:
                     return SourceContainers;
-                case JobClass.SourceFormat:
                 case JobClass.SourceProfiles:
                     return SourceProfiles;
-                case JobClass.Cleaner:
                 case JobClass.CleanerReferences:
                     return CleanerReferences;
-                case JobClass.Output:
                 case JobClass.OutputContainers:
                     return OutputContainers;
-                case JobClass.OutputFormat:
                 case JobClass.OutputFormats:
                     return OutputFormats;
-                case JobClass.OutputLogger:
                 case JobClass.OutputLoggers:
                     return OutputLoggers;
                 default:

@@ -1,21 +1,21 @@
 namespace DataStream.Engine.Job.Constant
 {
-    /// <summary>The kinds of rule a Job holds: a rule and its list report the plural value; GetJobClassContainer also takes the singular.</summary>
+    /// <summary>The kinds of rule a Job holds: a rule (singular name) and its list (plural name) are one value.</summary>
     public enum JobClass
     {
         Undefined,
         None,
-        Source,
-        SourceFormat,
-        Output,
-        OutputFormat,
-        OutputLogger,
-        Cleaner,
         SourceContainers,
         SourceProfiles,
         OutputContainers,
         OutputFormats,
         OutputLoggers,
-        CleanerReferences
+        CleanerReferences,
+        Source = SourceContainers,
+        SourceFormat = SourceProfiles,
+        Output = OutputContainers,
+        OutputFormat = OutputFormats,
+        OutputLogger = OutputLoggers,
+        Cleaner = CleanerReferences
     }
 }

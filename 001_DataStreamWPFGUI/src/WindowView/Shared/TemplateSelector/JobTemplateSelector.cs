@@ -20,27 +20,27 @@ namespace DataStream.WPFGUI.WindowView.Shared.TemplateSelector
 			{
 				switch (expRule.JobClass)
 				{
-					case JobClass.SourceContainers:
+					case JobClass.Source:
 						strKey = "DataStream.Job.Templates.SourceContainer.View";
 						break;
 
-					case JobClass.SourceProfiles:
+					case JobClass.SourceFormat:
 						strKey = "DataStream.Job.Templates.SourceFormat.View";
 						break;
 
-					case JobClass.CleanerReferences:
+					case JobClass.Cleaner:
 						strKey = "DataStream.Job.Templates.CleanerReference.View";
 						break;
 
-					case JobClass.OutputContainers:
+					case JobClass.Output:
 						strKey = "DataStream.Job.Templates.OutputContainer.View";
 						break;
 
-					case JobClass.OutputLoggers:
+					case JobClass.OutputLogger:
 						strKey = "DataStream.Job.Templates.OutputLogger.View";
 						break;
 
-					case JobClass.OutputFormats:
+					case JobClass.OutputFormat:
 						strKey = "DataStream.Job.Templates.OutputFormat.View";
 						break;
 
