@@ -50,7 +50,7 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
         {
             foreach (ParsedPart part in _parts)
             {
-                if (part.PartType == ParsedPart.Type.Source)
+                if (part.PartType == ParsedPart.Type.Text)
                 {
                     _compiler.Write(part.Content);
                 }

@@ -29,7 +29,7 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
             StringBuilder result = new StringBuilder();
             foreach (ParsedPart part in Parser.GetStringParts(template))
             {
-                if (part.PartType == ParsedPart.Type.Source)
+                if (part.PartType == ParsedPart.Type.Text)
                 {
                     result.Append(part.Content);
                     continue;

@@ -26,7 +26,7 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting.Parser
                 Int32 close = open < 0 ? -1 : text.IndexOf(TokenClose, open + TokenOpen.Length, StringComparison.Ordinal);
                 if (open < 0 || close < 0)
                 {
-                    ParsedPart last = Source(text.Substring(position));
+                    ParsedPart last = Text(text.Substring(position));
                     if (last != null)
                     {
                         yield return last;
@@ -35,25 +35,25 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting.Parser
                 }
                 if (open > position)
                 {
-                    ParsedPart before = Source(text.Substring(position, open - position));
+                    ParsedPart before = Text(text.Substring(position, open - position));
                     if (before != null)
                     {
                         yield return before;
                     }
                 }
                 String name = text.Substring(open + TokenOpen.Length, close - open - TokenOpen.Length);
-                yield return new ParsedPart(ParsedPart.Type.Token, CleanWhiteSpace ? name.Trim() : name);
+                yield return new ParsedPart(ParsedPart.Type.Source, CleanWhiteSpace ? name.Trim() : name);
                 position = close + TokenClose.Length;
             }
         }
 
-        private ParsedPart Source(String content)
+        private ParsedPart Text(String content)
         {
             if (CleanWhiteSpace && String.IsNullOrWhiteSpace(content))
             {
                 return null;
             }
-            return new ParsedPart(ParsedPart.Type.Source, content);
+            return new ParsedPart(ParsedPart.Type.Text, content);
         }
     }
 }
