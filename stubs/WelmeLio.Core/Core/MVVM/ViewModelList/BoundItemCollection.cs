@@ -63,7 +63,7 @@ namespace WelmeLio.Core.MVVM.ViewModelList
 
         private int _changeCount;
 
-        /// <summary>Counts the edits made through the list's items (the owner resets it when saved).</summary>
+        /// <summary>Counts the list's adds, removes, moves and clears and the edits made through its items (the owner resets it when loaded or saved).</summary>
         public int ChangeCount
         {
             get => _changeCount;
@@ -212,6 +212,7 @@ namespace WelmeLio.Core.MVVM.ViewModelList
         {
             base.InsertItem(index, item);
             item.Owner = this;
+            ChangeCount++;
             OnItemAdded(item);
             OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
         }
@@ -222,6 +223,7 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             OnItemRemoving(item);
             base.RemoveItem(index);
             item.Owner = null;
+            ChangeCount++;
             OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
         }
 
@@ -233,12 +235,14 @@ namespace WelmeLio.Core.MVVM.ViewModelList
                 item.Owner = null;
             }
             base.ClearItems();
+            ChangeCount++;
             OnCollectionChanged(NotifyCollectionChangedAction.Reset);
         }
 
         protected override void MoveItem(int oldIndex, int newIndex)
         {
             base.MoveItem(oldIndex, newIndex);
+            ChangeCount++;
             OnCollectionChanged(NotifyCollectionChangedAction.Move, this[newIndex], newIndex, oldIndex);
         }
 
