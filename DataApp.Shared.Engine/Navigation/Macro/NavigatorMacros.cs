@@ -30,7 +30,8 @@ namespace DataApp.Shared.Engine.Navigation.Macro
         }
 
         /// <summary>
-        /// True when every name of the path leads to a node, looked up without navigating.
+        /// True when every name of the path but the last leads to a node, looked up without
+        /// navigating (a leaf, such as a panel, is shown by Navigate and has no node to peek).
         /// </summary>
         public static bool CanShowPath(INavigateNode root, string path)
         {
@@ -41,7 +42,7 @@ namespace DataApp.Shared.Engine.Navigation.Macro
             }
 
             INavigateNode node = root;
-            for (int index = 0; index < names.Length && node != null; index++)
+            for (int index = 0; index < names.Length - 1 && node != null; index++)
             {
                 node = node.Peek(names[index]);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows;
 using DataApp.Shared.WPFGUI.ViewWindow.TableViewer.Params;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.MVVM.Helper;
@@ -10,14 +9,13 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 namespace DataApp.Shared.WPFGUI.ViewWindow.TableViewer
 {
     /// <summary>
-    /// Shows a table (such as a summary) in a window of its own, from where its rows can be
-    /// copied or the table saved.
+    /// Shows a table (such as a summary) in a window of its own, from where the table can be
+    /// saved.
     /// </summary>
     public class WindowTableViewerModel : BaseWindowViewModel
     {
         private TableViewerParams _parameters;
         private readonly ObservableCollection<string> _rows = new ObservableCollection<string>();
-        private RelayCommand _cmdCopy;
         private RelayCommand _cmdSave;
 
         public TableViewerParams Parameters
@@ -37,9 +35,6 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.TableViewer
         /// <summary>The column names, then each row, the cells separated by tabs.</summary>
         public ObservableCollection<string> Rows => _rows;
 
-        /// <summary>Copies the table to the clipboard as tab separated text.</summary>
-        public RelayCommand CommandCopy => _cmdCopy ??= new RelayCommand(ActionCopy, objParam => _rows.Count > 0);
-
         /// <summary>Saves the table through the caller's save function.</summary>
         public RelayCommand CommandSave => _cmdSave ??= new RelayCommand(ActionSave, objParam => _parameters?.SaveFunction != null && _parameters.DataSource != null);
 
@@ -48,11 +43,6 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.TableViewer
             // The window owns the copy of the table it was given.
             (_parameters?.DataSource as IDisposable)?.Dispose();
             base.DisposeObject();
-        }
-
-        private void ActionCopy(object objParam)
-        {
-            Clipboard.SetText(string.Join(Environment.NewLine, _rows));
         }
 
         private void ActionSave(object objParam)

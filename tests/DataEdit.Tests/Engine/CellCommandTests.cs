@@ -42,7 +42,7 @@ namespace DataEdit.Tests.Engine
         [InlineData("DuplicateFrom", "a,1|d,2|c,3|c,4|d,5")]
         [InlineData("DuplicateTo", "a,1|b,2|c,3|c,4|b,5|c,|c,")]
         [InlineData("MoveOver", "a,1|d,2|b,3|c,4|c,5")]
-        [InlineData("MoveThrough", "a,1|d,2|b,3|c,4|c,5")]
+        [InlineData("MoveThrough", "a,1|,2|b,3|c,4|c,5")]
         [InlineData("Rotate", "a,1|c,2|b,3|c,4|d,5")]
         [InlineData("Shift", "a,1|,2|b,3|c,4|d,5")]
         [InlineData("RemoveDuplicate", "a,1|b,2|c,3|,4|d,5")]

@@ -327,6 +327,7 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
       else
       {
         _holdUpdates = true;
+        RaisePropertyChanged(nameof(UpdatesHeld));
         // Any reset flagged by an earlier hold is dropped; only column changes arriving during
         // this hold count.
         _delayedReset = false;
@@ -349,6 +350,7 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
         // one pass.
         RefreshSourceColumnList();
         _holdUpdates = false;
+        RaisePropertyChanged(nameof(UpdatesHeld));
         // Set by _observableSource_ColumnChange when a column change arrives while held; one
         // cleanup covers any number of such changes.
         if (_delayedReset)

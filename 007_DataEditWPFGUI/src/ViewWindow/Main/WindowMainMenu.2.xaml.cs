@@ -141,13 +141,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentCloseAllSaved,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCloseAll),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCloseAll)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCloseAll, "saved"),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCloseAll, "saved")
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentCloseAllExclusive,
-                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCloseAll),
-                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCloseAll)
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentCloseAll, this.ViewModel?.DocumentCurrent),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentCloseAll, this.ViewModel?.DocumentCurrent)
                             ),
                             new CommandBinding(
                                 DocumentCommands.DocumentSave,
@@ -667,6 +667,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                                 (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDataCleanerOpenFile)
                             ),
                             new CommandBinding(
+                                ApplicationExCommands.DataCleanerExecute,
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDataCleanerExecute),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDataCleanerExecute)
+                            ),
+                            new CommandBinding(
                                 DocumentCommands.DocumentExport,
                                 (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandDocumentExport),
                                 (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandDocumentExport)
@@ -745,6 +750,16 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                                 GridViewCommands.CopyHTMLAll,
                                 (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandCopyHTML, true),
                                 (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandCopyHTML, true)
+                            ),
+                            new CommandBinding(
+                                GridViewCommands.CopyMarkdown,
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandCopyMarkdown, false),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandCopyMarkdown, false)
+                            ),
+                            new CommandBinding(
+                                GridViewCommands.CopyMarkdownAll,
+                                (sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandCopyMarkdown, true),
+                                (sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandCopyMarkdown, true)
                             ),
                             new CommandBinding(
                                 GridViewCommands.CopyColumnNames,

@@ -33,6 +33,13 @@ namespace DataEdit.Engine.Actions.Shared.CellStream
             DateTime startTime = DateTime.Now;
 
             int processedCount = 0;
+
+            // A table without columns (a document being opened) takes the columns of the source.
+            if (_loadView.Columns.Count == 0 && blockQueue.SchemaColumns != null)
+            {
+                _loadView.Columns.SetFrom(blockQueue.SchemaColumns);
+            }
+
             CellPacket dataBlock = blockQueue.PopBlock();
 
             while (dataBlock != null)

@@ -9,9 +9,10 @@ namespace WelmeLio.Core.Text.Helper
     /// <summary>T is an enum, or a nullable enum (whose lists can begin with an entry for "no value").</summary>
     public static class Enum<T>
     {
+        /// <summary>Each value once (a value with several names is not repeated).</summary>
         public static IEnumerable<T> GetValues()
         {
-            return System.Enum.GetValues(Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)).Cast<T>();
+            return System.Enum.GetValues(Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)).Cast<T>().Distinct();
         }
 
         /// <summary>

@@ -1136,7 +1136,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
 
         /// <summary>
         /// Appends the rows of an imported table to the document. Without mappings the columns are
-        /// taken in order; a source column mapped to nothing is left out.
+        /// taken in order; a source column mapped to nothing is left out. A column the document
+        /// lacks is added with the name of the source column mapped to it.
         /// </summary>
         private void AppendRows(Table source, int?[] columnMappings)
         {
@@ -1144,9 +1145,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document
             int?[] mappings = columnMappings ?? Enumerable.Range(0, source.Columns.Count).Select(index => (int?)index).ToArray();
 
             int columnsNeeded = mappings.Where(index => index.HasValue).Select(index => index.Value + 1).DefaultIfEmpty(0).Max();
-            if (target.Columns.Count < columnsNeeded)
+            for (int index = target.Columns.Count; index < columnsNeeded; index++)
             {
-                target.ColumnsExpandCount(columnsNeeded - target.Columns.Count);
+                int sourceIndex = Array.IndexOf(mappings, (int?)index);
+                target.Columns.Add(sourceIndex >= 0 && sourceIndex < source.Columns.Count ? source.Columns[sourceIndex].Name : string.Empty, null);
             }
 
             for (int rowIndex = 0; rowIndex < source.Rows.Count; rowIndex++)

@@ -100,34 +100,35 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
         }
 
         /// <summary>
-        /// Moves the block up by amount; the cells it passes go to the place it leaves. False when
+        /// Moves the block up by amount. Moving over, the cells it passes go to the place it leaves;
+        /// moving through, the block writes over them and the place it leaves is emptied. False when
         /// the block would leave the view.
         /// </summary>
         public bool RangeMoveUp(CellRect bounds, bool through, int amount)
         {
             if (bounds.IsEmpty() || bounds.TopRow - amount < 0 || bounds.BottomRow >= Rows.Count) { return false; }
-            RangeShiftUp(bounds.UpdateTop(bounds.TopRow - amount), true, amount);
+            RangeShiftUp(bounds.UpdateTop(bounds.TopRow - amount), !through, amount);
             return true;
         }
 
         public bool RangeMoveDown(CellRect bounds, bool through, int amount)
         {
             if (bounds.IsEmpty() || bounds.TopRow < 0 || bounds.BottomRow + amount >= Rows.Count) { return false; }
-            RangeShiftDown(bounds.UpdateBottom(bounds.BottomRow + amount), true, amount);
+            RangeShiftDown(bounds.UpdateBottom(bounds.BottomRow + amount), !through, amount);
             return true;
         }
 
         public bool RangeMoveLeft(CellRect bounds, bool through, int amount)
         {
             if (bounds.IsEmpty() || bounds.LeftColumn - amount < 0 || bounds.RightColumn >= Columns.Count) { return false; }
-            RangeShiftLeft(bounds.UpdateLeft(bounds.LeftColumn - amount), true, amount);
+            RangeShiftLeft(bounds.UpdateLeft(bounds.LeftColumn - amount), !through, amount);
             return true;
         }
 
         public bool RangeMoveRight(CellRect bounds, bool through, int amount)
         {
             if (bounds.IsEmpty() || bounds.LeftColumn < 0 || bounds.RightColumn + amount >= Columns.Count) { return false; }
-            RangeShiftRight(bounds.UpdateRight(bounds.RightColumn + amount), true, amount);
+            RangeShiftRight(bounds.UpdateRight(bounds.RightColumn + amount), !through, amount);
             return true;
         }
 
