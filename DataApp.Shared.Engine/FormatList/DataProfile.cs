@@ -139,6 +139,9 @@ namespace DataApp.Shared.Engine.FormatList
                 return;
             field = value;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            // The lists show DisplayNameFile, made of the name and the extensions.
+            if (propertyName == nameof(Name) || propertyName == nameof(FileExtensions))
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(DisplayNameFile)));
         }
     }
 }

@@ -36,6 +36,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText
         private readonly ObservableCollection<string> _previewRows = new ObservableCollection<string>();
         private readonly List<string> _targetNames = new List<string>();
         private string _message = string.Empty;
+        private bool _sourceGiven;
 
         private RelayCommand _cmdBrowse;
         private RelayCommand _cmdPasteClipboard;
@@ -49,6 +50,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText
             set
             {
                 _parameters = value;
+                _sourceGiven = _parameters?.ImportSource != null;
                 _targetNames.Clear();
                 if (_parameters?.TargetColumns != null)
                 {
@@ -155,7 +157,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText
         private bool CanChangeSource(object objParam)
         {
             // A source given by the caller (for example the clipboard import) stays as it is.
-            return _parameters != null && _parameters.ImportSource != ImportSource.Clipboard;
+            return _parameters != null && !_sourceGiven;
         }
 
         private void ActionBrowse(object objParam)
@@ -214,7 +216,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText
                         if (_parameters.TargetColumns != null)
                         {
                             target = _targetNames.FindIndex(targetName => string.Equals(targetName, name, StringComparison.OrdinalIgnoreCase));
-                            if (target < 0 && index < _targetNames.Count)
+                            if (target < 0 && index < _targetNames.Count && !columns.Any(other => string.Equals(other.Name, _targetNames[index], StringComparison.OrdinalIgnoreCase)))
                             {
                                 target = index;
                             }

@@ -7,9 +7,12 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 using WelmeLio.ApplicationCore.WPF.Areas.About.Messages;
@@ -204,9 +207,23 @@ namespace WelmeLio.ApplicationCore.WPF.Areas
         {
             var product = ApplicationInstance.Current.Services.TryLocate<IAppProductService>();
             var environment = ApplicationInstance.Current.Services.TryLocate<IAppEnvironmentService>();
-            MessageBox.Show(product?.GetAboutText() ?? string.Empty, "About " + (environment?.ProductName ?? string.Empty),
+            MessageBox.Show(AboutPlainText(product?.GetAboutText(), environment), "About " + (environment?.ProductName ?? string.Empty),
                 MessageBoxButton.OK, MessageBoxImage.Information);
             return true;
+        }
+
+        /// <summary>
+        /// The about text (inline markup with &lt;%Name%&gt; tokens) as plain text: the product's name and
+        /// company fill their tokens, the links (no online service here) are empty, and the markup is reduced to
+        /// its text, a LineBreak to a new line.
+        /// </summary>
+        private static string AboutPlainText(string aboutText, IAppEnvironmentService environment)
+        {
+            string markup = Regex.Replace(aboutText ?? string.Empty, "<%(\\w+)%>", match => SecurityElement.Escape(
+                match.Groups[1].Value == "ProductName" ? environment?.ProductName
+                : match.Groups[1].Value == "CompanyName" ? environment?.GetCompanyPathName() : null) ?? string.Empty);
+            return string.Concat(XElement.Parse("<Root>" + markup + "</Root>").DescendantNodes().Select(node =>
+                node is XText text ? text.Value : node is XElement { Name.LocalName: "LineBreak" } ? Environment.NewLine : string.Empty));
         }
 
         /// <summary>There is no update service: no newer version is ever found.</summary>

@@ -33,6 +33,8 @@ namespace DataEdit.WPFGUI.ActionView.Exchange
 		public override void ExecuteAsync(ActionContext context, object objParams, IMonitor monitor)
 		{
 			IDocumentView page = context.Presenter as IDocumentView;
+			// Without "all" only the current document is exported.
+			bool all = objParams.GetParameter(false);
 			IReportSource table;
 			// One workbook target receives a sheet for each data page in the container.
 			var target = new TargetExcelMulti(Region);
@@ -48,7 +50,7 @@ namespace DataEdit.WPFGUI.ActionView.Exchange
 					// Cancelling stops after the current sheet; Close below then gets false.
 					if(!monitor.Running) break;
 
-					if(pageData != null)
+					if(pageData != null && (all || pageData.DataDocument == context.Document))
 					{
 						table = 
 							pageData.DataDocument.DocumentTable;

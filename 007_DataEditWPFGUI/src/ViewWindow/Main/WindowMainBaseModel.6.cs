@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
+using DataApp.Shared.Engine.FormatList.Helper;
 using DataApp.Shared.Engine.Navigation.Interface;
 using DataApp.Shared.Engine.Navigation.Macro;
 using DataApp.Shared.WPFGUI.ViewWindow;
@@ -26,10 +27,13 @@ using DataEdit.Engine.Document.Constant;
 using DataEdit.Engine.Document.DocumentViewRecord;
 using DataEdit.Engine.Document.DocumentViewRecord.Helper;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
+using DataEdit.Engine.Helper;
 using DataEdit.WPFGUI.ActionView;
 using DataEdit.WPFGUI.ActionView.Document;
 using DataEdit.WPFGUI.ActionView.GridView;
 using DataEdit.WPFGUI.ActionView.Navigation;
+using DataEdit.WPFGUI.Contract;
+using DataEdit.WPFGUI.Helper;
 using DataEdit.WPFGUI.Navigator;
 using DataEdit.WPFGUI.ViewWindow.Main.Model;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Constants;
@@ -73,6 +77,8 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
             CultureCode = documentPageContext.DataDocument.DocumentRegion.Name,
             TargetColumns = documentPageContext.DataDocument.DocumentTable.Columns,
             Configuration = documentPageContext.DataDocument.Configuration.Clone() as IConfiguration,
+            ClipboardConfiguration = DataProfileHelper.FindClipboardDefault(ApplicationInstance.Current.Services.Locate<IDataEditResourceService>().DataProfiles).ToConfiguration(true).ApplySettings(AppFacilities.AppSettings, false),
+            ClipboardOptions = SettingsHelper.FetchExchangeOptionsClipboard(AppFacilities.UserSettings),
             ImportSource = importSource,
             JoinSource = joinSource
         };

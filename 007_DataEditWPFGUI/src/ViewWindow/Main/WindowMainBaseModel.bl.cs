@@ -511,6 +511,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 {
                     TargetColumns = default(IColumnCollection),
                     Configuration = new ConfigurationCSV().ApplySettings(AppFacilities.AppSettings, true),
+                    ClipboardConfiguration = DataProfileHelper.FindClipboardDefault(ApplicationInstance.Current.Services.Locate<IDataEditResourceService>().DataProfiles).ToConfiguration(true).ApplySettings(AppFacilities.AppSettings, false),
+                    ClipboardOptions = SettingsHelper.FetchExchangeOptionsClipboard(AppFacilities.UserSettings),
                     ImportSource = default(WindowImportTextModel.ImportSource?)
                 };
                 // Only an explicit true from the inline dialog creates the document; false or null

@@ -303,7 +303,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 SourceColumns  = tmpDocument.DataDocument.DocumentTable.Columns,
                 DocumentScope  = tmpView.Selection.IsEmpty() || tmpView.Selection.IsSingle() ? WindowExportTextModel.ExportScope.Whole : WindowExportTextModel.ExportScope.Selection,
                 ExportTarget   = null,
-                SourceCallback = GetExportPreviewSource
+                SourceCallback = GetExportPreviewSource,
+                Configuration  = tmpDocument.DataDocument.Configuration
             };
 
             // The dialog result is a nullable bool; a null result (dialog dismissed without a

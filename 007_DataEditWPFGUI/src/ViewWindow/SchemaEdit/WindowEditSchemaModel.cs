@@ -379,9 +379,10 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit
         {
             if (_schemaParams == null) { return; }
 
-            // Discards every edit by reloading the stored columns. Selection is not restored here.
+            // Discards every edit by reloading the stored columns; the first column is selected again.
             _columnsEdit.Load(_schemaParams.ColumnsSource.Select(col => new ColumnEditItem(col)));
             _columnsEdit.ResetChanged();
+            CheckSelection(0);
         }
 
         private bool ActionCanReset(object objParam)

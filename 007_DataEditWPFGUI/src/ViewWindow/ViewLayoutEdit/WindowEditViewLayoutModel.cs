@@ -209,7 +209,7 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit
         {
             if (parameter == "save")
             {
-                return true;
+                return Layout_Save();
             }
             else
             {

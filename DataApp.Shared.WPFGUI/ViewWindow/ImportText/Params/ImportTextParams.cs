@@ -25,6 +25,12 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params
         /// <summary>The format the source is read in.</summary>
         public IConfiguration Configuration { get; set; }
 
+        /// <summary>The format the clipboard is read in (the clipboard profile).</summary>
+        public IConfiguration ClipboardConfiguration { get; set; }
+
+        /// <summary>The options the clipboard is read with.</summary>
+        public ExchangeOptionsCSV ClipboardOptions { get; set; }
+
         /// <summary>Where the text comes from; null lets the user choose.</summary>
         public WindowImportTextModel.ImportSource? ImportSource { get; set; }
 
@@ -57,7 +63,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params
             IConfiguration configuration = Configuration ?? new ConfigurationCSV();
             if (ImportSource == WindowImportTextModel.ImportSource.Clipboard)
             {
-                return AdapterMacros.CreateAdaptor(configuration, ExchangeOptionsCSV.Default(), new BufferContainer(SourceText ?? string.Empty));
+                return AdapterMacros.CreateAdaptor(ClipboardConfiguration ?? configuration, ClipboardOptions ?? ExchangeOptionsCSV.Default(), new BufferContainer(SourceText ?? string.Empty));
             }
 
             return AdapterMacros.CreateCSVFileAdaptor(FileName, configuration, ExchangeOptionsCSV.Default());

@@ -79,9 +79,9 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit.View
                             _columnsEdit.Select(r => r.NewColumnFill), 
                             default);
                     // FillColumnID is turned into the matching ColumnItem from the source view so
-                    // the picker can select it.
+                    // the picker can select it; an empty one shows no column.
                     UpdateMultiField(this, nameof(FillColumn), 
-                            _columnsEdit.Select(r => _sourceColumnView.FromID (r.FillColumnID)), null);
+                            _columnsEdit.Select(r => r.FillColumnID.HasValue ? _sourceColumnView.FromID (r.FillColumnID) : null), null);
                     UpdateMultiField(this, nameof(FillValue), 
                             _columnsEdit.Select(r => r.FillValue), 
                             default);

@@ -220,7 +220,11 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Model
             // For a move, everything from the lower of the two indices shifts: moving 5 to 2
             // renumbers from 2.
             if (changeAction == NotifyCollectionChangedAction.Move)
+            {
                 _RefreshOrdinals(Math.Min(intIndex, oldIndex));
+                ChangeCount++;
+                _parentModel._ItemChanged(value.Model);
+            }
             else
                 throw new AccessViolationException();
 
