@@ -63,7 +63,19 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params
             IConfiguration configuration = Configuration ?? new ConfigurationCSV();
             if (ImportSource == WindowImportTextModel.ImportSource.Clipboard)
             {
-                return AdapterMacros.CreateAdaptor(ClipboardConfiguration ?? configuration, ClipboardOptions ?? ExchangeOptionsCSV.Default(), new BufferContainer(SourceText ?? string.Empty));
+                // Read as New from Clipboard reads: with auto-detection, the separator is the one of
+                // tab, comma or semicolon found most often in the first line.
+                ExchangeOptionsCSV options = ClipboardOptions ?? ExchangeOptionsCSV.Default();
+                IConfiguration clipboard = ClipboardConfiguration ?? configuration;
+                string firstLine = (SourceText ?? string.Empty).Split('\n')[0];
+                char best = new[] { '\t', ',', ';' }.OrderByDescending(c => firstLine.Count(x => x == c)).First();
+                if (options.AutoDetectEnabled && firstLine.IndexOf(best) >= 0 && clipboard.Clone() is ConfigurationCSV detected)
+                {
+                    detected.Delimeters.FieldSeparate = best;
+                    clipboard = detected;
+                }
+
+                return AdapterMacros.CreateAdaptor(clipboard, options, new BufferContainer(SourceText ?? string.Empty));
             }
 
             return AdapterMacros.CreateCSVFileAdaptor(FileName, configuration, ExchangeOptionsCSV.Default());
