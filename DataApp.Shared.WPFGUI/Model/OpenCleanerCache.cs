@@ -22,6 +22,9 @@ namespace DataApp.Shared.WPFGUI.Model
         /// </summary>
         public OpenCleanerHandle Open(string fileName, Func<DataCleanRules> factory)
         {
+            // No file yet, or a missing one, opens no cleaner: the handle holds none.
+            if (!File.Exists(fileName)) return new OpenCleanerHandle(this, null);
+
             return Open(Path.GetFullPath(fileName), false, factory);
         }
 

@@ -31,10 +31,7 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.DataCleaner
     {
       _viewerCleanerModel = new DataApp.Shared.WPFGUI.EditorCleanerGroup.ViewerCleanerModel();
 
-      // A reference with no file yet, or a missing one, opens no Cleaner: the panel shows it empty
-      // for the user to pick a file.
-      if(System.IO.File.Exists(Rule.FileName))
-        CleanerHandle = SharedResources.OpenCleanerCache.Open(Rule);
+      CleanerHandle = SharedResources.OpenCleanerCache.Open(Rule);
     }
 
     #endregion Constructors
