@@ -15,7 +15,9 @@ using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Capture.Interface;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 namespace DataEdit.Engine.Actions.Direct.Macro
 {
@@ -123,6 +125,30 @@ namespace DataEdit.Engine.Actions.Direct.Macro
                 }
             }
 
+            // Split rules (names, URLs) leave the cell as it is and fill columns of their own,
+            // added after the table's columns as a Cleaner run adds them.
+            Dictionary<IColumnEx, Column[]> splitTargets = new Dictionary<IColumnEx, Column[]>();
+            if (IndlcudeBody && processorCell != null)
+            {
+                try
+                {
+                    viewUpdate.Source.Columns.BeginEdit();
+                    foreach (Column column in cellIterator.Columns().ToArray())
+                    {
+                        string[] names = processorCell.Rule.SplitColumnNames(column.Name).ToArray();
+                        if (names.Length > 0 && processorCell.Rule.AppliesTo(column.Name))
+                        {
+                            splitTargets[column] = names.Select(name => viewUpdate.Source.Columns.Add(name, null)).ToArray();
+                            StructureChange = true;
+                        }
+                    }
+                }
+                finally
+                {
+                    viewUpdate.Source.Columns.EndEdit();
+                }
+            }
+
             if (IndlcudeBody)
             {
                 cellIterator.MoveFirst();
@@ -139,6 +165,15 @@ namespace DataEdit.Engine.Actions.Direct.Macro
                     {
                         viewUpdate[row, column] = valueNew;
                         _changeCount++;
+                    }
+                    if (splitTargets.TryGetValue(column, out Column[] targets))
+                    {
+                        string[] parts = processorCell.Rule.Split(valueOld) ?? new string[0];
+                        for (int part = 0; part < targets.Length && part < parts.Length; part++)
+                        {
+                            viewUpdate[row, targets[part]] = parts[part];
+                            _changeCount += string.IsNullOrEmpty(parts[part]) ? 0 : 1;
+                        }
                     }
 
                     cellIterator.MoveNext();
