@@ -5,10 +5,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DataApp.Shared.Engine.DataClean;
+using DataApp.Shared.Engine.DataClean.Events;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Shared;
 using DataApp.Shared.Engine.DataClean.Rules.Selection.Row.Shared;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
+using DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper;
 using DataApp.Shared.WPFGUI.Model;
 using DataApp.Shared.WPFGUI.Model.Interface;
 using DataApp.Shared.WPFGUI.Shared.Interface;
@@ -34,6 +36,9 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
         private OpenCleanerHandle _cleanerHandle;
         private DataCleanRules _dataCleaner;
         private CleanRule_Base _selectedRule;
+        private IEditorPanel _selectedRuleEditor;
+        private string _snapshot;
+        private bool _changing;
         private string _title = string.Empty;
 
         private readonly Stack<string> _undoSnapshots = new Stack<string>();
@@ -56,7 +61,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
         protected override void DisposeObject()
         {
             CleanerHandle = null;
-            _dataCleaner = null;
+            SetCleaner(null);
 
             base.DisposeObject();
         }
@@ -79,7 +84,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
 
                 if (_cleanerHandle?.DataCleaner != null && !ReferenceEquals(_cleanerHandle.DataCleaner, _dataCleaner))
                 {
-                    _dataCleaner = _cleanerHandle.DataCleaner;
+                    SetCleaner(_cleanerHandle.DataCleaner);
                     _undoSnapshots.Clear();
                     _redoSnapshots.Clear();
                     SelectedRule = null;
@@ -124,7 +129,27 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
         public CleanRule_Base SelectedRule
         {
             get => _selectedRule;
-            set => SetAndNotify(ref _selectedRule, value);
+            set
+            {
+                if (SetAndNotify(ref _selectedRule, value))
+                {
+                    _selectedRuleEditor = CleanerViewMapper.CreateEditorViewModel<CleanRule_Base, IEditorPanel>(this, value);
+                    RaisePropertyChanged(nameof(SelectedRuleEditor));
+                }
+            }
+        }
+
+        /// <summary>The editor of the selected rule's settings (CleanerRuleEditorModel).</summary>
+        public IEditorPanel SelectedRuleEditor => _selectedRuleEditor;
+
+        /// <summary>Makes an edit of the selected rule's settings as a change of the rules (kept for undo).</summary>
+        public void EditRule(Action edit)
+        {
+            Change(() =>
+            {
+                edit();
+                return _selectedRule;
+            });
         }
 
         private IStreamPageContainer PageContainer => Zone?.Locate<IStreamPageContainer>();
@@ -210,7 +235,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
 
             // A copy saved from an embedded cleaner becomes a cleaner of its own; the job keeps
             // its embedded copy as it was.
-            if (bEmbedded) _dataCleaner = _dataCleaner.Clone();
+            if (bEmbedded) SetCleaner(_dataCleaner.Clone());
 
             _dataCleaner.SaveAs(msgSaveFile.FileName);
 
@@ -437,13 +462,43 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
 
         private void AfterChange(CleanRule_Base selectRule)
         {
+            _changing = true;
             _dataCleaner.MarkChanged();
+            _changing = false;
+            _snapshot = _dataCleaner.ToJson();
 
             RaisePropertyChanged(nameof(Rules));
             SelectedRule = selectRule;
             UpdateTitle();
 
             PageContainer?.CleanerChanged(this);
+        }
+
+        private void SetCleaner(DataCleanRules dataCleaner)
+        {
+            if (_dataCleaner != null) _dataCleaner.CleanerChanged -= DataCleaner_CleanerChanged;
+
+            _dataCleaner = dataCleaner;
+            _snapshot = _dataCleaner?.ToJson();
+
+            if (_dataCleaner != null) _dataCleaner.CleanerChanged += DataCleaner_CleanerChanged;
+        }
+
+        /// <summary>
+        /// A change made to the cleaner outside the editor (a rule the toolbox adds to it) is kept
+        /// for undo as the editor's own are, and the rule changed is selected.
+        /// </summary>
+        private void DataCleaner_CleanerChanged(object sender, CleanerChangeEventArgs args)
+        {
+            if (_changing) return;
+
+            if (_dataCleaner.UndoEnabled)
+            {
+                _undoSnapshots.Push(_snapshot);
+                _redoSnapshots.Clear();
+            }
+
+            AfterChange(args.Rule);
         }
 
         private IList ListOf(CleanRule_Base rule)

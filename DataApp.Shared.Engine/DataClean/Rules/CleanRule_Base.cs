@@ -26,6 +26,12 @@ namespace DataApp.Shared.Engine.DataClean.Rules
             return null;
         }
 
+        /// <summary>The rule as a list shows it: its Name, or its type when it has none.</summary>
+        public override String ToString()
+        {
+            return String.IsNullOrEmpty(Name) ? GetType().Name : Name;
+        }
+
         public Boolean AppliesTo(String columnName)
         {
             return Columns == null || Columns.Count == 0 || Columns.Exists(c => String.Equals(c, columnName, StringComparison.OrdinalIgnoreCase));

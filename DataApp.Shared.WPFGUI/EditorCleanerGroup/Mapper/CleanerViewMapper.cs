@@ -1,10 +1,14 @@
+using System;
+using DataApp.Shared.Engine.DataClean;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.WPFGUI.EditorCleanerGroup.Model;
 
 namespace DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper
 {
     /// <summary>
-    /// Makes the editor view model of a Cleaner rule, shown in the centre panel of an editor.
+    /// Makes the editor view model of a Cleaner rule, shown in the centre panel of an editor. The
+    /// parent is what holds the rule: a tool panel's rule host or a Cleaner editor, which each
+    /// edit marks changed.
     /// </summary>
     public static class CleanerViewMapper
     {
@@ -16,7 +20,17 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup.Mapper
                 return default(TViewModel);
             }
 
-            return new CleanerRuleEditorModel(rule) is TViewModel viewModel ? viewModel : default(TViewModel);
+            Action<Action> applyEdit = null;
+            if (parent is DataCleanCellRuleHost ruleHost)
+            {
+                applyEdit = edit => { edit(); ruleHost.MarkChanged(); };
+            }
+            else if (parent is EditorCleanerModel cleanerEditor)
+            {
+                applyEdit = cleanerEditor.EditRule;
+            }
+
+            return new CleanerRuleEditorModel(rule, applyEdit) is TViewModel viewModel ? viewModel : default(TViewModel);
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using DataApp.Shared.Engine.DataClean.Rules;
 using DataApp.Shared.WPFGUI.EditorCleaner.Interface;
 using WelmeLio.Core.Common;
@@ -9,22 +7,18 @@ using WelmeLio.Core.Common;
 namespace DataApp.Shared.WPFGUI.EditorCleanerGroup.Model
 {
     /// <summary>
-    /// The editor of one Cleaner rule: the rule's own settings (those a rule type adds to every
-    /// rule's identity and columns) that the panel binds to, and whether the replace part of a
-    /// find-and-replace rule is shown.
+    /// The editor of one Cleaner rule: every setting the rule holds, that the panel binds to, and
+    /// whether the replace part of a find-and-replace rule is shown. Each edit runs through
+    /// applyEdit, so the rule's holder marks it changed.
     /// </summary>
     public class CleanerRuleEditorModel : NotificationObject, IEditorPanelReplace
     {
         private bool _showReplace = true;
 
-        public CleanerRuleEditorModel(CleanRule_Base rule)
+        public CleanerRuleEditorModel(CleanRule_Base rule, Action<Action> applyEdit)
         {
             Rule = rule;
-            Settings = rule.GetType()
-                .GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(property => property.DeclaringType != typeof(CleanRule_Base) && property.CanRead && property.CanWrite && IsEditable(property.PropertyType))
-                .Select(property => new CleanerRuleSettingItem(rule, property))
-                .ToList();
+            Settings = CleanerRuleSettingItem.Create(rule, applyEdit ?? (edit => edit()));
         }
 
         public CleanRule_Base Rule { get; }
@@ -35,11 +29,6 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup.Model
         {
             get { return _showReplace; }
             set { SetAndNotify(ref _showReplace, value); }
-        }
-
-        private static bool IsEditable(Type type)
-        {
-            return type == typeof(string) || type == typeof(bool) || type.IsEnum || type.IsPrimitive || type == typeof(decimal);
         }
     }
 }

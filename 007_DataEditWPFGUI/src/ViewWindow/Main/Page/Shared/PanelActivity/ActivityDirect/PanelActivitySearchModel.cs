@@ -384,7 +384,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
                     {
                         this.CurrentCenterPanel =
                             CleanerViewMapper.CreateEditorViewModel<CleanRule_Base, IEditorPanel>(
-                                null,
+                                this._ruleHost,
                                 this._ruleHost.HostedCleanerRule);
 
                         this.StartMatchCount();

@@ -254,7 +254,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 					if (_ruleHost.HostedCleanerRule != null)
 					{
 						// Create panel
-						CurrentCenterPanel = CleanerViewMapper.CreateEditorViewModel<CleanRule_Base, IEditorPanel>(null, _ruleHost.HostedCleanerRule);
+						CurrentCenterPanel = CleanerViewMapper.CreateEditorViewModel<CleanRule_Base, IEditorPanel>(_ruleHost, _ruleHost.HostedCleanerRule);
 					}
 					else
 					{
@@ -573,6 +573,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 				}
 
 				cleaners.CellOperators.Add(ruleNew);
+				// The Cleaner's editor hears of the rule, lists and selects it, and keeps the change for undo and save.
+				cleaners.MarkChanged(ruleNew);
 			}
 		}
 
