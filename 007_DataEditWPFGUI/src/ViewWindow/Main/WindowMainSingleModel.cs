@@ -1,6 +1,8 @@
 using System.Collections.Specialized;
 using System.Linq;
 using WelmeLio.Core.MVVM.Helper;
+using DataEdit.WPFGUI.Messages;
+using DataEdit.WPFGUI.Messages.Constant;
 using DataEdit.WPFGUI.ViewWindow.Main.Events;
 using DataEdit.WPFGUI.ViewWindow.Main.Model.Interface;
 using DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.Interface;
@@ -42,6 +44,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             {
                 if (!Equals(_pageDocument, value))
                 {
+                    // The panels follow the document held, as they follow the current page of a
+                    // multi-document window.
+                    ScopedMediator?.SendAll<MsgDocumentChange>(this, () => new MsgDocumentChange(ChangeType.Changing));
                     if (_pageDocument != null)
                     {
                         // Handlers are removed so the document cannot raise events back into
@@ -57,6 +62,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         _pageDocument.CurrentViewChanged += Views_CurrentViewChanged;
                         _pageDocument.Views.CollectionChanged += Views_CollectionChanged;
                     }
+                    ScopedMediator?.SendAll<MsgDocumentChange>(this, () => new MsgDocumentChange(ChangeType.Changed));
                 }
             }
         }

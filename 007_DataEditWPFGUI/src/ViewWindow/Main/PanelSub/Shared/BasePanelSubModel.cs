@@ -39,6 +39,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Shared
             this.ScopedMediator.Register<MsgDataViewChange>(this, DataViewChanged_Handler);
             this.ScopedMediator.Register<MsgActivityPanelChange>(this, ActivityPanelChanged_Handler);
             this.ScopedMediator.Register<MsgActionExecution>(this, ActionExecution_Handler);
+            this.ScopedMediator.Register<MsgSubPanelChange>(this, SubPanelChanged_Handler);
 
             // The designer has no dispatcher-driven checks.
             if (!EnvironmentHelper.InDesignMode())
@@ -155,6 +156,19 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Shared
                     RaisePropertyChanged(nameof(ViewPage));
                     RaisePropertyChanged(nameof(DocumentView));
                     break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The window sends Changed once the panel is shown: a panel opened on a document fills
+        /// as on a change of document.
+        /// </summary>
+        private bool SubPanelChanged_Handler(object sender, MsgSubPanelChange message)
+        {
+            if (message.Change == ChangeType.Changed)
+            {
+                DocumentChanged_Handler(sender, new MsgDocumentChange(ChangeType.Changed));
             }
             return true;
         }
