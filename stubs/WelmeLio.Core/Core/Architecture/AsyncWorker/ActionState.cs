@@ -12,20 +12,21 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
             PendingOnRun,
             Dispatching,
             Running,
-            Processing,
-            Successful,
             Succeeded,
             SucceededWithIssues,
             Skipped,
             Failed,
             Cancelled,
-            Aborted,
-            // The states of queued cleaning tasks.
-            Pending,
             Invalid,
-            Complete,
-            Terminated,
-            Errored
+            // Other names callers read for the same states (queued cleaning tasks, DataStream's
+            // run list, DataEdit's actions): one state, one value.
+            Pending = Waiting,
+            Processing = Running,
+            Successful = Succeeded,
+            Complete = Succeeded,
+            Errored = Failed,
+            Aborted = Cancelled,
+            Terminated = Cancelled
         }
 
         /// <summary>Waiting to run or running.</summary>
