@@ -167,12 +167,16 @@ namespace DataTools.Tests
             Assert.Equal(new[] { "n", "5" }, runner.Read("part_0003.csv"));
         }
 
-        [Fact]
-        public void SplitRow_ByRatio_FillsBucketsInTurn()
+        [Theory]
+        // Top down fills each bucket before the next; a new cycle goes on from the bucket where the last one stopped.
+        [InlineData(SplitShape_RowRatio.AllocationType.TopDown, new[] { "n", "1", "2", "5", "6" }, new[] { "n", "3", "4" })]
+        // Even spread deals the rows out over the buckets in turn (issue 20).
+        [InlineData(SplitShape_RowRatio.AllocationType.EvenSpread, new[] { "n", "1", "3", "5", "6" }, new[] { "n", "2", "4" })]
+        public void SplitRow_ByRatio_FillsBucketsInTurn(SplitShape_RowRatio.AllocationType allocation, string[] train, string[] test)
         {
             using var runner = new OperationRunner();
             string source = runner.Write("rows.csv", "n", "1", "2", "3", "4", "5", "6");
-            var shape = new SplitShape_RowRatio();
+            var shape = new SplitShape_RowRatio { Allocation = allocation };
             shape.Buckets.Add(new RatioBucket { BucketName = "train", BucketSize = 2 });
             shape.Buckets.Add(new RatioBucket { BucketName = "test", BucketSize = 1 });
             var definition = SplitDefinition(runner, source, shape);
@@ -180,9 +184,8 @@ namespace DataTools.Tests
             var tracker = runner.Run(definition);
 
             Assert.Equal(ActionState.Status.Succeeded, tracker.Status);
-            // A new cycle goes on from the bucket where the last one stopped.
-            Assert.Equal(new[] { "n", "1", "2", "5", "6" }, runner.Read("part_train.csv"));
-            Assert.Equal(new[] { "n", "3", "4" }, runner.Read("part_test.csv"));
+            Assert.Equal(train, runner.Read("part_train.csv"));
+            Assert.Equal(test, runner.Read("part_test.csv"));
         }
 
         [Fact]

@@ -94,7 +94,7 @@ public class SplitShape_RowRatio : SplitShape_Base
 
     internal override ITargetNamer CreateNamer()
     {
-        return new TargetNamer_RowRatio(_spreadBuckets);
+        return new TargetNamer_RowRatio(_spreadBuckets) { Spread = _allocationType == AllocationType.EvenSpread };
     }
 
     #endregion //SplitShape_Base Methods
