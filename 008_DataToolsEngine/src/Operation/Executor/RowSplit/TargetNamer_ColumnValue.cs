@@ -111,7 +111,7 @@ namespace DataTools.Engine.Operation.Executor.RowSplit
 			int iCutLength;
 			switch (columnValue.FieldPart)
 			{
-			case GroupTextPart.Whole:
+			case GroupTextPart.AsIs:
 				strValue = strSource;
 				break;
 			case GroupTextPart.FromStart:
