@@ -26,7 +26,7 @@ namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
 
         private int _changeCount;
 
-        private readonly List<AscChange> _listChanges = new List<AscChange>();
+        private List<AscChange> _listChanges = new List<AscChange>();
 
         private RelayCommand _relayCmdApplyChanges;
 
@@ -62,8 +62,8 @@ namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
         }
 
         /// <summary>
-        /// The same list instance is cleared and refilled in place, which is why a reload is
-        /// followed by an explicit property-change notice.
+        /// Each load fills a new list instance, so the property-change notice that follows a
+        /// reload shows the new list.
         /// </summary>
         public List<AscChange> ListChanges => _listChanges;
 
@@ -126,7 +126,7 @@ namespace DataEdit.Extensions.WPFGUI.ViewWindow.Main
             var setProfiles = new HashSet<string>();
 
             var changes = 0;
-            _listChanges.Clear();
+            _listChanges = new List<AscChange>();
             foreach (var profile in all)
             {
                 if (profile.FileAssociate)
