@@ -16,9 +16,7 @@ namespace WelmeLio.Core.WEB.Markup.ML.Elements
 
         internal void Push(string name) => _names.Add(name);
 
-        internal int LastIndexOf(string name) => _names.LastIndexOf(name);
-
-        internal void PopTo(int index) => _names.RemoveRange(index, _names.Count - index);
+        internal void Pop() => _names.RemoveAt(_names.Count - 1);
 
         internal void Clear() => _names.Clear();
     }

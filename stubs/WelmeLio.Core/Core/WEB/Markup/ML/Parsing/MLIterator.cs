@@ -1,138 +1,101 @@
 // Replacement for the framework's markup reader (WelmeLio.Core.WEB.Markup.ML.Parsing); called members only.
-using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml;
+using HtmlAgilityPack;
 using WelmeLio.Core.WEB.Markup.ML.Elements;
 
 namespace WelmeLio.Core.WEB.Markup.ML.Parsing
 {
     /// <summary>
-    /// Walks markup tag by tag. When a closing tag ends an element, an Object element is given
-    /// with its inner markup as Content while TagStack still names the element; an unclosed inner
-    /// element is closed with its parent.
+    /// Walks markup element by element: HTML through HtmlAgilityPack (tag names in lower case,
+    /// void and unclosed elements as it closes them), XML through System.Xml. An opening tag is
+    /// given as Open; when an element ends, an Object element is given with its inner markup as
+    /// Content while TagStack still names the element. Comments are skipped.
     /// </summary>
     public abstract class MLIterator<TElement> where TElement : MLElement, new()
     {
-        private readonly List<int> _contentStart = new List<int>();
-
         public TagStack TagStack { get; } = new TagStack();
 
-        /// <summary>Tags that never have content (HTML void elements).</summary>
-        protected abstract bool IsEmptyTag(string name);
-
-        protected abstract bool IgnoreCase { get; }
+        /// <summary>True to read HTML, false to read XML.</summary>
+        protected abstract bool IsHTML { get; }
 
         public IEnumerable<TElement> ProcessSource(TextReader streamSource)
         {
-            string text = streamSource.ReadToEnd();
             TagStack.Clear();
-            _contentStart.Clear();
-            int position = 0;
-            while (position < text.Length)
+            if (IsHTML)
             {
-                int open = text.IndexOf('<', position);
-                if (open < 0)
+                HtmlDocument document = new HtmlDocument();
+                document.Load(streamSource);
+                return WalkHTML(document.DocumentNode, document.Text);
+            }
+            XmlDocument xmlDocument = new XmlDocument { PreserveWhitespace = true };
+            xmlDocument.Load(XmlReader.Create(streamSource, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }));
+            return WalkXML(xmlDocument);
+        }
+
+        private IEnumerable<TElement> WalkHTML(HtmlNode parent, string text)
+        {
+            foreach (HtmlNode node in parent.ChildNodes)
+            {
+                if (node is HtmlTextNode textNode)
                 {
-                    yield return new TElement() { Structure = StructureType.Text, Content = text.Substring(position) };
-                    yield break;
+                    yield return new TElement() { Structure = StructureType.Text, Content = textNode.Text };
                 }
-                if (open > position)
+                else if (node is HtmlCommentNode comment)
                 {
-                    yield return new TElement() { Structure = StructureType.Text, Content = text.Substring(position, open - position) };
-                }
-                if (string.CompareOrdinal(text, open, "<!--", 0, 4) == 0)
-                {
-                    int end = text.IndexOf("-->", open + 4, StringComparison.Ordinal);
-                    position = end < 0 ? text.Length : end + 3;
-                    continue;
-                }
-                if (string.CompareOrdinal(text, open, "<![CDATA[", 0, 9) == 0)
-                {
-                    int end = text.IndexOf("]]>", open + 9, StringComparison.Ordinal);
-                    position = end < 0 ? text.Length : end + 3;
-                    continue;
-                }
-                int close = FindTagEnd(text, open + 1);
-                if (close < 0)
-                {
-                    yield break;
-                }
-                string tag = text.Substring(open + 1, close - open - 1).Trim();
-                position = close + 1;
-                if (tag.Length == 0 || tag[0] == '!' || tag[0] == '?')
-                {
-                    yield return new TElement() { Structure = StructureType.Other, Content = tag };
-                    continue;
-                }
-                if (tag[0] == '/')
-                {
-                    string name = Normalise(ReadName(tag, 1));
-                    int index = TagStack.LastIndexOf(name);
-                    if (index >= 0)
+                    // "<!DOCTYPE ...>" is read as a comment too; it is given as Other.
+                    if (!comment.Comment.StartsWith("<!--"))
                     {
-                        // Inner elements left open are closed first, innermost first.
-                        for (int inner = TagStack.Count - 1; inner >= index; inner--)
+                        yield return new TElement() { Structure = StructureType.Other, Content = comment.Comment.Trim('<', '>') };
+                    }
+                }
+                else if (node.NodeType == HtmlNodeType.Element)
+                {
+                    TagStack.Push(node.Name);
+                    if (node.EndNode != node)
+                    {
+                        yield return new TElement() { Structure = StructureType.Open, Name = node.Name, Content = text.Substring(node.OuterStartIndex + 1, node.InnerStartIndex - node.OuterStartIndex - 2).Trim() };
+                        foreach (TElement element in WalkHTML(node, text))
                         {
-                            int start = _contentStart[inner];
-                            yield return new TElement() { Structure = StructureType.Object, Name = name, Content = text.Substring(start, Math.Max(0, open - start)) };
-                            TagStack.PopTo(inner);
-                            _contentStart.RemoveRange(inner, _contentStart.Count - inner);
+                            yield return element;
                         }
                     }
-                    continue;
+                    yield return new TElement() { Structure = StructureType.Object, Name = node.Name, Content = node.InnerHtml };
+                    TagStack.Pop();
                 }
-                string openName = Normalise(ReadName(tag, 0));
-                bool selfClosed = tag.EndsWith("/", StringComparison.Ordinal) || IsEmptyTag(openName);
-                TagStack.Push(openName);
-                if (selfClosed)
-                {
-                    yield return new TElement() { Structure = StructureType.Object, Name = openName, Content = string.Empty };
-                    TagStack.PopTo(TagStack.Count - 1);
-                    continue;
-                }
-                _contentStart.Add(position);
-                yield return new TElement() { Structure = StructureType.Open, Name = openName, Content = tag };
             }
         }
 
-        private string Normalise(string name)
+        private IEnumerable<TElement> WalkXML(XmlNode parent)
         {
-            return IgnoreCase ? name.ToLowerInvariant() : name;
-        }
-
-        private static string ReadName(string tag, int start)
-        {
-            int end = start;
-            while (end < tag.Length && !char.IsWhiteSpace(tag[end]) && tag[end] != '/' && tag[end] != '>')
+            foreach (XmlNode node in parent.ChildNodes)
             {
-                end++;
-            }
-            return tag.Substring(start, end - start);
-        }
-
-        private static int FindTagEnd(string text, int start)
-        {
-            char quote = '\0';
-            for (int index = start; index < text.Length; index++)
-            {
-                char c = text[index];
-                if (quote != '\0')
+                switch (node)
                 {
-                    if (c == quote)
-                    {
-                        quote = '\0';
-                    }
-                }
-                else if (c == '"' || c == '\'')
-                {
-                    quote = c;
-                }
-                else if (c == '>')
-                {
-                    return index;
+                    case XmlElement element:
+                        TagStack.Push(element.Name);
+                        if (!element.IsEmpty)
+                        {
+                            yield return new TElement() { Structure = StructureType.Open, Name = element.Name, Content = string.Join(" ", new[] { element.Name }.Concat(element.Attributes.Cast<XmlAttribute>().Select(attribute => attribute.OuterXml))) };
+                            foreach (TElement inner in WalkXML(element))
+                            {
+                                yield return inner;
+                            }
+                        }
+                        yield return new TElement() { Structure = StructureType.Object, Name = element.Name, Content = element.InnerXml };
+                        TagStack.Pop();
+                        break;
+                    case XmlCharacterData characters when !(node is XmlComment):
+                        yield return new TElement() { Structure = StructureType.Text, Content = characters.OuterXml };
+                        break;
+                    case XmlDeclaration _:
+                    case XmlProcessingInstruction _:
+                        yield return new TElement() { Structure = StructureType.Other, Content = node.OuterXml.Trim('<', '>') };
+                        break;
                 }
             }
-            return -1;
         }
     }
 }

@@ -5,12 +5,10 @@ using WelmeLio.Core.WEB.Markup.XML.Elements;
 namespace WelmeLio.Core.WEB.Markup.XML.Parsing
 {
     /// <summary>
-    /// Reads XML: tag names keep their case, only "/>" closes an empty element.
+    /// Reads XML (through System.Xml): tag names keep their case, only "/>" closes an empty element.
     /// </summary>
     public class XMLIterator : MLIterator<XMLElement>
     {
-        protected override bool IgnoreCase => false;
-
-        protected override bool IsEmptyTag(string name) => false;
+        protected override bool IsHTML => false;
     }
 }
