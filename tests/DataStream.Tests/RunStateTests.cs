@@ -29,8 +29,7 @@ namespace DataStream.Tests
             {
                 task.QueueTask(manager);
                 manager.StartProcessing(new DataCleanRules[0]);
-                Assert.True(SpinWait.SpinUntil(() => task.Status != ActionState.Status.Waiting, TimeSpan.FromSeconds(30)));
-                Assert.Equal(ActionState.Status.Processing, task.Status);
+                Assert.True(SpinWait.SpinUntil(() => task.Status == ActionState.Status.Processing, TimeSpan.FromSeconds(30)));
             }
 
             Assert.Equal(ActionState.Status.Succeeded, task.Status);

@@ -29,7 +29,7 @@ namespace DataTools.Tests
             var tracker = popup.ProcessOperation(SplitRowTests.Definition(runner, source, new SplitShape_RowCount()).CreateOperation(runner.CreateContext()), "rows.csv");
             var handle = popup.Handles[0];
             Assert.True(popup.IsOpen);
-            Assert.True(SpinWait.SpinUntil(() => tracker.Status != ActionState.Status.Waiting, TimeSpan.FromSeconds(30)));
+            Assert.True(SpinWait.SpinUntil(() => tracker.Status == ActionState.Status.Processing, TimeSpan.FromSeconds(30)));
             popup.CheckStatus();
             Assert.Equal(ActionState.Status.Processing, handle.Status);
             Assert.Equal(1, popup.RunningCount);
