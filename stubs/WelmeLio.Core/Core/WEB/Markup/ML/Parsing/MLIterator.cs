@@ -56,7 +56,9 @@ namespace WelmeLio.Core.WEB.Markup.ML.Parsing
                     TagStack.Push(node.Name);
                     if (node.EndNode != node)
                     {
-                        yield return new TElement() { Structure = StructureType.Open, Name = node.Name, Content = text.Substring(node.OuterStartIndex + 1, node.InnerStartIndex - node.OuterStartIndex - 2).Trim() };
+                        // An element left open at the end has no inner start: its tag ends where its first child (or the text) begins.
+                        int innerStart = node.EndNode == null ? node.FirstChild?.OuterStartIndex ?? text.Length : node.InnerStartIndex;
+                        yield return new TElement() { Structure = StructureType.Open, Name = node.Name, Content = text.Substring(node.OuterStartIndex + 1, innerStart - node.OuterStartIndex - 2).Trim() };
                         foreach (TElement element in WalkHTML(node, text))
                         {
                             yield return element;
