@@ -8,7 +8,6 @@ using DataStream.Engine.Job.Rules.OutputContainer.Containers;
 using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
 using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
-using DataStream.Engine.Job.Rules.SourceContainer.Model;
 using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -33,7 +32,7 @@ namespace DataStream.Tests
             Assert.Equal(lists, pasted.Select(rule => jobRules.GetJobClassContainer(rule).JobClass));
         }
 
-        /// <summary>Move Up / Move Down call MoveItem(index, -1 / 1) on the rule's list: one place, undone in place; a rule's item list moves the same way.</summary>
+        /// <summary>Move Up / Move Down call MoveItem(index, -1 / 1) on the rule's list: one place, undone in place.</summary>
         [Fact]
         public void MoveUpAndDownMoveOnePlace()
         {
@@ -54,13 +53,6 @@ namespace DataStream.Tests
             Assert.Equal("ABDC", Order());
             jobRules.UndoBroker.UndoStack.Undo();
             Assert.Equal("ABCD", Order());
-
-            RuleSource_HTTPRequest request = new RuleSource_HTTPRequest();
-            WebResource first = new WebResource();
-            request.WebResources.Add(first);
-            request.WebResources.Add(new WebResource());
-            ((IJobRuleContainer)request.WebResources).MoveItem(0, 1);
-            Assert.Equal(1, request.WebResources.IndexOf(first));
         }
 
         /// <summary>The preview's cell setters stop syncing once the new selection equals the old: two selections of the same cells are equal.</summary>

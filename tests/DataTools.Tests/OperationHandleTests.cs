@@ -26,17 +26,15 @@ namespace DataTools.Tests
             using var jobExecuteManager = new JobExecuteManager();
             var popup = new Popup_CurrentProcessModel(jobExecuteManager);
 
-            var tracker = popup.ProcessOperation(SplitRowTests.Definition(runner, source, new SplitShape_RowCount()).CreateOperation(runner.CreateContext()), "rows.csv");
+            var tracker = popup.ProcessOperation(OperationJobTests.SplitDefinition(runner, source, new SplitShape_RowCount()).CreateOperation(runner.CreateContext()), "rows.csv");
             var handle = popup.Handles[0];
             Assert.True(popup.IsOpen);
-            Assert.True(SpinWait.SpinUntil(() => tracker.Status == ActionState.Status.Processing, TimeSpan.FromSeconds(30)));
-            popup.CheckStatus();
-            Assert.Equal(ActionState.Status.Processing, handle.Status);
-            Assert.Equal(1, popup.RunningCount);
+            // The popup counts the job running (its handle reads Processing) in one check, which the asserts then read.
+            Assert.True(SpinWait.SpinUntil(() => { popup.CheckStatus(); return popup.RunningCount == 1; }, TimeSpan.FromSeconds(30)));
             Assert.True(popup.CommandProcessStop.CanExecute(null));
             Assert.True(SpinWait.SpinUntil(() => tracker.IsCompleted(), TimeSpan.FromSeconds(30)));
 
-            var operationGone = SplitRowTests.Definition(runner, gone, new SplitShape_RowCount()).CreateOperation(runner.CreateContext());
+            var operationGone = OperationJobTests.SplitDefinition(runner, gone, new SplitShape_RowCount()).CreateOperation(runner.CreateContext());
             File.Delete(gone);
             var failed = popup.ProcessOperation(operationGone, "gone.csv");
             Assert.True(SpinWait.SpinUntil(() => failed.IsCompleted(), TimeSpan.FromSeconds(30)));

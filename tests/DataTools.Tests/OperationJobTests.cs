@@ -196,7 +196,8 @@ namespace DataTools.Tests
             var shape = new SplitShape_ColumnValue();
             var definition = SplitDefinition(runner, source, shape);
             var table = runner.LoadTable(definition.DelimitersSourceSource, source);
-            shape.ColumnValues.Add(new ColumnValue { Column = table.Columns.First(column => column.Name == "city"), FieldCase = GroupTextCase.Upper });
+            // AsIs, the first commit's name of Whole: the whole value (issue 20).
+            shape.ColumnValues.Add(new ColumnValue { Column = table.Columns.First(column => column.Name == "city"), FieldPart = GroupTextPart.AsIs, FieldCase = GroupTextCase.Upper });
 
             var tracker = runner.Run(definition);
 
@@ -256,7 +257,7 @@ namespace DataTools.Tests
             Assert.Equal("Anne, B", table.Rows[0][1]);
         }
 
-        private static OperationDefinition_SplitRow SplitDefinition(OperationRunner runner, string source, SplitShape_Base shape)
+        internal static OperationDefinition_SplitRow SplitDefinition(OperationRunner runner, string source, SplitShape_Base shape)
         {
             var definition = new OperationDefinition_SplitRow
             {
