@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList;
@@ -13,7 +12,6 @@ using DataEdit.WPFGUI.ViewWindow.SchemaEdit.Model;
 using DataEdit.WPFGUI.ViewWindow.SchemaEdit.View;
 using DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit;
 using DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Model;
-using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using Xunit;
 
@@ -50,33 +48,21 @@ namespace DataEdit.Tests.Windows
         }
 
         [Fact]
-        public void SchemaEditorCountsAddRemoveMoveAndANewColumnCopiesNothingShown()
+        public void SchemaEditorShowsTheCopyOfColumnOnlyWhenOneIsSet()
         {
             var table = new Table();
             table.Columns.Add("Id", null);
             table.Columns.Add("City", null);
-            var columns = new ColumnEditItemCollection(item => new ItemSelect<ColumnEditItem>(item));
-            columns.Load(table.Columns.Select(column => new ColumnEditItem(column)));
-            columns.ResetChanged();
-
-            columns.Add(new ColumnEditItem("New Column"));
-            Assert.True(columns.ChangeCount > 0);
-            columns.ResetChanged();
-            columns.Move(2, 0);
-            Assert.True(columns.ChangeCount > 0);
-            columns.ResetChanged();
-            columns.RemoveAt(0);
-            Assert.True(columns.ChangeCount > 0);
 
             var panel = new Schema_EditModel(new ColumnItemCollection(true) { SourceColumns = table.Columns });
             panel.Columns = new[] { new ColumnEditItem("New Column") };
             Assert.Null(panel.FillColumn);
-            panel.Columns = new[] { new ColumnEditItem("Copy", columns[1].Model, ColumnFill.Copy) };
+            panel.Columns = new[] { new ColumnEditItem("Copy", new ColumnEditItem(table.Columns[1]), ColumnFill.Copy) };
             Assert.Equal("City", panel.FillColumn.Column.Name);
         }
 
         [Fact]
-        public void ViewLayoutEditorCountsAMove()
+        public void ViewLayoutEditorSavesAfterAMove()
         {
             var model = new WindowEditViewLayoutModel();
             model.ViewColumns.Add(new LayoutEditItem("Id"));
@@ -85,7 +71,7 @@ namespace DataEdit.Tests.Windows
 
             model.ViewColumns.Move(1, 0);
 
-            Assert.True(model.ViewColumns.ChangeCount > 0);
+            Assert.True(model.CanCompleteOperation("save"));
         }
 
         [Fact]

@@ -25,8 +25,8 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit.Model
         }
 
         /// <summary>
-        /// True once any item has reported a change through _IncChangeCount, or an item was added,
-        /// removed or moved, since the last ResetChanged.
+        /// True once any item has reported a change through _IncChangeCount since the last
+        /// ResetChanged.
         /// </summary>
         internal bool HasChanged()
         {
@@ -88,14 +88,12 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit.Model
         protected override void OnItemAdded(ItemSelect<ColumnEditItem> tModelView)
         {
             tModelView.Model.Owner  = this;
-            ChangeCount++;
             base.OnItemAdded(tModelView);
         }
 
         protected override void OnItemRemoving(ItemSelect<ColumnEditItem> tModelView)
         {
             tModelView.Model.Owner  = null;
-            ChangeCount++;
             base.OnItemRemoving(tModelView);
         }
 
@@ -151,7 +149,6 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit.Model
                 // Only the span from the lower of the two indexes onward changes position; for a
                 // move from 5 to 2 it starts at 2.
                 _RefreshOrdinals(Math.Min(intIndex, oldIndex));
-                ChangeCount++;
                 break;
             default:
                 throw new AccessViolationException();

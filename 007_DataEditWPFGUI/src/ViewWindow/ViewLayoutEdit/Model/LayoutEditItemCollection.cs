@@ -222,7 +222,6 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Model
             if (changeAction == NotifyCollectionChangedAction.Move)
             {
                 _RefreshOrdinals(Math.Min(intIndex, oldIndex));
-                ChangeCount++;
                 _parentModel._ItemChanged(value.Model);
             }
             else
