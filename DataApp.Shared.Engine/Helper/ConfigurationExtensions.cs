@@ -45,10 +45,10 @@ namespace DataApp.Shared.Engine.Helper
         }
 
         /// <summary>
-        /// Reads pasted text into a cell block. With auto-detection on, the separator is the one of
-        /// tab, comma or semicolon found most often in the first line.
+        /// The configuration for reading pasted text. With auto-detection on, the separator is the one
+        /// of tab, comma or semicolon found most often in the first line.
         /// </summary>
-        public static CellBlock ToCellBlock(this string text, ExchangeOptionsCSV options, IConfiguration configuration)
+        public static ConfigurationCSV DetectPasteSeparator(this IConfiguration configuration, string text, ExchangeOptionsCSV options)
         {
             ConfigurationCSV configurationCSV = (configuration as ConfigurationCSV) ?? (ConfigurationCSV)CreateDefault_PasteCSV();
             if (options != null && options.AutoDetectEnabled)
@@ -62,6 +62,13 @@ namespace DataApp.Shared.Engine.Helper
                     configurationCSV.Delimeters.FieldSeparate = best;
                 }
             }
+            return configurationCSV;
+        }
+
+        /// <summary>Reads pasted text into a cell block, its separator found as DetectPasteSeparator finds it.</summary>
+        public static CellBlock ToCellBlock(this string text, ExchangeOptionsCSV options, IConfiguration configuration)
+        {
+            ConfigurationCSV configurationCSV = configuration.DetectPasteSeparator(text, options);
 
             CellBlock block = new CellBlock();
             using (ISource source = AdapterMacros.CreateAdaptor(configurationCSV, options, new BufferContainer(text)).CreateSource())

@@ -5,6 +5,7 @@ using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Container;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.ExchangeEdit.Macro;
+using DataApp.Shared.Engine.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Interfaces;
 
 namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params
@@ -63,17 +64,9 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params
             IConfiguration configuration = Configuration ?? new ConfigurationCSV();
             if (ImportSource == WindowImportTextModel.ImportSource.Clipboard)
             {
-                // Read as New from Clipboard reads: with auto-detection, the separator is the one of
-                // tab, comma or semicolon found most often in the first line.
+                // Read as New from Clipboard reads, the separator detected where the options ask.
                 ExchangeOptionsCSV options = ClipboardOptions ?? ExchangeOptionsCSV.Default();
-                IConfiguration clipboard = ClipboardConfiguration ?? configuration;
-                string firstLine = (SourceText ?? string.Empty).Split('\n')[0];
-                char best = new[] { '\t', ',', ';' }.OrderByDescending(c => firstLine.Count(x => x == c)).First();
-                if (options.AutoDetectEnabled && firstLine.IndexOf(best) >= 0 && clipboard.Clone() is ConfigurationCSV detected)
-                {
-                    detected.Delimeters.FieldSeparate = best;
-                    clipboard = detected;
-                }
+                IConfiguration clipboard = (ClipboardConfiguration ?? configuration).DetectPasteSeparator(SourceText ?? string.Empty, options);
 
                 return AdapterMacros.CreateAdaptor(clipboard, options, new BufferContainer(SourceText ?? string.Empty));
             }
