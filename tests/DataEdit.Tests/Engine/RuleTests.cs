@@ -38,6 +38,22 @@ namespace DataEdit.Tests.Engine
             Assert.Equal("ann,leeds|Bob,york", TestData.Text(view));
         }
 
+        /// <summary>A split rule from the toolbox adds and fills its own columns, as a Cleaner run does.</summary>
+        [Fact]
+        public void ToolboxSplitNameAddsAndFillsItsColumnsForTheSelectedColumnAndUndoes()
+        {
+            DataDocument document = TestData.Document(new[] { "Name", "Site" }, new[] { "Dr Ann May Lee", "http://a.org/x" }, new[] { "Lee, Bob", "" });
+            View view = document.MainView.DataView;
+            var processor = (ProcessorOperationCell_Base)new RuleOperationCell_SplitName().CreateProcessor();
+
+            ActionCapture capture = TestData.RunAsync(new CmdActionApplyRule() { ApplyScope = EditScopeMulti.Selection }, TestData.Context(document, CellSelection.ColumnRange(0, 1)), processor);
+            Assert.Equal("Name,Site,Name Title,Name First,Name Middle,Name Last,Name Suffix/Dr Ann May Lee,http://a.org/x,Dr,Ann,May,Lee,|Lee, Bob,,,Bob,,Lee,",
+                TestData.Names(view) + "/" + TestData.Text(view));
+
+            capture.Undo();
+            Assert.Equal("Name,Site/Dr Ann May Lee,http://a.org/x|Lee, Bob,", TestData.Names(view) + "/" + TestData.Text(view));
+        }
+
         [Fact]
         public void CleanerRunsItsCellRulesOverTheViewAndUndoes()
         {
