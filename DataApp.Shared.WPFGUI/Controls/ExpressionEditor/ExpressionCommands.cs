@@ -4,7 +4,8 @@ namespace DataApp.Shared.WPFGUI.Controls.ExpressionEditor
 {
     /// <summary>
     /// The commands of an expression editor: insert a function (the parameter names it) and insert
-    /// a column or row variable (the parameter is the column or the variable's name).
+    /// a column reference (the parameter is the column, or Index, Prev or Next for column 1 or
+    /// the column before or after the one filled).
     /// </summary>
     public static class ExpressionCommands
     {

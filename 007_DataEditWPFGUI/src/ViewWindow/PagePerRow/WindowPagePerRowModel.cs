@@ -356,9 +356,9 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 			CmdActionRowAdd action = new CmdActionRowAdd()
 				{ Position = _rowCurrent._RowNumber.Value, Copy = true };
 
-			// Same as for adding: the current row is detached while the duplicate runs, then set
-			// to the position the action reports for the copy.
-			_rowCurrent._RowNumber = null;
+			// The copy is taken from the grid selection's top row, so the grid first selects the
+			// row shown; the row is then set to the position the action reports for the copy.
+			_ShowRow(_rowCurrent._RowNumber);
 			_pagePerRowParams.DocumentEdit.ProcessCommandAction(action, objParam);
 			_rowCurrent._RowNumber = action.Position;
 		}

@@ -232,8 +232,8 @@ public class SubCellTools_FillExpressionModel : BasePanelActivitySubModel
     {
       switch (command)
       {
-        // Row index, previous row and next row become the tokens #1, -1 and +1, which are wrapped
-        // in <% %> like column names.
+        // Column 1, the previous column and the next column become the tokens #1, -1 and +1,
+        // which are wrapped in <% %> like column names.
         case "Index":
           variableDisplay = "#1";
           break;

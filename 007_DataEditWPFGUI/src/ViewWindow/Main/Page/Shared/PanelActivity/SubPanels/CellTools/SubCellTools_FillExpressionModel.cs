@@ -267,7 +267,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
 
             switch (objParam.GetParameter(string.Empty))
             {
-            // Index, Prev and Next become the row tokens "#1", "-1" and "+1" inside the markers.
+            // Index, Prev and Next become the column tokens "#1", "-1" and "+1" inside the markers.
             case "Index":
                 strInsert = "#1";
                 break;
