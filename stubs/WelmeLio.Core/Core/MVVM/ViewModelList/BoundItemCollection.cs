@@ -208,12 +208,17 @@ namespace WelmeLio.Core.MVVM.ViewModelList
         {
         }
 
+        /// <summary>Hooks the item (OnItemAdded) before the list announces it, so a handler of the add that selects it is heard.</summary>
         protected override void InsertItem(int index, TItem item)
         {
-            base.InsertItem(index, item);
+            CheckReentrancy();
+            Items.Insert(index, item);
             item.Owner = this;
             ChangeCount++;
             OnItemAdded(item);
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Count"));
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, index));
             OnCollectionChanged(NotifyCollectionChangedAction.Add, item, index);
         }
 

@@ -39,9 +39,9 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.OutputFormat
             _listContainers.Load(JobRules.OutputContainers);
             _listLoggers.Load(JobRules.OutputLoggers);
 
-            // If the rules disagree on the container, the field shows Guid.Empty. No rule is
-            // changed until the user picks a value.
-            this.UpdateMultiField(this, nameof(_containerID), Rules.Select(r => r.ContainerID), Guid.Empty);
+            // If the rules disagree on the container, or have none, the field shows Guid.Empty. No
+            // rule is changed until the user picks a value.
+            this.UpdateMultiField(this, nameof(_containerID), Rules.Select(r => r.ContainerID ?? Guid.Empty), Guid.Empty);
             // If the loggers differ, the field shows null, which looks the same as "no logger";
             // the rules keep their own values until a choice is made.
             this.UpdateMultiField(this, nameof(_loggerID), Rules.Select(r => r.LoggerID), null);

@@ -22,8 +22,8 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceProfile
             _listContainers.Load(JobRules.SourceContainers);
 
             // The field starts from the selected rules' ContainerIDs, with Guid.Empty as the
-            // fallback value given for the call.
-            UpdateMultiField(this, nameof(_containerID), Rules.Select(r => r.ContainerID), Guid.Empty);
+            // fallback value given for the call and for a rule with no container.
+            UpdateMultiField(this, nameof(_containerID), Rules.Select(r => r.ContainerID ?? Guid.Empty), Guid.Empty);
         }
 
         protected override void DisposeObject()
