@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>Issue 3: the command line running Jobs of CSV files from a directory to a directory.</summary>
+    /// <summary>The command line running Jobs of CSV files from a directory to a directory.</summary>
     public class CommandLineTests
     {
         [Fact]

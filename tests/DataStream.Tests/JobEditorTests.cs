@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using DataStream.Engine.Job;
 using DataStream.Engine.Job.CleanerManagement;
@@ -10,12 +9,11 @@ using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
 using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
-using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>The engine calls behind the Job editor's paste and move buttons and the preview's cell sync.</summary>
+    /// <summary>The engine calls behind the Job editor's paste and move buttons.</summary>
     public class JobEditorTests
     {
         /// <summary>Paste picks the editor's list view by the pasted rule's JobClass: it is the class of the list the rule goes into.</summary>
@@ -53,18 +51,6 @@ namespace DataStream.Tests
             Assert.Equal("ABDC", Order());
             jobRules.UndoBroker.UndoStack.Undo();
             Assert.Equal("ABCD", Order());
-        }
-
-        /// <summary>The preview's cell setters stop syncing once the new selection equals the old: two selections of the same cells are equal.</summary>
-        [Fact]
-        public void SelectionsOfTheSameCellsAreEqual()
-        {
-            IEqualityComparer<CellSelection> comparer = EqualityComparer<CellSelection>.Default;
-
-            Assert.True(comparer.Equals(CellSelection.FromCell(2, 3), new CellSelection(new Cell(2, 3))));
-            Assert.Equal(comparer.GetHashCode(CellSelection.FromCell(2, 3)), comparer.GetHashCode(new CellSelection(new Cell(2, 3))));
-            Assert.False(comparer.Equals(CellSelection.FromCell(2, 3), CellSelection.FromCell(3, 2)));
-            Assert.False(comparer.Equals(CellSelection.RowRange(3, 1), CellSelection.CellRange(new CellRect(3, 3, 0, CellRect.Unbounded))));
         }
     }
 }

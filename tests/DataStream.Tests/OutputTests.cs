@@ -10,7 +10,7 @@ using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>Issue 5: each output container, output format and the file logger run from a Job file.</summary>
+    /// <summary>Each output container, output format and the file logger run from a Job file.</summary>
     public class OutputTests
     {
         private const String CsvProfile = "\"$rule\": \"csv\"";

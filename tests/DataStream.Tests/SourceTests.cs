@@ -8,7 +8,7 @@ using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>Issue 4: each source container and source profile runs from a Job file into CSV output.</summary>
+    /// <summary>Each source container and source profile runs from a Job file into CSV output.</summary>
     public class SourceTests
     {
         private const String CsvFormat = "\"$rule\": \"csv\"";
@@ -19,7 +19,7 @@ namespace DataStream.Tests
         [InlineData("data.xml", "<items><item name=\"pen\"><qty>2</qty></item><item name=\"cup\"><qty>5</qty></item></items>", "\"$rule\": \"xml\"")]
         [InlineData("data.json", "{ \"items\": [ { \"name\": \"pen\", \"qty\": 2 }, { \"name\": \"cup\", \"qty\": 5 } ] }", "\"$rule\": \"json\"")]
         [InlineData("data.html", "<table><tr><td>x</td></tr></table><table><tr><th>name</th><th>qty</th></tr><tr><td><b>pen</b></td><td>2</td></tr><tr><td>cup</td><td>5</td></tr></table>", "\"$rule\": \"html_table\", \"TableIndex\": 1, \"TextFile\": { \"HasHeader\": false, \"FileFilter\": \"*.html\" }")]
-        // A table nested in a cell leaves the outer table whole (issue 21).
+        // A table nested in a cell leaves the outer table whole.
         [InlineData("data.html", "<table><tr><th>name</th><th>qty</th></tr><tr><td>pen<table><tr><td></td></tr></table></td><td>2</td></tr><tr><td>cup</td><td>5</td></tr></table>", "\"$rule\": \"html_table\", \"TableIndex\": 0, \"TextFile\": { \"HasHeader\": false, \"FileFilter\": \"*.html\" }")]
         public void TextProfilesReadRecords(String fileName, String content, String profile)
         {

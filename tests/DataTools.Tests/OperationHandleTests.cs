@@ -11,7 +11,7 @@ using Xunit;
 namespace DataTools.Tests
 {
     /// <summary>
-    /// Issue 20: a job queued as the main window queues it (its process popup) reads in its handle
+    /// A job queued as the main window queues it (its process popup) reads in its handle
     /// under the states the tracker sets.
     /// </summary>
     public class OperationHandleTests

@@ -170,7 +170,7 @@ namespace DataTools.Tests
         [Theory]
         // Top down fills each bucket before the next; a new cycle goes on from the bucket where the last one stopped.
         [InlineData(SplitShape_RowRatio.AllocationType.TopDown, new[] { "n", "1", "2", "5", "6" }, new[] { "n", "3", "4" })]
-        // Even spread deals the rows out over the buckets in turn (issue 20).
+        // Even spread deals the rows out over the buckets in turn.
         [InlineData(SplitShape_RowRatio.AllocationType.EvenSpread, new[] { "n", "1", "3", "5", "6" }, new[] { "n", "2", "4" })]
         public void SplitRow_ByRatio_FillsBucketsInTurn(SplitShape_RowRatio.AllocationType allocation, string[] train, string[] test)
         {
@@ -196,7 +196,7 @@ namespace DataTools.Tests
             var shape = new SplitShape_ColumnValue();
             var definition = SplitDefinition(runner, source, shape);
             var table = runner.LoadTable(definition.DelimitersSourceSource, source);
-            // AsIs, the first commit's name of Whole: the whole value (issue 20).
+            // AsIs, another name of Whole: the whole value.
             shape.ColumnValues.Add(new ColumnValue { Column = table.Columns.First(column => column.Name == "city"), FieldPart = GroupTextPart.AsIs, FieldCase = GroupTextCase.Upper });
 
             var tracker = runner.Run(definition);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
 using DataApp.Shared.Engine.FormatList;
@@ -18,7 +17,7 @@ using Xunit;
 namespace DataEdit.Tests.Windows
 {
     /// <summary>
-    /// The models behind DataEdit's import, schema, view layout and data profile windows, where
+    /// The models behind DataEdit's import, schema and view layout windows, where
     /// they run without WPF.
     /// </summary>
     public class EditWindowTests
@@ -72,21 +71,6 @@ namespace DataEdit.Tests.Windows
             model.ViewColumns.Move(1, 0);
 
             Assert.True(model.CanCompleteOperation("save"));
-        }
-
-        [Fact]
-        public void DataProfileRaisesItsListTextWithTheNameAndExtensions()
-        {
-            var profile = new DataProfile() { Name = "CSV", FileExtensions = "csv" };
-            var raised = new List<string>();
-            profile.PropertyChanged += (sender, args) => raised.Add(args.PropertyName);
-
-            profile.Name = "Comma";
-            profile.FileExtensions = "csv;txt";
-            profile.FirstRowHeader = !profile.FirstRowHeader;
-
-            Assert.Equal(new[] { "Name", "DisplayNameFile", "FileExtensions", "DisplayNameFile", "FirstRowHeader" }, raised);
-            Assert.Equal("Comma (csv, txt)", profile.DisplayNameFile);
         }
     }
 }

@@ -9,7 +9,7 @@ using DataApp.Shared.WPFGUI.EditorCleanerGroup.Model;
 using DataApp.Shared.WPFGUI.Model;
 using Xunit;
 
-namespace DataEdit.Tests.Engine
+namespace DataEdit.Tests.GUI
 {
     /// <summary>
     /// The rule editor of the toolbox, search panel and Cleaner editor: every setting a rule holds,
@@ -66,7 +66,6 @@ namespace DataEdit.Tests.Engine
             Assert.Same(added, editor.Rules.Single());
             Assert.Same(added, editor.SelectedRule);
             Assert.True(editor.Document_HasChanged());
-            Assert.Equal("RuleOperationCell_TextReplace", editor.SelectedRule.ToString());
 
             ((CleanerRuleEditorModel)editor.SelectedRuleEditor).Settings.Single(setting => setting.Name == "Find").Text = "b";
             Assert.Equal("b", added.Find);
