@@ -25,7 +25,7 @@ namespace DataStream.Engine.Job.Rules
             set => SetProperty(ref _name, value);
         }
 
-        /// <summary>The kind of rule, e.g. "SourceContainers" or "OutputFormats" (the first name of its JobClass value).</summary>
+        /// <summary>The kind of rule as its JobClass value's text, which the Job editor compares across the rules it edits.</summary>
         [JsonIgnore]
         public String ClassName => JobClass.ToString();
 

@@ -32,7 +32,7 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
         /// <summary>Waiting to run or running.</summary>
         public static bool IsActive(Status status)
         {
-            return status == Status.Waiting || status == Status.Pending || status == Status.PendingOnRun || status == Status.Dispatching || status == Status.Running || status == Status.Processing;
+            return status == Status.Waiting || status == Status.PendingOnRun || status == Status.Dispatching || status == Status.Running;
         }
 
         /// <summary>Finished in any way.</summary>
@@ -43,19 +43,19 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
 
         public static bool IsSuccessful(Status status)
         {
-            return status == Status.Successful || status == Status.Succeeded || status == Status.SucceededWithIssues;
+            return status == Status.Succeeded || status == Status.SucceededWithIssues;
         }
 
         /// <summary>Finished with success (a queued task's Complete included).</summary>
         public static bool IsSucessful(Status status)
         {
-            return IsSuccessful(status) || status == Status.Complete;
+            return IsSuccessful(status);
         }
 
         /// <summary>Finished without success: failed, stopped or with errors.</summary>
         public static bool IsErrored(Status status)
         {
-            return status == Status.Errored || status == Status.Failed || status == Status.Aborted || status == Status.Cancelled || status == Status.Terminated;
+            return status == Status.Failed || status == Status.Cancelled;
         }
     }
 }
