@@ -239,13 +239,14 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
 
             _dataCleaner.SaveAs(msgSaveFile.FileName);
 
-            if (bEmbedded || !string.Equals(strOldFile, _dataCleaner.FileName, StringComparison.OrdinalIgnoreCase))
+            IStreamPageContainer pageContainer = PageContainer;
+            if (pageContainer != null && (bEmbedded || !string.Equals(strOldFile, _dataCleaner.FileName, StringComparison.OrdinalIgnoreCase)))
             {
-                // Released here so that the page container holds the cleaner under its new file.
+                // Released here so that the page container holds the cleaner under its new file;
+                // with no page container the handle, which its window shares, is kept.
                 CleanerHandle = null;
             }
 
-            IStreamPageContainer pageContainer = PageContainer;
             pageContainer?.CleanerSaved(this);
             pageContainer?.CleanerChanged(this);
 

@@ -14,6 +14,7 @@ using DataTools.Engine.Operation.Definition.RowSplit.Model;
 using DataTools.Engine.Operation.Definition.Shared;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using static WelmeLio.Core.Architecture.Background;
+using WelmeLio.Core.Text.Helper.TextFile;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using WelmeLio.Core.TextTable.Shared;
 using Xunit;
@@ -37,6 +38,10 @@ namespace DataTools.Tests
                 KeyIgnorePunctuation = true,
                 KeyIgnoreDiacritics = true,
             };
+            // The source is read in the specific code page it is written in.
+            File.WriteAllText(source, File.ReadAllText(source), Encoding.Latin1);
+            definition.DelimitersSourceSource.Encoding = TextFileEncoding.EncodingSupported.Custom;
+            definition.DelimitersSourceSource.EncodingSpecific = "iso-8859-1";
             var table = runner.LoadTable(definition.DelimitersSourceSource, source);
             definition.ColumnsKey.Add(OperationRunner.Column(table, "name"));
             definition.ColumnsOutput.Add(OperationRunner.Column(table, "id"));

@@ -61,6 +61,7 @@ namespace DataTools.Engine.Macro
                 {
                     ProfileID = Guid.NewGuid(),
                     Encoding = delimetersSource.Encoding,
+                    EncodingSpecific = delimetersSource.EncodingSpecific,
                     AutoDetectEnabled = delimetersSource.AutoDetectEnabled,
                     AutoDetectUseProfileOpenClose = delimetersSource.AutoDetectUseProfileOpenClose,
                     AutoDetectUseProfileEscape = delimetersSource.AutoDetectUseProfileEscape,
@@ -82,6 +83,7 @@ namespace DataTools.Engine.Macro
                 {
                     ProfileID = Guid.NewGuid(),
                     Encoding = delimetersSource.Encoding,
+                    EncodingSpecific = delimetersSource.EncodingSpecific,
                     AutoDetectEnabled = delimetersSource.AutoDetectEnabled,
                     AutoDetectUseProfileOpenClose = delimetersSource.AutoDetectUseProfileOpenClose,
                     AutoDetectUseProfileEscape = delimetersSource.AutoDetectUseProfileEscape,

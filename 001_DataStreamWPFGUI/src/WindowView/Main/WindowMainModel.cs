@@ -1014,6 +1014,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     public EditorCleanerModel Cleaner_Open(ZoneArea zoneArea, string strFileName) {
         var editorCleaner = new EditorCleanerModel(zoneArea);
         var openCleaner = SharedResources.OpenCleanerCache.Open(strFileName, () => DataCleanRules.FromFile(strFileName));
+        if (openCleaner.DataCleaner == null) throw new FileNotFoundException($"Could not find file '{strFileName}'.", strFileName);
         openCleaner.DataCleaner.UndoEnabled = true;
         editorCleaner.CleanerHandle = openCleaner;
 
@@ -1023,6 +1024,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     public EditorCleanerModel Cleaner_Open(ZoneArea zoneArea, CleanerReference cleanerReference) {
         var editorCleaner = new EditorCleanerModel(zoneArea);
         OpenCleanerHandle openCleaner = SharedResources.OpenCleanerCache.Open(cleanerReference);
+        if (openCleaner.DataCleaner == null) throw new FileNotFoundException($"Could not find file '{cleanerReference.FileName()}'.", cleanerReference.FileName());
         openCleaner.DataCleaner.UndoEnabled = true;
         editorCleaner.CleanerHandle = openCleaner;
 

@@ -21,7 +21,7 @@ namespace DataApp.Shared.Engine.Exchange.Source.Descriptor
 
         public ITextReader CreateReader()
         {
-            return new ReaderText_Stream(OpenStream(), TextInstance.Encoding);
+            return new ReaderText_Stream(OpenStream(), TextInstance.Encoding, TextInstance.EncodingSpecific);
         }
 
         /// <summary>The first line after the skipped ones, read through a reader of its own.</summary>

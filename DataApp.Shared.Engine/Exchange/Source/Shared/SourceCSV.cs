@@ -31,7 +31,7 @@ namespace DataApp.Shared.Engine.Exchange.Source.Shared
         public override StageColumns OpenSchema()
         {
             CSVSourceInstance instance = _descriptor.Instance;
-            _reader = new ReaderText_Stream(_descriptor.OpenStream(), instance.Encoding);
+            _reader = new ReaderText_Stream(_descriptor.OpenStream(), instance.Encoding, instance.EncodingSpecific);
             ValueBag["Text-Encoding"] = _reader.EncodingDocument;
             ValueBag["Include-Header"] = instance.HasHeader;
 

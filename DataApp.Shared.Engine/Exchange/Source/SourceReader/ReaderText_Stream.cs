@@ -14,9 +14,10 @@ namespace DataApp.Shared.Engine.Exchange.Source.SourceReader
     {
         private readonly StreamReader _reader;
 
-        public ReaderText_Stream(Stream stream, TextFileEncoding.EncodingSupported? requiredEncoding)
+        public ReaderText_Stream(Stream stream, TextFileEncoding.EncodingSupported? requiredEncoding, String encodingSpecific = null)
         {
-            _reader = new StreamReader(stream, TextFileEncoding.CreateEncoding(requiredEncoding ?? TextFileEncoding.EncodingSupported.UTF8, false), true);
+            _reader = new StreamReader(stream, requiredEncoding == TextFileEncoding.EncodingSupported.Custom ? TextFileEncoding.CreateEncoding(requiredEncoding.Value, encodingSpecific)
+                : TextFileEncoding.CreateEncoding(requiredEncoding ?? TextFileEncoding.EncodingSupported.UTF8, false), true);
             // Peek makes the reader look at the byte order mark, so CurrentEncoding is the one found.
             _reader.Peek();
         }

@@ -12,6 +12,9 @@ namespace DataApp.Shared.Engine.Exchange.Source.Instance.Profile
         /// <summary>The encoding to read with when the item has no byte order mark.</summary>
         public TextFileEncoding.EncodingSupported? Encoding { get; set; } = TextFileEncoding.EncodingSupported.UTF8;
 
+        /// <summary>The name of the specific code page when Encoding is Custom.</summary>
+        public String EncodingSpecific { get; set; }
+
         public Int32 LinesToSkip { get; set; }
 
         public Boolean HasHeader { get; set; } = true;

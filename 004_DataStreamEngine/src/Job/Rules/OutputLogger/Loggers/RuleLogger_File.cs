@@ -11,6 +11,7 @@ namespace DataStream.Engine.Job.Rules.OutputLogger.Loggers
     {
         private String _directoryPath;
         private TextFileEncoding.EncodingSupported _encoding = TextFileEncoding.EncodingSupported.UTF8;
+        private String _encodingSpecific;
 
         public String DirectoryPath
         {
@@ -24,6 +25,13 @@ namespace DataStream.Engine.Job.Rules.OutputLogger.Loggers
             set => SetProperty(ref _encoding, value);
         }
 
+        /// <summary>The .NET name of the encoding when Encoding is Custom.</summary>
+        public String EncodingSpecific
+        {
+            get => _encodingSpecific;
+            set => SetProperty(ref _encodingSpecific, value);
+        }
+
         public override Boolean CanExecute()
         {
             return !String.IsNullOrWhiteSpace(DirectoryPath);
@@ -31,7 +39,8 @@ namespace DataStream.Engine.Job.Rules.OutputLogger.Loggers
 
         public override ILoggerDescriptor CreateLoggerDescriptor(ProcessorContext context)
         {
-            return new FileLoggerDescriptor(ID, context.ExpandVariables(DirectoryPath), TextFileEncoding.CreateEncoding(Encoding, false));
+            return new FileLoggerDescriptor(ID, context.ExpandVariables(DirectoryPath),
+                Encoding == TextFileEncoding.EncodingSupported.Custom ? TextFileEncoding.CreateEncoding(Encoding, EncodingSpecific) : TextFileEncoding.CreateEncoding(Encoding, false));
         }
     }
 }

@@ -17,7 +17,8 @@ namespace WelmeLio.Core.Text.Helper.TextFile
             UTF16BE,
             ASCII,
             Other,
-            Custom
+            // The drop-down's name for a specific code page: one choice, one value.
+            Custom = Other
         }
 
         public const EncodingSupported DefaultEncoding = EncodingSupported.UTF8;
@@ -34,7 +35,6 @@ namespace WelmeLio.Core.Text.Helper.TextFile
                 case EncodingSupported.UTF8:
                     return new UTF8Encoding(true);
                 case EncodingSupported.Other:
-                case EncodingSupported.Custom:
                     foreach (EncodingInfo info in Encoding.GetEncodings())
                     {
                         if (info.Name == encodingSpecific || info.DisplayName == encodingSpecific)
