@@ -13,23 +13,9 @@ using Xunit;
 
 namespace DataStream.Tests
 {
-    /// <summary>The engine calls behind the Job editor's paste and move buttons.</summary>
+    /// <summary>The engine calls behind the Job editor's move buttons.</summary>
     public class JobEditorTests
     {
-        /// <summary>Paste picks the editor's list view by the pasted rule's JobClass: it is the class of the list the rule goes into.</summary>
-        [Fact]
-        public void PastedRulesReportTheClassOfTheirList()
-        {
-            JobRules jobRules = JobRules.CreateNew(false);
-            IJobRule[] copied = { new RuleSource_Directory(), new RuleProfile_CSV(), new CleanerReferenceExternal(), new RuleOutput_Directory(), new RuleFormat_CSV(), new RuleLogger_File() };
-            JobClass[] lists = { JobClass.SourceContainers, JobClass.SourceProfiles, JobClass.CleanerReferences, JobClass.OutputContainers, JobClass.OutputFormats, JobClass.OutputLoggers };
-
-            IJobRule[] pasted = JSON.Decode<IJobRule[]>(JSON.Encode(copied));
-
-            Assert.Equal(lists, pasted.Select(rule => rule.JobClass));
-            Assert.Equal(lists, pasted.Select(rule => jobRules.GetJobClassContainer(rule).JobClass));
-        }
-
         /// <summary>Move Up / Move Down call MoveItem(index, -1 / 1) on the rule's list: one place, undone in place.</summary>
         [Fact]
         public void MoveUpAndDownMoveOnePlace()

@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DataStream.Engine.Job;
 using DataStream.Engine.Job.CleanerManagement;
+using DataStream.Engine.Job.Constant;
 using DataStream.Engine.Job.Events;
 using DataStream.Engine.Job.Helper;
 using DataStream.Engine.Job.Interface;
+using DataStream.Engine.Job.Rules.OutputContainer.Containers;
 using DataStream.Engine.Job.Rules.OutputFormat.Formatters;
 using DataStream.Engine.Job.Rules.OutputLogger.Loggers;
 using DataStream.Engine.Job.Rules.SourceContainer.Containers;
+using DataStream.Engine.Job.Rules.SourceProfile.Profiles;
 using WelmeLio.Core.Text.SerialObject.SerialJSON;
 using Xunit;
 
@@ -50,7 +54,8 @@ namespace DataStream.Tests
 
         /// <summary>
         /// Cut/copy and paste in the Job editor: the rules go on the clipboard as IJobRule[] JSON
-        /// and come back as the same kinds of rule with their settings, into another Job.
+        /// and come back as the same kinds of rule with their settings, into another Job; paste
+        /// picks the editor's list view by the pasted rule's JobClass, the class of its list.
         /// </summary>
         [Fact]
         public void RulesCopiedAsJSONPasteIntoAnotherJob()
@@ -59,10 +64,13 @@ namespace DataStream.Tests
             jobRules.SourceContainers.Add(new RuleSource_Directory { DirectoryPath = "in" });
             jobRules.OutputFormats.Add(new RuleFormat_CSV { FieldSeparate = ";", NameTemplate = "<%SourceName%>_out" });
             jobRules.CleanerReferences.Add(new CleanerReferenceEmbedded());
-            IJobRule[] copied = { jobRules.SourceContainers[0], jobRules.OutputFormats[0], jobRules.CleanerReferences[0] };
+            IJobRule[] copied = { jobRules.SourceContainers[0], new RuleProfile_CSV(), jobRules.CleanerReferences[0], new RuleOutput_Directory(), jobRules.OutputFormats[0], new RuleLogger_File() };
+            JobClass[] lists = { JobClass.SourceContainers, JobClass.SourceProfiles, JobClass.CleanerReferences, JobClass.OutputContainers, JobClass.OutputFormats, JobClass.OutputLoggers };
 
             IJobRule[] pasted = JSON.Decode<IJobRule[]>(JSON.Encode(copied));
             JobRules target = JobRules.CreateNew(false);
+            Assert.Equal(lists, pasted.Select(rule => rule.JobClass));
+            Assert.Equal(lists, pasted.Select(rule => target.GetJobClassContainer(rule).JobClass));
             foreach (IJobRule rule in pasted)
             {
                 target.GetJobClassContainer(rule).Insert(0, rule);
@@ -71,7 +79,7 @@ namespace DataStream.Tests
             Assert.Equal("in", Assert.IsType<RuleSource_Directory>(Assert.Single(target.SourceContainers)).DirectoryPath);
             RuleFormat_CSV format = Assert.IsType<RuleFormat_CSV>(Assert.Single(target.OutputFormats));
             Assert.Equal(";", format.FieldSeparate);
-            Assert.Equal(copied[1].ID, format.ID);
+            Assert.Equal(copied[4].ID, format.ID);
             Assert.IsType<CleanerReferenceEmbedded>(Assert.Single(target.CleanerReferences));
             Assert.Equal("data_out.csv", format.TargetName(new ProcessorContext(null), "data.txt"));
         }
