@@ -747,9 +747,6 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     }
 
     /// <summary>
-    /// Closes the currently active data view, if it is not the main data view.
-    /// </summary>
-    /// <summary>
     /// Closes the notice shown in the message bar.
     /// </summary>
     private void ActionMessageBarClose(object objParam)
@@ -760,6 +757,9 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     {
         return MessageBar?.HaveMessage == true;
     }
+    /// <summary>
+    /// Closes the currently active data view, if it is not the main data view.
+    /// </summary>
     private void ActionViewCloseCurrent(object objParam)
     {
         // A view page can be passed to close that specific view; otherwise the active view of the
