@@ -31,8 +31,7 @@ namespace DataApp.Shared.Engine.DataClean.Rules.Operation.Cell.Rules
             }
             if (UseRegularExpression)
             {
-                Regex regex = new Regex(WholeCell ? "^(?:" + Find + ")$" : Find, MatchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
-                return regex.Replace(value, Replace ?? String.Empty);
+                return CreateMatchExpression().Replace(value, Replace ?? String.Empty);
             }
             StringComparison comparison = MatchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
             if (WholeCell)
