@@ -172,12 +172,7 @@ namespace DataEdit.Engine.Document
             Table table = new Table(block.Columns);
             foreach (Row blockRow in block.Rows)
             {
-                Row row = table.CreateRow();
-                for (int columnIndex = 0; columnIndex < block.Columns.Count; columnIndex++)
-                {
-                    row[table.Columns[columnIndex]] = blockRow[block.Columns[columnIndex]];
-                }
-                table.Rows.Add(row);
+                table.Rows.Add(table.CreateRow(blockRow));
             }
             return new DataDocument(table, configuration);
         }
