@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
+using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataApp.Shared.WPFGUI.ViewWindow.ExportText.Params;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.Architecture.EntityRelationship;
@@ -17,7 +18,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ExportText
     /// (delimited text, HTML or Markdown) and a file or the clipboard, with a preview of the
     /// first rows. "Export" writes the choices into the parameters.
     /// </summary>
-    public class WindowExportTextModel : BaseWindowViewModel
+    public class WindowExportTextModel : BaseWindowViewModel, IDialogOperation
     {
         /// <summary>The rows exported.</summary>
         public enum ExportScope

@@ -1,47 +1,18 @@
-using System.ComponentModel;
-using System.Windows.Input;
-using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
+using DataApp.Shared.WPFGUI.Shared;
 
 namespace DataApp.Shared.WPFGUI.ViewWindow.ImportCSV
 {
     /// <summary>
     /// Interaction logic for WindowImportCSV.xaml
+    /// ("Import" as the Close parameter imports; anything else, or the window frame, cancels).
     /// </summary>
-    public partial class WindowImportCSV : ThemeWindow
+    public partial class WindowImportCSV : DialogOperationWindow
     {
-        private bool _closing;
-
         public WindowImportCSV()
         {
             InitializeComponent();
-            // "Import" as the parameter imports; anything else cancels.
-            CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, ActionClose, CanClose));
-            Closing += Window_Closing;
         }
 
         public WindowImportCSVModel ViewModel => DataContext as WindowImportCSVModel;
-
-        private void ActionClose(object sender, ExecutedRoutedEventArgs e)
-        {
-            _closing = true;
-            DialogResult = ViewModel?.CompleteOperation(e.Parameter as string);
-            Close();
-        }
-
-        private void CanClose(object sender, CanExecuteRoutedEventArgs e)
-        {
-            e.CanExecute = ViewModel?.CanCompleteOperation(e.Parameter as string) ?? true;
-        }
-
-        /// <summary>
-        /// Closing by the window frame cancels the import.
-        /// </summary>
-        private void Window_Closing(object sender, CancelEventArgs e)
-        {
-            if (!_closing)
-            {
-                DialogResult = false;
-            }
-        }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using DataApp.Shared.Engine.Actions.Model;
 using DataApp.Shared.Engine.ExchangeEdit.Interface;
+using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText.Model;
 using DataApp.Shared.WPFGUI.ViewWindow.ImportText.Params;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
@@ -20,7 +21,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.ImportText
     /// first rows, and lets the user map each source column to a target column and, for a join,
     /// mark the key columns. "Import" writes the choices into the parameters.
     /// </summary>
-    public class WindowImportTextModel : BaseWindowViewModel
+    public class WindowImportTextModel : BaseWindowViewModel, IDialogOperation
     {
         /// <summary>Where the imported text comes from.</summary>
         public enum ImportSource
