@@ -3,12 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypesSync;
-using WelmeLio.Core.MVVM.ViewModelList;
+using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
 
 namespace WelmeLio.Core.MVVM.ViewModelListSync
 {
-    /// <summary>A bound item collection whose view items are kept in step with a set of models identified by TKey.</summary>
-    public class BoundItemCollectionSync<TKey, TModel, TItem> : BoundItemCollection<TModel, TItem> where TItem : ItemSelectSync<TKey, TModel>
+    /// <summary>A selectable bound item collection whose view items are kept in step with a set of models identified by TKey.</summary>
+    public class BoundItemCollectionSync<TKey, TModel, TItem> : BoundItemCollectionSelect<TModel, TItem> where TItem : ItemSelectSync<TKey, TModel>
     {
         public BoundItemCollectionSync(Func<TModel, TItem> funcCreate)
             : base(funcCreate)
