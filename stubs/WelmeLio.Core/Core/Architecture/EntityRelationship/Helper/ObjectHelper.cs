@@ -5,8 +5,8 @@ namespace WelmeLio.Core.Architecture.EntityRelationship.Helper
 {
     public static class ObjectHelper
     {
-        /// <summary>Disposes the object when it is disposable; true when it was.</summary>
-        public static bool TryDispose(object value)
+        /// <summary>Disposes the object when it is disposable (anything else, or null, is left alone); true when it was.</summary>
+        public static bool TryDispose(this object value)
         {
             if (value is IDisposable disposable)
             {
