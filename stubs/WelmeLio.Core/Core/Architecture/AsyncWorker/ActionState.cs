@@ -41,15 +41,10 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
             return !IsActive(status);
         }
 
-        public static bool IsSuccessful(Status status)
-        {
-            return status == Status.Succeeded || status == Status.SucceededWithIssues;
-        }
-
         /// <summary>Finished with success (a queued task's Complete included).</summary>
         public static bool IsSucessful(Status status)
         {
-            return IsSuccessful(status);
+            return status == Status.Succeeded || status == Status.SucceededWithIssues;
         }
 
         /// <summary>Finished without success: failed, stopped or with errors.</summary>

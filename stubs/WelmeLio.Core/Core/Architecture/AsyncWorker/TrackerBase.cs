@@ -84,7 +84,7 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
 
         public Boolean IsSucessful()
         {
-            return ActionState.IsSuccessful(Status);
+            return ActionState.IsSucessful(Status);
         }
 
         public Boolean IsCancelled()
