@@ -120,7 +120,7 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
                 // be made again on reading (a filter record's source view), so it is left out
                 // unless a registered converter reads it.
                 if (propertyInfo.PropertyType.IsInterface && !typeof(IEnumerable).IsAssignableFrom(propertyInfo.PropertyType)
-                    && !RegisteredConverters.Handles(propertyInfo.PropertyType))
+                    && RegisteredConverters.Find(propertyInfo.PropertyType) == null)
                 {
                     typeInfo.Properties.Remove(propertyInfo);
                     continue;
@@ -170,17 +170,12 @@ namespace WelmeLio.Core.Text.SerialObject.SerialJSON
                 return Find(typeToConvert) != null;
             }
 
-            public static bool Handles(Type typeToConvert)
-            {
-                return Find(typeToConvert) != null;
-            }
-
             public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options)
             {
                 return Find(typeToConvert);
             }
 
-            private static JsonConverter Find(Type typeToConvert)
+            public static JsonConverter Find(Type typeToConvert)
             {
                 lock (_converters)
                 {
