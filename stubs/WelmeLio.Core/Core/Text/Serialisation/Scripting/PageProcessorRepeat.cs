@@ -12,7 +12,7 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
     /// <summary>
     /// Writes a template once per ProcessNext, its tokens read from TokenSource as they stand
     /// then (an unknown token writes nothing). Initialise parses the template and clears the
-    /// output; Finalise ends the page.
+    /// output; Finalise ends the page and leaves the output as written.
     /// </summary>
     public class PageProcessorRepeat
     {
@@ -33,17 +33,10 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
 
         public TokenSourceCollection TokenSource { get; } = new TokenSourceCollection();
 
-        /// <summary>The number of times the template was written since Initialise.</summary>
-        public Int32 Count { get; private set; }
-
-        public Boolean Completed { get; private set; }
-
         public void Initialise(String template)
         {
             _parts = _parser.GetStringParts(template ?? String.Empty).ToList();
             _compiler.Clear();
-            Count = 0;
-            Completed = false;
         }
 
         public void ProcessNext()
@@ -60,13 +53,11 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
                     _compiler.Write(value == null ? String.Empty : Convert.ToString(value, CultureInfo.InvariantCulture));
                 }
             }
-            Count++;
         }
 
         /// <param name="completed">Whether the page ran to its end (false when it was stopped).</param>
         public void Finalise(Boolean completed)
         {
-            Completed = completed;
         }
     }
 }
