@@ -24,9 +24,7 @@ namespace WelmeLio.Core.MVVM.Mediator
 
         public void Register<TMessage>(object sender, Func<object, TMessage, bool> function)
         {
-            object recipient = sender;
-            Func<object, TMessage, bool> handler = function;
-            if (handler == null)
+            if (function == null)
             {
                 throw new ArgumentNullException(nameof(function));
             }
@@ -35,9 +33,9 @@ namespace WelmeLio.Core.MVVM.Mediator
             {
                 _registrations.Add(new Registration
                 {
-                    Recipient = recipient,
+                    Recipient = sender,
                     MessageType = typeof(TMessage),
-                    Handler = (sender, message) => handler(sender, (TMessage)message)
+                    Handler = (source, message) => function(source, (TMessage)message)
                 });
             }
         }
