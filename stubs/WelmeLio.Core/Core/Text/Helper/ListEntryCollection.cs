@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
 
 namespace WelmeLio.Core.Text.Helper
 {
@@ -21,10 +20,9 @@ namespace WelmeLio.Core.Text.Helper
             Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             if (type.IsEnum)
             {
-                // an enum value with two names is listed once
-                foreach (object value in Enum.GetValues(type).Cast<object>().Distinct())
+                foreach (T value in Enum<T>.GetValues())
                 {
-                    Add(new ListEntry<T>((T)value));
+                    Add(new ListEntry<T>(value));
                 }
             }
         }
