@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using DataApp.Shared.Engine.AsyncOperations.JobExecution;
 using DataApp.Shared.Engine.DataClean;
@@ -45,6 +46,9 @@ namespace DataStream.Command
 
         static void Main(string[] args)
         {
+            // The Windows code pages (windows-1252, IBM437, ...) that a Job's encodings may name.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
             CommandLineParsed cmdLine = new CommandLineParsed(args);
 
             // Starts as true so the finally path and any early exit assume no Lite limit until the

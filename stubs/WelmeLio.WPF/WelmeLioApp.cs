@@ -1,5 +1,6 @@
 // Replacement for the framework's WPF application class (WelmeLio.ApplicationCore.WPF); called members only.
 using System;
+using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
@@ -40,6 +41,8 @@ namespace WelmeLio.ApplicationCore.WPF
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // The Windows code pages (windows-1252, IBM437, ...) for the programs' encoding lists.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
             // The first instance of a program on this machine session holds the named mutex.
             _instanceMutex = new Mutex(true, "WelmeLioApp." + GetType().FullName, out bool firstInstance);

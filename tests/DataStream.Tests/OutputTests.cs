@@ -74,14 +74,15 @@ namespace DataStream.Tests
         public void FileLoggerWritesTheRunsLog()
         {
             using TestFolder folder = new TestFolder();
-            String logger = "{ \"$rule\": \"file\", \"ID\": \"44444444-4444-4444-4444-444444444444\", \"DirectoryPath\": " + TestFolder.Quote(folder.Combine("logs")) + ", \"Encoding\": \"UTF8_NoBOM\" }";
+            String logger = "{ \"$rule\": \"file\", \"ID\": \"44444444-4444-4444-4444-444444444444\", \"DirectoryPath\": " + TestFolder.Quote(folder.Combine("logs")) + ", \"Encoding\": \"Custom\", \"EncodingSpecific\": \"windows-1252\" }";
             String format = "\"$rule\": \"csv\", \"LoggerID\": \"44444444-4444-4444-4444-444444444444\"";
 
-            RunJob(folder, TestFolder.DirectoryRule(folder.Combine("out")), format, logger);
+            RunJob(folder, TestFolder.DirectoryRule(folder.Combine("é")), format, logger);
 
-            String log = File.ReadAllText(folder.Combine("logs", "stock.csv.log"));
+            // windows-1252 writes 'é' as byte e9, which Latin-1 reads back as 'é'.
+            String log = File.ReadAllText(folder.Combine("logs", "stock.csv.log"), Encoding.Latin1);
             Assert.Contains("Reading '" + folder.Combine("in") + "|stock.csv'", log);
-            Assert.Contains("Wrote 2 rows to '" + folder.Combine("out") + "|stock.csv'", log);
+            Assert.Contains("Wrote 2 rows to '" + folder.Combine("é") + "|stock.csv'", log);
         }
 
         [Fact]
