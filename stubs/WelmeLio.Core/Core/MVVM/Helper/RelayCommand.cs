@@ -7,7 +7,7 @@ namespace WelmeLio.Core.MVVM.Helper
     /// <summary>
     /// A command that runs an action with the command parameter and asks a predicate whether it
     /// can run. CanExecuteChanged follows the host's requery signal (the WPF host points
-    /// RequerySuggestedAdd/Remove at its CommandManager); RaiseCanExecuteChanged asks at once.
+    /// RequerySuggestedAdd/Remove at its CommandManager).
     /// </summary>
     public class RelayCommand : ICommand
     {
@@ -19,7 +19,6 @@ namespace WelmeLio.Core.MVVM.Helper
 
         private readonly Action<object> _execute;
         private readonly Predicate<object> _canExecute;
-        private EventHandler _canExecuteChanged;
 
         public RelayCommand(Action<object> execute)
             : this(execute, null)
@@ -36,12 +35,10 @@ namespace WelmeLio.Core.MVVM.Helper
         {
             add
             {
-                _canExecuteChanged += value;
                 RequerySuggestedAdd?.Invoke(value);
             }
             remove
             {
-                _canExecuteChanged -= value;
                 RequerySuggestedRemove?.Invoke(value);
             }
         }
@@ -54,12 +51,6 @@ namespace WelmeLio.Core.MVVM.Helper
         public void Execute(object parameter)
         {
             _execute(parameter);
-        }
-
-        /// <summary>Tells the bound controls to ask CanExecute again.</summary>
-        public void RaiseCanExecuteChanged()
-        {
-            _canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

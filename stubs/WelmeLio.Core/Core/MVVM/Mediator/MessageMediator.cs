@@ -48,20 +48,6 @@ namespace WelmeLio.Core.MVVM.Mediator
             }
         }
 
-        public void UnRegister<TMessage>(object recipient)
-        {
-            lock (_lock)
-            {
-                _registrations.RemoveAll(r => ReferenceEquals(r.Recipient, recipient) && r.MessageType == typeof(TMessage));
-            }
-        }
-
-        /// <summary>True when any handler is registered for the message type.</summary>
-        public bool IsRegistered<TMessage>()
-        {
-            return Handlers(typeof(TMessage)).Any();
-        }
-
         /// <summary>
         /// Offers the message to one handler after another, the newest first, until one handles it.
         /// Returns true when a handler handled it.

@@ -179,14 +179,6 @@ namespace WelmeLio.Core.MVVM.ViewModel
             return removed;
         }
 
-        public void Move(int oldIndex, int newIndex)
-        {
-            T item = this[oldIndex];
-            base.RemoveItem(oldIndex);
-            base.InsertItem(newIndex, item);
-            OnCollectionChanged(NotifyCollectionChangedAction.Move, item, newIndex, oldIndex);
-        }
-
         /// <summary>Runs after an item joins the list.</summary>
         protected virtual void OnItemAdded(T item)
         {

@@ -124,8 +124,6 @@ namespace WelmeLio.Core.MVVM.ViewModelList
             return removed;
         }
 
-        public IEqualityComparer<TModel> ModelComparer => _equalityComparer;
-
         /// <summary>The item that wraps the model; null when none does.</summary>
         public TItem this[TModel model] => this.FirstOrDefault(item => _equalityComparer.Equals(item.Model, model));
 

@@ -1,7 +1,6 @@
 // Replacement for the framework's synced bound list (WelmeLio.Core.MVVM); called members only.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypesSync;
 using WelmeLio.Core.MVVM.ViewModelList.Embellisher;
 
@@ -40,13 +39,6 @@ namespace WelmeLio.Core.MVVM.ViewModelListSync
                 }
             }
             return removed;
-        }
-
-        /// <summary>The first model that matches; default when none does.</summary>
-        public TModel Find(Func<TModel, bool> predicate)
-        {
-            var item = this.FirstOrDefault(i => predicate(i.Model));
-            return item == null ? default : item.Model;
         }
     }
 }

@@ -78,8 +78,6 @@ namespace WelmeLio.Core.MVVM.EntityRelationship.Implimentation
         /// <summary>The application's settings and remembered locations.</summary>
         public IAppFacilitiesService AppFacilities => ApplicationInstance.Current.Services.TryLocate<IAppFacilitiesService>();
 
-        public bool IsDisposed => _disposed;
-
         /// <summary>The model that holds this one (a component's parent, a window's presenter); null for none.</summary>
         public virtual BaseViewModel Holder => null;
 
