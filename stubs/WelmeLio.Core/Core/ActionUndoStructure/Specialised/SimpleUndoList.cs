@@ -11,8 +11,6 @@ namespace WelmeLio.Core.ActionUndoStructure.Specialised
     {
         private readonly List<IActionUndo> _items = new List<IActionUndo>();
 
-        public int Count => _items.Count;
-
         public void Push(IActionUndo item)
         {
             if (item != null)

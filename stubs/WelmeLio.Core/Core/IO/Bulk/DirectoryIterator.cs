@@ -5,14 +5,13 @@ using System.IO;
 
 namespace WelmeLio.Core.IO.Bulk
 {
-    /// <summary>Lists the files and/or directories of a directory whose names match a filter.</summary>
+    /// <summary>Lists the files or directories of a directory whose names match a filter.</summary>
     public class DirectoryIterator
     {
         public enum FileType
         {
             File,
-            Directory,
-            All
+            Directory
         }
 
         /// <summary>One entry found: its full path.</summary>

@@ -11,7 +11,7 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
     /// The sources a page's tokens are read from: resolvers, asked in the order added, and named
     /// objects whose public properties are tokens "Name.Property" (names ignore case).
     /// </summary>
-    public class TokenSourceCollection : ITokenResolver
+    public class TokenSourceCollection
     {
         private readonly List<ITokenResolver> _resolvers = new List<ITokenResolver>();
         private readonly Dictionary<String, Object> _named = new Dictionary<String, Object>(StringComparer.OrdinalIgnoreCase);
@@ -36,12 +36,6 @@ namespace WelmeLio.Core.Text.Serialisation.Scripting
                 return property?.GetValue(source);
             }
             return _resolvers.Select(resolver => resolver.ResolveTokenValue(name)).FirstOrDefault(value => value != null);
-        }
-
-        public IEnumerable<String> ListTokenNames(Predicate<String> predicateFilter)
-        {
-            IEnumerable<String> named = _named.SelectMany(source => source.Value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Select(property => source.Key + "." + property.Name));
-            return _resolvers.SelectMany(resolver => resolver.ListTokenNames(null)).Concat(named).Where(name => predicateFilter == null || predicateFilter(name));
         }
     }
 }

@@ -17,11 +17,6 @@ namespace WelmeLio.Core.Text.Serialisation.Collections.ValueBag
             set { _values[name] = value; }
         }
 
-        public Boolean Contains(String name)
-        {
-            return _values.ContainsKey(name);
-        }
-
         /// <summary>The value under name when it is a T, else defaultValue.</summary>
         public T GetValue<T>(String name, T defaultValue = default)
         {

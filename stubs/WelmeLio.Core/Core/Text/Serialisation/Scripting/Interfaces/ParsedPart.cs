@@ -3,15 +3,14 @@ using System;
 
 namespace WelmeLio.Core.Text.Serialisation.Scripting.Interfaces
 {
-    /// <summary>A part of a template: text as written (Text) or a token (Source, also named Token and Variable; its name as Content).</summary>
+    /// <summary>A part of a template: text as written (Text) or a token (Source, also named Token; its name as Content).</summary>
     public class ParsedPart
     {
         public enum Type
         {
             Text,
             Source,
-            Token = Source,
-            Variable = Source
+            Token = Source
         }
 
         public ParsedPart(Type partType, String content)
