@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.Collections.Specialized;
 using System.Linq;
 using WelmeLio.Core.MVVM.ViewModel.BoundTypes;
 
