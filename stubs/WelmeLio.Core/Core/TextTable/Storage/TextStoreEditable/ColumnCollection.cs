@@ -147,11 +147,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             if (_editDepth > 0) { _editDepth--; }
         }
 
-        public Column Add(Column column)
-        {
-            return Insert(_columns.Count, column);
-        }
-
         public Column Add(string name, TextType? columnType = null)
         {
             return Insert(_columns.Count, new Column(name, columnType ?? TextType.None));

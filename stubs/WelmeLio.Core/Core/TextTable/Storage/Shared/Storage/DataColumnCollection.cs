@@ -109,14 +109,6 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
             return _columns.IndexOf(column as TColumn);
         }
 
-        public void Remove(TColumn column)
-        {
-            if (_columns.Remove(column))
-            {
-                Reindex();
-            }
-        }
-
         public void Clear()
         {
             _columns.Clear();
@@ -147,14 +139,6 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
                 return copy;
             }
             return new TColumn { ID = source.ID, Name = source.Name };
-        }
-
-        private void Reindex()
-        {
-            for (Int32 i = 0; i < _columns.Count; i++)
-            {
-                _columns[i].Index = i;
-            }
         }
     }
 }

@@ -24,8 +24,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             if (ignoreSymbols) { _options |= CompareOptions.IgnoreSymbols; }
         }
 
-        public Column[] Columns => _columns;
-
         /// <summary>True when every chosen cell is empty (or, ignoring symbols, holds only symbols).</summary>
         public bool IsRowEmpty(Row row)
         {

@@ -58,11 +58,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             _items.Add(new RowSortProperty(column, sortType, direction));
         }
 
-        public void Clear()
-        {
-            _items.Clear();
-        }
-
         public IEnumerator<RowSortProperty> GetEnumerator()
         {
             return _items.GetEnumerator();

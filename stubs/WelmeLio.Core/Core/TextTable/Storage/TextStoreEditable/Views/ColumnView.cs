@@ -20,10 +20,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
 
         public uint ID => Column.ID;
 
-        public string Name => Column.Name;
-
-        public string DisplayName() => Column.DisplayName();
-
         /// <summary>Place among the view's columns (shown or not).</summary>
         public int Index => Owner.IndexOf(this);
 
