@@ -35,8 +35,6 @@ namespace WelmeLio.Core.Data.Document.MGIndex
             return new RaptorDB<T>(fileName);
         }
 
-        public int Count => _offsets.Count;
-
         public bool Contains(T key)
         {
             return _offsets.ContainsKey(key);

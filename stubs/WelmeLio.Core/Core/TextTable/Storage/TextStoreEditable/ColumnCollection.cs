@@ -158,12 +158,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return Insert(_columns.Count, MakeCopy(name, template));
         }
 
-        /// <summary>Inserts a copy (name, type, length) of the template at the index.</summary>
-        public Column InsertCopy(int index, Column template)
-        {
-            return Insert(index, MakeCopy(template.Name, template));
-        }
-
         /// <summary>Inserts a column like the stage column (its ID when free, name and type) at the index.</summary>
         public Column InsertCopy(int index, WelmeLio.Core.TextTable.Storage.Shared.Storage.DataColumn source)
         {
@@ -180,13 +174,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         public Column InsertNextName(int index, string name)
         {
             return Insert(index, new Column(MakeUniqueName(name), TextType.None));
-        }
-
-        /// <summary>The column with the name, added at the end when there is none.</summary>
-        public Column AddIfMissing(string name)
-        {
-            int index = FindByName(name);
-            return index >= 0 ? _columns[index] : Add(name, null);
         }
 
         /// <summary>Inserts a new column with the name and type at the index.</summary>

@@ -103,16 +103,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return ToArray();
         }
 
-        /// <summary>True when every cell is empty.</summary>
-        public bool IsEmpty()
-        {
-            foreach (string value in EnumerateValues())
-            {
-                if (!string.IsNullOrEmpty(value)) { return false; }
-            }
-            return true;
-        }
-
         public override string ToString()
         {
             return string.Join(",", EnumerateValues());

@@ -82,12 +82,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             return _rows.IndexOf(row);
         }
 
-        public bool Contains(Row row)
-        {
-            if (IsTableRows) { return row != null && row.Table == Table && row.InTable; }
-            return _rows.Contains(row);
-        }
-
         public Row FindID(ulong id)
         {
             if (IsTableRows) { return Table.FindRow(id); }

@@ -53,9 +53,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         /// <summary>The text of a row's cell in a column (matched by ID for another table's column).</summary>
         public string this[Storage.Shared.Interface.ITextRow row, Storage.Shared.Interface.IColumnEx column] => row[column];
 
-        /// <summary>True while a capture is open.</summary>
-        public bool IsCapturing => _captures.Count > 0;
-
         #endregion
 
         #region Rows

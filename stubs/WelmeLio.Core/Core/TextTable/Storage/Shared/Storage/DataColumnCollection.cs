@@ -104,11 +104,6 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
             return _columns.Find(c => String.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public Int32 IndexOf(DataColumn column)
-        {
-            return _columns.IndexOf(column as TColumn);
-        }
-
         public void Clear()
         {
             _columns.Clear();

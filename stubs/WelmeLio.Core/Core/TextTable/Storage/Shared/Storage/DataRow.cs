@@ -11,8 +11,6 @@ namespace WelmeLio.Core.TextTable.Storage.Shared.Storage
     {
         private readonly List<String> _values = new List<String>();
 
-        public Int32 Count => _values.Count;
-
         public String this[DataColumn column]
         {
             get => this[column.Index];

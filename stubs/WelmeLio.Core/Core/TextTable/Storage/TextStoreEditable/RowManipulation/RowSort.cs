@@ -74,11 +74,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
             return new RowSort(new[] { new RowSortProperty(column, column.ColumnType, SortDirection.Ascending) });
         }
 
-        public bool Contains(Column column)
-        {
-            return _items.Any(item => item.Column == column);
-        }
-
         public IEnumerator<RowSortProperty> GetEnumerator()
         {
             return _items.GetEnumerator();

@@ -21,8 +21,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation
 
         public int Count => _items.Count;
 
-        public RowSortProperty this[int index] => _items[index];
-
         public CultureInfo SortRegion { get; set; }
 
         /// <summary>The name of <see cref="SortRegion"/>; an unknown name leaves the culture as it is.</summary>

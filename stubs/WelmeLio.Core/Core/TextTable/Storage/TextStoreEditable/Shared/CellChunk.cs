@@ -16,9 +16,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Shared
         {
         }
 
-        /// <summary>Number of entries the block can hold.</summary>
-        public int Capacity => _store.Length;
-
         /// <summary>Makes room for at least size entries, keeping those written.</summary>
         public void CheckSize(int size)
         {

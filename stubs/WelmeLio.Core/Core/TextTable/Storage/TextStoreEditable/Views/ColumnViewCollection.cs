@@ -141,17 +141,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             OnChanged(true);
         }
 
-        /// <summary>Sets the widths of the columns by column ID.</summary>
-        public void SetWidths(IDictionary<uint, double> widths)
-        {
-            Sync();
-            foreach (ColumnView item in _items)
-            {
-                if (widths.TryGetValue(item.Column.ID, out double width)) { item.Width = width; }
-            }
-            ChangeCount++;
-        }
-
         /// <summary>Gives the columns one width.</summary>
         public void SetWidths(IEnumerable<ColumnView> viewColumns, int width)
         {

@@ -67,11 +67,6 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             return Columns.IsIndexInRange(column);
         }
 
-        public bool ContainsRow(int row)
-        {
-            return Rows.IsIndexInRange(row);
-        }
-
         public string GetValue(int row, int column)
         {
             return this[row, column];
