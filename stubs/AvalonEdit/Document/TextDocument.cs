@@ -1,14 +1,12 @@
 // Plain stand-in for the AvalonEdit text document (ICSharpCode.AvalonEdit.Document); called members only.
 using System;
-using System.Collections.Generic;
 
 namespace ICSharpCode.AvalonEdit.Document
 {
-    /// <summary>The text an editor shows, with its lines (split at "\r\n", "\n" or "\r").</summary>
+    /// <summary>The text an editor shows.</summary>
     public class TextDocument
     {
         private string _text = string.Empty;
-        private List<DocumentLine> _lines;
 
         public TextDocument()
         {
@@ -32,12 +30,9 @@ namespace ICSharpCode.AvalonEdit.Document
                     return;
                 }
                 _text = text;
-                _lines = null;
                 TextChanged?.Invoke(this, EventArgs.Empty);
             }
         }
-
-        public IList<DocumentLine> Lines => _lines ?? (_lines = SplitLines());
 
         /// <summary>The undo history of edits (its SizeLimit 0 keeps none).</summary>
         public UndoStack UndoStack { get; } = new UndoStack();
@@ -58,25 +53,6 @@ namespace ICSharpCode.AvalonEdit.Document
         public string GetText(DocumentLine line)
         {
             return _text.Substring(line.Offset, line.Length);
-        }
-
-        private List<DocumentLine> SplitLines()
-        {
-            var lines = new List<DocumentLine>();
-            int start = 0;
-            for (int index = 0; index < _text.Length; index++)
-            {
-                char c = _text[index];
-                if (c == '\r' || c == '\n')
-                {
-                    int delimiter = (c == '\r' && index + 1 < _text.Length && _text[index + 1] == '\n') ? 2 : 1;
-                    lines.Add(new DocumentLine(lines.Count + 1, start, index - start));
-                    index += delimiter - 1;
-                    start = index + 1;
-                }
-            }
-            lines.Add(new DocumentLine(lines.Count + 1, start, _text.Length - start));
-            return lines;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Plain stand-in for the AvalonEdit line colorizer (ICSharpCode.AvalonEdit.Rendering); called members only.
 using System;
-using System.Collections.Generic;
 using System.Windows.Media;
 using ICSharpCode.AvalonEdit.Document;
 
@@ -41,8 +40,7 @@ namespace ICSharpCode.AvalonEdit.Rendering
 
     /// <summary>
     /// Colours parts of each line: ColorizeLine is called per line and calls ChangeLinePart for
-    /// the ranges to change. The stand-in editor draws plain text, so the changed parts are
-    /// collected (Elements) rather than drawn.
+    /// the ranges to change. The stand-in editor draws plain text, so the changed parts are not drawn.
     /// </summary>
     public abstract class DocumentColorizingTransformer
     {
@@ -55,27 +53,11 @@ namespace ICSharpCode.AvalonEdit.Rendering
 
         protected ITextRunConstructionContext CurrentContext => _context;
 
-        /// <summary>The parts changed by the last Colorize.</summary>
-        public List<VisualLineElement> Elements { get; } = new List<VisualLineElement>();
-
-        /// <summary>Runs ColorizeLine over every line of the document.</summary>
-        public void Colorize(TextDocument document)
-        {
-            Elements.Clear();
-            _context.Document = document;
-            foreach (var line in document.Lines)
-            {
-                ColorizeLine(line);
-            }
-        }
-
         protected abstract void ColorizeLine(DocumentLine line);
 
         protected void ChangeLinePart(int startOffset, int endOffset, Action<VisualLineElement> action)
         {
-            var element = new VisualLineElement(startOffset, endOffset - startOffset);
-            action(element);
-            Elements.Add(element);
+            action(new VisualLineElement(startOffset, endOffset - startOffset));
         }
     }
 }
