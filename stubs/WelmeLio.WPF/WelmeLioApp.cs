@@ -35,9 +35,6 @@ namespace WelmeLio.ApplicationCore.WPF
         /// <summary>The program's bootstrap: its services, views and start.</summary>
         protected abstract BootStrapBase CreateBootStrap();
 
-        /// <summary>The bootstrap that runs this application.</summary>
-        public BootStrapBase BootStrap => _bootStrap;
-
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);

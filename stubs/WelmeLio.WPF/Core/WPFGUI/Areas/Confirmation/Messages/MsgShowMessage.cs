@@ -12,7 +12,5 @@ namespace WelmeLio.Core.WPFGUI.Areas.Confirmation.Messages
 
         /// <summary>Set once the user acknowledged the message.</summary>
         public bool Proceed { get; set; }
-
-        public bool Cancelled { get; set; }
     }
 }

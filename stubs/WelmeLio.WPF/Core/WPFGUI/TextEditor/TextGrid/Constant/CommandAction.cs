@@ -8,15 +8,12 @@ namespace WelmeLio.Core.WPFGUI.TextEditor.TextGrid.Constant
     [System.Flags]
     public enum CommandAction
     {
-        None = 0,
         Press = 1,
         AreaClicked = 2,
         DoubleClick = 4,
         MouseDoubleClick = 8,
         Toggle = 16,
         MultiSelect = 32,
-        Add = 64,
-        SortDownUp = 128,
         ExecContent = 256
     }
 }
