@@ -22,13 +22,6 @@ namespace WelmeLio.ApplicationCore.Boot
             ApplicationInstance.Current.Services.RegisterScopedService<TInterface, TImplementation>();
         }
 
-        /// <summary>Registers a service; createNow builds it at once instead of on first use.</summary>
-        protected void RegisterService<TInterface, TImplementation>(bool createNow)
-            where TImplementation : class, TInterface, new()
-        {
-            ApplicationInstance.Current.Services.RegisterService<TInterface, TImplementation>(createNow);
-        }
-
         /// <summary>Services the rest of the start depends on (product, environment, facilities...).</summary>
         public virtual void RegisterStartupServices()
         {

@@ -23,9 +23,6 @@ namespace WelmeLio.ApplicationCore.Boot.Interfaces
         /// <summary>Makes (if needed) and returns a directory of that name under UserDataPath.</summary>
         String MakeUserSubDirectory(String name);
 
-        /// <summary>Makes (if needed) and returns a new empty directory under TempDataPath.</summary>
-        String MakeApplicationTempDirectory();
-
         /// <summary>Makes (if needed) and returns a new empty directory under TempDataPath, its name starting with name.</summary>
         String MakeApplicationTempDirectory(String name);
 

@@ -42,11 +42,6 @@ namespace WelmeLio.ApplicationCore.Boot.Local
             return _options.Any(o => String.Equals(o.Key, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public String GetOption(String name)
-        {
-            return _options.LastOrDefault(o => String.Equals(o.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
-        }
-
         public IEnumerable<KeyValuePair<String, String>> AllOptions()
         {
             return _options;

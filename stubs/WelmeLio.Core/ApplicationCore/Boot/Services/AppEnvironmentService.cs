@@ -50,11 +50,6 @@ namespace WelmeLio.ApplicationCore.Boot.Services
             return MakeDirectory(Path.Combine(UserDataPath, name));
         }
 
-        public String MakeApplicationTempDirectory()
-        {
-            return MakeDirectory(Path.Combine(TempDataPath, Guid.NewGuid().ToString("N")));
-        }
-
         public String MakeApplicationTempDirectory(String name)
         {
             return MakeDirectory(Path.Combine(TempDataPath, CleanNameForPath(name) + "_" + Guid.NewGuid().ToString("N")));

@@ -1,11 +1,9 @@
-// Plain stand-in for the framework's online service (WelmeLio.ApplicationCore.Boot): always offline.
-using System;
+// Plain stand-in for the framework's online service (WelmeLio.ApplicationCore.Boot): registered, offers nothing.
 using WelmeLio.ApplicationCore.Boot.Interfaces;
 
 namespace WelmeLio.ApplicationCore.Boot.Services
 {
     public class AppOnlineService : IAppOnlineService
     {
-        public Boolean IsOnline => false;
     }
 }
