@@ -28,12 +28,6 @@ namespace WelmeLio.Core.Architecture.EntityRelationship
             Register(typeof(TInterface), typeof(TImplementation), createNow, false);
         }
 
-        public void RegisterService<TInterface, TImplementation>()
-            where TImplementation : class, TInterface, new()
-        {
-            Register(typeof(TInterface), typeof(TImplementation), false, false);
-        }
-
         /// <summary>
         /// A scoped service takes part in the application's life (IScopeApplication): the
         /// application asks ScopedServices for them at start and close.
@@ -42,15 +36,6 @@ namespace WelmeLio.Core.Architecture.EntityRelationship
             where TImplementation : class, TInterface, new()
         {
             Register(typeof(TInterface), typeof(TImplementation), true, true);
-        }
-
-        /// <summary>Registers an instance that already exists.</summary>
-        public void RegisterInstance<TInterface>(TInterface instance)
-        {
-            lock (_lock)
-            {
-                _entries[typeof(TInterface)] = new Entry { Implementation = instance.GetType(), Instance = instance };
-            }
         }
 
         private void Register(Type serviceType, Type implementation, Boolean createNow, Boolean scoped)

@@ -5,11 +5,5 @@ namespace WelmeLio.Core.Architecture.Logging
     public static class AppLog
     {
         public static LogOutput Output { get; } = new LogOutput();
-
-        /// <summary>Closes every sink.</summary>
-        public static void Close()
-        {
-            Output.Sinks.Clear(true);
-        }
     }
 }

@@ -22,7 +22,6 @@ namespace WelmeLio.Core.Architecture.Threading
         private readonly AutoResetEvent _wake = new AutoResetEvent(false);
         private Thread _thread;
         private volatile Boolean _stopRequested;
-        private volatile Boolean _active;
 
         protected ThreadQueue()
         {
@@ -43,8 +42,6 @@ namespace WelmeLio.Core.Architecture.Threading
             get { lock (_running) { return Task_List.Count + _running.Count; } }
         }
 
-        public Boolean IsRunning => _active;
-
         /// <summary>Starts the dispatcher on a thread of its own (when it is not running) and wakes it.</summary>
         public void Thread_Start()
         {
@@ -53,7 +50,6 @@ namespace WelmeLio.Core.Architecture.Threading
                 _stopRequested = false;
                 if (_thread == null || !_thread.IsAlive)
                 {
-                    _active = true;
                     _thread = new Thread(() => Dispatch()) { IsBackground = true, Priority = Thread_Priority };
                     _thread.Start();
                 }
@@ -65,7 +61,6 @@ namespace WelmeLio.Core.Architecture.Threading
         public void Thread_Run()
         {
             _stopRequested = false;
-            _active = true;
             Dispatch();
         }
 
@@ -179,7 +174,6 @@ namespace WelmeLio.Core.Architecture.Threading
             }
             finally
             {
-                _active = false;
                 OnThreadStopped(intended);
             }
         }

@@ -69,10 +69,5 @@ namespace WelmeLio.Core.Architecture.ZoneManager
         {
             return _models.OfType<T>().FirstOrDefault(m => predicate == null || predicate(m));
         }
-
-        public IEnumerable<T> LocateAll<T>() where T : class
-        {
-            return _models.OfType<T>().ToList();
-        }
     }
 }

@@ -7,7 +7,6 @@ namespace WelmeLio.Core.Architecture.Logging.Components
     [Flags]
     public enum AdditionalInfo
     {
-        None = 0,
         Arguments = 1,
         Stacktrace = 2
     }

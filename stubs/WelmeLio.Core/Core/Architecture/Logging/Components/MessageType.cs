@@ -7,7 +7,6 @@ namespace WelmeLio.Core.Architecture.Logging.Components
     [Flags]
     public enum MessageType
     {
-        None = 0,
         Debug = 1,
         Milestone = 2,
         Note = 4,
