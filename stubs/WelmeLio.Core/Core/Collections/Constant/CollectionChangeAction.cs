@@ -9,16 +9,13 @@ namespace WelmeLio.Core.Collections.Constant
     public enum CollectionChangeAction
     {
         Add,
-        Added,
         Insert,
         Remove,
-        Removed,
         RemoveAt,
         RemoveAll,
         Update,
         Replace,
         Move,
-        Moved,
         Swap,
         Clear,
         Reset,

@@ -15,8 +15,6 @@ namespace WelmeLio.Core.Collections.List.Indexed
         private readonly List<T> _items = new List<T>();
         private int _changeCount;
 
-        protected object SyncRoot => _items;
-
         public int Count
         {
             get { lock (_items) { return _items.Count; } }
@@ -43,8 +41,6 @@ namespace WelmeLio.Core.Collections.List.Indexed
             _changeCount = 0;
             return changeCount;
         }
-
-        public int ChangeCount => _changeCount;
 
         /// <summary>Adds the item at the end; gives its index (-1 when the filter refuses it).</summary>
         public int Add(T item)

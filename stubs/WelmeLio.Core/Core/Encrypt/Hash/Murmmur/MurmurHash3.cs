@@ -17,8 +17,6 @@ namespace WelmeLio.Core.Encrypt.Hash.Murmmur
             _hashSize = hashSize;
         }
 
-        public int HashSize => _hashSize;
-
         public byte[] ComputeHash(byte[] buffer)
         {
             if (_hashSize == 32)
