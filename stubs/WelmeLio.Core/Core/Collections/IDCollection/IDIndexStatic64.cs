@@ -1,5 +1,4 @@
 // Replacement for the framework's indexed collections (WelmeLio.Core); called members only.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,7 +11,7 @@ namespace WelmeLio.Core.Collections.IDCollection
     {
         private readonly T[] _items;
 
-        public IDIndexStatic64(IEnumerable<T> items, Func<T, ulong> getID)
+        public IDIndexStatic64(IEnumerable<T> items)
         {
             _items = new List<T>(items).ToArray();
         }

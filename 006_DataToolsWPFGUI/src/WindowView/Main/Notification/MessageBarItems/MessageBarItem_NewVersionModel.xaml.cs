@@ -127,7 +127,7 @@ namespace DataTools.WPFGUI.WindowView.Main.Notification.MessageBarItems
         private void ActionDownloadBack(object objParam)
         {
             if (_appUpdateService is null) return;
-            _appUpdateService.StartCheck(false);
+            _appUpdateService.StartCheck();
             // Closing here disposes this item, so nothing may follow it in this method.
             MessageBar.CloseMessageBar();
         }

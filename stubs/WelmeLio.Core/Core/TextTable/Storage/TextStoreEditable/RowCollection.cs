@@ -230,7 +230,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         /// <summary>A snapshot of the row order.</summary>
         public IDIndexStatic64<Row> GetRowOrder()
         {
-            return new IDIndexStatic64<Row>(_rows, row => row.ID);
+            return new IDIndexStatic64<Row>(_rows);
         }
 
         /// <summary>
