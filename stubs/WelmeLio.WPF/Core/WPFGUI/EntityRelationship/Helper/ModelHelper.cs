@@ -7,8 +7,8 @@ using WelmeLio.Core.MVVM.EntityRelationship.Interface;
 namespace WelmeLio.Core.WPFGUI.EntityRelationship.Helper
 {
     /// <summary>
-    /// Resolves the window model behind a control, and sends messages from a model: to its zone
-    /// (scope) or up through the zones above it (bubble).
+    /// Resolves the window model behind a control, and sends messages from a model up through its
+    /// zone and the zones above it (bubble).
     /// </summary>
     public static class ModelHelper
     {
