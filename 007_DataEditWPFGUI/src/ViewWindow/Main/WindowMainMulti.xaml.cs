@@ -29,6 +29,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         {
             this.InitializeComponent();
             Loaded += Window_Loaded;
+            PreviewKeyDown += WindowMainMulti_OnPreviewKeyDown;
             PreviewMouseDoubleClick += WindowMainMulti_PreviewMouseDoubleClick;
             Closing += Window_Closing;
             Closed += Window_Closed;
@@ -130,6 +131,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // is already running.
             CommandBindings.Clear();
             Loaded -= Window_Loaded;
+            PreviewKeyDown -= WindowMainMulti_OnPreviewKeyDown;
             PreviewMouseDoubleClick -= WindowMainMulti_PreviewMouseDoubleClick;
             Closing -= Window_Closing;
             Closed -= Window_Closed;

@@ -25,6 +25,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         {
             this.InitializeComponent();
             Loaded += Window_Loaded;
+            PreviewKeyDown += WindowMainSingle_OnPreviewKeyDown;
             PreviewMouseDoubleClick += WindowMainSingle_PreviewMouseDoubleClick;
             Closing += Window_Closing;
             Closed += Window_Closed;
@@ -99,6 +100,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // to this instance.
             CommandBindings.Clear();
             Loaded -= Window_Loaded;
+            PreviewKeyDown -= WindowMainSingle_OnPreviewKeyDown;
             PreviewMouseDoubleClick -= WindowMainSingle_PreviewMouseDoubleClick;
             Closing -= Window_Closing;
             Closed -= Window_Closed;
