@@ -1,42 +1,18 @@
-using System.ComponentModel;
-using System.Windows.Input;
-using WelmeLio.Core.WPFGUI.Theme.WindowStyle;
+using DataApp.Shared.WPFGUI.Shared;
 
 namespace DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit
 {
     /// <summary>
     /// Interaction logic for WindowEditDataProfile.xaml
+    /// ("Save" as the Close parameter stores the edited profiles; anything else, or the window frame, discards them).
     /// </summary>
-    public partial class WindowEditDataProfile : ThemeWindow
+    public partial class WindowEditDataProfile : DialogOperationWindow
     {
-        private bool _closing;
-
         public WindowEditDataProfile()
         {
             InitializeComponent();
-            // "Save" as the parameter stores the edited profiles before the window closes.
-            CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, ActionClose));
-            Closing += Window_Closing;
         }
 
         public WindowEditDataProfileModel ViewModel => DataContext as WindowEditDataProfileModel;
-
-        private void ActionClose(object sender, ExecutedRoutedEventArgs e)
-        {
-            _closing = true;
-            DialogResult = ViewModel?.CompleteOperation(e.Parameter as string);
-            Close();
-        }
-
-        /// <summary>
-        /// Closing by the window frame discards the edits.
-        /// </summary>
-        private void Window_Closing(object sender, CancelEventArgs e)
-        {
-            if (!_closing)
-            {
-                DialogResult = ViewModel?.CompleteOperation(null);
-            }
-        }
     }
 }

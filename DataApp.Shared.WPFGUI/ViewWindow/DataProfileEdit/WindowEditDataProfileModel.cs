@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using DataApp.Shared.Engine.FormatList;
 using DataApp.Shared.Engine.FormatList.Helper;
+using DataApp.Shared.WPFGUI.Shared.Interface;
 using DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit.Params;
 using WelmeLio.ApplicationCore.WPF.ViewModel;
 using WelmeLio.Core.MVVM.Helper;
@@ -13,7 +14,7 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit
     /// associations, clipboard use). Nothing reaches the caller's profiles until Save hands the
     /// edited copy to the parameters' save action.
     /// </summary>
-    public class WindowEditDataProfileModel : BaseWindowViewModel
+    public class WindowEditDataProfileModel : BaseWindowViewModel, IDialogOperation
     {
         private DataProfileEditParams _parameters;
         private readonly ObservableCollection<DataProfile> _profiles = new ObservableCollection<DataProfile>();
@@ -75,6 +76,11 @@ namespace DataApp.Shared.WPFGUI.ViewWindow.DataProfileEdit
                 _parameters.ActionSaved?.Invoke();
             }
             return _saved;
+        }
+
+        public bool CanCompleteOperation(string parameter)
+        {
+            return true;
         }
 
         private DataProfileCollection CreateCollection()
