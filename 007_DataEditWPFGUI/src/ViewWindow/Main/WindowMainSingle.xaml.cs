@@ -112,7 +112,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             // Activation messages are only handled when the base view model is set.
             if (ViewModelMain != null)
             {
-                ViewModelMain.Mediator.Register<MsgActivateArea>(this, (sdr, message) => ActivateArea_Handler(superPanel, subPanel, message));
+                ViewModelMain.Mediator.Register<MsgActivateArea>(this, (sdr, message) => ActivateArea_Handler(sdr, superPanel, subPanel, message));
             }
 
             // Reads the same "Position" settings path that Window_Closed writes.

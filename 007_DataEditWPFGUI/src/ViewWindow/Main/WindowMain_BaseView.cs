@@ -91,14 +91,26 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         }
 
         /// <summary>
-        /// Moves the focus to the super (navigation) or sub (properties) panel; other areas are
-        /// left to the pages, and false is returned for them.
+        /// Moves the focus to the super (navigation) or sub (properties) panel. The window model's
+        /// Grid activation goes on to the current page's grid views, which take Grid only from their
+        /// own page; other areas, and Grid from other senders, are left to the pages (false).
         /// </summary>
-        protected bool ActivateArea_Handler(FrameworkElement superPanel, FrameworkElement subPanel, MsgActivateArea message)
+        protected bool ActivateArea_Handler(object sender, FrameworkElement superPanel, FrameworkElement subPanel, MsgActivateArea message)
         {
             FrameworkElement panel;
             switch (message.Area)
             {
+                case ActivationArea.Grid:
+                    var page = ViewModelMain?.PageCurrent;
+                    if (sender != ViewModelMain || page == null)
+                    {
+                        return false;
+                    }
+
+                    // Sent on at Loaded priority, so after a page change the new page's views are
+                    // built and registered before it arrives.
+                    Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => ViewModelMain?.Mediator.SendAll(page, message)));
+                    return true;
                 case ActivationArea.SuperPanel:
                     panel = superPanel;
                     break;
