@@ -12,7 +12,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
     /// <summary>
     /// The ordered columns of a table. A collection made on its own (a source's schema) belongs to
     /// no table until a table is made from it; changes to a table's columns are recorded in the
-    /// table's open capture.
+    /// table's open capture. A change is raised after it is made, its column at Index in the sender
+    /// (-1 for All); a removal's sender is a copy of the columns as they stood before it.
     /// </summary>
     public class ColumnCollection : IColumnCollection
     {
@@ -189,7 +190,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
                 index = Math.Max(0, Math.Min(index, _columns.Count));
                 _columns.Insert(index, column);
                 ChangeCount++;
-                RaiseChange(index == _columns.Count - 1 ? ColumnChangeType.Append : ColumnChangeType.Insert, index);
+                RaiseChange(ColumnChangeType.Insert, index);
                 return column;
             }
             if (column.Collection != null && column.Collection != this)
@@ -210,7 +211,7 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             _columns.Insert(index, column);
             ChangeCount++;
             Owner?.OnColumnInserted(index, column);
-            RaiseChange(index == _columns.Count - 1 ? ColumnChangeType.Append : ColumnChangeType.Insert, index);
+            RaiseChange(ColumnChangeType.Insert, index);
             return column;
         }
 
@@ -225,10 +226,11 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
         public void RemoveAt(int index)
         {
             Column column = _columns[index];
+            ColumnCollection before = new ColumnCollection(_columns);
             _columns.RemoveAt(index);
             ChangeCount++;
             Owner?.OnColumnRemoved(index, column);
-            RaiseChange(ColumnChangeType.Remove, index);
+            RaiseChange(ColumnChangeType.Remove, index, before);
         }
 
         /// <summary>Moves a column of the collection to another index; false when it doesn't move.</summary>
@@ -288,11 +290,11 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable
             RaiseChange(ColumnChangeType.Change, _columns.IndexOf(column));
         }
 
-        /// <summary>Tells the listeners of a change.</summary>
-        internal void RaiseChange(ColumnChangeType change, int index)
+        /// <summary>Tells the listeners of a change; sender stands for the columns when not this list.</summary>
+        internal void RaiseChange(ColumnChangeType change, int index, ColumnCollection sender = null)
         {
             if (_holdEvents) { return; }
-            ColumnChange?.Invoke(this, new ColumnChangeEventArgs(change, index));
+            ColumnChange?.Invoke(sender ?? this, new ColumnChangeEventArgs(change, index));
         }
 
         private static Column MakeCopy(string name, Column template)

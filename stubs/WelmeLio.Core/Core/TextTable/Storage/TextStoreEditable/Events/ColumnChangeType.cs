@@ -2,8 +2,9 @@
 namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events
 {
     /// <summary>
-    /// What changed in a column collection. The store raises Insert, Append, Remove, Move, Change
-    /// and All; the other names are kinds the callers listen for under their own spelling.
+    /// What changed in a column collection. The store raises Insert, Remove, Move, Change and All;
+    /// the names set equal to one of these are that change under a listener's own spelling, the
+    /// other names are kinds listeners list that the store never raises.
     /// </summary>
     public enum ColumnChangeType
     {
@@ -15,34 +16,34 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Events
         Change,
         Clear,
         Add,
-        Added,
         Adding,
         Cleared,
         Clearing,
-        ColumnAdd,
-        ColumnPropertyChanged,
-        ColumnRemove,
-        ColumnTableCleared,
         ColumnsNew,
-        ColumnsReordered,
-        ElementChange,
-        HeaderChange,
-        Index,
-        Inserted,
         Inserting,
-        Modified,
-        Name,
         PropertyChange,
-        PropertyChanged,
         RemoveAll,
-        Removed,
-        Removing,
         Reset,
         Sorted,
         Status,
         Type,
-        UpdatedAll,
         Value,
         Width,
+        Inserted = Insert,
+        Added = Insert,
+        ColumnAdd = Insert,
+        Removed = Remove,
+        Removing = Remove,
+        ColumnRemove = Remove,
+        Name = Change,
+        Modified = Change,
+        ElementChange = Change,
+        HeaderChange = Change,
+        Index = Change,
+        PropertyChanged = Change,
+        ColumnPropertyChanged = Change,
+        ColumnsReordered = Move,
+        UpdatedAll = All,
+        ColumnTableCleared = All,
     }
 }

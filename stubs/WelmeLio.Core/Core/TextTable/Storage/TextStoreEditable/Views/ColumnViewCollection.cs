@@ -188,6 +188,8 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
             if (_shown != null)
             {
                 _ = Shown;
+                int index = args.Change == ColumnChangeType.Change && args.Index >= 0 ? _shown.IndexOf(sender[args.Index]) : -1;
+                if (index >= 0) { _shown.RaiseChange(ColumnChangeType.Change, index); }
             }
         }
 
@@ -195,7 +197,11 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
 
         #region Shown columns
 
-        /// <summary>The shown columns in the view's order.</summary>
+        /// <summary>
+        /// The shown columns in the view's order. Brought up to date, it takes out the columns no
+        /// longer shown (Remove), puts newly shown ones in at their place (Insert) and is reset (All)
+        /// only when the order still differs; a shown column's own change is raised as Change.
+        /// </summary>
         internal ColumnCollection Shown
         {
             get
@@ -211,6 +217,16 @@ namespace WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views
                     // A column's own change (its type, its name) keeps the list as it is, so a caller
                     // walking the view's columns while it sets them is not cut off.
                     List<Column> shown = _items.Where(item => item.Visible).Select(item => item.Column).ToList();
+                    HashSet<Column> keep = new HashSet<Column>(shown);
+                    foreach (Column gone in _shown.Where(column => !keep.Contains(column)).ToList())
+                    {
+                        _shown.Remove(gone);
+                    }
+                    HashSet<Column> held = new HashSet<Column>(_shown);
+                    for (int index = 0; index < shown.Count; index++)
+                    {
+                        if (!held.Contains(shown[index])) { _shown.Insert(index, shown[index]); }
+                    }
                     if (!shown.SequenceEqual(_shown))
                     {
                         _shown.Reset(shown);
