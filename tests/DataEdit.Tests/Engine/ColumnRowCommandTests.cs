@@ -5,10 +5,19 @@ using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Model;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Document;
+using DataEdit.Engine.FilterFrame.Filters;
+using DataEdit.WPFGUI.Model;
+using DataEdit.WPFGUI.ViewControl.ColumnSelectCreate;
+using DataEdit.WPFGUI.ViewControl.ColumnSelectIndex;
+using DataEdit.WPFGUI.ViewControl.ColumnSelectMulti;
+using DataEdit.WPFGUI.ViewControl.ColumnSelectSort;
+using DataEdit.WPFGUI.ViewControl.FilterEdit;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using System.Collections.Generic;
+using System.Linq;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.RowManipulation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using Xunit;
 
@@ -16,7 +25,8 @@ namespace DataEdit.Tests.Engine
 {
     /// <summary>
     /// The column and row commands of the editor's menus and tool panels, each on the first column
-    /// or the first row of a table with an empty column and an empty row, then undone.
+    /// or the first row of a table with an empty column and an empty row, then undone; and the
+    /// panels' column lists as Delete Columns, Add Columns and Undo change the columns.
     /// </summary>
     public class ColumnRowCommandTests
     {
@@ -88,6 +98,90 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Name,City,Age/Ann,Leeds,3|Bob,York,4", TestData.Names(view) + "/" + TestData.Text(view));
+        }
+
+        private static DataDocument Stock()
+        {
+            return TestData.Document(new[] { "Id", "Name", "City", "Qty" }, new[] { "1", "Bob", "Leeds", "10" }, new[] { "2", "Ann", "York", "25" }, new[] { "3", "Ann", "Hull", "7" });
+        }
+
+        /// <summary>Runs a column command on one column as the window does: the capture goes on the undo stack.</summary>
+        private static void Run(ICommandAction command, ActionContext context, int column, object parameter = null)
+        {
+            context.Presenter.SelectColumns(column, 1);
+            context.Document.UndoBroker.UndoStack.Push(command.Execute(context, parameter));
+        }
+
+        private static string Names(IEnumerable<Column> columns)
+        {
+            return string.Join(",", columns.Select(column => column.Name));
+        }
+
+        [Fact]
+        public void ColumnPickersAndDropDownsFollowDeletedAndAddedColumnsAndUndo()
+        {
+            DataDocument document = Stock();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, new CellSelection());
+            Column name = view.Columns[1], qty = view.Columns[3];
+            // Row tools pick from the table's columns; Summary, Column tools and the drop-downs from the view's.
+            var rowTools = new ColumnSelectMultiControlModel(true) { SourceColumns = view.Source.Columns };
+            var summary = new ColumnSelectMultiControlModel(true) { SourceColumns = view.Columns };
+            var splitPos = new ColumnSelectIndexControlModel() { SourceColumns = view.Columns };
+            var splitChar = new ColumnSelectCreateControlModel() { SourceColumns = view.Columns };
+            var dropDown = new ColumnItemCollection(true) { SourceColumns = view.Columns };
+            rowTools.UpdateSelection(new HashSet<uint> { name.ID, qty.ID });
+            summary.UpdateSelection(new HashSet<uint> { name.ID, qty.ID });
+            foreach (Column column in new[] { name, qty })
+            {
+                splitPos.ViewColumnsSelected.AddColumn(column);
+                splitChar.ViewColumnsSelected.AddColumn(column);
+            }
+            string Lists() => string.Join("/", Names(rowTools.ViewColumnsSelected.GetAllItems()), Names(summary.ViewColumnsSelected.GetAllItems()),
+                Names(splitPos.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)),
+                Names(splitChar.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)), Names(dropDown.GetAllItems()));
+
+            Run(new CmdActionColumnsDelete(), context, 2);
+            Assert.Equal("Name,Qty/Name,Qty/Name,Qty/Name,Qty/Id,Name,Qty", Lists());
+            Run(new CmdActionColumnsDelete(), context, 2);
+            Assert.Equal("Name/Name/Name/Name/Id,Name", Lists());
+            Run(new CmdActionColumnsAdd(), context, 0, CellPlacement.AfterPosition);
+            Assert.Equal(TestData.Names(view), Names(dropDown.GetAllItems()));
+
+            for (int undo = 0; undo < 3; undo++)
+            {
+                document.UndoBroker.UndoStack.Undo();
+            }
+            Assert.Equal("Id,Name,City,Qty", TestData.Names(view));
+            Assert.Equal("Name/Name/Name/Name/Id,Name,City,Qty", Lists());
+        }
+
+        [Fact]
+        public void SortAndFilterDropADeletedColumn()
+        {
+            DataDocument document = Stock();
+            View view = document.MainView.DataView;
+            ActionContext context = TestData.Context(document, new CellSelection());
+            var sort = new ColumnSelectSortControlModel() { SourceColumns = view.Columns };
+            sort.ViewColumnsSort.Add(view.Columns[1]);
+            sort.ViewColumnsSort.Add(view.Columns[3]);
+            Filter_Root filter = new Filter_Root();
+            filter.Filters.Add(new Filter_Text_Compare(view.Columns[2]) { CompareValue = "Leeds" });
+            var filterEdit = new FilterEditControlModel() { SourceColumns = view.Source.Columns, Filter = filter };
+
+            Run(new CmdActionColumnsDelete(), context, 2);
+            Run(new CmdActionColumnsDelete(), context, 2);
+
+            // The sort the Sort panel applies (its CurrentSort): its list, top first.
+            RowSortEditable rowSort = new RowSortEditable(RowSort.Empty);
+            foreach (var item in sort.ViewColumnsSort.GetAllItems())
+            {
+                rowSort.AddBottom(item.SortColumn, item.SortType, item.Direction);
+            }
+            new CmdActionRowSortDirect().Execute(context, rowSort);
+            Assert.Equal("2,Ann|3,Ann|1,Bob", TestData.Text(view));
+            Assert.Empty(filter.Filters);
+            Assert.Equal("Id,Name", Names(filterEdit.ViewColumnsSource.GetAllItems()));
         }
     }
 }
