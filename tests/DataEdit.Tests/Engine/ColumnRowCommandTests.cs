@@ -170,6 +170,8 @@ namespace DataEdit.Tests.Engine
             var filterEdit = new FilterEditControlModel() { SourceColumns = view.Source.Columns, Filter = filter };
 
             Run(new CmdActionColumnsDelete(), context, 2);
+            Assert.Empty(filter.Filters);
+            Assert.Equal("Id,Name,Qty", Names(filterEdit.ViewColumnsSource.GetAllItems()));
             Run(new CmdActionColumnsDelete(), context, 2);
 
             // The sort the Sort panel applies (its CurrentSort): its list, top first.
@@ -180,8 +182,6 @@ namespace DataEdit.Tests.Engine
             }
             new CmdActionRowSortDirect().Execute(context, rowSort);
             Assert.Equal("2,Ann|3,Ann|1,Bob", TestData.Text(view));
-            Assert.Empty(filter.Filters);
-            Assert.Equal("Id,Name", Names(filterEdit.ViewColumnsSource.GetAllItems()));
         }
     }
 }
