@@ -384,8 +384,8 @@ namespace DataEdit.WPFGUI.ViewControl.ColumnSelectCreate
                     _viewColumnSelected.Find(col => (((bool)col.IsNew == false) && (col.CreateColumn.ID == sender[args.Index].ID)))?.FireChanged();
                     break;
                 case ColumnChangeType.Removing:
-                    // Must run on Removing, not after removal, because sender[args.Index] still
-                    // has to return the departing column.
+                    // sender holds the columns as they stood before the removal, so sender[args.Index]
+                    // returns the departing column.
                     _viewColumnSelected.Remove(sender[args.Index]);
                     break;
                 case ColumnChangeType.Reset:

@@ -333,8 +333,8 @@ namespace DataEdit.WPFGUI.ViewControl.ColumnSelectSort
         case ColumnChangeType.Width: break;
         case ColumnChangeType.Status: break;
 
-        // The column is read from sender at args.Index, so the source must still hold it at that
-        // index when this event is raised.
+        // The column is read from sender at args.Index: sender holds the columns as they stood
+        // before the removal.
         case ColumnChangeType.Removed:
           // Can't sort by a column we don't know anymore
           _viewColumnSort.Remove(sender[args.Index]);
