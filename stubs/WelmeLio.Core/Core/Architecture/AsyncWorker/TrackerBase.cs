@@ -89,8 +89,7 @@ namespace WelmeLio.Core.Architecture.AsyncWorker
 
         public Boolean IsCancelled()
         {
-            ActionState.Status status = Status;
-            return status == ActionState.Status.Cancelled || status == ActionState.Status.Aborted;
+            return Status == ActionState.Status.Cancelled;
         }
 
         /// <summary>
