@@ -27,20 +27,13 @@ namespace WelmeLio.Core.IO.Bulk
         {
             SearchOption option = includeSubDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
             String pattern = String.IsNullOrWhiteSpace(filter) ? "*" : filter;
+            IEnumerable<String> names = fileType == FileType.File
+                ? Directory.EnumerateFiles(directory, pattern, option)
+                : Directory.EnumerateDirectories(directory, pattern, option);
             List<Iteration> entries = new List<Iteration>();
-            if (fileType != FileType.Directory)
+            foreach (String name in names)
             {
-                foreach (String file in Directory.EnumerateFiles(directory, pattern, option))
-                {
-                    entries.Add(new Iteration { Name = file, Type = FileType.File });
-                }
-            }
-            if (fileType != FileType.File)
-            {
-                foreach (String folder in Directory.EnumerateDirectories(directory, pattern, option))
-                {
-                    entries.Add(new Iteration { Name = folder, Type = FileType.Directory });
-                }
+                entries.Add(new Iteration { Name = name, Type = fileType });
             }
             entries.Sort((a, b) => String.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
             return entries;
