@@ -466,6 +466,16 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
             _changing = true;
             _dataCleaner.MarkChanged();
             _changing = false;
+
+            ShowChange(selectRule);
+        }
+
+        /// <summary>
+        /// Shows a change the cleaner has been marked with: the rules, the rule to select, the title,
+        /// and the page container is told.
+        /// </summary>
+        private void ShowChange(CleanRule_Base selectRule)
+        {
             _snapshot = _dataCleaner.ToJson();
 
             RaisePropertyChanged(nameof(Rules));
@@ -487,7 +497,8 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
 
         /// <summary>
         /// A change made to the cleaner outside the editor (a rule the toolbox adds to it) is kept
-        /// for undo as the editor's own are, and the rule changed is selected.
+        /// for undo as the editor's own are, and the rule changed is selected; whoever made it has
+        /// marked the cleaner changed already.
         /// </summary>
         private void DataCleaner_CleanerChanged(object sender, CleanerChangeEventArgs args)
         {
@@ -499,7 +510,7 @@ namespace DataApp.Shared.WPFGUI.EditorCleanerGroup
                 _redoSnapshots.Clear();
             }
 
-            AfterChange(args.Rule);
+            ShowChange(args.Rule);
         }
 
         private IList ListOf(CleanRule_Base rule)
