@@ -70,7 +70,7 @@ namespace DataApp.Shared.Engine.AsyncOperations.JobExecution.Shared
 
         public override String GetStatusMessage()
         {
-            if (Status == ActionState.Status.Cancelled || Status == ActionState.Status.Aborted)
+            if (Status == ActionState.Status.Cancelled)
             {
                 return "Cancelled";
             }
