@@ -112,11 +112,6 @@ namespace DataEdit.Tests.Engine
             context.Document.UndoBroker.UndoStack.Push(command.Execute(context, parameter));
         }
 
-        private static string Names(IEnumerable<Column> columns)
-        {
-            return string.Join(",", columns.Select(column => column.Name));
-        }
-
         [Fact]
         public void ColumnPickersAndDropDownsFollowDeletedAndAddedColumnsAndUndo()
         {
@@ -137,16 +132,16 @@ namespace DataEdit.Tests.Engine
                 splitPos.ViewColumnsSelected.AddColumn(column);
                 splitChar.ViewColumnsSelected.AddColumn(column);
             }
-            string Lists() => string.Join("/", Names(rowTools.ViewColumnsSelected.GetAllItems()), Names(summary.ViewColumnsSelected.GetAllItems()),
-                Names(splitPos.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)),
-                Names(splitChar.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)), Names(dropDown.GetAllItems()));
+            string Lists() => string.Join("/", TestData.Names(rowTools.ViewColumnsSelected.GetAllItems()), TestData.Names(summary.ViewColumnsSelected.GetAllItems()),
+                TestData.Names(splitPos.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)),
+                TestData.Names(splitChar.ViewColumnsSelected.GetAllItems().Select(item => item.CreateColumn)), TestData.Names(dropDown.GetAllItems()));
 
             Run(new CmdActionColumnsDelete(), context, 2);
             Assert.Equal("Name,Qty/Name,Qty/Name,Qty/Name,Qty/Id,Name,Qty", Lists());
             Run(new CmdActionColumnsDelete(), context, 2);
             Assert.Equal("Name/Name/Name/Name/Id,Name", Lists());
             Run(new CmdActionColumnsAdd(), context, 0, CellPlacement.AfterPosition);
-            Assert.Equal(TestData.Names(view), Names(dropDown.GetAllItems()));
+            Assert.Equal(TestData.Names(view), TestData.Names(dropDown.GetAllItems()));
 
             for (int undo = 0; undo < 3; undo++)
             {
@@ -171,7 +166,7 @@ namespace DataEdit.Tests.Engine
 
             Run(new CmdActionColumnsDelete(), context, 2);
             Assert.Empty(filter.Filters);
-            Assert.Equal("Id,Name,Qty", Names(filterEdit.ViewColumnsSource.GetAllItems()));
+            Assert.Equal("Id,Name,Qty", TestData.Names(filterEdit.ViewColumnsSource.GetAllItems()));
             Run(new CmdActionColumnsDelete(), context, 2);
 
             // The sort the Sort panel applies (its CurrentSort): its list, top first.

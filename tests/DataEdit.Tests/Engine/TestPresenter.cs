@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DataApp.Shared.Engine.ExchangeEdit.Configuration;
 using DataEdit.Engine.Actions.Interface;
@@ -106,7 +107,12 @@ namespace DataEdit.Tests.Engine
 
         public static string Names(View view)
         {
-            return string.Join(",", view.Columns.Select(column => column.Name));
+            return Names(view.Columns);
+        }
+
+        public static string Names(IEnumerable<Column> columns)
+        {
+            return string.Join(",", columns.Select(column => column.Name));
         }
 
         /// <summary>Runs a background action as the GUI's worker runs it: Initialise, then Execute under a monitor.</summary>
