@@ -207,12 +207,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
                     this.OnPanelChanged();
 
                     // Only when a panel is actually shown is the grid refreshed and focus moved to
-                    // the view area; a move to -1 skips both.
+                    // the view area; a move to -1 skips both. The activation goes out as the view's
+                    // page, the only sender its grid views take Grid from.
                     if (this.PanelCurrent != null)
                     {
                         this.GridView.NotifyRefresh();
 
-                        this.SendMessageScopeAll(() => { return new MsgActivateArea(DataEdit.Engine.Actions.Constant.Execution.ActivationArea.Grid); });
+                        this.DocumentPage.SendMessageScopeAll(() => { return new MsgActivateArea(DataEdit.Engine.Actions.Constant.Execution.ActivationArea.Grid); });
                     }
 
                     this.ScopedMediator.SendAll<MsgActivityPanelChange>(this, () => { return new MsgActivityPanelChange(ChangeType.Changed); });
