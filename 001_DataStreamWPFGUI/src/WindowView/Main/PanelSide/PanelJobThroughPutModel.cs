@@ -117,6 +117,7 @@ namespace DataStream.WPFGUI.WindowView.Main.PanelSide
 					_jobRules = value;
 					// The old job's files are cleared at once; the new list arrives only after the
 					// debounced reload on a later timer tick.
+					_listPreviewDescriptors = null;
 					_viewPreviewDescriptors.Clear();
 
 					if (_jobRules is not null)
