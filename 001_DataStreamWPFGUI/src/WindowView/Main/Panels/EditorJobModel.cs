@@ -1817,13 +1817,13 @@ namespace DataStream.WPFGUI.WindowView.Main.Panels
                // _viewCollectionChanged selects each newly inserted rule in turn.
                ClearSelection( );
 
-               // Every rule goes in at the same index, so each one lands in front of the rule
-               // inserted before it. With clipboard order A, B, C and an index of 2, the container
-               // ends up holding C, B, A starting at position 2.
+               // Each rule goes in directly after the rule inserted before it. With clipboard
+               // order A, B, C and an index of 2, the container ends up holding A, B, C starting
+               // at position 2.
                foreach (IJobRule rule in rulesPaste)
                {
                   // Attach rule
-                  jobRuleContainer.Insert( nInsertIndex,
+                  jobRuleContainer.Insert( nInsertIndex++,
                                            rule );
                }
             }
