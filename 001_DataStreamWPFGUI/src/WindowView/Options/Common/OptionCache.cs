@@ -93,7 +93,7 @@ namespace DataStream.WPFGUI.WindowView.Options.Common
             }
 
             value = funcDefault.Invoke();
-            _dictionaryCache[strPath] = funcDefault.Invoke();
+            _dictionaryCache[strPath] = value;
             return (T)value;
         }
 
