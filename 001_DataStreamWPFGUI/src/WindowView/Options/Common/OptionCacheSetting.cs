@@ -46,7 +46,7 @@ namespace DataStream.WPFGUI.WindowView.Options.Common
                 }
                 return funcDefault();
             }
-            return default(T);
+            return _settingRoot.GetValue( strPath, funcDefault() );
         }
 
         protected override bool StoreValue<T>( string strPath, T objValue )
