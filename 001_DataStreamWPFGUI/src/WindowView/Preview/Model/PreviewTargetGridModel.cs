@@ -23,8 +23,8 @@ namespace DataStream.WPFGUI.WindowView.Preview.Model
         {
             // Missing or non-Color resources leave these null, and Convert then falls back to
             // default(Color) for that end.
-            _colorStart = Application.Current.FindResource("DataStream.Preview.Colors.CellHighlight.Start") as Color?;
-            _colorEnd = Application.Current.FindResource("DataStream.Preview.Colors.CellHighlight.End") as Color?;
+            _colorStart = Application.Current.TryFindResource("DataStream.Preview.Colors.CellHighlight.Start") as Color?;
+            _colorEnd = Application.Current.TryFindResource("DataStream.Preview.Colors.CellHighlight.End") as Color?;
         }
 
         public PreviewTable DataSource
