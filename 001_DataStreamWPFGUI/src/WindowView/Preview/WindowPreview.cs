@@ -153,6 +153,9 @@ namespace DataStream.WPFGUI.WindowView.Preview
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            if (ViewModel is null)
+                return;
+
             e.Cancel = !ViewModel.ConfirmClose();
         }
 
@@ -163,8 +166,11 @@ namespace DataStream.WPFGUI.WindowView.Preview
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
-            WindowPosition position = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
-            position.WindowToSettings(this);
+            if (ViewModel != null)
+            {
+                WindowPosition position = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
+                position.WindowToSettings(this);
+            }
 
             CommandBindings.Clear();
 
@@ -180,6 +186,9 @@ namespace DataStream.WPFGUI.WindowView.Preview
         /// </summary>
         private void Window_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+			if (ViewModel is null)
+				return;
+
 			WindowPosition position = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
 			position.SettingsToWindow(this);
 		}
