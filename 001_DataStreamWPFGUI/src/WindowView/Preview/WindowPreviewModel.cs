@@ -551,7 +551,7 @@ namespace DataStream.WPFGUI.WindowView.Preview
 				this.JobContainer = ActualSidePanelCurrent.JobContainer ?? this.Document?.PageCurrent as IJobContainer;
 				// A clone is stored, so later edits to the side panel's descriptor show up as a
 				// different Created/ID on the next comparison and are never picked up silently.
-				this.PreviewDescriptor  = ActualSidePanelCurrent.PreviewDescriptor.Clone();
+				this.PreviewDescriptor  = ActualSidePanelCurrent.PreviewDescriptor?.Clone();
 
 				_loadDataPending = true;
 				// Immediate marking lets the process step run on the first free tick after the
