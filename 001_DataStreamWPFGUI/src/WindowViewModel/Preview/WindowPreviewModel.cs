@@ -711,7 +711,7 @@ namespace DataStream.WPFGUI.WindowViewModel.Preview
                     this.JobContainer = panel.JobContainer ?? this.Document?.PageCurrent as IJobContainer;
                     // A clone is stored, so edits made in the document panel after this point are
                     // not seen here until ID or Created changes.
-                    this.PreviewDescriptor = panel?.PreviewDescriptor.Clone();
+                    this.PreviewDescriptor = panel?.PreviewDescriptor?.Clone();
                 }
                 else
                 {
