@@ -51,7 +51,7 @@ public static class DataProfileHelper
     /// <param name="dataProfiles">The data profile collection.</param>
     public static void SaveProfiles(this IAppEnvironmentService appEnvironment, DataProfileCollection dataProfiles)
     {
-        // Save errors are swallowed, so the caller gets no sign that the profiles were not
+        // Save errors are passed on to the caller, so it knows when the profiles were not
         // written.
         try
         {
@@ -59,7 +59,7 @@ public static class DataProfileHelper
         }
         catch
         {
- 
+            throw;
         }
     }
 }
