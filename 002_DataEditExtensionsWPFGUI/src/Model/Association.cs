@@ -245,7 +245,19 @@ namespace DataEdit.Extensions.WPFGUI.Model
                 if (rkId != null)
                 {
                     _strDescription = (string)rkId.GetValue(null, string.Empty);
-                    _strIconPath = (string)rkId.GetValue("DefaultIcon", string.Empty);
+                    using (RegistryKey rkIcon = rkId.OpenSubKey("DefaultIcon"))
+                    {
+                        string strIcon = rkIcon == null ? string.Empty : (rkIcon.GetValue(null, string.Empty) as string ?? string.Empty);
+                        int nComma = strIcon.LastIndexOf(',');
+                        short nIndex;
+                        if (nComma >= 0 && short.TryParse(strIcon.Substring(nComma + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out nIndex))
+                        {
+                            _strIconPath = strIcon.Substring(0, nComma);
+                            _nIconIndex = nIndex;
+                        }
+                        else
+                            _strIconPath = strIcon;
+                    }
                 }
                 rkId?.Close();
             }
