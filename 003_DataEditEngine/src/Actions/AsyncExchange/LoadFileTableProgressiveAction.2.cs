@@ -150,8 +150,10 @@ namespace DataEdit.Engine.Actions.AsyncExchange
 
                             // Back-pressure: the loader polls every 15 ms until the consumer has
                             // brought the queue back down to the watermark.
-                            while (packetQueue.BlockCount > intBlockWatermark)
+                            while (packetQueue.BlockCount > intBlockWatermark && monitor.Running)
                             {
+                                if (packetQueue.ReceiverError != null)
+                                    throw packetQueue.ReceiverError;
                                 System.Threading.Thread.Sleep(15);
                             }
                         }
