@@ -41,8 +41,8 @@ namespace DataEdit.Engine.Actions.AsyncResult
    monitor.SetMessageTemplate("Scanning row <%TaskPosition%> of <%TaskSize%>");
 
    // For example, 10000 rows and 10 columns give a step of 500 and a stride of 20, so about 500
-   // rows are sampled. A table with no columns makes this a division by zero.
-   blockStep = (MAX_CELL_COUNT / table.Columns.Count);
+   // rows are sampled. A table with no columns is treated as having one.
+   blockStep = (MAX_CELL_COUNT / Math.Max(table.Columns.Count,1));
    blockStep = Math.Max(blockStep,100);
    blockStop = table.Rows.Count / blockStep;
    blockStop = Math.Max(blockStop,1);
