@@ -294,9 +294,9 @@ public class GraphCalculateAction : IAsynAction<GraphCalculateParams, GraphCalcu
                 if (bandGroup)
                 {
                     // Banding maps nearby values onto a shared key; ShouldBand only returns true
-                    // when BandGroupNumeric holds a value, but BandGroupDate must also have one or
-                    // .Value throws.
-                    groupKey = GraphHelper.Band(systemTypeGroup, groupValue, graphParams.BandGroupDate.Value, graphParams.BandGroupNumeric.Value) as IComparable;
+                    // when BandGroupNumeric holds a value, and a missing BandGroupDate counts as
+                    // NotSet.
+                    groupKey = GraphHelper.Band(systemTypeGroup, groupValue, graphParams.BandGroupDate ?? BandDateTime.NotSet, graphParams.BandGroupNumeric.Value) as IComparable;
                 }
                 if (!dictResults.TryGetValue(groupKey, out recordGroup))
                 {
