@@ -85,10 +85,10 @@ public class ProgressiveQuickFilterAction : ProgressiveLoadAction<ProgressiveQui
     /// </summary>
     private bool _IsRowMatch_Any(Row rowFilter)
     {
-        // An empty filter matches no rows here, whatever the Invert setting.
+        // An empty filter matches every row here, whatever the Invert setting.
         if (_filterList.Count == 0)
         {
-            return false;
+            return true;
         }
 
         string  strValue;
