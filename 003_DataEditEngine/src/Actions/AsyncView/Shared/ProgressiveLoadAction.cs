@@ -102,7 +102,7 @@ namespace DataEdit.Engine.Actions.AsyncView.Shared
      _rowIndex++;
      monitor.UpdateProgress(_rowIndex);
      // a sleep delay instead of checking thread priority
-     while (target.BlockCount > blockSleep)
+     while (target.BlockCount > blockSleep && monitor.Running)
      {
       Thread.Sleep(15);
      }
