@@ -97,6 +97,8 @@ namespace DataEdit.Engine.Actions.Direct.Auto
             using (ISource readerEdit = this.Source.CreateSource())
             {
                 HashSet<int> setSourceKeys = new HashSet<int>(this.KeyMappings.Select(map => map.SourceIndex));
+                HashSet<int> setTargetKeys = new HashSet<int>(this.KeyMappings.Select(map => map.TargetIndex));
+                int nTargetColumnCount = tableTarget.Columns.Count;
                 collSource = readerEdit.OpenSchema();
                 // Indexes of the source columns whose data is carried, in source order, leaving
                 // out key columns. This order has to match the columns returned by
@@ -107,7 +109,7 @@ namespace DataEdit.Engine.Actions.Direct.Auto
                     map = map,
                     index = index
                 })
-                    .Where(item => item.map.HasValue && !setSourceKeys.Contains(item.index))
+                    .Where(item => item.map.HasValue && !setSourceKeys.Contains(item.index) && !setTargetKeys.Contains(item.map.Value) && item.map.Value < nTargetColumnCount)
                     .Select(item => item.index).ToArray();
                 List<string> arrayDataRow;
 
@@ -335,6 +337,7 @@ namespace DataEdit.Engine.Actions.Direct.Auto
         private Column[] Target_ResolveDataColumns(Table tableTarget, ColumnCollection sourceColumns, int?[] sourceTargetMap, HashSet<int> setTargetKeys)
         {
             List<Column> listReturn = new List<Column>();
+            int nTargetColumnCount = tableTarget.Columns.Count;
 
             // Add all the extra columns
             try
@@ -356,7 +359,7 @@ namespace DataEdit.Engine.Actions.Direct.Auto
                             // Add it
                             colTarget = tableTarget.Columns.AddNextName(sourceColumns[nSourceIndex].Name);
                         }
-                        else if (targetIndex.Value < tableTarget.Columns.Count)
+                        else if (targetIndex.Value < nTargetColumnCount)
                         {
                             colTarget = tableTarget.Columns[targetIndex.Value];
                         }
