@@ -61,9 +61,9 @@ namespace DataEdit.Engine.Actions.Direct.Edit
             {
                 data_object.SetData(DataFormats.UnicodeText, strMarkdown, true);
 
-                // The Markdown text is also placed in the HTML clipboard format alongside plain
-                // Unicode.
-                Functions.CopyHtmlToDataObject(data_object, strMarkdown);
+                // The Markdown text is also placed, encoded as preformatted text, in the HTML
+                // clipboard format alongside plain Unicode.
+                Functions.CopyHtmlToDataObject(data_object, "<pre>" + System.Net.WebUtility.HtmlEncode(strMarkdown) + "</pre>");
             }
 
             try
