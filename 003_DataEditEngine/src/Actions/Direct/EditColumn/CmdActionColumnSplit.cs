@@ -113,9 +113,9 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
                 // right to left, collects all surplus pieces.
                 nCount = columnList.Count - 1;
 
-                monitor.Initialise("Column Split", view.Source.Rows.Count);
+                monitor.Initialise("Column Split", view.Rows.Count);
                 monitor.SetMessageTemplate("Splitting row <%TaskPosition%> of <%TaskSize%>");
-                for (int i = 0; (i < view.Source.Rows.Count) && monitor.Running; i++)
+                for (int i = 0; (i < view.Rows.Count) && monitor.Running; i++)
                 {
                     row = view.Rows[i];
                     content = row[this.SplitColumn];
