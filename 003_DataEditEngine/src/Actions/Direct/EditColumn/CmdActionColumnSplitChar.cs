@@ -133,13 +133,12 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
             // final column
             int index2 = splitColumns.Count - 1;
 
-            monitor.Initialise("Column Split - Character", view.Source.Rows.Count);
+            monitor.Initialise("Column Split - Character", view.Rows.Count);
             monitor.SetMessageTemplate("Splitting row <%TaskPosition%> of <%TaskSize%>");
 
             StringBuilder sbLeftOver = new StringBuilder();
-            // The loop limit comes from the source rows but rows are read through the view, so the
-            // view must hold at least as many rows.
-            for (int i = 0; i < view.Source.Rows.Count && monitor.Running; i++)
+            // Rows are read through the view, so the loop limit comes from the view rows.
+            for (int i = 0; i < view.Rows.Count && monitor.Running; i++)
             {
                 Row row = view.Rows[i];
                 string cellValue = row[SplitColumn];
