@@ -104,10 +104,10 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
             }
             _columnsSplit = splitColumns.Count;
 
-            monitor.Initialise("Column Split - Position", view.Source.Rows.Count);
+            monitor.Initialise("Column Split - Position", view.Rows.Count);
             monitor.SetMessageTemplate("Splitting row <%TaskPosition%> of <%TaskSize%>");
 
-            for (int i = 0; i < view.Source.Rows.Count && monitor.Running; i++)
+            for (int i = 0; i < view.Rows.Count && monitor.Running; i++)
             {
                 // split individual rows
                 Row row = view.Rows[i];
