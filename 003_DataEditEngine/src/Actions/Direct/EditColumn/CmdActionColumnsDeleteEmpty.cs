@@ -95,9 +95,9 @@ public class CmdActionColumnsDeleteEmpty : CmdActionAsyncBase
 
         view.Source.BeginCapture();
 
-        // Works on the source table columns so columns hidden from the view are also checked
-        // against the set.
-        var deleteColumns = view.Source.Columns.Where(col => !_setColumnsWithData.Contains(col)).ToList();
+        // Works on the view columns only, so columns hidden from the view, which were never
+        // scanned, are kept.
+        var deleteColumns = view.Columns.Where(col => !_setColumnsWithData.Contains(col)).ToList();
 
         view.Source.ColumnsDelete(deleteColumns);
 
