@@ -91,7 +91,7 @@ public class CmdActionColumnsMerge : CmdActionAsyncInlineBase
 
         for (int rowIndex = 0; rowIndex < view.Source.Rows.Count && monitor.Running; rowIndex++)
         {
-            var row = view.Rows[rowIndex];
+            var row = view.Source.Rows[rowIndex];
 
             sb.Length = 0;
 
