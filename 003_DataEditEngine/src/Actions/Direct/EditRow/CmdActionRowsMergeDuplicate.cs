@@ -67,8 +67,8 @@ namespace DataEdit.Engine.Actions.Direct.EditRow
             View viewRef = context.Presenter.DocumentView.DataView;
             Column[] columnsCheck = objParams.GetParameter<Column[]>(null);
             ObjectTable templateTable = new ObjectTable();
-            // Later duplicates of a key, removed once the scan finishes; the first row of each key
-            // is kept.
+            // Later duplicates of a key, removed once the merged values are all written back; the
+            // first row of each key is kept.
             List<Row> listMerge = new List<Row>();
 
             // have columns to check?
@@ -206,14 +206,11 @@ namespace DataEdit.Engine.Actions.Direct.EditRow
                 // capture the edit data
                 viewRef.Source.BeginCapture();
 
-                // remove the merge queued ones
-                viewRef.Rows.RemoveBlock(listMerge);
-
                 // copy the merged values back
                 foreach (ObjectRow rowCopy in templateTable.Rows)
                 {
                     // Kept rows are located by the ID copied from their source row, so their
-                    // position after the removal does not matter.
+                    // position does not matter.
                     row = viewRef.Rows.FindID(rowCopy.ID);
                     foreach (Column col in viewRef.Source.Columns)
                     {
@@ -239,6 +236,10 @@ namespace DataEdit.Engine.Actions.Direct.EditRow
                     if (monitor.Running == false)
                         break;
                 }
+
+                // remove the merge queued ones
+                if (monitor.Running == true)
+                    viewRef.Rows.RemoveBlock(listMerge);
 
                 // create change
                 _editCapture = viewRef.Source.EndCapture();
