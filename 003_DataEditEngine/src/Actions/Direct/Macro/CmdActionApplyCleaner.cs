@@ -112,6 +112,9 @@ namespace DataEdit.Engine.Actions.Direct.Macro
                     cleanBroker.Finalise(false);
                 }
 
+                // Leave capture mode; the partial capture is not kept for undo.
+                loadedTable.Source.EndCapture();
+
                 throw;
             }
             finally
