@@ -123,9 +123,9 @@ namespace DataEdit.Engine.DataEnhancement
                 }
 
                 // _currentRow is an offset from _startRow, so the row read is _startRow +
-                // _currentRow. The test against _endRow compares that offset with an absolute
-                // index.
-                if (_currentRow <= _endRow)
+                // _currentRow. The test against _endRow compares that absolute index with the
+                // absolute end.
+                if (_startRow + _currentRow <= _endRow)
                 {
                     int rowIndex = _startRow + _currentRow;
                     Row rowCurrent = _viewUpdate.Rows[rowIndex];
