@@ -34,22 +34,26 @@ namespace DataEdit.Engine.DataLocation.Actions
         {
             var storage = monitor.Parameter.Location.Storage;
 
+            bool moved;
             if(monitor.Parameter.IsDirectory == true )
             {
                 monitor.SetMessageTemplate("Moving folder");
-                // The bool result is ignored, so a refused move still reports "Moved" and returns
-                // a result.
-                storage.MoveFolder(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
-                monitor.SetMessageTemplate("Moved");
+                // The bool result decides whether the move is reported as done and a result
+                // returned.
+                moved = storage.MoveFolder(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
+                monitor.SetMessageTemplate(moved ? "Moved" : "Move failed");
             }
             else
             {
                 monitor.SetMessageTemplate("Moving file");
-                storage.MoveFile(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
-                monitor.SetMessageTemplate("Moved");
+                moved = storage.MoveFile(monitor.Parameter.PathFrom, monitor.Parameter.PathTo);
+                monitor.SetMessageTemplate(moved ? "Moved" : "Move failed");
             }
 
-            // The result echoes the request paths whether or not the move happened.
+            if( !moved )
+                return;
+
+            // The result echoes the request paths once the move has happened.
             monitor.Result = new MoveItemsResult()
             {
                 Location = monitor.Parameter.Location,
