@@ -54,6 +54,12 @@ namespace DataEdit.Engine.DataLocation.Location
                     }
                     break;
 
+                case CollectionChangeAction.RemoveAt:
+                    // Indexes are refreshed once the item has left, from its old position to the
+                    // end, because every later item has shifted.
+                    ResetIndexes(intIndex);
+                    break;
+
                 case CollectionChangeAction.Insert:
                     ResetIndexes(intIndex);
                     break;
