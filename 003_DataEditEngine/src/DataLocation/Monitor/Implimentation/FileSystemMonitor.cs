@@ -79,6 +79,10 @@ namespace DataEdit.Engine.DataLocation.Monitor.Implimentation
 
         private void OnError(object sender, ErrorEventArgs e)
         {
+            // Notifications may have been lost, so the root folder itself is recorded as changed;
+            // the trailing separator makes AddFileName keep the root rather than its parent.
+            AddFileName(RootPath + Path.DirectorySeparatorChar);
+            OnChangeDetected();
         }
     }
 }
