@@ -63,10 +63,13 @@ namespace DataEdit.Engine.Document.DocumentViewRecord.ViewSet.Model
 
     internal bool ResolveColumn(IColumnCollection columns)
     {
-      // An unresolved name leaves the column null and the name empty, so the original text is
-      // lost.
+      // An unresolved name leaves the column null and keeps the original text, so it can be
+      // matched again later.
       _colView = ResolveColumn(columns, _columnName);
-      _columnName = GetColumnName(_colView);
+      if (_colView != null)
+      {
+        _columnName = GetColumnName(_colView);
+      }
       return _colView != null;
     }
 
