@@ -146,14 +146,13 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
 
         public override int GetHashCode()
         {
-            // The hash is order-dependent while Equals is not, so two collections that are equal
-            // but in a different order can hash differently.
+            // The hash is order-insensitive and ignores duplicates, matching Equals.
             int hash = 17;
-            for (int i = 0; i < Count; i++)
+            foreach (Filter_Element item in new HashSet<Filter_Element>(this))
             {
-                hash = WelmeLio.Core.Extensions.HashCode.HashObject(hash, (object)this[i]);
+                hash = unchecked(hash + (item?.GetHashCode() ?? 0));
             }
-            return hash;
+            return unchecked(hash * 31 + Count);
         }
 
         protected override bool OnAddFilter(Filter_Element item)
