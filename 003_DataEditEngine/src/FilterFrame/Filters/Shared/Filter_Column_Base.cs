@@ -47,7 +47,7 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
         protected Filter_Column_Base(Filter_Column_Base filterCopy) : base(filterCopy)
         {
             _colFilter = filterCopy._colFilter;
-            _columnName = GetColumnName(_colFilter);
+            _columnName = _colFilter is null ? filterCopy._columnName : GetColumnName(_colFilter);
         }
 
         #endregion //Constructors
