@@ -47,9 +47,9 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
         {
             _colValue = filterCopy._colValue;
             _elementMatch = filterCopy._elementMatch;
-            // Only the value column and the match are copied. The name is recomputed from the
-            // column.
-            _columnValueName = GetColumnName(_colValue);
+            // The value column and the match are copied. The name is recomputed from the
+            // column, or copied when the column is not yet resolved.
+            _columnValueName = _colValue is null ? filterCopy._columnValueName : GetColumnName(_colValue);
         }
 
         #endregion //Constructors...
