@@ -232,21 +232,21 @@ namespace DataEdit.Engine.SummaryFrame.Helper
 
                 case TypeCode.Single:
                 case TypeCode.Double:
-                    return Math.Floor((double) objBand/(double) bandGroupNumeric)*(double) bandGroupNumeric;
+                    return Math.Floor(objBand.ToDouble()/(double) bandGroupNumeric)*(double) bandGroupNumeric;
 
                 case TypeCode.Byte:
+                case TypeCode.SByte:
                 case TypeCode.Int16:
                 case TypeCode.Int32:
                 case TypeCode.Int64:
                     // Integer division truncates toward zero, so negative values band toward zero.
                     // For example, -7 with a band size of 5 gives -5, and 7 gives 5.
-                    return ((long) objBand/(long) bandGroupNumeric)*(long) bandGroupNumeric;
+                    return (Convert.ToInt64(objBand)/(long) bandGroupNumeric)*(long) bandGroupNumeric;
 
-                case TypeCode.SByte:
                 case TypeCode.UInt16:
                 case TypeCode.UInt32:
                 case TypeCode.UInt64:
-                    return ((ulong) objBand/(ulong) bandGroupNumeric)*(ulong) bandGroupNumeric;
+                    return (Convert.ToUInt64(objBand)/(ulong) bandGroupNumeric)*(ulong) bandGroupNumeric;
 
                 case TypeCode.DateTime:
                     switch (bandGroupDate)
@@ -305,11 +305,11 @@ namespace DataEdit.Engine.SummaryFrame.Helper
 
         public static DateTime RoundQuarter(this DateTime date)
         {
-            // (Month + 2) / 3 gives the quarter number from 1 to 4, and multiplying by 3 gives the
-            // quarter's last month. For example, May gives 2 * 3 = 6, which is June.
+            // (Month + 2) / 3 gives the quarter number from 1 to 4, and (quarter - 1) * 3 + 1 gives the
+            // quarter's first month. For example, May gives 1 * 3 + 1 = 4, which is April.
             var roundQuart = (date.Month + 2)/3;
 
-            return new DateTime(date.Year, roundQuart*3, 1, 0, 0, 0, DateTimeKind.Utc);
+            return new DateTime(date.Year, (roundQuart - 1)*3 + 1, 1, 0, 0, 0, DateTimeKind.Utc);
         }
 
         public static DateTime RoundYear(this DateTime date)
