@@ -109,7 +109,15 @@ namespace DataTools.WPFGUI.Model
             // This should be wrapped as UI thread calls.
 
             if (Count == 0)
+            {
+                statusReport.Reset();
+                RunningCount = 0;
+                PendingCount = 0;
+                CompleteCount = 0;
+                ErroredCount = 0;
+                ActiveCount = null;
                 return false;
+            }
 
             var I = 0;
             var iMax = Count;
