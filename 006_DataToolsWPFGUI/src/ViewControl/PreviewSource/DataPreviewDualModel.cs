@@ -51,6 +51,7 @@ namespace DataTools.WPFGUI.ViewControl.PreviewSource
         private bool _highlightOpenDocument = false;
         private ITracker? _trackerLoadSourceDocument;
         private ITracker? _trackerLoadSourceTable;
+        private ISourceDescriptor? _sourceLoadingTable = null;
         private int? _intLoadDataTime;
 
         private RelayCommand _relayCmdOpenDocument;
@@ -323,6 +324,7 @@ namespace DataTools.WPFGUI.ViewControl.PreviewSource
             {
                 if (_sourceDescriptor != null)
                 {
+                    _sourceLoadingTable = _sourceDescriptor;
                     var param = new LoadBufferTableParams()
                     {
                         Source = _sourceDescriptor,
@@ -392,6 +394,13 @@ namespace DataTools.WPFGUI.ViewControl.PreviewSource
             this.OnTableLoaded();
             // Makes WPF ask CanExecute again, so the open command reflects the new source.
             CommandManager.InvalidateRequerySuggested();
+
+            // The source changed while this load was running, so the current source is loaded now.
+            if (!object.Equals(_sourceLoadingTable, _sourceDescriptor))
+            {
+                StartLoadSourceDocument();
+                StartLoadSourceTable();
+            }
         }
         #endregion
     }
