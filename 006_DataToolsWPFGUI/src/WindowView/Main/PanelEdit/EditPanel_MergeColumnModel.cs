@@ -590,7 +590,8 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
                 HashSet<ColumnRef> setColsCurrent = new(columnSource, _columnRefComparer);
                 columnView.SetCheckedItems(col => setColsCurrent.Contains(col));
                 HashSet<ColumnRef> setColsView = new HashSet<ColumnRef>(columnView.GetCheckedItems(), _columnRefComparer);
-                columnSource.Remove(col => !setColsView.Contains(col));
+                if (columnView.GetAllItems().Any())
+                    columnSource.Remove(col => !setColsView.Contains(col));
             }
             finally
             {
@@ -709,6 +710,8 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
         }
         private void SyncLoadPreviewTableComplete(ITracker<CreateJoinPreviewResult> tracker)
         {
+            if (_previewVirtual is null)
+                return;
             // The tracker is cleared before the result is read. This way IsLoadingData drops back
             // to false even if reading Result throws, and a later tick can start a new join.
             TaskLoadPreviewTable = null;
