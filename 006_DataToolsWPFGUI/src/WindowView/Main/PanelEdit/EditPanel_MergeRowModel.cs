@@ -493,10 +493,10 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
             // if it is equal to the old one.
             _previewCurrent.Source = null;
 
-            // The preview is always built from the shared delimiters, not from the current file's
-            // own model.
+            // The preview is built from the current file's model, which is the shared model when
+            // the file has no delimiter settings of its own.
             _previewCurrent.Source = 
-                Engine.Macro.DelimeterHelper.CreateSourceDescriptor(_fileSourceSharedModel.Delimeters,
+                Engine.Macro.DelimeterHelper.CreateSourceDescriptor((_fileSourceCurrentModel ?? _fileSourceSharedModel).Delimeters,
                     dirName, fileName, (s) => _ResolveProfile(s));
 
             // This returns true only if setting the source started a load. Only then does the
