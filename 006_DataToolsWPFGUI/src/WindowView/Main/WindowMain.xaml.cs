@@ -155,7 +155,8 @@ namespace DataTools.WPFGUI.WindowView.Main
         {
             // Restores the saved position with 1600 by 1000 as the fallback size, then rebinds
             // commands to the new view model.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
+            if (ViewModel != null)
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
             UpdateCommandBindings();
         }
         private void buttomMessageHistory_Click(object sender, RoutedEventArgs e)
