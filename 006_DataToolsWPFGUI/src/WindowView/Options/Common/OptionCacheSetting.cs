@@ -31,8 +31,8 @@ namespace DataTools.WPFGUI.WindowView.Options.Common
 
         protected override T FetchValue<T>(String strPath, Func<T> funcDefault)
         {
-            // Only types with a special reader are fetched here; any other type gets default(T),
-            // so the caller falls back to its default function.
+            // Types with a special reader are fetched through it; any other type is read from the
+            // setting tree, with the default function giving the fallback value.
             if (_mapSpecialRead.TryGetValue(typeof (T), out var func))
             {
                 try
@@ -45,7 +45,7 @@ namespace DataTools.WPFGUI.WindowView.Options.Common
                 }
                 return (funcDefault());
             }
-            return default(T);
+            return (_settingRoot.GetValue(strPath, funcDefault()));
         }
 
         protected override Boolean StoreValue<T>(String strPath, T objValue)
