@@ -67,7 +67,7 @@ namespace DataTools.WPFGUI.WindowView.Options
         /// </summary>
         private void ActionClose(object sender, ExecutedRoutedEventArgs e)
         {
-            this.DialogResult = this.ViewModel.CompleteOperation(e.Parameter as string);
+            this.ViewModel.CompleteOperation(e.Parameter as string);
             this.Close();
         }
 
