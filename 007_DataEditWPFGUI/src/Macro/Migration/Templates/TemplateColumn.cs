@@ -148,7 +148,7 @@ namespace DataEdit.WPFGUI.Macro.Migration.Templates
             _lenColumnWidth = LengthHelper.Convert(value, _ccParent.MeasureUnits);
             }
           else
-            _lenColumnWidth = (ILength)((ICloneable)value).Clone();
+            _lenColumnWidth = value == null ? null : (ILength)((ICloneable)value).Clone();
           }
         }
       }
@@ -211,7 +211,7 @@ namespace DataEdit.WPFGUI.Macro.Migration.Templates
             _lenOutputWidth = LengthHelper.Convert(value, _ccParent.MeasureUnits);
             }
           else
-            _lenOutputWidth = (ILength)((ICloneable)value).Clone();
+            _lenOutputWidth = value == null ? null : (ILength)((ICloneable)value).Clone();
           }
         }
       }
