@@ -339,6 +339,10 @@ namespace DataEdit.WPFGUI.Services
             // The list is copied first because closing a view changes the view manager's
             // collection while it would be enumerated.
             var closeWindows = OpenWindows.Where(dc => dc.Pages.Count == 1 && dc.Pages[0] is PageStartModel).ToList();
+            if (closeWindows.Count > 0 && closeWindows.Count == OpenWindows.Count)
+            {
+                closeWindows.RemoveAt(0);
+            }
             foreach (var window in closeWindows)
             {
                 _viewManager.CloseView(null, window);
