@@ -53,7 +53,7 @@ namespace DataEdit.WPFGUI.ViewControl.ColumnSelectPivot.Model
             {
                 // Tells the owning collection only when the value actually changed. Entries
                 // without an owner skip this.
-                if (SetAndNotify(ref _tagName, value)) _owner?._IncChangeCount();
+                if (SetAndNotify(ref _tagName, value)) { _owner?._IncChangeCount(); RaisePropertyChanged(nameof(DisplayName)); }
             }
         }
 
