@@ -957,7 +957,7 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit
           // the adaptor rebuilds the rows from the cleaned tree.
           _viewFilter.Clear();
           Filter_Clean();
-          _viewAdaptor.Refresh();
+          _viewAdaptor?.Refresh();
           break;
       }
       this.RefreshSourceColumnList();
