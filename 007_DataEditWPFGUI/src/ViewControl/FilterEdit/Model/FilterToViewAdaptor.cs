@@ -205,9 +205,10 @@ namespace DataEdit.WPFGUI.ViewControl.FilterEdit.Model
                 for (int iFilter = 0; iFilter < filterContainer.Filters.Count; iFilter++)
                 {
                     var filter = filterContainer.Filters[iFilter];
-                    // Children go in at consecutive slots after the parent, so each child's
-                    // position is parent index + 1 + child number.
-                    _InsertItemGroup(index + iFilter, filter);
+                    // Each child goes in just after the previous child and that child's whole
+                    // subtree.
+                    _InsertItemGroup(index, filter);
+                    index += 1 + _GetChildCount(filter);
                 }
             }
 
