@@ -160,10 +160,18 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit
             if (ViewModel == null)
                 return;
 
-            // DialogResult is set before Close so ShowDialog callers get the view model's outcome;
-            // Closing may still cancel the close through ConfirmClose.
-            DialogResult = ViewModel.CompleteOperation((e.Parameter ?? paramsAlt) as string);
-            Close();
+            // Setting DialogResult closes a modal window so ShowDialog callers get the view model's
+            // outcome; a non-modal window is closed directly. Closing may still cancel the close
+            // through ConfirmClose.
+            var result = ViewModel.CompleteOperation((e.Parameter ?? paramsAlt) as string);
+            try
+            {
+                DialogResult = result;
+            }
+            catch (System.InvalidOperationException)
+            {
+                Close();
+            }
         }
 
         /// <summary>
