@@ -768,7 +768,18 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView.Shared
             }
             // The index is trimmed into range after removals. This goes through PanelIndex so the
             // registry and activation stay in step.
-            Panel_CheckIndex();
+            var index = _panelIndex;
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove && e.OldStartingIndex == index && e.OldItems?[0] is IActivityPanel removed)
+            {
+                removed.IsActive = false;
+                Zone.Registery.Remove(removed);
+                _panelIndex = _activityPanels.IndexInRange(index) ? -1 : index;
+                PanelIndex = _activityPanels.TrimIndex(index);
+            }
+            else
+            {
+                Panel_CheckIndex();
+            }
 
             RaisePropertyChanged("ActivityPanelVisible");
             RaisePropertyChanged("ActivityPanelHeight");
