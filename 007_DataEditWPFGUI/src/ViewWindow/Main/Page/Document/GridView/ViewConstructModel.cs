@@ -168,9 +168,13 @@ public class ViewConstructModel : ViewBaseModel<ViewConstruction>
 
     private void SyncDataReceived(ITracker? tracker)
     {
-        // A pump queued by a search that has since been replaced or cancelled does nothing.
+        // A pump queued by a search that has since been replaced or cancelled only releases the
+        // pending flag.
         if (!Equals(tracker, _taskFilterData))
+        {
+            _pumpPending = false;
             return;
+        }
 
         // Column widths are sized once, when the first rows arrive into an empty view.
         bool wasEmpty = DocumentView.DataView.Rows.Count == 0;
