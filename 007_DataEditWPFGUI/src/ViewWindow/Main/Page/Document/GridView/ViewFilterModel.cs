@@ -178,7 +178,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
 
 		public override ViewSetRecordShared GetRecord()
 		{
-			var rec = new ViewSetRecordFilter() { Filter = (Filter_Root)Filter.Clone() };
+			var rec = new ViewSetRecordFilter() { Source = _documentSource, Filter = (Filter_Root)Filter.Clone() };
 			return ViewRecord_ApplyPresenter(rec);
 		}
 
@@ -349,7 +349,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
 
 		private void UpdateDescription() {
 			var resolvedSource = ResolveSource();
-			var filterDescription = _filterRoot.MakeDescription();
+			var filterDescription = _filterRoot?.MakeDescription() ?? string.Empty;
 			// The main view is left out of the description; other sources are shown as a "[source]
 			// -> filter" prefix.
 			if (resolvedSource != null && !(resolvedSource is DocumentViewMain))
