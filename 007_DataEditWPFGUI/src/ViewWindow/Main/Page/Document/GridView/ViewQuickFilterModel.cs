@@ -463,6 +463,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
             TaskFilterData = null;
 
             _rowPacketQueue.Reset();
+            DocumentView.DataView.ResetView();
 
             // Prepare parameters
             var paramFilter = new ProgressiveQuickFilterParams
