@@ -85,7 +85,7 @@ public class SearchHighlightEffect:ICellPresentEffect
             // The processor is only called when its result can be shown or highlighted.
             string newVal = _processorContext.ProcessValue(cellPresenter.Column, cellPresenter.Row, text);
         
-            if(!StringExtensions.NullEquals(newVal, text) == false)
+            if(!StringExtensions.NullEquals(newVal, text))
             {
                 if(_showChanges)
                     cell.Text = newVal;
