@@ -70,7 +70,7 @@ public class ToolBoxHighlightEffect:ICellPresentEffect
         string newVal = _processorContext.ProcessValue(cellPresenter.Column, cellPresenter.Row, cell.Text);
         
         // Only cells whose processed value differs get new text or the change colour.
-        if(!StringExtensions.NullEquals(newVal, cell.Text) == false)
+        if(!StringExtensions.NullEquals(newVal, cell.Text))
         {
             if(_showChanges)
                 cell.Text = newVal;
