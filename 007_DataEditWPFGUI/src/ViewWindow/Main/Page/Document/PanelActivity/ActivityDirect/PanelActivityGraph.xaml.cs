@@ -16,11 +16,24 @@ public partial class PanelActivityGraph
     public PanelActivityGraph()
     {
         InitializeComponent();
+        Loaded += OnLoaded;
         Unloaded += OnUnloaded;
         DataContextChanged += OnDataContextChanged;
         // Removes the library's built-in right-click menu so only the custom menu below opens.
         wpfPlot.RightClicked -= wpfPlot.DefaultRightClickEvent;
         wpfPlot.RightClicked += DeployCustomMenu;
+    }
+
+    private void OnLoaded(object sender, RoutedEventArgs e)
+    {
+        Unloaded -= OnUnloaded;
+        Unloaded += OnUnloaded;
+        DataContextChanged -= OnDataContextChanged;
+        DataContextChanged += OnDataContextChanged;
+        wpfPlot.RightClicked -= DeployCustomMenu;
+        wpfPlot.RightClicked += DeployCustomMenu;
+        ViewModel = DataContext as PanelActivityGraphModel;
+        RefreshData();
     }
 
     private void OnUnloaded(object sender, RoutedEventArgs e)
