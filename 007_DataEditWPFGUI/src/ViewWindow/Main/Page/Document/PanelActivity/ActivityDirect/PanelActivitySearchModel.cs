@@ -175,6 +175,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.ActivityDi
 					// Switching mode re-applies the last rule code, because the lookup rule maps
 					// differently in search and replace mode.
 					CurrentRuleCode = ViewSettings.GetValue<string>("LastRule", "text_replace");
+					ShowRule(_currentRuleCode);
 				}
 			}
 		}
