@@ -28,6 +28,16 @@ public partial class PanelActivityToolsRow : UserControl
         ZoneApplication.Current.Mediator.UnRegister(this);
 
         Unloaded -= View_Unloaded;
+        Loaded += View_Loaded;
+    }
+
+    private void View_Loaded(object sender, RoutedEventArgs e)
+    {
+        Loaded -= View_Loaded;
+
+        ZoneApplication.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+
+        Unloaded += View_Unloaded;
     }
 
     /// <summary>Defines the ViewModel property</summary>
