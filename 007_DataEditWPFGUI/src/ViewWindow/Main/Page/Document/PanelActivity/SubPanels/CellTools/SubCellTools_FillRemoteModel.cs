@@ -1034,7 +1034,9 @@ protected override void PANEL_ActionExecute(object objParam)
                 RequestVerb = this._textRequestVerb,
                 RequestUrlTemplate = this._textDocumentURL.Text,
                 RequestHeaders = this._headerItems
-                    .ToDictionary(item => item.Model.HeaderName, item => item.Model.HeaderValue),
+                    .Where(item => item.Model.IsValid())
+                    .GroupBy(item => item.Model.HeaderName, StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(group => group.Key, group => group.Last().Model.HeaderValue, StringComparer.OrdinalIgnoreCase),
                 RequestPayloadTemplate = this._textDocumentBody.Text,
 
                 ExchangeDialect = this._exchangeDialect,
@@ -1265,7 +1267,9 @@ private void StopFetchSingleAction()
                     RequestUrlTemplate = this._textDocumentURL.Text,
 
                     RequestHeaders = this._headerItems
-                        .ToDictionary(item => item.Model.HeaderName, item => item.Model.HeaderValue),
+                        .Where(item => item.Model.IsValid())
+                        .GroupBy(item => item.Model.HeaderName, StringComparer.OrdinalIgnoreCase)
+                        .ToDictionary(group => group.Key, group => group.Last().Model.HeaderValue, StringComparer.OrdinalIgnoreCase),
                     RequestPayloadTemplate = this._textDocumentBody.Text,
 
                     ExchangeDialect = this._exchangeDialect,
