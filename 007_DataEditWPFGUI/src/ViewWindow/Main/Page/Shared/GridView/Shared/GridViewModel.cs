@@ -416,7 +416,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
             // The column index is not passed to the command, only the new name. The document's
             // current state decides which column is renamed.
             _gridView?.DocumentContainer?.DocumentCurrent
-                .ProcessCommandAction(cmdActionEdit, null);
+                ?.ProcessCommandAction(cmdActionEdit, null);
         }
 
         /// <summary>
@@ -593,7 +593,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
                         AddColumn = commandAction.HasFlag(CommandAction.MultiSelect)
                     };
                     this._gridView?.DocumentContainer?.DocumentCurrent
-                        .ProcessCommandAction(cmdActionSortView, null);
+                        ?.ProcessCommandAction(cmdActionSortView, null);
 
                     handled = true;
                 }
@@ -668,11 +668,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
             {
                 case RowChangeType.Append:
                 case RowChangeType.Insert:
-                case RowChangeType.Clear:
                 case RowChangeType.Items:
-                    // These row changes only notify that rows were added or replaced. Row change
-                    // types not listed here are ignored.
+                    // These row changes only notify that rows were added or replaced.
                     NotifyAddedRows();
+                    break;
+                case RowChangeType.Clear:
+                default:
+                    // Clearing, removal and any other row change refresh the whole grid.
+                    NotifyRefresh();
                     break;
             }
         }
