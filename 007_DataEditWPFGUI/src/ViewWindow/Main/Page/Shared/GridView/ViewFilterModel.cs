@@ -263,6 +263,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 		{
 			var presenter = new ViewSetRecordFilter
 			{
+				Source = _documentSource,
 				Filter = (Filter_Root)Filter.Clone(),
 			};
 
@@ -459,6 +460,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 
 		void UpdateDescription()
 		{
+			if (_filterRoot == null)
+				return;
+
 			var view = ResolveSource();
 			var description = _filterRoot.MakeDescription();
 
