@@ -116,7 +116,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
                     // cache is missing, the handle becomes null and so does the current rule set.
                     CleanerHandle= resource?.OpenCleanerCache?.Open(_selectedCleaner.FileName, () => DataCleanRules.FromFile(_selectedCleaner.FileName));
                 }
-                else CurrentCleaner = null;
+                else CleanerHandle = null;
             }
         }
 
