@@ -17,6 +17,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
         public PanelActivityGraph()
         {
             InitializeComponent();
+            Loaded += PanelActivityGraph_Loaded;
             Unloaded += PanelActivityGraph_Unloaded;
             DataContextChanged += PanelActivityGraph_DataContextChanged;
 
@@ -37,6 +38,15 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
             ViewModel = null;
             DataContextChanged -= PanelActivityGraph_DataContextChanged;
             Unloaded -= PanelActivityGraph_Unloaded;
+        }
+
+        private void PanelActivityGraph_Loaded(object sender, RoutedEventArgs e)
+        {
+            DataContextChanged -= PanelActivityGraph_DataContextChanged;
+            DataContextChanged += PanelActivityGraph_DataContextChanged;
+            Unloaded -= PanelActivityGraph_Unloaded;
+            Unloaded += PanelActivityGraph_Unloaded;
+            ViewModel = DataContext as PanelActivityGraphModel;
         }
 
         #region ViewModel
