@@ -40,6 +40,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			// The mediator registration is dropped when the view unloads so the handler stops
 			// receiving messages.
 			ApplicationInstance.Current.Mediator.UnRegister(this);
+			Loaded += View_Loaded;
+		}
+
+		private void View_Loaded(object sender, RoutedEventArgs e)
+		{
+			Loaded -= View_Loaded;
+			ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+			Unloaded += View_Unloaded;
 		}
 
 		#endregion
