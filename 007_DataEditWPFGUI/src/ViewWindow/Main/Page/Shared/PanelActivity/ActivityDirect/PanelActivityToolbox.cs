@@ -27,15 +27,29 @@ public partial class PanelActivityToolbox: UserControl
         // ##########
         InitializeComponent();
         CommandBindings      .AddRange(ViewCommandBindings);
-        // This registration is removed again in View_Unloaded, so a reload of this control without
-        // construction is not registered.
+        // This registration is removed again in View_Unloaded and restored in View_Loaded when the
+        // control is loaded again without construction.
         ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
 
         // ##########
         // register view events
         // ##########
         Unloaded            += View_Unloaded;
+        Loaded              += View_Loaded;
     }
+
+    /// <summary>Handles the Loaded event of the View control.</summary>
+    /// <param name="sender">The source of the event.</param>
+    /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+    private void View_Loaded(object sender, RoutedEventArgs e)
+    {
+        if (!_isUnloaded)
+            return;
+        _isUnloaded = false;
+        Unloaded += View_Unloaded;
+        ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+    }
+    private bool _isUnloaded = false;
 
     /// <summary>Handles the Unloaded event of the View control.</summary>
     /// <param name="sender">The source of the event.</param>
@@ -51,6 +65,7 @@ public partial class PanelActivityToolbox: UserControl
         // unregister external references
         // ##########
         ApplicationInstance.Current.Mediator.UnRegister((object) this);
+        _isUnloaded = true;
     }
 
     /// <summary>Gets the view model.</summary>
