@@ -185,6 +185,7 @@ public class PanelActivityToolsCellModel : BasePanelActivityModel
                 }
                     
                 RaisePropertyChanged(nameof(CurrentPanel));
+                RaisePropertyChanged(nameof(CommandUpdateAll));
                     
                 // The redraw is forced so the previous overlay disappears even if the new
                 // sub-panel reports no change.
