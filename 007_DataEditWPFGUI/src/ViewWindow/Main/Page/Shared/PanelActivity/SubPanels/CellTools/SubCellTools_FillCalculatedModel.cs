@@ -148,9 +148,9 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
 
     protected override void PANEL_ActionExecute(object objParam)
     {
-      // With no target column there is nothing to fill, so the action is dropped without a
+      // With no target or source column there is nothing to fill, so the action is dropped without a
       // message.
-      if (this._columnTarget == null)
+      if (this._columnTarget == null || this._columnSource == null)
         return;
       IPageData documentPage = this.DocumentPage;
       CmdActionCellsFillProcess data = new CmdActionCellsFillProcess()
@@ -166,7 +166,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
     {
       if (!ActivityHelper.CanExecute(this.DocumentPage))
         return false;
-      if (this._columnTarget == null)
+      if (this._columnTarget == null || this._columnSource == null)
         return false;
       // Block scope needs a non-empty selection, or no rows would be filled.
       if (this._editScopeApply == EditScope.Selection && this.GridView.Selection.IsEmpty())
