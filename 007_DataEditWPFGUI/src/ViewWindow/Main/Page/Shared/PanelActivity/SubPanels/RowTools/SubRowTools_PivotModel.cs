@@ -114,7 +114,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ro
             get { return _pivotHeader; }
             set
             {
-                if (_sourceColumns.Count < 2)
+                if ((_sourceColumns?.Count ?? 0) < 2)
                     value = PivotHeader.None;
 
                 if (SetAndNotify(ref _pivotHeader, value, nameof(PivotHeaderAction)))
