@@ -45,6 +45,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub.Model
         {
             _frozenColumn = null;
             RaisePropertyChanged(nameof(FrozenColumn));
+            foreach(var columnView in this)
+            {
+                columnView.RefreshFrozen();
+            }
         }
     }
 }
