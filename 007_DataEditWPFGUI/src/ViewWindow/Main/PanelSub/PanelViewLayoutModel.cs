@@ -405,15 +405,15 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSub {
             if(obj is ColumnViewItem colViewItem) { 
                 visible = !colViewItem.Model.Visible;
                 if(colViewItem.IsSelected) {
-                    columnIndex = _viewColumns.GetSelectedIndexes(false).ToArray();
+                    columnIndex = _viewColumns.GetSelectedItems().Select(colView => colView.Index).ToArray();
                 } else {
-                    columnIndex = new []{_viewColumns.IndexOf(colViewItem)};
+                    columnIndex = new []{colViewItem.Model.Index};
                 }
             } else {
                 // A bool parameter sets every selected column to that state. If the parameter is
                 // missing, the columns are hidden.
                 visible     = obj.GetParameter<bool>(false);
-                columnIndex = _viewColumns.GetSelectedIndexes(false).ToArray();
+                columnIndex = _viewColumns.GetSelectedItems().Select(colView => colView.Index).ToArray();
             } //if
 
             CmdActionColumnVisibleView cmdAction = new CmdActionColumnVisibleView() {
