@@ -290,11 +290,13 @@ public partial class WindowMain : RibbonWindow, IBannerWindow
                 (sender, args) => 
                     CommandMap.Exceute(sender,
                         args,
-                        ViewModel?.CommandDocumentCloseAll),
+                        ViewModel?.CommandDocumentCloseAll,
+                        ViewModel?.DocumentCurrent),
                 (sender, args) => 
                     CommandMap.CanExceute(sender,
                         args,
-                        ViewModel?.CommandDocumentCloseAll)),
+                        ViewModel?.CommandDocumentCloseAll,
+                        ViewModel?.DocumentCurrent)),
             new(DataEdit.WPFGUI.Commands.DocumentCommands.
                     DocumentSave,
             (sender, args) => 
