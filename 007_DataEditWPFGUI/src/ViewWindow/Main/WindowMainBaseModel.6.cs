@@ -267,9 +267,14 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
     /// </summary>
     private void ActionDocumentClose(object objParams)
     {
-        // A null parameter means the active document; a parameter that is not an IPageData becomes
-        // null and nothing is closed.
+        // A null parameter means the active page; a non-document page whose ShowClose flag is
+        // set is removed directly, without the document confirmation.
         var pageContext = objParams == null ? DocumentCurrent : objParams as IPageData;
+        if (pageContext == null && (objParams ?? PageCurrent) is IPage toolPage && toolPage.ShowClose)
+        {
+            _documentPages.Remove(toolPage);
+            return;
+        }
 
         // The page is removed from the list only after the user confirms and Document_Close has
         // been called, so a cancelled confirmation leaves both the page and the list unchanged.
