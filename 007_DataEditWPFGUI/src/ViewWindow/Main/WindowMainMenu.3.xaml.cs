@@ -55,9 +55,9 @@ public partial class WindowMainMenu : IBannerWindow
 
     private void WindowMainMenu_OnPreviewKeyDown(object sender, KeyEventArgs e)
     {
-        // The check reads SystemKey, not Key, so it only catches Escape when it arrives as a
-        // system key, for example with Alt held.
-        if (e.SystemKey == Key.Escape)
+        // The check reads both Key and SystemKey, so it catches Escape on its own and when it
+        // arrives as a system key, for example with Alt held.
+        if (e.Key == Key.Escape || e.SystemKey == Key.Escape)
         {
             // Escape was just pressed. Move the focus somewhere useful
             ((ZoneBase)ZoneApplication.Current).Mediator.SendAll(ViewModel?.DocumentCurrent,
