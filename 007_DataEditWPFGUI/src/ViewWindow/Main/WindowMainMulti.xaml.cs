@@ -87,7 +87,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         /// </summary>
         private void WindowMainMulti_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.SystemKey != Key.Escape)
+            if (e.Key != Key.Escape && e.SystemKey != Key.Escape)
             {
                 return;
             }
@@ -259,11 +259,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         /// </summary>
         private void tabitem_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
         {
-            // Once the left button is up the drag is cancelled and the flag and mouse capture
+            // Once the left button is up the drag is dropped and the flag and mouse capture
             // reset, so a drag never outlives the button press.
             if (Mouse.LeftButton == MouseButtonState.Released)
             {
-                e.Action = DragAction.Cancel;
+                e.Action = DragAction.Drop;
                 _draggingTab = false;
                 tabMain.ReleaseMouseCapture();
             }
