@@ -59,7 +59,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         /// </summary>
         private void WindowMainSingle_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.SystemKey != Key.Escape)
+            if (e.Key != Key.Escape && e.SystemKey != Key.Escape)
             {
                 return;
             }
@@ -116,7 +116,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             }
 
             // Reads the same "Position" settings path that Window_Closed writes.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
+            if (ViewModel != null)
+            {
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
+            }
 
             UpdateCommandBindings();
         }
