@@ -40,8 +40,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Options.Common
         protected override T FetchValue<T>(string strPath, Func<T> funcDefault)
         {
             Func<string, object> func;
-            // Only types that have a special reader are fetched here; any other type returns
-            // default(T), which makes GetValue fall back to the default factory.
+            // Types that have a special reader are fetched through it; any other type is read
+            // from the setting tree, with the default factory supplying the fallback value.
             if (_mapSpecialRead.TryGetValue(typeof(T), out func))
             {
                 try
@@ -56,7 +56,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options.Common
                 // than throwing.
                 return funcDefault();
             }
-            return default(T);
+            return _settingRoot.GetValue(strPath, funcDefault());
         }
 
         protected override bool StoreValue<T>(string strPath, T objValue)
