@@ -71,6 +71,8 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
                     // Add the event handler associated with the new value
                     //---------------
                     if (_pagePerRowModel != null) _pagePerRowModel.PropertyChanged += this.ViewModel_PropertyChanged;
+
+                    this.UpdateGrid();
                 }
             }
         }
