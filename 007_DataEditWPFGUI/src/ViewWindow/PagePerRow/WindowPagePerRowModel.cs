@@ -163,6 +163,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 						_rowCurrent.SaveRow();
 					}
 					_rowCurrent = value;
+					_rowChanged = null;
 					_rowsEdit.FireCurrentChanged();
 					this.RaisePropertyChanged("RowCurrent");
 				}
@@ -773,7 +774,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 			{
 				return;
 			}
-			if (!Row_HasChanged())
+			if (Row_IsCurrent(rowNavigate) ? !Row_HasChanged() : !Row_CellsDiffer(rowNumber.Value, rowCells))
 			{
 				return;
 			}
@@ -977,6 +978,20 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 				}
 			}
 			return _rowChanged.Value;
+		}
+
+		private bool Row_CellsDiffer(int rowPtr, RowCellCollection rowCells)
+		{
+			View viewEdit = _pagePerRowParams.ViewEdit;
+
+			for (int colMove = 0; colMove < viewEdit.Columns.Count && colMove < rowCells.Count; colMove++)
+			{
+				if (!string.Equals(rowCells[colMove].Value, viewEdit.Rows[rowPtr][colMove]))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private void Row_CopyCurrent(bool formatHTML)
