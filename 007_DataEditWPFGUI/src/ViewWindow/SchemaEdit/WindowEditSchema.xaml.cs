@@ -186,14 +186,17 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit
         {
             // Closing is cancelled when the view model declines, which covers the title bar close,
             // Alt+F4 and the Close() call in ActionClose alike.
-            e.Cancel = ! this.ViewModel.ConfirmClose();
+            e.Cancel = this.ViewModel != null && ! this.ViewModel.ConfirmClose();
         }
         private void Window_Closed(object sender, EventArgs e)
         {
             // The position is written on Closed rather than Closing so that a cancelled close does
-            // not store it; this relies on ViewModel still being set here.
-            WindowPosition window = new WindowPosition(this.ViewModel.ViewSettings.AddPath("Position"));
-            window.WindowToSettings(this);
+            // not store it; it is stored only when ViewModel is still set here.
+            if (this.ViewModel != null)
+            {
+                WindowPosition window = new WindowPosition(this.ViewModel.ViewSettings.AddPath("Position"));
+                window.WindowToSettings(this);
+            }
 
             // Handlers are detached so the window holds no reference to itself through its own
             // events once closed.
