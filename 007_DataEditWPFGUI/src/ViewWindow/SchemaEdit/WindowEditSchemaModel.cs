@@ -181,8 +181,7 @@ namespace DataEdit.WPFGUI.ViewWindow.SchemaEdit
         {
             if (parameter == "save")
             {
-                Schema_Save();
-                return true;
+                return Schema_Save();
             }
 
             return false;
