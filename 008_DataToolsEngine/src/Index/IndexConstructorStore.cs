@@ -55,9 +55,9 @@ namespace DataTools.Engine.Index
                         // land on the same index entry.
                         Guid rowKey = KeyHelper.MakeKey(KeyConstructor, _indexColumns, Definition.KeyColumnsIDs, rowData);
 
-                        // FetchUnique returns a table only for a key not yet stored, so only the
-                        // first row seen for each key is written and later duplicates are skipped.
-                        StageTableHeadless stageTable = FetchUnique(dbIndex, rowKey, _indexColumns);
+                        // Fetch returns the table already stored for the key, or a new one is made,
+                        // so every row sharing a key is appended to that key's table.
+                        StageTableHeadless stageTable = Fetch(dbIndex, rowKey, _indexColumns) ?? new StageTableHeadless(_indexColumns);
                         if (stageTable != null)
                         {
                             stageTable.AddRow(rowData);
