@@ -42,7 +42,7 @@ namespace DataTools.Engine.MultiView
         protected TTable GetTable<TTable>()
             where TTable : ViewVirtual
         {
-            return _parentCollection.ViewOwner as TTable;
+            return _parentCollection?.ViewOwner as TTable;
         }
     }
 }
