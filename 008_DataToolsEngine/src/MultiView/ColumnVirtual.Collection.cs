@@ -40,6 +40,11 @@ namespace DataTools.Engine.MultiView
                     break;
                 case CollectionChangeAction.Remove:
                     this[intIndex].SetOwner(null);
+                    // The removed column is still in place here, so every later column moves down one.
+                    for (int i = intIndex + 1; i < Count; i++)
+                    {
+                        this[i].Index = i - 1;
+                    }
                     break;
                 case CollectionChangeAction.Replace:
                     UpdateIndexes(intIndex);
