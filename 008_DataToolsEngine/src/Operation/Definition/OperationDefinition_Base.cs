@@ -108,6 +108,7 @@ namespace DataTools.Engine.Operation.Definition
                     OnOperationChange(OperationChangeAction.Removed, sender, (IOperationDefinitionElement)null);
                     break;
             }
+            RefreshExecutable();
         }
 
         void IOperationDefinitionRoot.OnContainerChange(IOperationDefinitionContainer sender, CollectionChangeAction changeAction, int intPosition, int intOtherIndex)
