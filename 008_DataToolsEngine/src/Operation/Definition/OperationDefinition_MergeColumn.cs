@@ -50,8 +50,7 @@ namespace DataTools.Engine.Operation.Definition
             _delimitersSourceRight = new DelimitersRuleSource(this, ruleCopy._delimitersSourceRight);
             _fileNameOutput = ruleCopy._fileNameOutput;
             _delimitersOutput = new DelimitersRuleOutput(this, ruleCopy._delimitersOutput);
-            // The key pairings are not carried over, because the collection's copy constructor
-            // ignores its source.
+            // The key pairings are copied in order, each as a new pairing owned by this copy.
             _columnMap = new ColumnMapCollection(this, ruleCopy._columnMap);
             _columnsLeft = new ColumnRefCollection(this, ruleCopy._columnsLeft);
             _columnsRight = new ColumnRefCollection(this, ruleCopy._columnsRight);

@@ -68,11 +68,13 @@ namespace DataTools.Engine.Operation.Definition.Shared
         }
 
         /// <summary>
-        /// The copy argument is not read, so a copied collection always starts empty.
+        /// Each pairing of the copy argument is copied into the new collection, in order.
         /// </summary>
         internal ColumnMapCollection(IOperationDefinitionElement ruleElement, ColumnMapCollection rowsCopy)
         {
             _ruleElement = ruleElement;
+            foreach (ColumnMap map in rowsCopy)
+                Insert(Count, new ColumnMap(map));
         }
 
         IOperationDefinitionElement IOperationDefinitionElement.Parent { get { return _ruleElement; } }
