@@ -49,7 +49,7 @@ namespace DataTools.Engine.Operation.Definition.Shared
 
         public IOperationDefinitionElement Parent
         {
-            get { return _ruleElement.Parent; }
+            get { return _ruleElement; }
         }
 
         public string FieldOpen
