@@ -181,7 +181,7 @@ public class DelimitersRuleSource : DelimitersRule
 	/// </summary>
 	public override object Clone()
 	{
-		return new DelimitersRuleSource(this);
+		return new DelimitersRuleSource(Parent, this);
 	}
 
 	#endregion Methods
