@@ -111,6 +111,8 @@ public abstract class OperationDefinition_Base : NotificationObject, ICloneable,
                 OnOperationChange(OperationChangeAction.Removed, sender, null);
                 break;
         }
+
+        RefreshExecutable();
     }
 
     /// <summary>
