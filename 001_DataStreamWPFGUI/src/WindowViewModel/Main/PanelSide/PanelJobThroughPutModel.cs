@@ -134,6 +134,7 @@ public class PanelJobThroughPutModel : BaseComponentViewModel, ISidePanelPreview
                 _jobRules = value;
                 // The list from the old job is cleared at once; the new list is loaded later by
                 // the timer through the flag below.
+                _listPreviewDescriptors = null;
                 _viewPreviewDescriptors.Clear();
 
                 if (_jobRules != null)
