@@ -612,9 +612,9 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
         if (string.IsNullOrEmpty(copyData) == false)
         {
             dataObject.SetData(DataFormats.UnicodeText, copyData, true);
-            // The Markdown text goes through the HTML clipboard helper as well as being set as
-            // Unicode text.
-            Functions.CopyHtmlToDataObject(dataObject, copyData);
+            // The Markdown text goes, encoded as preformatted text, through the HTML clipboard
+            // helper as well as being set as Unicode text.
+            Functions.CopyHtmlToDataObject(dataObject, "<pre>" + System.Net.WebUtility.HtmlEncode(copyData) + "</pre>");
         }
 
         // Set to the clipboard
