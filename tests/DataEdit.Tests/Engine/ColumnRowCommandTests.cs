@@ -1,6 +1,7 @@
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.EditColumn;
 using DataEdit.Engine.Actions.Direct.EditRow;
+using DataEdit.Engine.Actions.Direct.GridView;
 using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Model;
 using DataEdit.Engine.Actions.Shared;
@@ -75,6 +76,16 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Name,Empty,Code/ab12,,x|,,|cd34,,y", TestData.Names(view) + "/" + TestData.Text(view));
+        }
+
+        [Fact]
+        public void DeleteEmptyColumnsKeepsAColumnHiddenFromTheView()
+        {
+            DataDocument document = TestData.Document(new[] { "Name", "Empty", "Code" }, new[] { "ab12", "", "x" });
+            new CmdActionColumnVisibleView().Execute(TestData.Context(document, CellSelection.ColumnRange(2, 1)), false);
+
+            TestData.RunAsync(new CmdActionColumnsDeleteEmpty(), TestData.Context(document, CellSelection.AllRange()), null);
+            Assert.Equal("Name,Code", TestData.Names(document.DocumentTable.Columns));
         }
 
         [Fact]

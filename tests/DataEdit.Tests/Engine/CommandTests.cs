@@ -1,3 +1,4 @@
+using DataEdit.Engine.Actions.AsyncResult;
 using DataEdit.Engine.Actions.Constant.Activity;
 using DataEdit.Engine.Actions.Direct.Auto;
 using DataEdit.Engine.Actions.Direct.Edit;
@@ -208,6 +209,23 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void SplitThroughADerivedViewSplitsItsRowsAndMergeFillsEveryRow()
+        {
+            DataDocument document = TestData.Document(new[] { "Path" }, new[] { "a/b" }, new[] { "c/d" }, new[] { "e/f" });
+            Table table = document.DocumentTable;
+            DocumentViewConstruct construct = new DocumentViewConstruct(document, document.MainView);
+            ((ViewManual)construct.DataView).AppendSyncView(new[] { table.Rows[0], table.Rows[2] });
+            ActionContext context = new ActionContext(document, new TestPresenter(construct) { Selection = CellSelection.ColumnRange(0, 1) });
+
+            CmdActionColumnSplitChar split = new CmdActionColumnSplitChar() { SplitColumn = table.Columns[0], SplitOn = new StringSplitter("/"), LeftToRight = true };
+            TestData.RunAsync(split, context, new object[] { table.Columns[0], "Rest" });
+            Assert.Equal("a,b|c/d,|e,f", TestData.Text(document.MainView.DataView));
+
+            TestData.RunAsync(new CmdActionColumnsMerge() { Separator = "-", TargetColumnName = "Both" }, context, new[] { table.Columns[0], table.Columns[1] });
+            Assert.Equal("a,b,a-b|c/d,,c/d|e,f,e-f", TestData.Text(document.MainView.DataView));
+        }
+
+        [Fact]
         public void ColumnNameCommitRenamesAndSetsHasHeaderUntilUndone()
         {
             DataDocument document = People();
@@ -238,6 +256,7 @@ namespace DataEdit.Tests.Engine
             CmdActionColumnsDetectType detect = new CmdActionColumnsDetectType() { Region = System.Globalization.CultureInfo.InvariantCulture };
             TestData.RunAsync(detect, context, null);
             Assert.Equal(WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant.TextType.Integer, view.Columns[0].ColumnType);
+            Assert.Empty(TestData.Run(new ColumnsDetectTypesAction(), new ColumnsDetectTypesParams() { Source = new Table(), Region = System.Globalization.CultureInfo.InvariantCulture }).ColumnTypes);
 
             new CmdActionSortView().Execute(context, 0);
             Assert.Equal("-3|9|10|100", TestData.Text(view));

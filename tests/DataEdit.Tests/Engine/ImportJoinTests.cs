@@ -43,6 +43,16 @@ namespace DataEdit.Tests.Engine
                 capture.Undo();
                 Assert.Equal("Id,Name,City", TestData.Names(view));
                 Assert.Equal("1,Ann,|2,Bob,Hull|3,Cy,", TestData.Text(view));
+
+                // A source column mapped onto the target's key column is left out, so Zip still gets its own values.
+                command = new CmdActionImportJoin()
+                {
+                    Source = AdapterMacros.CreateCSVFileAdaptor(source, new ConfigurationCSV(), ExchangeOptionsCSV.Default()),
+                    SourceMappings = new int?[] { 0, 0, -1 },
+                    KeyMappings = new[] { new KeyMap(0, 0) }
+                };
+                TestData.RunAsync(command, context, null);
+                Assert.Equal("1,Ann,,LS1|2,Bob,Hull,YO1|3,Cy,,", TestData.Text(view));
             }
             finally
             {

@@ -72,6 +72,7 @@ namespace DataEdit.Tests.Engine
             Assert.Equal("Zoë,Leeds|Zoe,Bath", Filter("zoe", false, false));
             Assert.Equal("Zoë,Leeds", Filter("zoe lee", true, false));
             Assert.Equal("Bob,York", Filter("zoe", false, true));
+            Assert.Equal("Zoë,Leeds|Bob,York|Zoe,Bath", Filter(" ", false, false));
         }
 
         [Fact]
@@ -93,6 +94,7 @@ namespace DataEdit.Tests.Engine
                 TestData.Run(new MoveItemsAction(), new MoveItemsParams() { Location = location, PathFrom = "a.csv", PathTo = Path.Combine("sub", "a.csv") });
                 Assert.True(File.Exists(Path.Combine(root, "sub", "a.csv")));
                 Assert.False(File.Exists(Path.Combine(root, "a.csv")));
+                Assert.Null(TestData.Run(new MoveItemsAction(), new MoveItemsParams() { Location = location, PathFrom = "b.txt", PathTo = Path.Combine("sub", "a.csv") }));
 
                 TestData.Run(new DeleteItemsAction(), new DeleteItemsParams() { Location = location, FilePaths = new[] { "b.txt" }, FolderPaths = new[] { "sub" } });
                 Assert.Empty(Directory.GetFileSystemEntries(root));

@@ -52,6 +52,28 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void GraphDataBandsANumericGroupWithNoDateBandGiven()
+        {
+            DataDocument document = TestData.Document(new[] { "Size", "Amount" },
+                new[] { "3", "1" }, new[] { "7", "2" }, new[] { "4", "4" }, new[] { "12", "8" });
+            View view = document.MainView.DataView;
+            GraphCalculateResult result = TestData.Run(new GraphCalculateAction(), new GraphCalculateParams()
+            {
+                Source = view,
+                GraphType = GraphType.Bar,
+                ColumnGroupBy = view.Columns[0],
+                TypeGroupBy = TextType.Integer,
+                BandGroupNumeric = 5,
+                ColumnSumarise = view.Columns[1],
+                TypeSumarise = TextType.Integer,
+                SummaryCalculation = SummaryCalculation.Sum,
+                Region = CultureInfo.InvariantCulture
+            });
+
+            Assert.Equal("0=5,5=2,10=8", string.Join(",", result.Data.Select(record => $"{record.Label}={record.Total}")));
+        }
+
+        [Fact]
         public void RangeSummaryCountsTextWordsAndNumbers()
         {
             DataDocument document = TestData.Document(new[] { "Note", "Qty" },
