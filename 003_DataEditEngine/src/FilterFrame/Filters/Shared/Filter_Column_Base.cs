@@ -104,10 +104,10 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
         /// <param name="columns">Columns to resolve name from</param>
         public override bool ResolveColumn(IColumnCollection columns)
         {
-            // Resolution overwrites both the column and the name. A failed lookup leaves the
-            // column null and the name empty, so the original text is lost.
+            // Resolution overwrites the column, and the name when the column is found. A failed
+            // lookup leaves the column null and keeps the name, so it can be matched again later.
             _colFilter = ResolveColumn(columns, _columnName);
-            _columnName = GetColumnName(_colFilter);
+            _columnName = _colFilter is null ? _columnName : GetColumnName(_colFilter);
 
             return _colFilter is not null;
         }
