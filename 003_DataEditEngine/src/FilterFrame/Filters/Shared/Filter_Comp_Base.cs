@@ -118,7 +118,7 @@ namespace DataEdit.Engine.FilterFrame.Filters.Shared
             // base.ResolveColumn runs before the null check, so the result needs both columns
             // found.
             _colValue = ResolveColumn(columns, _columnValueName);
-            _columnValueName = GetColumnName(_colValue);
+            _columnValueName = _colValue is null ? _columnValueName : GetColumnName(_colValue);
 
             return base.ResolveColumn(columns) && _colValue is not null;
         }
