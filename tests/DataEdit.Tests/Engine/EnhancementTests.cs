@@ -86,6 +86,29 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void FillRemoteOnASelectionFillsOnlyTheSelectedRows()
+        {
+            using HttpListener listener = StartServer(out int port);
+
+            DataDocument document = TestData.Document(new[] { "Name", "City" },
+                new[] { "Ann", "" }, new[] { "Bo", "" }, new[] { "Cy", "" }, new[] { "Di", "" });
+            Table table = document.DocumentTable;
+            CmdActionCellsFillRemote command = new CmdActionCellsFillRemote()
+            {
+                ApplyScope = EditScope.Selection,
+                RequestVerb = "get",
+                RequestUrlTemplate = $"http://127.0.0.1:{port}/lookup?name=<%Name%>",
+                RequestHeaders = new Dictionary<string, string>(),
+                ExchangeDialect = Dialect.JSON,
+                ResultMap = new Dictionary<string, Column>() { { "result/city", table.Columns[1] } }
+            };
+            TestData.RunAsync(command, TestData.Context(document, CellSelection.RowRange(1, 2)), null);
+            listener.Stop();
+
+            Assert.Equal("Ann,|Bo,City of Bo|Cy,City of Cy|Di,", TestData.Text(document.MainView.DataView));
+        }
+
+        [Fact]
         public void PreviewFetchOfOneRowListsTheReplysPaths()
         {
             var services = ZoneApplication.Current.Services;

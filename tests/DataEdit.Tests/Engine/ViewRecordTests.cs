@@ -8,6 +8,7 @@ using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewLayout.Model;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewSet;
 using DataEdit.Engine.Document.DocumentViewRecord.ViewSet.Model;
+using DataEdit.Engine.FilterFrame.Filters;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
@@ -77,6 +78,35 @@ namespace DataEdit.Tests.Engine
                 ViewSetRecordDuplicateRows duplicateRows = Assert.IsType<ViewSetRecordDuplicateRows>(loaded[1]);
                 Assert.True(duplicateRows.MatchCase);
                 Assert.Equal("B", Assert.Single(duplicateRows.ColumnsSelected).Column.Name);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+
+        [Fact]
+        public void ViewSetReadWithoutItsColumnsKeepsTheirNamesThroughACopyAndTheNextSave()
+        {
+            var columns = Letters().DocumentTable.Columns;
+            ViewSetRecordDuplicateRows duplicates = new ViewSetRecordDuplicateRows();
+            duplicates.ColumnsSelected.Add(new ColumnSelectRecord(columns[1]));
+            Filter_Root root = new Filter_Root();
+            root.Filters.Add(new Filter_Column_Compare(columns[1]) { ColumnValue = columns[2] });
+            ViewSetRecordCollection viewSet = new ViewSetRecordCollection { duplicates, new ViewSetRecordFilter { Filter = root } };
+            string fileName = Path.Combine(Path.GetTempPath(), "de-tests-" + System.Guid.NewGuid() + ".viewset");
+            try
+            {
+                viewSet.ToFile(fileName);
+                ViewSetRecordCollection loaded = DocumentViewRecordExtensions.FromFile(fileName, TestData.Document(new[] { "A" }).DocumentTable.Columns);
+                ViewSetRecordFilter filter = (ViewSetRecordFilter)loaded[1];
+                filter.Filter = (Filter_Root)filter.Filter.Clone();
+                loaded.ToFile(fileName);
+                ViewSetRecordCollection back = DocumentViewRecordExtensions.FromFile(fileName, Letters().DocumentTable.Columns);
+
+                Assert.Equal("B", Assert.Single(((ViewSetRecordDuplicateRows)back[0]).ColumnsSelected).Column?.Name);
+                Filter_Column_Compare compare = Assert.IsType<Filter_Column_Compare>(Assert.Single(((ViewSetRecordFilter)back[1]).Filter.Filters));
+                Assert.Equal("B,C", compare.Column?.Name + "," + compare.ColumnValue?.Name);
             }
             finally
             {
