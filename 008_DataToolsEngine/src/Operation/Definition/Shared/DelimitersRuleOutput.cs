@@ -116,7 +116,7 @@ public class DelimitersRuleOutput : DelimitersRule
 
 	public override object Clone()
 	{
-		return new DelimitersRuleOutput(this);
+		return new DelimitersRuleOutput(Parent, this);
 	}
 
 	#endregion Methods
