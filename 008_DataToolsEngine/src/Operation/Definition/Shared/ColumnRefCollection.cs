@@ -26,12 +26,15 @@ public class ColumnRefCollection : SyncableIndexedNotify<ColumnRef>, IOperationD
     }
 
     /// <summary>
-    /// The second collection is not read; the new collection starts empty and its items have to be
-    /// added afterwards.
+    /// Each column reference of the second collection is copied into the new collection, in order.
     /// </summary>
     internal ColumnRefCollection(IOperationDefinitionElement ruleElement, ColumnRefCollection rowsCopy)
     {
         _ruleElement = ruleElement;
+        foreach (ColumnRef columnRef in rowsCopy)
+        {
+            Add(new ColumnRef(columnRef));
+        }
     }
 
     #endregion Constructors
