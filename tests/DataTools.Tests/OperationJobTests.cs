@@ -79,6 +79,24 @@ namespace DataTools.Tests
         }
 
         [Fact]
+        public void MergeColumn_WritesALeftRowOncePerMatchingRightRow()
+        {
+            using var runner = new OperationRunner();
+            string left = runner.Write("left.csv", "id,name", "1,Anne", "2,Bob");
+            string right = runner.Write("right.csv", "code,amount", "1,10", "1,11");
+            var definition = new OperationDefinition_MergeColumn { FileNameLeft = left, FileNameRight = right, FileNameOutput = Path.Combine(runner.Folder, "joined.csv") };
+            var tableLeft = runner.LoadTable(definition.DelimitersSourceLeft, left);
+            var tableRight = runner.LoadTable(definition.DelimitersSourceRight, right);
+            definition.ColumnMap.Add(new ColumnMap { ColumnLeft = OperationRunner.Column(tableLeft, "id"), ColumnRight = OperationRunner.Column(tableRight, "code") });
+            definition.ColumnsLeft.Add(OperationRunner.Column(tableLeft, "name"));
+            definition.ColumnsRight.Add(OperationRunner.Column(tableRight, "amount"));
+
+            runner.Run(definition);
+
+            Assert.Equal(new[] { "name,amount", "Anne,10", "Anne,11", "Bob," }, runner.Read("joined.csv"));
+        }
+
+        [Fact]
         public void MergeColumn_JoinPreviewShowsMatchedRightValues()
         {
             using var runner = new OperationRunner();

@@ -73,6 +73,19 @@ namespace DataTools.Tests
         }
 
         [Fact]
+        public void Executable_FollowsFilesAddedAndRemoved()
+        {
+            using var runner = new OperationRunner();
+            var definition = new OperationDefinition_MergeRow { FileNameOutput = Path.Combine(runner.Folder, "all.csv") };
+            Assert.False(definition.IsExecutable);
+
+            definition.FileList.Add(new FileReference(runner.Write("data.csv", "id", "1")));
+            Assert.True(definition.IsExecutable);
+            definition.FileList.RemoveAt(0);
+            Assert.False(definition.IsExecutable);
+        }
+
+        [Fact]
         public void SourceDelimiters_ComeFromTheDataProfileUnlessProfilesAreOff()
         {
             using var runner = new OperationRunner();
