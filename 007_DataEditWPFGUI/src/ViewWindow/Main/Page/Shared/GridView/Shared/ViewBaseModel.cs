@@ -910,8 +910,19 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
                 }
             }
             // The index is trimmed after every change so it stays valid after removals; the
-            // PanelIndex setter then sends its messages if the index moved.
-            this.Panel_CheckIndex();
+            // PanelIndex setter then sends its messages if the index moved. When the current panel
+            // was removed and another took its index, the index is cleared first so that panel is
+            // activated.
+            if (e.Action == NotifyCollectionChangedAction.Remove && e.OldStartingIndex == this._panelIndex && this._activityPanels.IndexInRange(this._panelIndex))
+            {
+                var index = this._panelIndex;
+                this._panelIndex = -1;
+                this.PanelIndex = index;
+            }
+            else
+            {
+                this.Panel_CheckIndex();
+            }
             this.RaisePropertyChanged("ActivityPanelVisible");
             this.RaisePropertyChanged("ActivityPanelHeight");
         }
