@@ -166,9 +166,12 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         private void SyncDataReceived(ITracker tracker)
         {
             // Callbacks from a cancelled or already completed search no longer match the current
-            // tracker and are dropped.
+            // tracker and are dropped; they only release the pending flag.
             if (!ReferenceEquals(_taskFilterData,tracker))
+            {
+                _pumpPending = false;
                 return;
+            }
 
             // Taken before pumping so that auto-size runs only for the first batch that fills an
             // empty grid.
