@@ -359,10 +359,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
 		/// </summary>
 		void SyncDataReceived(ITracker tracker)
 		{
-			// A pump queued for a cancelled, replaced or completed task is dropped. Only reference
-			// identity with the current tracker counts.
+			// A pump queued for a cancelled, replaced or completed task is dropped and only releases
+			// the pending flag. Only reference identity with the current tracker counts.
 			if (!ReferenceEquals(_taskFilterData, tracker))
+			{
+				_pumpPending = false;
 				return;
+			}
 
 			if (DocumentPage == null)
 				return;
