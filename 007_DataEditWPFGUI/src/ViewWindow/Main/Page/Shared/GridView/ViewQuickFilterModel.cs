@@ -336,9 +336,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
         private void SyncDataReceived(ITracker tracker)
         {
             // Drops pumps queued by a run that has since been cancelled or replaced, so its rows
-            // never reach the view.
+            // never reach the view; such a pump only releases the pending flag.
             if (!ReferenceEquals(_taskFilterData, tracker))
             {
+                _pumpPending = false;
                 return;
             }
 
