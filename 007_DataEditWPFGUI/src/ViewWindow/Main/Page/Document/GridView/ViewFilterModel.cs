@@ -266,9 +266,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
 
 		private void SyncDataReceived(ITracker tracker)
 		{
-			// Drops batches from a tracker that has been cancelled or replaced.
+			// Drops batches from a tracker that has been cancelled or replaced, only releasing the
+			// pending flag.
 			if (_taskFilterData != tracker)
+			{
+				_pumpPending = false;
 				return;
+			}
 			if (DocumentPage == null)
 				return;
 			if (DocumentView?.DataView == null)
