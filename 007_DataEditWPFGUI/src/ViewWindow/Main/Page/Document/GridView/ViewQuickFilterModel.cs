@@ -550,9 +550,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         /// </param>
         private void SyncDataReceived(ITracker tracker)
         {
-            // Stale pumps from a cancelled or replaced task are discarded here.
+            // Stale pumps from a cancelled or replaced task are discarded here, only releasing the
+            // pending flag.
             if (!ReferenceEquals(_taskFilterData, tracker))
             {
+                _pumpPending = false;
                 return;
             }
 
