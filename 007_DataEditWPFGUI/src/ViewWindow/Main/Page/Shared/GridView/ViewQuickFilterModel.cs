@@ -286,6 +286,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView
             // never mixed into the new result.
             TaskFilterData = null;
             _rowPacketQueue.Reset();
+            DocumentView.DataView.ResetView();
 
             var paramsData = new ProgressiveQuickFilterParams
             {
