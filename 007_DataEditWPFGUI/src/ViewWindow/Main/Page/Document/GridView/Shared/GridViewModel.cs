@@ -427,7 +427,7 @@ public class GridViewModel : TextGridModelSimple
                 UpdateValue = value
             };
 
-            GridView?.DocumentContainer?.DocumentCurrent.ProcessCommandAction(actionEditColumn);
+            GridView?.DocumentContainer?.DocumentCurrent?.ProcessCommandAction(actionEditColumn);
         }
     }
 
@@ -485,7 +485,7 @@ public class GridViewModel : TextGridModelSimple
 
         // Unlike the header commit, the new value is passed as an argument to
         // ProcessCommandAction, not stored on the action.
-        GridView?.DocumentContainer?.DocumentCurrent.ProcessCommandAction(actionCellEdit, value);
+        GridView?.DocumentContainer?.DocumentCurrent?.ProcessCommandAction(actionCellEdit, value);
     }
 
     public override void EditingValueChanged(ITextGridView view)
@@ -530,7 +530,7 @@ public class GridViewModel : TextGridModelSimple
                     AddColumn = commandAction.HasFlag(CommandAction.Add)
                 };
 
-                GridView?.DocumentContainer?.DocumentCurrent.ProcessCommandAction(sortAction);
+                GridView?.DocumentContainer?.DocumentCurrent?.ProcessCommandAction(sortAction);
                 handled = true;
             }
 
