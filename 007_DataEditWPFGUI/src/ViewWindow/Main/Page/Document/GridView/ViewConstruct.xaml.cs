@@ -19,8 +19,8 @@ public partial class ViewConstruct
     public ViewConstruct()
     {
         InitializeComponent();
-        // Focus requests arrive through the mediator; registration is undone on unload so a closed
-        // view no longer answers them.
+        // Focus requests arrive through the mediator; registration is undone on unload and made
+        // again on each load, so only a view in the tree answers them.
         ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
         Loaded += View_Loaded;
         Unloaded += View_Unloaded;
@@ -33,6 +33,8 @@ public partial class ViewConstruct
 
     private void View_Loaded(object sender, RoutedEventArgs e)
     {
+        ZoneApplication.Current.Mediator.UnRegister(this);
+        ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
         // Focus is deferred to Loaded priority because the panel's children may not exist yet
         // while Loaded is being raised.
         Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() =>
@@ -42,14 +44,12 @@ public partial class ViewConstruct
     }
     
     /// <summary>
-    /// Detaching both handlers means a reload of the same control will not re-focus the panel or
-    /// re-register.
+    /// Both handlers stay attached, so a reload of the same control re-registers and re-focuses
+    /// the panel.
     /// </summary>
     private void View_Unloaded(object sender, RoutedEventArgs e)
     {
         ZoneApplication.Current.Mediator.UnRegister(this);
-        Loaded -= View_Loaded;
-        Unloaded -= View_Unloaded;
     }
 
     public ViewConstructModel? ViewModel => DataContext as ViewConstructModel;
