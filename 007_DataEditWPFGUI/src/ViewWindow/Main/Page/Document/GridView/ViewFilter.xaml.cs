@@ -22,8 +22,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         public ViewFilter()
         {
             InitializeComponent();
-            // Registered here and unregistered on Unload, so activation messages reach only a view
-            // that is still in the tree.
+            // Registered here and again on each Load, and unregistered on Unload, so activation
+            // messages reach only a view that is still in the tree.
             ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
             this.Loaded += View_Loaded;
             this.Unloaded += View_Unloaded;
@@ -37,6 +37,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         }
         private void View_Loaded(object sender, RoutedEventArgs e)
         {
+            ZoneApplication.Current.Mediator.UnRegister(this);
+            ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
             // Deferred to Loaded priority so the panel's children exist and can take focus.
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, (Action)(() =>
             {
@@ -46,10 +48,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         private void View_Unloaded(object sender, RoutedEventArgs e)
         {
             ZoneApplication.Current.Mediator.UnRegister(this);
-            // Detaching both handlers means a reloaded control does not focus twice or register
-            // twice.
-            Loaded -= View_Loaded;
-            Unloaded -= View_Unloaded;
+            // Both handlers stay attached so a reloaded control registers and focuses again.
         }
 
         public ViewFilterModel? ViewModel => this.DataContext as ViewFilterModel;
