@@ -40,7 +40,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         {
             InitializeComponent();
 
-            // The mediator keeps this registration until Unloaded, where it is removed.
+            // The mediator keeps this registration until Unloaded, where it is removed; Loaded
+            // registers again.
             ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
             Loaded += View_Loaded;
             Unloaded += View_Unloaded;
@@ -65,6 +66,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         /// </param>
         private void View_Loaded(object sender, RoutedEventArgs e)
         {
+            ZoneApplication.Current.Mediator.UnRegister(this);
+            ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
             // Focus is deferred to Loaded priority so the grid can accept it after layout
             // finishes.
             Dispatcher.BeginInvoke(DispatcherPriority.Loaded,
@@ -75,8 +78,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         }
 
         /// <summary>
-        ///     Handles the unloading of the view by unregistering from global mediator events and detaching event
-        ///     handler.
+        ///     Handles the unloading of the view by unregistering from global mediator events.
         /// </summary>
         /// <remarks>
         ///     Call this method when the view is no longer needed to ensure all event subscriptions are
@@ -90,12 +92,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
         /// </param>
         private void View_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Every mediator registration for this view is removed. Loaded is detached too, so a
-            // view that is unloaded and then reloaded gets no focus or activation handling.
+            // Every mediator registration for this view is removed. Loaded stays attached, so a
+            // view that is unloaded and then reloaded gets focus and activation handling again.
             ZoneApplication.Current.Mediator.UnRegister(this);
-
-            Loaded -= View_Loaded;
-            Unloaded -= View_Unloaded;
         }
 
         /// <summary>
