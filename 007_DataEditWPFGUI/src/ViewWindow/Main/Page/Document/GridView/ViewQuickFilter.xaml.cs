@@ -33,6 +33,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
 
 		private void View_Loaded(object sender, RoutedEventArgs e)
 		{
+			ZoneApplication.Current.Mediator.UnRegister(this);
+			ZoneApplication.Current.Mediator.Register<MsgActivateArea>(this, ActivateGrid_Handler);
 			// Deferred to Loaded priority so the panel's children exist before focus is searched
 			// for.
 			Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => {
@@ -45,8 +47,6 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.GridView
 			// Unregisters from the mediator so messages no longer reach a control that has been
 			// unloaded.
 			ZoneApplication.Current.Mediator.UnRegister(this);
-			Loaded -= View_Loaded;
-			Unloaded -= View_Unloaded;
 		}
 
 		public ViewQuickFilterModel ViewModel => DataContext as ViewQuickFilterModel;
