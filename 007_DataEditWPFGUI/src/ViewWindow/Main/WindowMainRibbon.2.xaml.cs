@@ -137,8 +137,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll);})
                     ,new CommandBinding
                     ( DocumentCommands.DocumentCloseAllExclusive, (sender, args) =>
-                        { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentCloseAll);},
-                        (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll);})
+                        { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentCloseAll, ViewModel?.DocumentCurrent);},
+                        (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll, ViewModel?.DocumentCurrent);})
                     ,new CommandBinding
                     ( DocumentCommands.DocumentSave, (sender, args) =>
                         { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentSave);},
