@@ -891,8 +891,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         private void ActionDocumentClose(object objParams)
         {
             IPageDocument document;
-            // A null parameter means the current document; any other parameter that is not a page
-            // document leaves nothing to close.
+            // A null parameter means the current page; a non-document page whose ShowClose flag is
+            // set is removed directly, without the document confirmation.
             if (objParams == null)
             {
                 document = DocumentCurrent;
@@ -900,6 +900,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             else
             {
                 document = objParams as IPageDocument;
+            }
+            if (document == null && (objParams ?? PageCurrent) is IPage page && page.ShowClose)
+            {
+                _documentPages.Remove(page);
+                return;
             }
 
             // The document is closed before its page is removed, and only after the user confirms,
