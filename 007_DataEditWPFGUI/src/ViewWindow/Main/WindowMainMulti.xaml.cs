@@ -147,7 +147,10 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             }
 
             // Reads the same "Position" settings path that Window_Closed writes.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
+            if (ViewModel != null)
+            {
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).SettingsToWindow(this, 1600, 1000);
+            }
 
             // Runs after the new view model is in place, so the rebuilt bindings see it.
             UpdateCommandBindings();
