@@ -70,9 +70,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
 
     private void WindowMain_OnPreviewKeyDown(object sender, KeyEventArgs e)
     {
-      // Escape under Alt arrives as SystemKey rather than Key, so only that combination sends
-      // focus back to the default area.
-      if (e.SystemKey == Key.Escape)
+      // Escape under Alt arrives as SystemKey rather than Key, so both are read: Escape on its own
+      // and with Alt held sends focus back to the default area.
+      if (e.Key == Key.Escape || e.SystemKey == Key.Escape)
         ZoneApplication.Current.Mediator.SendAll(ViewModel?.DocumentCurrent, () => new MsgActivateArea(ActivationArea.Default));
     }
 
