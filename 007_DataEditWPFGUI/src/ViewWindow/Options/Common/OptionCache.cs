@@ -66,9 +66,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Options.Common
                 return (T)objValue;
             }
             var tDef = funcDefault();
-            // The default factory is called twice here, once for the return value and once for the
-            // cache, so it should give equal results each time.
-            _dictionaryCache[strPath] = funcDefault();
+            // The one value the default factory gives is both cached and returned, so edits to the
+            // returned object are saved.
+            _dictionaryCache[strPath] = tDef;
             return tDef;
         }
 
