@@ -98,7 +98,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options
         /// </summary>
         private void ActionClose(object sender, ExecutedRoutedEventArgs e) {
             // Complete the operation
-            DialogResult = ViewModel.CompleteOperation(e.Parameter as string);
+            ViewModel.CompleteOperation(e.Parameter as string);
 
             // Close the window
             Close();
