@@ -195,16 +195,16 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Unlike the command handlers, this dereferences ViewModel directly and needs a
-            // DataContext set by the time the window closes.
-            e.Cancel = !ViewModel.ConfirmClose();
+            // Like the command handlers, this lets a window without a DataContext close.
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
         }
 
         private void Window_Closed(object sender, System.EventArgs e)
         {
             // Stores the final window placement under the view model's "Position" settings path,
-            // matching the path read in Window_DataContextChanged.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            // matching the path read in Window_DataContextChanged, when a view model is set.
+            if (ViewModel != null)
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
 
             Loaded -= Window_Loaded;
             Closing -= Window_Closing;
