@@ -167,7 +167,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            e.Cancel = !this.ViewModel.ConfirmClose();
+            e.Cancel = this.ViewModel != null && !this.ViewModel.ConfirmClose();
         }
 
         /// <summary>
@@ -177,8 +177,11 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
-            var savePosition = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
-            savePosition.WindowToSettings(this);
+            if (ViewModel != null)
+            {
+                var savePosition = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
+                savePosition.WindowToSettings(this);
+            }
 
 
             this.Loaded -= Window_Loaded;
