@@ -130,7 +130,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options
         /// <param name="e">Event arguments for this event</param>
         private void Window_Closing(object sender, CancelEventArgs e) {
             // Check the view model for changed settings
-            e.Cancel = !ViewModel.ConfirmClose();
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
 
             // Check for changes made
             DialogResult = ( ViewModel?.Parameters?.TotalChangeCount > 0 );
@@ -140,11 +140,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Options
         /// <param name="sender">The sender of this event</param>
         /// <param name="e">Event arguments for this event</param>
         private void Window_Closed(object sender, EventArgs e) {
-            // Store the position to settings
-            WindowPosition window = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
-            // This runs after ViewModel is used, so the data context must still be set when the
-            // window closes.
-            window.WindowToSettings(this);
+            // Store the position to settings, when a view model is set
+            if (ViewModel != null) {
+                WindowPosition window = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
+                window.WindowToSettings(this);
+            }
 
             // Unregister events
             Loaded -= Window_Loaded;
