@@ -370,9 +370,8 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit
       {
          if (parameter == "save")
          { 
-            this.Command_Save();
-            this.CleanerCommand_Save();
-            return true;
+            bool saved = this.Command_Save();
+            return this.CleanerCommand_Save() && saved;
          }
 
          return false;
