@@ -222,6 +222,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 
                     // since this is direct replace type, go back to old version
                     this.CurrentRuleCode = this.ViewSettings.GetValue("LastRule", "text_replace");
+                    this.ShowRule(this._currentRuleCode);
                 }
             }
         }
