@@ -164,8 +164,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.SubPanels.
         #region Overrides...
         protected override void PANEL_ActionExecute(object objParam)
         {
-            // Without a target column there is nothing to fill, so the action is silently skipped.
-            if (this._columnTarget == null)
+            // Without a target or source column there is nothing to fill, so the action is silently
+            // skipped.
+            if (this._columnTarget == null || this._columnSource == null)
                 return;
 
             IPageDocument? iPageDocument = DocumentPage;
@@ -184,7 +185,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.SubPanels.
             if (!ActivityHelper.CanExecute(DocumentPage))
                 return (false);
 
-            if (this._columnTarget == null)
+            if (this._columnTarget == null || this._columnSource == null)
                 return (false);
 
             // Selection scope with nothing selected would touch no cells, so the command is
