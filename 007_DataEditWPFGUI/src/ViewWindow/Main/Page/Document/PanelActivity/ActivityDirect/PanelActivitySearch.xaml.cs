@@ -36,6 +36,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.ActivityDi
         {
             ((ZoneBase)ZoneApplication.Current).Mediator.UnRegister(this);
             this.Unloaded -= this.View_Unloaded;
+            this.Loaded += this.View_Loaded;
+        }
+        private void View_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.Loaded -= this.View_Loaded;
+            ((ZoneBase)ZoneApplication.Current).Mediator.Register<MsgShowIndex>(this, this.MsgShowIndex_Handler);
+            this.Unloaded += this.View_Unloaded;
         }
         public PanelActivitySearchModel ViewModel => this.DataContext as PanelActivitySearchModel;
         /// <summary>
