@@ -48,6 +48,22 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.ActivityDi
 
             // Unload
             this.Unloaded -= View_Unloaded;
+
+            // Restore the registration if the control is loaded again
+            this.Loaded += View_Loaded;
+        }
+
+        /// <summary>When the page is loaded again after being unloaded</summary>
+        /// <param name="sender">Sender</param>
+        /// <param name="e">Args</param>
+        private void View_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.Loaded -= View_Loaded;
+
+            // Watch out for messages
+            ((ZoneBase)ZoneApplication.Current).Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+
+            this.Unloaded += View_Unloaded;
         }
 
         #endregion
