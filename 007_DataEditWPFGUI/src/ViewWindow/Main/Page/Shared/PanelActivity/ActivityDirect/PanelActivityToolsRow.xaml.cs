@@ -42,6 +42,14 @@ public partial class PanelActivityToolsRow : UserControl
     {
         Unloaded -= View_Unloaded;
         ApplicationInstance.Current.Mediator.UnRegister(this);
+        Loaded += View_Loaded;
+    }
+
+    private void View_Loaded(object sender, RoutedEventArgs e)
+    {
+        Loaded -= View_Loaded;
+        ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
+        Unloaded += View_Unloaded;
     }
 
     #endregion
