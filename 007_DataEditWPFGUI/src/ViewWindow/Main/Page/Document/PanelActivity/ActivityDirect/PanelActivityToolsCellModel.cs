@@ -125,6 +125,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.ActivityDi
                     }
 
                     RaisePropertyChanged(nameof(CurrentPanel));
+                    RaisePropertyChanged(nameof(CommandUpdateAll));
 
                     // A forced redraw clears any old preview from the screen, even when there is
                     // no new panel.
