@@ -120,6 +120,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.ActivityDi
                     this._activitySubPanel = value;
 
                     RaisePropertyChanged(nameof(CurrentPanel));
+                    RaisePropertyChanged(nameof(CommandUpdateAll));
                 }
             }
         }
