@@ -76,6 +76,7 @@ public class PanelActivityToolsRowModel : BasePanelActivityModel
                 }
                 _activitySubPanel = value;
                 RaisePropertyChanged(nameof(CurrentPanel));
+                RaisePropertyChanged(nameof(CommandUpdateAll));
             }
         }
     }
