@@ -169,6 +169,7 @@ public class PanelActivityToolsColumnModel : BasePanelActivityModel
                 _activitySubPanel = value;
 
                 RaisePropertyChanged(nameof(CurrentPanel));
+                RaisePropertyChanged(nameof(CommandUpdateAll));
             }
         }
     }
