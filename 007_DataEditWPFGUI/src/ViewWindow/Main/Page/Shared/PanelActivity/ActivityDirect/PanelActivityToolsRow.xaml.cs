@@ -169,6 +169,7 @@ public class PanelActivityToolsRowModel : BasePanelActivityModel
                 _activitySubPanel = value;
 
                 RaisePropertyChanged(nameof(CurrentPanel));
+                RaisePropertyChanged(nameof(CommandUpdateAll));
             }
         }
     }
