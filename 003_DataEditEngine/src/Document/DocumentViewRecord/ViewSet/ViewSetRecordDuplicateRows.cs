@@ -70,7 +70,7 @@ namespace DataEdit.Engine.Document.DocumentViewRecord.ViewSet
     /// </summary>
     internal override void ResolveColumns(IColumnCollection columns)
     {
-      // Records whose column cannot be found keep no column and an empty name.
+      // Records whose column cannot be found keep no column and their saved name.
       _columnSelected.ResolveColumns(columns);
 
       base.ResolveColumns(columns);
