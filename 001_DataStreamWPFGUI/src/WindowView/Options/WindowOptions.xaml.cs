@@ -60,7 +60,7 @@ namespace DataStream.WPFGUI.WindowView.Options
         {
             // The parameter picks the action: "Save" saves before closing, and any other value
             // closes without saving here.
-            DialogResult = ViewModel.CompleteOperation(e.Parameter as string);
+            ViewModel.CompleteOperation(e.Parameter as string);
             Close();
         }
 
