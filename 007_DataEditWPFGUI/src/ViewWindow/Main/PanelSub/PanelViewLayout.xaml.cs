@@ -70,6 +70,20 @@ public partial class PanelViewLayout
         Unloaded -= View_Unloaded;
 
         ApplicationInstance.Current.Mediator.UnRegister(this);
+        Loaded += View_Reloaded;
+    }
+
+    /// <summary>
+    /// A view loaded again after unloading takes back what unloading removed.
+    /// </summary>
+    private void View_Reloaded(object sender, RoutedEventArgs e)
+    {
+        Loaded -= View_Reloaded;
+        ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(
+            sender: this,
+            function: MsgShowIndex_Handler);
+        DataContextChanged += View_DataContextChanged;
+        Unloaded += View_Unloaded;
     }
 
     #endregion
