@@ -453,7 +453,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
         return PageCurrent is IJobContainer;
     }
 
-    private bool Handler_MsgMsgShowPreview(object sender, MsgShowPreview sourceChanged) {
+    private bool Handler_MsgShowPreview(object sender, MsgShowPreview sourceChanged) {
         _ShowPreview(sourceChanged.Open);
 
         return true;
@@ -649,7 +649,7 @@ public class WindowMainModel : WelmeLio.ApplicationCore.WPF.ViewModel.BaseWindow
     protected override void OnZoneChanged() {
         if (Zone != null) {
             Zone.Registery.Set(this);
-            Zone.Mediator.Register<MsgShowPreview>(this, Handler_MsgMsgShowPreview);
+            Zone.Mediator.Register<MsgShowPreview>(this, Handler_MsgShowPreview);
 
             // Once a zone is assigned the start page check runs at once, so the window opens with
             // a start page instead of waiting for the first timer tick.
