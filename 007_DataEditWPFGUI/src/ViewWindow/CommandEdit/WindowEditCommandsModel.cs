@@ -171,8 +171,7 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit
                   _commandsEdit = new CommandEditItemCollection(this,
                      (command) =>
                         {
-                           var command_edit = new CommandEditItem(command);
-                           return command_edit;
+                           return new CommandEditItem(command);
                         });
 
                   // The cleaner commands are copied, not bound, so edits stay local until saved.
@@ -182,8 +181,7 @@ namespace DataEdit.WPFGUI.ViewWindow.CommandEdit
                   _viewCleanerCommands = new CleanerCommandEditItemCollection(this,
                      (cleaner_cmd) =>
                         {
-                           var cleaner_cmd_item = new CleanerCommandEditItem(cleaner_cmd);
-                           return cleaner_cmd_item;
+                           return new CleanerCommandEditItem(cleaner_cmd);
                         });
 
                   // The final true is passed through to the adaptor, whose behaviour is defined

@@ -97,8 +97,7 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob
             // Returned as is; array covariance lets a TRule array serve as a JobRule_Base array.
             get
             {
-                var first = _rulesEdit;
-                return first;
+                return _rulesEdit;
             }
         }
 
