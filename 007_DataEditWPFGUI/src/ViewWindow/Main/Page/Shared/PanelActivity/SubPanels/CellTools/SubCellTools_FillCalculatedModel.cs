@@ -56,8 +56,8 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
     {
       // Setting the processor to null calls Finalise on the old one against the current data view
       // before the view is detached.
-      this.Processor = (IFillProcessor) null;
-      this._sourceColumnView.SourceColumns = (IColumnCollection) null;
+      this.Processor = null;
+      this._sourceColumnView.SourceColumns = null;
       base.DisposeObject();
     }
 
@@ -65,7 +65,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
 
     public ColumnItemCollection ColumnsView => this._sourceColumnView;
 
-      public IEnumerable<ListEntry<FillCalulation>> Calulations => (IEnumerable<ListEntry<FillCalulation>>) this._fillCalculations;
+      public IEnumerable<ListEntry<FillCalulation>> Calulations => this._fillCalculations;
 
       private ColumnItem _columnSource;
       public ColumnItem ColumnSource
@@ -119,7 +119,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
         get => this._fillProcessor;
         set
         {
-          if (object.Equals((object) this._fillProcessor, (object) value))
+          if (object.Equals(this._fillProcessor, value))
             return;
           View documentView = this.GridView?.DocumentView?.DataView;
           if (this._fillProcessor != null)
@@ -176,7 +176,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
 
     public override ICellPresentEffect CreatePreviewEffect()
     {
-      return (ICellPresentEffect) new FillHighlightEffect(this.GridView?.DocumentView?.DataView);
+      return new FillHighlightEffect(this.GridView?.DocumentView?.DataView);
     }
 
     public override bool UpdatePreviewEffect(ICellPresentEffect cellPresentEffect)
@@ -190,7 +190,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       effect.Processor = this.Processor;
       // A null selection tells the effect to cover all rows. Block scope copies the current
       // selection so that later selection changes do not reach the preview.
-      effect.Selection = this._editScopeApply == EditScope.Document ? (CellSelection) null : new CellSelection((ICellSelection) this.GridView.Selection);
+      effect.Selection = this._editScopeApply == EditScope.Document ? null : new CellSelection(this.GridView.Selection);
       effect.ShowChanges = this._showChanges;
       effect.HighlightChanges = this._highlightChanges;
       return true;
@@ -224,15 +224,15 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
     private IFillProcessor CreateProcessor()
     {
       if (this._columnSource == null)
-        return (IFillProcessor) null;
+        return null;
       switch (this._fillCalulation)
       {
         case FillCalulation.WordCount:
-          return (IFillProcessor) new FillProcessor_WordCount(this._columnSource.Column.ID);
+          return new FillProcessor_WordCount(this._columnSource.Column.ID);
         case FillCalulation.CharacterCount:
-          return (IFillProcessor) new FillProcessor_CharacterCount(this._columnSource.Column.ID);
+          return new FillProcessor_CharacterCount(this._columnSource.Column.ID);
         default:
-          return (IFillProcessor) new FillProcessor_TextLength(this._columnSource.Column.ID);
+          return new FillProcessor_TextLength(this._columnSource.Column.ID);
       }
     }
 
@@ -247,10 +247,10 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
 
     private void SettingsSave()
     {
-      this.ViewSettings["FillCalulation"] = (object) this._fillCalulation;
-      this.ViewSettings["EditScope"] = (object) this._editScopeApply;
-      this.ViewSettings["ShowChanges"] = (object) this._showChanges;
-      this.ViewSettings["HighlightChanges"] = (object) this._highlightChanges;
+      this.ViewSettings["FillCalulation"] = this._fillCalulation;
+      this.ViewSettings["EditScope"] = this._editScopeApply;
+      this.ViewSettings["ShowChanges"] = this._showChanges;
+      this.ViewSettings["HighlightChanges"] = this._highlightChanges;
     }
 
     private void ExchangeLoad()
@@ -269,7 +269,7 @@ public class SubCellTools_FillCalculatedModel : BasePanelActivitySubModel
       if (panelExchange == null)
         return;
       // A missing column stores a null ID, which clears the stored choice.
-      panelExchange.SetValue("COL_ONE", (object) this._columnSource?.Column.ID);
-      panelExchange.SetValue("COL_TWO", (object) this._columnTarget?.Column.ID);
+      panelExchange.SetValue("COL_ONE", this._columnSource?.Column.ID);
+      panelExchange.SetValue("COL_TWO", this._columnTarget?.Column.ID);
     }
 }

@@ -24,12 +24,12 @@ public partial class SubCellTools_FillExpression : UserControl
       this.InitializeComponent();
       // The bindings are added to the control so the expression commands can reach the handlers
       // defined below.
-      this.CommandBindings.AddRange((System.Collections.ICollection) this.ViewCommandBindings);
+      this.CommandBindings.AddRange(this.ViewCommandBindings);
       // Theming is skipped when the visual service cannot supply theme colours. A missing colour
       // falls back to the default colour value.
       if (!(ApplicationInstance.Current.Services.Locate<IAppVisualService>() is IThemeColorSupplier instance))
         return;
-      ThemeHelper.ApplyTheme((TextEditor) this.textEditor, instance.DarkMode, instance.GetThemeColor("Background").GetValueOrDefault(), instance.GetThemeColor("Foreground").GetValueOrDefault(), instance.GetThemeColor("Gray.S05").GetValueOrDefault());
+      ThemeHelper.ApplyTheme(this.textEditor, instance.DarkMode, instance.GetThemeColor("Background").GetValueOrDefault(), instance.GetThemeColor("Foreground").GetValueOrDefault(), instance.GetThemeColor("Gray.S05").GetValueOrDefault());
     }
 
     public SubCellTools_FillExpressionModel ViewModel => this.DataContext as SubCellTools_FillExpressionModel;
@@ -44,8 +44,8 @@ public partial class SubCellTools_FillExpression : UserControl
         if (this._commandBindings == null)
           this._commandBindings = new CommandBindingCollection()
           {
-            new CommandBinding((ICommand) ExpressionCommands.InsertCommand, (ExecutedRoutedEventHandler) ((sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandInsertCommand)), ((sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandInsertCommand))),
-            new CommandBinding((ICommand) ExpressionCommands.InsertVariable, (ExecutedRoutedEventHandler) ((sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.VariableInsertVariable)), ((sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.VariableInsertVariable)))
+            new CommandBinding(ExpressionCommands.InsertCommand, ((sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.CommandInsertCommand)), ((sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.CommandInsertCommand))),
+            new CommandBinding(ExpressionCommands.InsertVariable, ((sender, args) => CommandMap.Exceute(sender, args, this.ViewModel?.VariableInsertVariable)), ((sender, args) => CommandMap.CanExceute(sender, args, this.ViewModel?.VariableInsertVariable)))
           };
         return this._commandBindings;
       }
