@@ -76,7 +76,7 @@ namespace DataTools.Tests
             DataCleanTracker tracker;
             using (var jobExecuteManager = new JobExecuteManager())
             {
-                tracker = jobExecuteManager.QueueCleanTask((IDataCleanTask)executor);
+                tracker = jobExecuteManager.QueueCleanTask(executor);
             }
             return tracker;
         }

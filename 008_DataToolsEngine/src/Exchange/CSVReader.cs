@@ -105,7 +105,7 @@ namespace DataTools.Engine.Exchange
             }
             if (_dataReader != null)
             {
-                ((IDisposable)_dataReader).Dispose();
+                _dataReader.Dispose();
                 _dataReader = null;
             }
         }
@@ -117,7 +117,7 @@ namespace DataTools.Engine.Exchange
             {
                 // Columns are added in file order, named from the header, with no per-column
                 // setup.
-                output.Add(_csvReader.Headers[colIndex].Name, (Action<DataColumn>)null);
+                output.Add(_csvReader.Headers[colIndex].Name, null);
             }
             return output;
         }

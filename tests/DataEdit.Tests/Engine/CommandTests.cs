@@ -192,7 +192,7 @@ namespace DataEdit.Tests.Engine
             DataDocument document = People();
             Table table = document.DocumentTable;
             DocumentViewConstruct construct = new DocumentViewConstruct(document, document.MainView);
-            ((ViewManual)construct.DataView).AppendSyncView(new[] { table.Rows[1], table.Rows[3] });
+            construct.DataView.AppendSyncView(new[] { table.Rows[1], table.Rows[3] });
             ActionContext context = new ActionContext(document, new TestPresenter(construct) { Selection = CellSelection.RowRange(0, 1) });
 
             ActionCapture capture = new CmdActionRowsDelete().Execute(context, null);

@@ -345,11 +345,11 @@ public class ColumnSelectMultiControlModel : WelmeLio.Core.Common.NotificationOb
             case ColumnChangeType.Remove:
                 // The column is looked up by the index in the event args, so the handler expects
                 // the sender to still hold it at that index when the event is raised.
-                _viewColumnSelected.Remove(sender[(int)args.Index]);
+                _viewColumnSelected.Remove(sender[args.Index]);
                 break;
                 
             case ColumnChangeType.Change:
-                var target = _viewColumnSelected.FindEntry(sender[(int) args.Index]);
+                var target = _viewColumnSelected.FindEntry(sender[args.Index]);
                 // FindEntry returns null when the changed column is not in the selected list; only
                 // chosen entries are refreshed.
                 if(target != null)

@@ -327,7 +327,7 @@ public abstract partial class WindowMainBaseModel : BaseWindowViewModel, IPageCo
         }
         else if (mode == "saved")
         {
-            pagesToClose = _documentPages.OfType<IPageDocument>().Where(page => ((IPageData)page).Document_HasChanged() == false).ToList();
+            pagesToClose = _documentPages.OfType<IPageDocument>().Where(page => page.Document_HasChanged() == false).ToList();
         }
         else
         {

@@ -281,7 +281,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         // The flag is cleared before Exit is sent again, so the new exit request
                         // is treated as a fresh close rather than deferred a second time.
                         _closePending = false;
-                        ((RoutedCommand)CoreCommands.Exit).Execute(null, null);
+                        CoreCommands.Exit.Execute(null, null);
                     }
                 }
                 else

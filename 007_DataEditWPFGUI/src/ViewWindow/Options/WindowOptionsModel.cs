@@ -141,7 +141,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options
         /// <inheritdoc />
         public bool? CompleteOperation(string parameter) {
             // Check for save
-            if ((string) parameter == "Save") {
+            if (parameter == "Save") {
                 // Save the settings
                 Options_Save();
             }
@@ -153,7 +153,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Options
         /// <inheritdoc />
         public bool CanCompleteOperation(string parameter) {
             // Check for save
-            if ((string) parameter == "Save") {
+            if (parameter == "Save") {
                 // Count has changed
                 return _intChangeCount < _optionsParams?.ChangeCount;
             }

@@ -122,7 +122,7 @@ namespace DataEdit.Engine.Actions.Direct.Macro
                 // The source is disposed on both success and failure.
                 if (cleanSource != null)
                 {
-                    ((IDisposable)cleanSource).Dispose();
+                    cleanSource.Dispose();
                     cleanSource = null;
                 }
             }

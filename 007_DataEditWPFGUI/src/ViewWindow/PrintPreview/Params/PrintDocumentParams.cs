@@ -22,7 +22,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview.Params
             _documentEdit = _documentPage.DataDocument;
             // The cast throws InvalidCastException when the current view is not an IDataPresenter,
             // so this constructor only works for pages showing a data presenter view.
-            _viewPrint = ((IDataPresenter)documentPage.ViewCurrent).DocumentView.DataView;
+            _viewPrint = documentPage.ViewCurrent.DocumentView.DataView;
             // A null grid font falls back to Calibri so printing always has a font.
             _fontInfo = documentPage.GridMainFontInfo ?? new FontInfo("Calibri");
         }

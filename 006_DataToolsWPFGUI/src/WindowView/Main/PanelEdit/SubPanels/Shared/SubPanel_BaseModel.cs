@@ -16,7 +16,7 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit.SubPanels.Shared
         /// <summary>
         /// The edit panel doubles as the parent view model for the base component.
         /// </summary>
-        public SubPanel_BaseModel(IPanelEdit panelEdit) : base((IViewModel)panelEdit)
+        public SubPanel_BaseModel(IPanelEdit panelEdit) : base(panelEdit)
         {
             // Save values
             _panelEdit = panelEdit;

@@ -89,7 +89,7 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit.SubPanels.SplitRow
                         // new one, so every value's Column is reset. This only happens when the
                         // new source is non-null.
                         foreach (var itemConfig in Rule.ColumnValues)
-                            itemConfig.Column = (IDataColumn)null;
+                            itemConfig.Column = null;
 
                         // Update the sub-item
                         _viewColumnSource.SourceColumns = _columnsSource;

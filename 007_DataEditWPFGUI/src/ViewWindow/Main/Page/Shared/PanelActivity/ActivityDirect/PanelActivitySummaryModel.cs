@@ -95,11 +95,11 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
         _columnSelectMulti.ViewColumnsSelected.CollectionChanged += ViewColumnsSelected_CollectionChanged;
         _columnSelectMulti.CommandSyncColumns = new RelayCommand((obj) =>
         {
-            _columnSelectMulti.UpdateSelection(DocumentPage is IPageData documentPage ? ((IDataPresenter)documentPage.ViewCurrent).SelectedColumnsIDs() : null);
+            _columnSelectMulti.UpdateSelection(DocumentPage is IPageData documentPage ? documentPage.ViewCurrent.SelectedColumnsIDs() : null);
         },
         (obj) =>
         {
-            return DocumentPage is IPageData documentPage ? ((IDataPresenter)documentPage.ViewCurrent).HaveAvailableColumns() : false;
+            return DocumentPage is IPageData documentPage ? documentPage.ViewCurrent.HaveAvailableColumns() : false;
         });
 
         // Start
@@ -299,7 +299,7 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
         if (_viewSummary is null)
             return;
 
-        ((IPageData)GridView.DocumentPage).ShowFilterView(DocumentView, ViewMakeFilter());
+        GridView.DocumentPage.ShowFilterView(DocumentView, ViewMakeFilter());
     }
 
     private bool CanShowFilter(object objParam)
@@ -644,7 +644,7 @@ public class PanelActivitySummaryModel : BasePanelActivityModel
             // click.
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
-                ((IPageData)GridView.DocumentPage).ShowFilterView(DocumentView, filter);
+                GridView.DocumentPage.ShowFilterView(DocumentView, filter);
             }));
 
             return true;

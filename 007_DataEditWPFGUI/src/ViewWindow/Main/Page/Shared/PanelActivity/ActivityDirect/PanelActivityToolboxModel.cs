@@ -550,7 +550,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			{
 				// A clone is added so that later edits in the toolbox do not change the rule
 				// already placed in the cleaner list.
-				var ruleNew = (RuleOperationCell_Base)rule.Clone();
+				var ruleNew = rule.Clone();
 
 				// Do we tweak the rows or columns
 				switch (_editScopeApply)

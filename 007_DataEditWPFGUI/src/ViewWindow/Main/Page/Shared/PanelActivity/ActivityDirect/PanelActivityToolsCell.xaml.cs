@@ -372,7 +372,7 @@ public class PanelActivityToolsCellModel : BasePanelActivityModel
         // forces it.
         if (_activitySubPanel.UpdatePreviewEffect(_fillHighlight) || redraw)
         {
-            ((IDataPresenter)GridView).RedrawAll();
+            GridView.RedrawAll();
         }
     }
     #endregion

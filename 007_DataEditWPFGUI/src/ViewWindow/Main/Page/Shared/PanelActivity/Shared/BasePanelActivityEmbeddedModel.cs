@@ -30,7 +30,7 @@ public abstract class BasePanelActivityEmbeddedModel : BaseComponentViewModel, I
 	public IDocumentView? GridView => _parentPanel?.DocumentPage?.ViewCurrent;
 
 	public BasePanelActivityEmbeddedModel(IActivityPanel parentPanel)
-		: base((IViewModel)parentPanel)
+		: base(parentPanel)
 	{
 		_parentPanel = parentPanel;
 		EnvironmentHelper.InDesignMode();

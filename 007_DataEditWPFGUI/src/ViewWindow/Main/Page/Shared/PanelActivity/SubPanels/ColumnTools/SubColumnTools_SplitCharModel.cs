@@ -165,7 +165,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Co
             // order.
             var argString = _columnSelectCreate.ViewColumnsSelected.Select(item =>
             {
-                return (object)item.Model.ColumnDesc;
+                return item.Model.ColumnDesc;
             }).ToArray();
 
             if (docPage == null) return;
