@@ -102,8 +102,7 @@ namespace DataStream.WPFGUI.WindowView.Options
             {
                 Options_Save();
             }
-            // True if anything was saved in this session or is still pending, which the window
-            // uses as its dialog result.
+            // True if anything was saved in this session or is still pending.
             return _optionsParams?.TotalChangeCount > 0;  
         }
 
