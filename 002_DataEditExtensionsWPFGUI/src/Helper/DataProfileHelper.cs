@@ -53,13 +53,6 @@ public static class DataProfileHelper
     {
         // Save errors are passed on to the caller, so it knows when the profiles were not
         // written.
-        try
-        {
-            DataProfileCollection.ToFile(dataProfiles, FilePath.Profiles_GetPath(appEnvironment), false);
-        }
-        catch
-        {
-            throw;
-        }
+        DataProfileCollection.ToFile(dataProfiles, FilePath.Profiles_GetPath(appEnvironment), false);
     }
 }
