@@ -115,7 +115,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         {
             // When ConfirmClose returns false the close is cancelled and Window_Closed does not
             // run, so the position is only saved on an accepted close.
-            e.Cancel = !ViewModel.ConfirmClose();
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
         }
 
         /// <summary>
@@ -123,8 +123,11 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
-            // Save current settings:
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            // Save current settings, when a view model is set:
+            if (ViewModel != null)
+            {
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            }
 
             // Detaching the window's own handlers after the final close leaves no event links back
             // to this instance; removing Closed inside its own handler is allowed since that call
