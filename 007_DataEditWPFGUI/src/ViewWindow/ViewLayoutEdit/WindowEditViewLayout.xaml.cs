@@ -159,16 +159,18 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit
 
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            // This reads ViewModel with no null check, so a DataContext of the model type must be
-            // set before the window can close.
-            e.Cancel = !ViewModel.ConfirmClose();
+            // Without a view model there is nothing to confirm, so the window closes.
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
         }
 
         private void Window_Closed(object sender, EventArgs e)
         {
             // This saves the position under the same "Position" settings path that
-            // Window_DataContextChanged restores from.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            // Window_DataContextChanged restores from, when a view model is set.
+            if (ViewModel != null)
+            {
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            }
 
             // The handlers are detached once the window has closed.
             Loaded -= Window_Loaded;
