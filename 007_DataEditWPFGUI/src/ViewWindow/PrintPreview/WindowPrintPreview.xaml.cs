@@ -98,16 +98,19 @@ namespace DataEdit.WPFGUI.ViewWindow.PrintPreview
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // Closing is cancelled only when ConfirmClose returns exactly false.
-            e.Cancel    = (ViewModel.ConfirmClose() == false);
+            e.Cancel    = ViewModel != null && (ViewModel.ConfirmClose() == false);
         }
 
         private void Window_Closed(object sender, System.EventArgs e)
         {
             // The window's position is saved under the view settings path "Position", the same
-            // path it is restored from.
-            WindowPosition   wpSize    = new(ViewModel.ViewSettings.AddPath("Position"));
+            // path it is restored from, when a view model is set.
+            if (ViewModel != null)
+            {
+                WindowPosition   wpSize    = new(ViewModel.ViewSettings.AddPath("Position"));
 
-            wpSize.WindowToSettings(this);
+                wpSize.WindowToSettings(this);
+            }
             Loaded                  -= Window_Loaded;
             Closing                 -= Window_Closing;
             Closed                  -= Window_Closed;
