@@ -365,13 +365,16 @@ namespace DataStream.WPFGUI.WindowView.Main
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             //handle user cancelling
-            e.Cancel = !ViewModel.ConfirmClose();
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
         }
 
         private void Window_Closed(object sender, EventArgs e)
         {
             //save settings
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            if (ViewModel != null)
+            {
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            }
 
             //reclaim resources
             CommandBindings.Clear();
