@@ -82,7 +82,7 @@ namespace DataStream.WPFGUI.WindowView.Options
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // Closing is cancelled if the user backs out of the unsaved-changes prompt.
-            e.Cancel = !ViewModel.ConfirmClose();
+            e.Cancel = ViewModel != null && !ViewModel.ConfirmClose();
             // The dialog result is true only if something was saved during this session.
             DialogResult = ViewModel?.Parameters?.TotalChangeCount > 0;
         }
@@ -90,8 +90,11 @@ namespace DataStream.WPFGUI.WindowView.Options
         private void Window_Closed(object sender, System.EventArgs e)
         {
             //save window positioning
-            var winPosition = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
-            winPosition.WindowToSettings(this);
+            if (ViewModel != null)
+            {
+                var winPosition = new WindowPosition(ViewModel.ViewSettings.AddPath("Position"));
+                winPosition.WindowToSettings(this);
+            }
 
             Loaded -= Window_Loaded;
             Closing -= Window_Closing;
