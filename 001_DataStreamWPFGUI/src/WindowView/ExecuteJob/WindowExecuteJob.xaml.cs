@@ -113,9 +113,11 @@ public partial class WindowExecuteJob
 
     private void Window_Closed(object sender, EventArgs e)
     {
-        // Saves the window position before the handlers are removed; this needs the view model to
-        // still be set.
-        new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+        // Saves the window position, when a view model is set, before the handlers are removed.
+        if (ViewModel != null)
+        {
+            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+        }
         Loaded -= Window_Loaded;
         Closing -= Window_Closing;
         Closed -= Window_Closed;
