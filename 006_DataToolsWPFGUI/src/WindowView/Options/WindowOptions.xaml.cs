@@ -91,15 +91,18 @@ namespace DataTools.WPFGUI.WindowView.Options
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            e.Cancel = !this.ViewModel.ConfirmClose();
+            e.Cancel = this.ViewModel != null && !this.ViewModel.ConfirmClose();
             this.DialogResult = this.ViewModel?.Parameters?.TotalChangeCount > 0;
         }
         private void Window_Closed(object sender, EventArgs e)
         {
             // Stores the window position under the "Position" path of the view settings. Also
             // detaches the handlers attached in the constructor.
-            WindowPosition objSettings = new(this.ViewModel.ViewSettings.AddPath("Position"));
-            objSettings.WindowToSettings(this);
+            if (this.ViewModel != null)
+            {
+                WindowPosition objSettings = new(this.ViewModel.ViewSettings.AddPath("Position"));
+                objSettings.WindowToSettings(this);
+            }
             this.Loaded -= this.Window_Loaded;
             this.Closing -= Window_Closing;
             this.Closed -= Window_Closed;
