@@ -132,7 +132,7 @@ namespace DataTools.WPFGUI.WindowView.Main
                                     CancelEventArgs e)
         {
             // Cancels closing when the view model does not confirm.
-            e.Cancel = (ViewModel.ConfirmClose() == false);
+            e.Cancel = ViewModel != null && (ViewModel.ConfirmClose() == false);
         }
 
         private void Window_Closed(Object sender,
@@ -140,7 +140,8 @@ namespace DataTools.WPFGUI.WindowView.Main
         {
             // Saves size and position after close; Window_DataContextChanged restores them from
             // the same "Position" path.
-            new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
+            if (ViewModel != null)
+                new WindowPosition(ViewModel.ViewSettings.AddPath("Position")).WindowToSettings(this);
 
             // Detaches all handlers so the window holds no references after close.
             CommandBindings.Clear();
