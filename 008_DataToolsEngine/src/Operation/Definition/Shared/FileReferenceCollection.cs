@@ -26,11 +26,15 @@ public class FileReferenceCollection : SyncableIndexedNotify<FileReference>, IOp
     }
 
     /// <summary>
-    /// The second collection is not read; the new collection starts empty.
+    /// Each file reference of the second collection is copied into the new collection, in order.
     /// </summary>
     internal FileReferenceCollection(IOperationDefinitionElement ruleElement, FileReferenceCollection rowsCopy)
     {
         _ruleElement = ruleElement;
+        foreach (FileReference fileReference in rowsCopy)
+        {
+            Add(new FileReference(fileReference));
+        }
     }
 
     #endregion Constructors
