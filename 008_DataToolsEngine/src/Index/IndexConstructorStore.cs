@@ -90,8 +90,7 @@ namespace DataTools.Engine.Index
             return null;
         }
         /// <summary>
-        /// Yields a fresh empty table for a new key and null for a key already present, which the
-        /// build loop treats as "skip".
+        /// Yields a fresh empty table for a new key and null for a key already present.
         /// </summary>
         public StageTableHeadless FetchUnique(RaptorDB<Guid> dbIndex, Guid rowKey, StageColumnCollection stageColumns)
         {
