@@ -214,7 +214,7 @@ namespace DataEdit.Tests.Engine
             DataDocument document = TestData.Document(new[] { "Path" }, new[] { "a/b" }, new[] { "c/d" }, new[] { "e/f" });
             Table table = document.DocumentTable;
             DocumentViewConstruct construct = new DocumentViewConstruct(document, document.MainView);
-            ((ViewManual)construct.DataView).AppendSyncView(new[] { table.Rows[0], table.Rows[2] });
+            construct.DataView.AppendSyncView(new[] { table.Rows[0], table.Rows[2] });
             ActionContext context = new ActionContext(document, new TestPresenter(construct) { Selection = CellSelection.ColumnRange(0, 1) });
 
             CmdActionColumnSplitChar split = new CmdActionColumnSplitChar() { SplitColumn = table.Columns[0], SplitOn = new StringSplitter("/"), LeftToRight = true };
