@@ -91,28 +91,28 @@ public class GraphCalculateAction : IAsynAction<GraphCalculateParams, GraphCalcu
     /// <param name="targetSize">Target size</param>
     private List<GraphRecord> GraphData_Average(Monitor<GraphCalculateParams, GraphCalculateResult> monitor, Dictionary<IComparable,GraphRecord> dictResults, int targetSize)
     {
-        List<GraphRecord> list2;
+        List<GraphRecord> listSorted;
         List<GraphRecord> listPassThrough;
         int intFrom;
         int intTo;
 
         // Groups with no data are dropped before sorting by group value, so averaging runs over
         // ordered neighbours.
-        list2 = dictResults.Values.Where(rec => rec.HasData())
+        listSorted = dictResults.Values.Where(rec => rec.HasData())
                                         .ToList();
-        list2.Sort((left, right) => Comparer.Default.Compare(left.Value, right.Value));
+        listSorted.Sort((left, right) => Comparer.Default.Compare(left.Value, right.Value));
 
         // A list already at or under the target size is returned unchanged, without averaging.
-        if (targetSize >= list2.Count)
+        if (targetSize >= listSorted.Count)
         {
-            return list2;
+            return listSorted;
         }
 
         List<GraphRecord> listReturn = new List<GraphRecord>(targetSize);
 
         // Each output point covers this many input records on average; 2500 records at a target of
         // 1000 gives 2.5.
-        double dGroupSize = (double)list2.Count / targetSize;
+        double dGroupSize = (double)listSorted.Count / targetSize;
 
         List<GraphRecord> listAverage = new List<GraphRecord>();
         for (int i = 0; i < targetSize; i++)
@@ -122,9 +122,9 @@ public class GraphCalculateAction : IAsynAction<GraphCalculateParams, GraphCalcu
             intFrom = (int)Math.Floor(i * dGroupSize);
             intTo = (int)Math.Floor((i + 1) * dGroupSize);
 
-            if (intTo > list2.Count)
+            if (intTo > listSorted.Count)
             {
-                intTo = list2.Count;
+                intTo = listSorted.Count;
             }
 
             // Every bucket takes at least one record, so the averages below never run over an
@@ -136,7 +136,7 @@ public class GraphCalculateAction : IAsynAction<GraphCalculateParams, GraphCalcu
 
             for (int j = intFrom; j < intTo; j++)
             {
-                listAverage.Add(list2[j]);
+                listAverage.Add(listSorted[j]);
             }
 
             // Average all the points into one
