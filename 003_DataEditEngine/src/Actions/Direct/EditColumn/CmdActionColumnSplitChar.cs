@@ -131,7 +131,7 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
             _columnsSplit = splitColumns.Count;
 
             // final column
-            int index2 = splitColumns.Count - 1;
+            int indexFinal = splitColumns.Count - 1;
 
             monitor.Initialise("Column Split - Character", view.Rows.Count);
             monitor.SetMessageTemplate("Splitting row <%TaskPosition%> of <%TaskSize%>");
@@ -169,7 +169,7 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
                         SplitItem splitItem = splitItems[itemLeft];
                         // Items fill the targets before the last one; everything after is joined
                         // into the last. Example: "a,b,c,d" into 3 columns gives "a", "b", "c,d".
-                        if (colLeft < index2)
+                        if (colLeft < indexFinal)
                         {
                             if (KeepToken)
                             {
@@ -194,7 +194,7 @@ namespace DataEdit.Engine.Actions.Direct.EditColumn
                         }
                     }
                     // add any left overs
-                    row[splitColumns[index2]] = sbLeftOver.ToString();
+                    row[splitColumns[indexFinal]] = sbLeftOver.ToString();
                 }
                 else
                 {
