@@ -239,9 +239,9 @@ namespace DataTools.Engine.Operation.Executor
                 if (itemNames.Any(item => String.Equals(_nameCleaner.CleanName(item), cleanName)))
                     return;
             }
-            List<string> temp = new List<string>();
-            temp.Add(newName);
-            columnNames.Add(temp);
+            List<string> newItemNames = new List<string>();
+            newItemNames.Add(newName);
+            columnNames.Add(newItemNames);
         }
 
         /// <summary>
