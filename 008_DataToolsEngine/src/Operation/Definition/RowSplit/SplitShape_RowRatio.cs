@@ -140,25 +140,25 @@ public class SplitShape_RowRatio : SplitShape_Base
             }
             else
             {
-                var changedBulkets = _spreadBuckets.Where(buk => buk != bucket).ToList();
+                var changedBuckets = _spreadBuckets.Where(buk => buk != bucket).ToList();
                 var total = _spreadBuckets.TotalSize();
 
                 var left = _rowsPerBlock - total;
 
-                var last = changedBulkets.Count - 1;
+                var last = changedBuckets.Count - 1;
                 // Integer division. Whatever is left over, including the effect of negative
                 // rounding, goes to the first bucket that is not the sender.
-                var spokeOut = left / changedBulkets.Count;
+                var spokeOut = left / changedBuckets.Count;
 
                 while (last > 0)
                 {
-                    var toChange = changedBulkets[last];
+                    var toChange = changedBuckets[last];
                     toChange.BucketSize += spokeOut;
                     left -= spokeOut;
                     last--;
                 }
 
-                var toGo = changedBulkets[0];
+                var toGo = changedBuckets[0];
                 toGo.BucketSize += left;
                 total = _spreadBuckets.TotalSize();
 
