@@ -170,9 +170,9 @@ public class SplitShape_RowRatio : SplitShape_Base
                     if (bucket == null)
                     {
                         var sum = _spreadBuckets
-                            .Select((item, ind) => (item, ind))
-                            .Where(sum => sum.ind > 0)
-                            .Sum(sum => sum.item.BucketSize);
+                            .Select((item, index) => (item, index))
+                            .Where(pair => pair.index > 0)
+                            .Sum(pair => pair.item.BucketSize);
                         _spreadBuckets[0].BucketSize = _rowsPerBlock - sum;
                     }
                     else
