@@ -34,9 +34,7 @@ public class FileReferenceComparer : IComparer<FileReference>
             return 1;
         }
 
-        int iResult = string.Compare(x.FileName, y.FileName, StringComparison.CurrentCultureIgnoreCase);
-
-        return iResult;
+        return string.Compare(x.FileName, y.FileName, StringComparison.CurrentCultureIgnoreCase);
     }
 
     #endregion IComparer<FileReference> Members
