@@ -347,11 +347,11 @@ namespace DataTools.WPFGUI.WindowView.Main.PanelEdit
         }
         private void ActionRemoveFile(object objParams)
         {
-            var obj = objParams.GetParameter<ItemSelect<FileReference>>();
+            var fileItem = objParams.GetParameter<ItemSelect<FileReference>>();
 
-            if (obj != null)
+            if (fileItem != null)
             {
-                Operation.FileList.Remove(obj.Model);
+                Operation.FileList.Remove(fileItem.Model);
             }
         }
         private Boolean ActionCanRemoveFile(object objParams)
