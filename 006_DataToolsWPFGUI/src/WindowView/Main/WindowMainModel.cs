@@ -588,8 +588,8 @@ namespace DataTools.WPFGUI.WindowView.Main
                 IAppExternalProductService _externalProdService = ApplicationInstance.Current.Services.Locate<IAppExternalProductService>();
                 _externalProdService.StartInitialise();
             }
-            _notificationCollection.PurgeOldMessages(2000, 3500);
-            _notificationCollection.PurgeOldTasks(1000);
+            _notificationCollection.PurgeOldMessages(Constant.VisualTiming.TIME_KEEP_MESSAGES, Constant.VisualTiming.TIME_KEEP_WARNINGS);
+            _notificationCollection.PurgeOldTasks(Constant.VisualTiming.TIME_KEEP_TASKS);
             // This is raised only when notifications have gone, so that bindings hide the area.
             // While messages remain, the raises come from the ShowNotification methods.
             if (!_notificationCollection.ShowNotifications) RaisePropertyChanged(nameof(HaveNotifications));
