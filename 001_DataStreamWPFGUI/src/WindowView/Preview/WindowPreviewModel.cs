@@ -474,11 +474,11 @@ namespace DataStream.WPFGUI.WindowView.Preview
 			{
 				// The previous length is captured before assignment, so HaveStatusMessageSource is
 				// raised only when the message switches between empty and non-empty.
-				int l = _statusMessageSource.Length;
+				int previousLength = _statusMessageSource.Length;
 				value  = value ?? string.Empty;
 				if (SetAndNotify(ref _statusMessageSource, value))
 				{
-					if ((l != 0 && _statusMessageSource.Length == 0) || (l == 0 && _statusMessageSource.Length != 0))
+					if ((previousLength != 0 && _statusMessageSource.Length == 0) || (previousLength == 0 && _statusMessageSource.Length != 0))
 					{
 						this.RaisePropertyChanged(nameof(this.HaveStatusMessageSource));
 					}
@@ -509,11 +509,11 @@ namespace DataStream.WPFGUI.WindowView.Preview
 				// A zero or null time yields null and avoids division by zero.
 				if (_targetGridModel.DataSource != null && _intProcessDataTime > 0)
 				{
-					decimal? a = _targetGridModel.DataSource?.Rows.Count;
-					decimal? b = ((decimal)_intProcessDataTime / 1_000.0m);
-					if (a != null && b != null)
+					decimal? rowCount = _targetGridModel.DataSource?.Rows.Count;
+					decimal? seconds = ((decimal)_intProcessDataTime / 1_000.0m);
+					if (rowCount != null && seconds != null)
 					{
-						return a.Value / b.Value;
+						return rowCount.Value / seconds.Value;
 					}
 				}
 				
