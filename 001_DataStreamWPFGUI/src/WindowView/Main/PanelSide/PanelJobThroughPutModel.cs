@@ -284,7 +284,7 @@ namespace DataStream.WPFGUI.WindowView.Main.PanelSide
 			{
 			}
 
-			Application.Current.Dispatcher.BeginInvoke((Action<PreviewFindDescriptorsResult>)SyncLoadListComplete, caseResult);
+			Application.Current.Dispatcher.BeginInvoke(SyncLoadListComplete, caseResult);
 		}
 		private void SyncLoadListComplete(PreviewFindDescriptorsResult sourceResult)
 		{

@@ -45,9 +45,9 @@ namespace DataStream.WPFGUI.WindowView.Main.EditorJob.SourceContainer
         {
             _viewWebResources = new BoundItemCollection<WebResource, ItemList<WebResource>>(rule => { return new ItemSelect<WebResource>(rule); });
             // The adaptor mirrors the rule's WebResources list into the bound view collection; the
-            // cast requires that list to implement IObservableCollectionIndexed. Passing true is
+            // adaptor requires that list to implement IObservableCollectionIndexed. Passing true is
             // left as the adaptor defines it.
-            _viewWebResourcesAdaptor = new ObservableToBoundAdaptor<WebResource, ItemList<WebResource>>((IObservableCollectionIndexed<WebResource>)ruleEdit.WebResources, _viewWebResources, true);
+            _viewWebResourcesAdaptor = new ObservableToBoundAdaptor<WebResource, ItemList<WebResource>>(ruleEdit.WebResources, _viewWebResources, true);
 
             _viewWebResources.CollectionChanged += _viewWebResources_CollectionChanged;
         }
