@@ -90,13 +90,13 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             {
                 case LayoutApplicationScope.AllDocuments:
                     // Pages that do not hold data, such as non-document pages, are skipped.
-                    foreach (var tmpPage0 in _documentPages)
+                    foreach (var tmpPage in _documentPages)
                     {
-                        if (tmpPage0 is IPageData tmpPageData0)
+                        if (tmpPage is IPageData tmpPageData)
                         {
-                            foreach (var tmpDocView0 in tmpPageData0.Views)
+                            foreach (var tmpDocView in tmpPageData.Views)
                             {
-                                tmpDocView0.ApplyLayout(viewLayout);
+                                tmpDocView.ApplyLayout(viewLayout);
                             }
                         }
                     }
@@ -104,9 +104,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                     break;
 
                 case LayoutApplicationScope.Document:
-                    if (DocumentCurrent is { } tmpPageData)
+                    if (DocumentCurrent is { } tmpDocCurrent)
                     {
-                        foreach (var tmpDocView in tmpPageData.Views)
+                        foreach (var tmpDocView in tmpDocCurrent.Views)
                         {
                             tmpDocView.ApplyLayout(viewLayout);
                         }
