@@ -666,14 +666,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 }
                 catch (Exception ex)
                 {
-                    MsgShowMessage sMsg2 = new MsgShowMessage()
+                    MsgShowMessage sMsgError = new MsgShowMessage()
                     {
                         IconType = MessageIconType.Error,
                         Name = "Open Error",
                         Message = "The following error occurred opening the View Layout: '" + ex.Message + "'."
                     };
                     AppLog.Output.WriteError("Open View Layout Error", ex);
-                    ApplicationInstance.Current.Mediator.SendOne(this, sMsg2);
+                    ApplicationInstance.Current.Mediator.SendOne(this, sMsgError);
                 }
             }
 
@@ -815,14 +815,14 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 }
                 catch (Exception ex)
                 {
-                    MsgShowMessage sMsg2 = new MsgShowMessage()
+                    MsgShowMessage sMsgError = new MsgShowMessage()
                     {
                         IconType = MessageIconType.Error,
                         Name = "Open Error",
                         Message = "The following error occurred opening the View Layout: '" + ex.Message + "'."
                     };
                     AppLog.Output.WriteError("Open View Layout Error", ex);
-                    ApplicationInstance.Current.Mediator.SendOne(this, sMsg2);
+                    ApplicationInstance.Current.Mediator.SendOne(this, sMsgError);
                 }
             }
 
