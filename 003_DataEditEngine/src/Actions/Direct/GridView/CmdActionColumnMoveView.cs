@@ -48,12 +48,12 @@ namespace DataEdit.Engine.Actions.Direct.GridView
                 colLeftOld = viewUpdate.Columns[context.Presenter.Selection.Bounds.LeftColumn];
                 colRightOld = viewUpdate.Columns[context.Presenter.Selection.Bounds.RightColumn];
 
-                int ind0 = viewUpdate.ViewColumns.IndexOf(colLeftOld);
-                int ind1 = viewUpdate.ViewColumns.IndexOf(colRightOld);
+                int indLeft = viewUpdate.ViewColumns.IndexOf(colLeftOld);
+                int indRight = viewUpdate.ViewColumns.IndexOf(colRightOld);
 
                 // Turns the selection into the contiguous run of view indexes between its edge
                 // columns.
-                arrColumns = Enumerable.Range(ind0, ind1 - ind0 + 1).ToArray();
+                arrColumns = Enumerable.Range(indLeft, indRight - indLeft + 1).ToArray();
             }
 
             // Sorting ensures element 0 is the leftmost index and the last element is the
@@ -118,9 +118,9 @@ namespace DataEdit.Engine.Actions.Direct.GridView
             {
                 // Indexes are looked up again from the column objects, because the move has
                 // changed their positions.
-                int ind0 = viewUpdate.Columns.IndexOf(colLeftOld);
-                int ind1 = viewUpdate.Columns.IndexOf(colRightOld);
-                context.Presenter.SelectColumns(ind0, ind1 - ind0 + 1);
+                int indLeft = viewUpdate.Columns.IndexOf(colLeftOld);
+                int indRight = viewUpdate.Columns.IndexOf(colRightOld);
+                context.Presenter.SelectColumns(indLeft, indRight - indLeft + 1);
             }
 
             context.Presenter.GotoColumn(iFocus);
