@@ -341,8 +341,8 @@ namespace DataEdit.Engine.Document.DocumentViewRecord.Helper
             // same column, and records without a width add nothing.
             foreach (var viewRecord in viewRecords)
             {
-                var viewColumns2 = viewRecord.ResolveViewColumns(viewColumns);
-                foreach (var viewColumn in viewColumns2)
+                var viewColumnsResolved = viewRecord.ResolveViewColumns(viewColumns);
+                foreach (var viewColumn in viewColumnsResolved)
                 {
                     if (viewRecord.ViewWidth != null)
                     {
