@@ -329,15 +329,15 @@ public class GridViewModel : TextGridModelSimple
         {
             // Determine the column by index.
             Row currentRow = _dataSource.Rows[row];
-            Column column1 = _dataSource.Columns[column];
-            presenter.ColumnID = column1.ID;
+            Column currentColumn = _dataSource.Columns[column];
+            presenter.ColumnID = currentColumn.ID;
             presenter.RowID = currentRow.ID;
 
-            presenter.CellText = currentRow[column1];
+            presenter.CellText = currentRow[currentColumn];
             presenter.ToolTipText = presenter.CellText;
             presenter.ToolTipVisibility = TooltipVisibilityMode.Short;
 
-            if (column1.ColumnType != TextType.Unknown)
+            if (currentColumn.ColumnType != TextType.Unknown)
             {
                 presenter.LeftAlign = false;
             }

@@ -322,18 +322,18 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
             {
                 // Conditions.
                 var rowItem = _dataSource.Rows[row];
-                var column1 = _dataSource.Columns[column];
+                var columnItem = _dataSource.Columns[column];
 
                 // Set attributes.
-                presenter.ColumnID = column1.ID;
+                presenter.ColumnID = columnItem.ID;
                 presenter.RowID = rowItem.ID;
-                presenter.CellText = rowItem[column1];
+                presenter.CellText = rowItem[columnItem];
                 presenter.IsItalic = false;
                 presenter.ToolTipText = presenter.CellText;
                 presenter.ToolTipVisibility = TooltipVisibilityMode.OnOverflow;
 
                 // Cell with fixed width.
-                if (column1.ColumnType != TextType.Generic)
+                if (columnItem.ColumnType != TextType.Generic)
                 {
                     presenter.LeftAlign = false;
                 }

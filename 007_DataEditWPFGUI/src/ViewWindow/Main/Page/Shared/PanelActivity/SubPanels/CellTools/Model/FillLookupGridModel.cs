@@ -125,12 +125,12 @@ public class FillLookupGridModel : TextGridModelSimple
 		// Only the row index is checked; the column index is assumed to be within Columns.
 		if (_dataSource.Rows.IsIndexInRange(presenter.Row))
 		{
-			Row row2 = _dataSource.Rows[row];
-			Column column2 = _dataSource.Columns[column];
-			presenter.ColumnID = column2.ID;
-			presenter.RowID = row2.ID;
-			presenter.CellText = row2[column2];
-			if (column2.ColumnType != TextType.NumberInt)
+			Row rowItem = _dataSource.Rows[row];
+			Column columnItem = _dataSource.Columns[column];
+			presenter.ColumnID = columnItem.ID;
+			presenter.RowID = rowItem.ID;
+			presenter.CellText = rowItem[columnItem];
+			if (columnItem.ColumnType != TextType.NumberInt)
 			{
 				presenter.LeftAlign = false;
 			}
