@@ -44,9 +44,9 @@ namespace DataEdit.WPFGUI.ActionView.Exchange
 			{
 				target.Open();
 
-				foreach(IPage page2 in page.DocumentContainer.Pages)
+				foreach(IPage containerPage in page.DocumentContainer.Pages)
 				{
-					var pageData = page2 as IPageData;
+					var pageData = containerPage as IPageData;
 					// Cancelling stops after the current sheet; Close below then gets false.
 					if(!monitor.Running) break;
 
