@@ -661,8 +661,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 AppFacilities.UpdateLastLocation("Application/LastUtilityOpened", sMsg.FileName);
                 try
                 {
-                    var viewLayout = ViewLayoutRecordExtensions.FromFile(sMsg.FileName);
-                    return viewLayout;
+                    return ViewLayoutRecordExtensions.FromFile(sMsg.FileName);
                 }
                 catch (Exception ex)
                 {
@@ -686,8 +685,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
             {
                 // Unlike ViewLayout_Load, this reports errors only to the log, which suits
                 // drag-and-drop with no dialog.
-                var viewLayout = ViewLayoutRecordExtensions.FromFile(fileName);
-                return viewLayout;
+                return ViewLayoutRecordExtensions.FromFile(fileName);
             }
             catch (Exception ex)
             {

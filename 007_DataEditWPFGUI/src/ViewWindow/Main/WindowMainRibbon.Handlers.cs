@@ -711,8 +711,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                 return null;
             }
 
-            RoutedUICommand command = CommandMacros.FindCommand(name);
-            return command;
+            return CommandMacros.FindCommand(name);
         }
     }
 }

@@ -42,8 +42,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Converters
 
             // FindResource throws when the name is not a resource, including any name produced
             // from a file name.
-            var image = Application.Current.FindResource(imageName) as DrawingImage;
-            return image;
+            return Application.Current.FindResource(imageName) as DrawingImage;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

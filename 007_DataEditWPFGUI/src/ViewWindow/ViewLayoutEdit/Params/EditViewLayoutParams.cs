@@ -68,8 +68,7 @@ namespace DataEdit.WPFGUI.ViewWindow.ViewLayoutEdit.Params
             if (viewLayout == null)
                 return false;
 
-            var result = _actionApplyChange(viewLayout, applicationScope);
-            return result;
+            return _actionApplyChange(viewLayout, applicationScope);
         }
 
         #endregion Methods

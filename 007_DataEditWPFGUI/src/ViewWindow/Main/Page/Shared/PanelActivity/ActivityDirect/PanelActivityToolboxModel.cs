@@ -912,8 +912,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.ActivityDire
 			string strRulesPath = AppEnvironment.UserDataPath + @"\" + _rootStorePath;
 			Directory.CreateDirectory(strRulesPath);
 
-			string strSaveName = strRulesPath + @"\" + typeRule.Name + ".json";
-			return strSaveName;
+			return strRulesPath + @"\" + typeRule.Name + ".json";
 		}
 
 
