@@ -72,10 +72,10 @@ namespace DataEdit.Extensions.WPFGUI.Model
                 if (rkTemp != null)
                 {
                     // This default value links the extension to its ProgID.
-                    rkTemp.SetValue("", (object)ProgramID);
+                    rkTemp.SetValue("", ProgramID);
 
                     if (!string.IsNullOrEmpty(ContentType))
-                        rkTemp.SetValue("Content Type", (object)ContentType);
+                        rkTemp.SetValue("Content Type", ContentType);
 
                     rkTemp.Close();
                 }
@@ -83,7 +83,7 @@ namespace DataEdit.Extensions.WPFGUI.Model
                 rkTemp = Registry.ClassesRoot.CreateSubKey(ProgramID);
                 if (rkTemp != null)
                 {
-                    rkTemp.SetValue("", (object)Description);
+                    rkTemp.SetValue("", Description);
                     rkTemp.Close();
                 }
 

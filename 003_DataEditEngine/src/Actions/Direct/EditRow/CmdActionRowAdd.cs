@@ -166,7 +166,7 @@ namespace DataEdit.Engine.Actions.Direct.EditRow
         /// <returns>True if it can execute</returns>
         public static bool CanExecute(ActionContext context, object objParams)
         {
-            return CanExecute(context, objParams, (int?)null);
+            return CanExecute(context, objParams, null);
         }
         #endregion
     }

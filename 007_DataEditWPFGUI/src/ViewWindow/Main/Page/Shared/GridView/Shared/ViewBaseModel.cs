@@ -843,7 +843,7 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.GridView.Shared
                 this._viewGridModel.SetMaxRowHeightPerc(this.AppFacilities.UserSettings.GetValue<double>("Appearance/Defaults/MaxRowHeightPerc", 20) / 100);
                 this._viewGridModel.SetRowHeaderVisible(this.AppFacilities.UserSettings.GetValue<bool>("Appearance/Defaults/ShowRowNumbers", true));
                 this._viewGridModel.RowNumberOffset = this.AppFacilities.UserSettings.GetValue<int>("Appearance/Defaults/RowNumberOffset", 1);
-                this._viewGridModel.SetRowHeightMode((LineSizeMode)this.AppFacilities.UserSettings.GetValue<LineSizeMode>("Appearance/Defaults/DefaultLineSizeMode", LineSizeMode.FixedSize));
+                this._viewGridModel.SetRowHeightMode(this.AppFacilities.UserSettings.GetValue<LineSizeMode>("Appearance/Defaults/DefaultLineSizeMode", LineSizeMode.FixedSize));
             }
             this._attatchCount++;
         }
