@@ -965,18 +965,7 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 
 			// Only columns present in both the view and the cells are compared. A row number
 			// outside the view therefore counts as unchanged and caches false.
-			_rowChanged = false;
-			if (viewEdit.Rows.IsIndexInRange(rowPtr))
-			{
-				for (int colMove = 0; colMove < viewEdit.Columns.Count && colMove < rowCells.Count; colMove++)
-				{
-					if (!string.Equals(rowCells[colMove].Value, viewEdit.Rows[rowPtr][colMove]))
-					{
-						_rowChanged = true;
-						break;
-					}
-				}
-			}
+			_rowChanged = viewEdit.Rows.IsIndexInRange(rowPtr) && Row_CellsDiffer(rowPtr, rowCells);
 			return _rowChanged.Value;
 		}
 
