@@ -35,7 +35,6 @@ public partial class PanelActivityToolbox: UserControl
         // register view events
         // ##########
         Unloaded            += View_Unloaded;
-        Loaded              += View_Loaded;
     }
 
     /// <summary>Handles the Loaded event of the View control.</summary>
@@ -43,13 +42,10 @@ public partial class PanelActivityToolbox: UserControl
     /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
     private void View_Loaded(object sender, RoutedEventArgs e)
     {
-        if (!_isUnloaded)
-            return;
-        _isUnloaded = false;
+        Loaded -= View_Loaded;
         Unloaded += View_Unloaded;
         ApplicationInstance.Current.Mediator.Register<MsgShowIndex>(this, MsgShowIndex_Handler);
     }
-    private bool _isUnloaded = false;
 
     /// <summary>Handles the Unloaded event of the View control.</summary>
     /// <param name="sender">The source of the event.</param>
@@ -65,7 +61,7 @@ public partial class PanelActivityToolbox: UserControl
         // unregister external references
         // ##########
         ApplicationInstance.Current.Mediator.UnRegister((object) this);
-        _isUnloaded = true;
+        Loaded += View_Loaded;
     }
 
     /// <summary>Gets the view model.</summary>
