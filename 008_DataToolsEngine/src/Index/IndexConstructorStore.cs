@@ -58,11 +58,8 @@ namespace DataTools.Engine.Index
                         // Fetch returns the table already stored for the key, or a new one is made,
                         // so every row sharing a key is appended to that key's table.
                         StageTableHeadless stageTable = Fetch(dbIndex, rowKey, _indexColumns) ?? new StageTableHeadless(_indexColumns);
-                        if (stageTable != null)
-                        {
-                            stageTable.AddRow(rowData);
-                            Store(dbIndex, rowKey, stageTable);
-                        }
+                        stageTable.AddRow(rowData);
+                        Store(dbIndex, rowKey, stageTable);
 
                         rowCount++;
                         boolRunning = funcRowCycle();
