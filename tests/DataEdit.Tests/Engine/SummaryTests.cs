@@ -54,45 +54,35 @@ namespace DataEdit.Tests.Engine
         [Fact]
         public void GraphDataBandsANumericGroupWithNoDateBandGiven()
         {
-            DataDocument document = TestData.Document(new[] { "Size", "Amount" },
-                new[] { "3", "1" }, new[] { "7", "2" }, new[] { "4", "4" }, new[] { "12", "8" });
-            View view = document.MainView.DataView;
-            GraphCalculateResult result = TestData.Run(new GraphCalculateAction(), new GraphCalculateParams()
-            {
-                Source = view,
-                GraphType = GraphType.Bar,
-                ColumnGroupBy = view.Columns[0],
-                TypeGroupBy = TextType.Integer,
-                BandGroupNumeric = 5,
-                ColumnSumarise = view.Columns[1],
-                TypeSumarise = TextType.Integer,
-                SummaryCalculation = SummaryCalculation.Sum,
-                Region = CultureInfo.InvariantCulture
-            });
-
-            Assert.Equal("0=5,5=2,10=8", string.Join(",", result.Data.Select(record => $"{record.Label}={record.Total}")));
+            Assert.Equal("0=5,5=2,10=8", GraphBands(TextType.Integer, null, 5,
+                new[] { "3", "1" }, new[] { "7", "2" }, new[] { "4", "4" }, new[] { "12", "8" }));
         }
 
         [Fact]
         public void GraphDataBandsDatesByQuarterUnderTheQuartersFirstMonth()
         {
-            View view = TestData.Document(new[] { "Day", "Amount" },
-                new[] { "2024-05-17", "1" }, new[] { "2024-04-02", "2" }, new[] { "2024-08-01", "4" }).MainView.DataView;
+            Assert.Equal("2024-04=3,2024-07=4", GraphBands(TextType.Date, BandDateTime.Quarter, 1,
+                new[] { "2024-05-17", "1" }, new[] { "2024-04-02", "2" }, new[] { "2024-08-01", "4" }));
+        }
+
+        /// <summary>Graph data of the rows grouped by their first value, banded, and their second value summed: label=total.</summary>
+        private static string GraphBands(TextType typeGroupBy, BandDateTime? bandDate, int bandNumeric, params string[][] rows)
+        {
+            View view = TestData.Document(new[] { "Group", "Amount" }, rows).MainView.DataView;
             GraphCalculateResult result = TestData.Run(new GraphCalculateAction(), new GraphCalculateParams()
             {
                 Source = view,
                 GraphType = GraphType.Bar,
                 ColumnGroupBy = view.Columns[0],
-                TypeGroupBy = TextType.Date,
-                BandGroupDate = BandDateTime.Quarter,
-                BandGroupNumeric = 1,
+                TypeGroupBy = typeGroupBy,
+                BandGroupDate = bandDate,
+                BandGroupNumeric = bandNumeric,
                 ColumnSumarise = view.Columns[1],
                 TypeSumarise = TextType.Integer,
                 SummaryCalculation = SummaryCalculation.Sum,
                 Region = CultureInfo.InvariantCulture
             });
-
-            Assert.Equal("2024-04=3,2024-07=4", string.Join(",", result.Data.Select(record => $"{record.Label}={record.Total}")));
+            return string.Join(",", result.Data.Select(record => $"{record.Label}={record.Total}"));
         }
 
         [Fact]
