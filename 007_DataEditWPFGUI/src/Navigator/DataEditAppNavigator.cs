@@ -269,12 +269,13 @@ namespace DataEdit.WPFGUI.Navigator
             switch (name.ToLower())
             {
                 case "#":
-                    // A new node is built on every call; if there is no current view, the node
-                    // wraps null and a later step through it can throw.
-                    return new NavigatorView(_pageDocumentModel.ViewCurrent);
+                    // A new node is built on every call; with no current view the path ends with null.
+                    var viewCurrent = _pageDocumentModel.ViewCurrent;
+                    return viewCurrent != null ? new NavigatorView(viewCurrent) : null;
                 case "main":
-                    // "main" picks the first view of data type; with none, the node wraps null.
-                    return new NavigatorView(_pageDocumentModel.Views.Find(view => view.ViewType == DataEdit.Engine.Document.Constant.DataViewType.Main));
+                    // "main" picks the first view of data type; with none, the path ends with null.
+                    var viewMain = _pageDocumentModel.Views.Find(view => view.ViewType == DataEdit.Engine.Document.Constant.DataViewType.Main);
+                    return viewMain != null ? new NavigatorView(viewMain) : null;
             }
 
             return null;
