@@ -385,11 +385,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Document.PanelActivity.SubPanels.
             {
                 Table clipboardTable = DocumentCreation.FromClipboard(clipboardSettings, newConfiguration);
 
-                // The count is taken before Clear, so the insert position is the old row count and
-                // not 0.
-                int targetReplaceEnd = _fillTable.Rows.Count;
+                // The clipboard rows replace the list: they go in at the start of the emptied table.
                 _fillTable.Rows.Clear();
-                _fillTable.RowsInsert(targetReplaceEnd, clipboardTable);
+                _fillTable.RowsInsert(0, clipboardTable);
 
                 CleanUpTable();
 
