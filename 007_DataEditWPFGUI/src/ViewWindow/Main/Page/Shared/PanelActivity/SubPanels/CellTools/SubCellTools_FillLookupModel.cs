@@ -281,11 +281,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Page.Shared.PanelActivity.SubPanels.Ce
             {
                 Table clipTableData = DataDocument.FromClipboard(configCSV, config).DocumentTable;
 
-                // The row count is read before the clear, and the clipboard rows are inserted at
-                // that index into the now-empty table.
-                int rowBeg = _fillTable.Rows.Count;
+                // The clipboard rows replace the list: they go in at the start of the now-empty table.
                 _fillTable.Rows.Clear();
-                _fillTable.RowsInsert(rowBeg, clipTableData);
+                _fillTable.RowsInsert(0, clipTableData);
 
                 /* Clean before notifications */
                 CleanUpTable();
