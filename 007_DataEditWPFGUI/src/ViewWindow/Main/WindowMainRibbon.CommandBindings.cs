@@ -133,8 +133,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main
                         (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll);})
                     ,new CommandBinding
                     ( DocumentCommands.DocumentCloseAllSaved, (sender, args) =>
-                        { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentCloseAll);},
-                        (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll);})
+                        { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentCloseAll, "saved");},
+                        (sender, args) => {CommandMap.CanExceute (sender, args, ViewModel?.CommandDocumentCloseAll, "saved");})
                     ,new CommandBinding
                     ( DocumentCommands.DocumentCloseAllExclusive, (sender, args) =>
                         { CommandMap.Exceute (sender, args, ViewModel?.CommandDocumentCloseAll, ViewModel?.DocumentCurrent);},
