@@ -7,6 +7,7 @@ using DataApp.Shared.Engine.Exchange.Shaper.Constant;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataTools.Engine.Macro;
 using DataTools.Engine.Helper;
+using DataTools.Engine.MultiView.Columns;
 using DataTools.Engine.Actions.Preview;
 using DataTools.Engine.Operation.Definition;
 using DataTools.Engine.Operation.Definition.RowSplit;
@@ -125,6 +126,9 @@ namespace DataTools.Tests
             Assert.Equal(new[] { "name", "amount" }, view.Columns.Select(column => column.Name));
             Assert.Equal(new[] { "Anne", "10" }, view.Columns.Select(column => column.GetValue(0)));
             Assert.Equal(new[] { "Bob", "" }, view.Columns.Select(column => column.GetValue(1)));
+
+            view.Columns[1] = new ColumnVirtualTable(tableLeft.Columns[0]);
+            Assert.Equal(new[] { "Bob", "b2" }, view.Columns.Select(column => column.GetValue(1)));
         }
 
         [Fact]

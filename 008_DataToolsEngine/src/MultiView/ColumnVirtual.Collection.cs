@@ -47,6 +47,7 @@ namespace DataTools.Engine.MultiView
                     }
                     break;
                 case CollectionChangeAction.Replace:
+                    this[intIndex].SetOwner(this);
                     UpdateIndexes(intIndex);
                     break;
             }
