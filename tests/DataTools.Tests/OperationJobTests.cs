@@ -261,6 +261,13 @@ namespace DataTools.Tests
             Assert.Equal("train", Assert.Single(loadedShape.Buckets).BucketName);
             Assert.Same(loaded, loadedShape.Parent.GetRootElement());
 
+            // A clone of the delimiters keeps their settings and their definition.
+            var sourceCopy = (DelimitersRuleSource)definition.DelimitersSourceSource.Clone();
+            var outputCopy = (DelimitersRuleOutput)definition.DelimetersOutput.Clone();
+            Assert.Equal(new[] { '\t', ';' }, new[] { sourceCopy.FieldSeparateChar, outputCopy.FieldSeparateChar });
+            Assert.Same(definition, sourceCopy.Parent);
+            Assert.Same(definition, outputCopy.Parent);
+
             // Definitions saved when the quoting choice was a yes/no flag still load.
             var older = JSON.Decode<OperationDefinition_DeduplicateRow>("{\"DelimetersOutput\": {\"AlwaysSurroundField\": true}}");
             Assert.Equal(CSVQuoteMode.AlwaysSurroundFields, older.DelimetersOutput.AlwaysSurroundField);
