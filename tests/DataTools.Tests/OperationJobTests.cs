@@ -7,6 +7,7 @@ using DataApp.Shared.Engine.Exchange.Shaper.Constant;
 using DataApp.Shared.Engine.Exchange.Source.Interface;
 using DataTools.Engine.Macro;
 using DataTools.Engine.Helper;
+using DataTools.Engine.MultiView.Columns;
 using DataTools.Engine.Actions.Preview;
 using DataTools.Engine.Operation.Definition;
 using DataTools.Engine.Operation.Definition.RowSplit;
@@ -125,6 +126,9 @@ namespace DataTools.Tests
             Assert.Equal(new[] { "name", "amount" }, view.Columns.Select(column => column.Name));
             Assert.Equal(new[] { "Anne", "10" }, view.Columns.Select(column => column.GetValue(0)));
             Assert.Equal(new[] { "Bob", "" }, view.Columns.Select(column => column.GetValue(1)));
+
+            view.Columns[1] = new ColumnVirtualTable(tableLeft.Columns[0]);
+            Assert.Equal(new[] { "Bob", "b2" }, view.Columns.Select(column => column.GetValue(1)));
         }
 
         [Fact]
@@ -256,6 +260,13 @@ namespace DataTools.Tests
             var loadedShape = Assert.IsType<SplitShape_RowRatio>(loaded.SplitShape);
             Assert.Equal("train", Assert.Single(loadedShape.Buckets).BucketName);
             Assert.Same(loaded, loadedShape.Parent.GetRootElement());
+
+            // A clone of the delimiters keeps their settings and their definition.
+            var sourceCopy = (DelimitersRuleSource)definition.DelimitersSourceSource.Clone();
+            var outputCopy = (DelimitersRuleOutput)definition.DelimetersOutput.Clone();
+            Assert.Equal(new[] { '\t', ';' }, new[] { sourceCopy.FieldSeparateChar, outputCopy.FieldSeparateChar });
+            Assert.Same(definition, sourceCopy.Parent);
+            Assert.Same(definition, outputCopy.Parent);
 
             // Definitions saved when the quoting choice was a yes/no flag still load.
             var older = JSON.Decode<OperationDefinition_DeduplicateRow>("{\"DelimetersOutput\": {\"AlwaysSurroundField\": true}}");
