@@ -138,5 +138,29 @@ namespace DataEdit.Tests.Engine
             Assert.Equal(0, iterator.Position.Row);
             Assert.False(iterator.FindPrevious(false, IsFox));
         }
+
+        [Fact]
+        public void AnalysisTaskCancelledWhileQueuedDoesNotRun()
+        {
+            View view = TestData.Document(new[] { "Note" }, new[] { "fox" }).MainView.DataView;
+            IAnalysisTracker<RangeSummary> cancelled = null;
+            using (ManualResetEventSlim started = new ManualResetEventSlim())
+            using (ManualResetEventSlim gate = new ManualResetEventSlim())
+            using (ManualResetEventSlim completed = new ManualResetEventSlim())
+            using (AnalysisManager manager = new AnalysisManager())
+            {
+                // One worker: the running count cancels the queued summary as it ends, so the
+                // worker takes it up next.
+                manager.Executor.RequiredThreads = 1;
+                manager.StartAction(new CountMatchesAction(new CellIterator(new CellRect(view)), cell => { started.Set(); gate.Wait(); cancelled.Cancel(); return true; }), tracker => { });
+                Assert.True(started.Wait(10000));
+                cancelled = manager.StartAction(new RangeSummarizeAction(view, new CellIteratorSource(view, new CellRect(view)), CultureInfo.InvariantCulture), tracker => { });
+                manager.StartAction(new CheckDocumentAction(view, DelimeterSet.CreateCSV()), tracker => completed.Set());
+                gate.Set();
+                Assert.True(completed.Wait(10000));
+            }
+
+            Assert.Null(cancelled.Result);
+        }
     }
 }

@@ -160,13 +160,17 @@ namespace DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager
             {
                 TResult resultIntermediate = default;
 
-                // Do it.
+                // Do it, unless the task was abandoned while still queued.
                 lock (_trackerExecute.Sync)
                 {
+                    if (_taskState == TaskState.Abandoned)
+                    {
+                        return;
+                    }
                     _taskState = TaskState.Executing;
+                    _running = true;
                 }
 
-                _running = true;
                 // The action polls this delegate and stops early once Abandon clears the flag.
                 resultIntermediate = _action.Execute(() => _running);
 
@@ -199,8 +203,8 @@ namespace DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager
             // Notify caller it is done.
             try
             {
-                // The callback runs on the worker thread for every outcome, including error and
-                // abandonment.
+                // The callback runs on the worker thread for every outcome of a started task,
+                // including error and abandonment.
                 _actComplete(_trackerExecute);
             }
             catch (Exception)
