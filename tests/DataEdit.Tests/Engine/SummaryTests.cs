@@ -9,6 +9,7 @@ using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager;
 using DataEdit.Engine.Helper;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.SummaryFrame.Constant;
+using DataEdit.Engine.SummaryFrame.Helper;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
@@ -83,6 +84,12 @@ namespace DataEdit.Tests.Engine
                 Region = CultureInfo.InvariantCulture
             });
             return string.Join(",", result.Data.Select(record => $"{record.Label}={record.Total}"));
+        }
+
+        [Fact]
+        public void SignedByteTotalsAndAveragesStaySigned()
+        {
+            Assert.Equal(-5L, SummaryHelper.Add(typeof(sbyte), -3L, (sbyte)-2));
         }
 
         [Fact]

@@ -110,12 +110,12 @@ namespace DataEdit.Engine.SummaryFrame.Helper
                     return (double) objLeft + (double) Convert.ChangeType(objRight, typeof (double));
 
                 case TypeCode.Byte:
+                case TypeCode.SByte:
                 case TypeCode.Int16:
                 case TypeCode.Int32:
                 case TypeCode.Int64:
                     return (long) objLeft + (long) Convert.ChangeType(objRight, typeof (long));
 
-                case TypeCode.SByte:
                 case TypeCode.UInt16:
                 case TypeCode.UInt32:
                 case TypeCode.UInt64:
