@@ -90,6 +90,7 @@ namespace DataEdit.Tests.Engine
         public void SignedByteTotalsAndAveragesStaySigned()
         {
             Assert.Equal(-5L, SummaryHelper.Add(typeof(sbyte), -3L, (sbyte)-2));
+            Assert.Equal(-2L, SummaryHelper.Divide(typeof(sbyte), -5L, 2));
         }
 
         [Fact]

@@ -141,6 +141,7 @@ namespace DataEdit.Engine.SummaryFrame.Helper
                     return (double)Convert.ChangeType(objLeft, typeof(double)) / (double) Convert.ChangeType(objRight, typeof(double));
 
                 case TypeCode.Byte:
+                case TypeCode.SByte:
                 case TypeCode.Int16:
                 case TypeCode.Int32:
                 case TypeCode.Int64:
@@ -149,7 +150,6 @@ namespace DataEdit.Engine.SummaryFrame.Helper
                     // for double.
                     return (long)Convert.ChangeType(objLeft, typeof(long)) / (long) Convert.ChangeType(objRight, typeof(long));
 
-                case TypeCode.SByte:
                 case TypeCode.UInt16:
                 case TypeCode.UInt32:
                 case TypeCode.UInt64:
