@@ -9,6 +9,7 @@ using DataEdit.Engine.AsyncOperations.DocumentAnalyser.Manager;
 using DataEdit.Engine.Helper;
 using DataEdit.Engine.Document;
 using DataEdit.Engine.SummaryFrame.Constant;
+using DataEdit.Engine.SummaryFrame.Helper;
 using WelmeLio.Core.Architecture.AsyncWorker;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Constant;
@@ -86,6 +87,13 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
+        public void SignedByteTotalsAndAveragesStaySigned()
+        {
+            Assert.Equal(-5L, SummaryHelper.Add(typeof(sbyte), -3L, (sbyte)-2));
+            Assert.Equal(-2L, SummaryHelper.Divide(typeof(sbyte), -5L, 2));
+        }
+
+        [Fact]
         public void RangeSummaryCountsTextWordsAndNumbers()
         {
             DataDocument document = TestData.Document(new[] { "Note", "Qty" },
@@ -137,6 +145,30 @@ namespace DataEdit.Tests.Engine
             Assert.True(iterator.FindPrevious(false, IsFox));
             Assert.Equal(0, iterator.Position.Row);
             Assert.False(iterator.FindPrevious(false, IsFox));
+        }
+
+        [Fact]
+        public void AnalysisTaskCancelledWhileQueuedDoesNotRun()
+        {
+            View view = TestData.Document(new[] { "Note" }, new[] { "fox" }).MainView.DataView;
+            IAnalysisTracker<RangeSummary> cancelled = null;
+            using (ManualResetEventSlim started = new ManualResetEventSlim())
+            using (ManualResetEventSlim gate = new ManualResetEventSlim())
+            using (ManualResetEventSlim completed = new ManualResetEventSlim())
+            using (AnalysisManager manager = new AnalysisManager())
+            {
+                // One worker: the running count cancels the queued summary as it ends, so the
+                // worker takes it up next.
+                manager.Executor.RequiredThreads = 1;
+                manager.StartAction(new CountMatchesAction(new CellIterator(new CellRect(view)), cell => { started.Set(); gate.Wait(); cancelled.Cancel(); return true; }), tracker => { });
+                Assert.True(started.Wait(10000));
+                cancelled = manager.StartAction(new RangeSummarizeAction(view, new CellIteratorSource(view, new CellRect(view)), CultureInfo.InvariantCulture), tracker => { });
+                manager.StartAction(new CheckDocumentAction(view, DelimeterSet.CreateCSV()), tracker => completed.Set());
+                gate.Set();
+                Assert.True(completed.Wait(10000));
+            }
+
+            Assert.Null(cancelled.Result);
         }
     }
 }
