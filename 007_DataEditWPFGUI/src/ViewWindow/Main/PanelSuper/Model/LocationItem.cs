@@ -228,9 +228,8 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.PanelSuper.Model
         {
             if (null != _itemEditing)
             {
-                // Sets the field directly, so no change notification is raised and NameEditing
-                // keeps its last value.
-                _itemEditing = null;
+                // Cleared through the property, which raises the change and resets NameEditing.
+                ItemEditing = null;
             }
         }
 
