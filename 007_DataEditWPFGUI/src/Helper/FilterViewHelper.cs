@@ -22,11 +22,13 @@ namespace DataEdit.WPFGUI.Helper
             // otherwise every column's condition must hold.
             if (inclusive && cellIterator.Bounds.Width > 1)
                     filter.Match = GroupMatch.Any;
+            else
+                    filter.Match = GroupMatch.All;
 
             foreach (Column colI in cellIterator.Columns())
                 {
                 var filterAdd = new Filter_Text_Compare(colI);
-                filterAdd.Match = ElementMatchText.Does;
+                filterAdd.Match = inclusive ? ElementMatchText.Does : ElementMatchText.DoesNot;
                 filterAdd.CompareValue = filterValue;
                 filter.Filters.Add(filterAdd);
                 }

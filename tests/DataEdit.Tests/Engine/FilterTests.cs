@@ -1,8 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
+using DataEdit.Engine.Document;
+using DataEdit.Engine.FilterFrame.Compiled.Interface;
 using DataEdit.Engine.FilterFrame.Events;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.Engine.FilterFrame.Filters.Shared;
+using DataEdit.WPFGUI.Helper;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
+using WelmeLio.Core.TextTable.Storage.TextStoreEditable.Views;
 using Xunit;
 
 namespace DataEdit.Tests.Engine
@@ -32,6 +38,24 @@ namespace DataEdit.Tests.Engine
 
             Assert.Equal(new[] { "Added:group", "Added:first", "Added:second", "Moved:first", "Removing:second" }, heard);
             Assert.Equal(new Filter_Element[] { first }, group.Filters);
+        }
+
+        [Fact]
+        public void ExclusiveFiltersFromASelectionKeepTheRowsTheInclusiveOnesDrop()
+        {
+            DataDocument document = TestData.Document(new[] { "City", "Amount" }, new[] { "Leeds", "10" }, new[] { "Bath", "" }, new[] { "York", "" });
+            Table table = document.DocumentTable;
+            View view = document.MainView.DataView;
+            string Kept(Filter_Root root)
+            {
+                IFilterCompiled filter = root.Compile();
+                return string.Join(",", Enumerable.Range(0, table.Rows.Count).Where(index => filter.IsRowMatch(table.Rows[index], index)));
+            }
+
+            // an empty cell in either column
+            CellIteratorSource bothColumns = new CellIteratorSource(view, new CellRect(0, 0, 0, 1));
+            Assert.Equal("1,2", Kept(FilterViewHelper.MakeFilterEmpty(bothColumns, true, string.Empty)));
+            Assert.Equal("0", Kept(FilterViewHelper.MakeFilterEmpty(bothColumns, false, string.Empty)));
         }
     }
 }
