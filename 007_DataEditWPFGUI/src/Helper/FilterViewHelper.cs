@@ -47,6 +47,8 @@ namespace DataEdit.WPFGUI.Helper
                 if (cellIterator.Bounds.Width > 1)
                     filterRoot.Match = GroupMatch.Any;
                 }
+            else
+                filterRoot.Match = GroupMatch.All;
             UpdateFilterFromSelection(cellIterator, filterRoot, inclusive);
             return filterRoot;
             }

@@ -52,10 +52,13 @@ namespace DataEdit.Tests.Engine
                 return string.Join(",", Enumerable.Range(0, table.Rows.Count).Where(index => filter.IsRowMatch(table.Rows[index], index)));
             }
 
-            // an empty cell in either column
+            // an empty cell in either column; the first two cities
             CellIteratorSource bothColumns = new CellIteratorSource(view, new CellRect(0, 0, 0, 1));
+            CellIteratorSource twoCities = new CellIteratorSource(view, new CellRect(0, 1, 0, 0));
             Assert.Equal("1,2", Kept(FilterViewHelper.MakeFilterEmpty(bothColumns, true, string.Empty)));
             Assert.Equal("0", Kept(FilterViewHelper.MakeFilterEmpty(bothColumns, false, string.Empty)));
+            Assert.Equal("0,1", Kept(FilterViewHelper.MakeFilterFromSelection(twoCities, true)));
+            Assert.Equal("2", Kept(FilterViewHelper.MakeFilterFromSelection(twoCities, false)));
         }
     }
 }
