@@ -324,8 +324,8 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 				return false;
 			}
 			// Before is the placement used when the parameter gives none. Before and After
-			// need the current row to exist in the view. Append also works from a read-only
-			// document, since ReadOnly is checked only for the other placements.
+			// need the current row to exist in the view; no placement works on a read-only
+			// document.
 			CellPlacement cellPlacement = objParam.GetParameter(CellPlacement.BeforePosition);
 			switch (cellPlacement)
 			{
@@ -337,6 +337,10 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 					}
 					return _pagePerRowParams.ViewEdit.Rows.IsIndexInRange(_rowCurrent._RowNumber.Value);
 				case CellPlacement.Append:
+					if (ReadOnly)
+					{
+						return false;
+					}
 					break;
 				default:
 					if (ReadOnly)
