@@ -159,9 +159,11 @@ namespace DataStream.WPFGUI.WindowView.Main.Notification.MessageBarItems
                 return;
             }
 
-            // Both install commands only set InstallOnClose and close the bar.
+            // The update installs on close, so the main window is closed now; the bar is closed
+            // first, as closing the window disposes its model and this item with it.
             _appUpdateService.InstallOnClose = true;
             MessageBar.CloseMessageBar();
+            System.Windows.Application.Current.MainWindow?.Close();
         }
 
         private bool CanInstallNow(object obj)
