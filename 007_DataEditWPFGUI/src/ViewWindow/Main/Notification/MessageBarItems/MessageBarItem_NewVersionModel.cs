@@ -159,8 +159,9 @@ namespace DataEdit.WPFGUI.ViewWindow.Main.Notification.MessageBarItems
                 return;
             }
 
-            // Both install commands only set InstallOnClose and close the bar.
+            // The update installs on close, so every window is closed now.
             _appUpdateService.InstallOnClose = true;
+            ZoneApplication.Current.Services.Locate<DataEdit.WPFGUI.Contract.IDataEditWindowManagerService>()?.CloseAllWindows();
             MessageBar.CloseMessageBar();
         }
 
