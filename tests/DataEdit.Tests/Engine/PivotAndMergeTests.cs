@@ -3,6 +3,8 @@ using DataEdit.Engine.Actions.Direct.EditRow;
 using DataEdit.Engine.Actions.Model;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Document;
+using WelmeLio.Core.Architecture.AsyncWorker;
+using WelmeLio.Core.Architecture.Interface;
 using WelmeLio.Core.Text.Parsing.Splitter;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable;
 using WelmeLio.Core.TextTable.Storage.TextStoreEditable.CellOperation;
@@ -92,6 +94,29 @@ namespace DataEdit.Tests.Engine
 
             capture.Undo();
             Assert.Equal("Ann,Leeds|Bob,Hull|ann,York|Ann,Leeds", TestData.Text(view));
+
+            // cancelled once the scan has queued the second "ann": nothing is merged
+            CmdActionRowsMergeDuplicate cancelled = new CmdActionRowsMergeDuplicate() { Separator = ";" };
+            CancelAtProgress monitor = new CancelAtProgress(4);
+            monitor.MarkStarted();
+            cancelled.ExecuteAsync(context, new Column[] { view.Columns[0] }, monitor);
+            Assert.Null(cancelled.Execute(context, null));
+            Assert.Equal("Ann,Leeds|Bob,Hull|ann,York|Ann,Leeds", TestData.Text(view));
+        }
+
+        /// <summary>A monitor whose user cancels once progress reaches the given position.</summary>
+        private class CancelAtProgress : Monitor<object, object>, IMonitor
+        {
+            private readonly int _position;
+
+            public CancelAtProgress(int position) : base(null) => _position = position;
+
+            void IMonitor.UpdateProgress(int taskPosition)
+            {
+                UpdateProgress(taskPosition);
+                if (taskPosition == _position)
+                    Cancel();
+            }
         }
     }
 }

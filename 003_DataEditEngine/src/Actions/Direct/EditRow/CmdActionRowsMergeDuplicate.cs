@@ -195,8 +195,8 @@ namespace DataEdit.Engine.Actions.Direct.EditRow
                 monitor.UpdateProgress(position + 1);
             }
 
-            // found rows to merge?
-            if (listMerge.Count > 0)
+            // found rows to merge, and the scan not cancelled?
+            if ((listMerge.Count > 0) && (monitor.Running == true))
             {
                 CellSelection selection = context.Presenter.Selection;
                 StringBuilder builder = new StringBuilder();
