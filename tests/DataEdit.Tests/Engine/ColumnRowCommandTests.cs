@@ -6,6 +6,7 @@ using DataEdit.Engine.Actions.Interface;
 using DataEdit.Engine.Actions.Model;
 using DataEdit.Engine.Actions.Shared;
 using DataEdit.Engine.Document;
+using DataEdit.Engine.Document.DocumentView;
 using DataEdit.Engine.FilterFrame.Filters;
 using DataEdit.WPFGUI.Model;
 using DataEdit.WPFGUI.ViewControl.ColumnSelectCreate;
@@ -79,13 +80,20 @@ namespace DataEdit.Tests.Engine
         }
 
         [Fact]
-        public void DeleteEmptyColumnsKeepsAColumnHiddenFromTheView()
+        public void DeleteEmptyColumnsKeepsDataHiddenFromTheView()
         {
             DataDocument document = TestData.Document(new[] { "Name", "Empty", "Code" }, new[] { "ab12", "", "x" });
             new CmdActionColumnVisibleView().Execute(TestData.Context(document, CellSelection.ColumnRange(2, 1)), false);
 
             TestData.RunAsync(new CmdActionColumnsDeleteEmpty(), TestData.Context(document, CellSelection.AllRange()), null);
             Assert.Equal("Name,Code", TestData.Names(document.DocumentTable.Columns));
+
+            // a filter view showing only the row with no Code: the row it hides keeps the column
+            DataDocument filtered = TestData.Document(new[] { "Name", "Code" }, new[] { "ab12", "" }, new[] { "cd34", "x" });
+            DocumentViewFilter filter = new DocumentViewFilter(filtered, filtered.MainView, null);
+            filter.DataView.AppendSyncView(new[] { filtered.DocumentTable.Rows[0] });
+            TestData.RunAsync(new CmdActionColumnsDeleteEmpty(), new ActionContext(filtered, new TestPresenter(filter)), null);
+            Assert.Equal("Name,Code", TestData.Names(filtered.DocumentTable.Columns));
         }
 
         [Fact]

@@ -46,13 +46,13 @@ public class CmdActionColumnsDeleteEmpty : CmdActionAsyncBase
 
         _setColumnsWithData = new();
 
-        monitor.Initialise("Delete Empty Columns", view.Rows.Count);
+        monitor.Initialise("Delete Empty Columns", view.Source.Rows.Count);
         monitor.SetMessageTemplate("Scanning row <%TaskPosition%> of <%TaskSize%>");
 
         // Stops early if the user cancels, leaving the set incomplete.
-        while (currentRow < view.Rows.Count && monitor.Running)
+        while (currentRow < view.Source.Rows.Count && monitor.Running)
         {
-            var row = view.Rows[currentRow];
+            var row = view.Source.Rows[currentRow];
 
             foreach (var column in view.Columns)
             {
