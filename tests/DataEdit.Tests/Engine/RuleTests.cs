@@ -36,6 +36,13 @@ namespace DataEdit.Tests.Engine
             capture.Undo();
             Assert.Equal("name,city", TestData.Names(view));
             Assert.Equal("ann,leeds|Bob,york", TestData.Text(view));
+
+            // a rule that throws (an unfinished regular expression) leaves no capture open to
+            // collect later edits
+            ProcessorOperationCell_Base broken = new ProcessorOperationCell_Base(new RuleOperationCell_TextReplace() { Find = "(", UseRegularExpression = true });
+            Assert.ThrowsAny<System.ArgumentException>(() => TestData.RunAsync(new CmdActionApplyRule(), context, broken));
+            view[0, 0] = "Ann";
+            Assert.Equal(0, view.Source.EndCapture().ChangeCount);
         }
 
         /// <summary>A split rule from the toolbox adds and fills its own columns, as a Cleaner run does.</summary>

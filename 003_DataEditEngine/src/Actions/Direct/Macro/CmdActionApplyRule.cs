@@ -91,102 +91,107 @@ namespace DataEdit.Engine.Actions.Direct.Macro
             // missing from the undo record built in Execute.
             viewUpdate.Source.BeginCapture();
 
-            ProcessorContextRule processor = new ProcessorContextRule(viewUpdate);
-            processor.CellProcessor = processorCell;
-            // Progress is sized by the cell count of the bounds, and the header pass does not add
-            // to it.
-            monitor.Initialise("Updating Document", cellIterator.Bounds.Size);
-            monitor.SetMessageTemplate("Updating cell <%TaskPosition%> of <%TaskSize%>");
-            if (IndlcudeHeader)
+            try
             {
-                try
+                ProcessorContextRule processor = new ProcessorContextRule(viewUpdate);
+                processor.CellProcessor = processorCell;
+                // Progress is sized by the cell count of the bounds, and the header pass does not add
+                // to it.
+                monitor.Initialise("Updating Document", cellIterator.Bounds.Size);
+                monitor.SetMessageTemplate("Updating cell <%TaskPosition%> of <%TaskSize%>");
+                if (IndlcudeHeader)
                 {
-                    // Name changes are wrapped in BeginEdit/EndEdit. The finally block makes sure
-                    // EndEdit runs even if the rule throws partway through.
-                    viewUpdate.Source.Columns.BeginEdit();
-                    foreach (Column column in cellIterator.Columns())
+                    try
                     {
-                        string nameOld = column.Name;
-                        // Header values are passed with a null row and row index -1, so the
-                        // processor can tell them apart from body cells.
-                        string nameNew = processor.ProcessValue(column, null, -1, nameOld);
-                        // Only real changes are written and counted, so unchanged cells add
-                        // nothing to the capture or to the count.
-                        if (!nameOld.NullEquals(nameNew))
+                        // Name changes are wrapped in BeginEdit/EndEdit. The finally block makes sure
+                        // EndEdit runs even if the rule throws partway through.
+                        viewUpdate.Source.Columns.BeginEdit();
+                        foreach (Column column in cellIterator.Columns())
                         {
-                            column.Name = nameNew;
+                            string nameOld = column.Name;
+                            // Header values are passed with a null row and row index -1, so the
+                            // processor can tell them apart from body cells.
+                            string nameNew = processor.ProcessValue(column, null, -1, nameOld);
+                            // Only real changes are written and counted, so unchanged cells add
+                            // nothing to the capture or to the count.
+                            if (!nameOld.NullEquals(nameNew))
+                            {
+                                column.Name = nameNew;
+                                _changeCount++;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        viewUpdate.Source.Columns.EndEdit();
+                    }
+                }
+
+                // Split rules (names, URLs) leave the cell as it is and fill columns of their own,
+                // added after the table's columns as a Cleaner run adds them.
+                Dictionary<IColumnEx, Column[]> splitTargets = new Dictionary<IColumnEx, Column[]>();
+                if (IndlcudeBody && processorCell != null)
+                {
+                    try
+                    {
+                        viewUpdate.Source.Columns.BeginEdit();
+                        foreach (Column column in cellIterator.Columns().ToArray())
+                        {
+                            string[] names = processorCell.Rule.SplitColumnNames(column.Name).ToArray();
+                            if (names.Length > 0 && processorCell.Rule.AppliesTo(column.Name))
+                            {
+                                splitTargets[column] = names.Select(name => viewUpdate.Source.Columns.Add(name, null)).ToArray();
+                                StructureChange = true;
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        viewUpdate.Source.Columns.EndEdit();
+                    }
+                }
+
+                if (IndlcudeBody)
+                {
+                    cellIterator.MoveFirst();
+                    // When the monitor stops, the loop ends but the capture still closes below. Cells
+                    // already changed stay changed and can be undone.
+                    while (cellIterator.IsValid() && monitor.Running)
+                    {
+                        Cell cellPosition = cellIterator.Position;
+                        IColumnEx column = viewUpdate.Columns[cellPosition.Column];
+                        IRowEx row = viewUpdate.Rows[cellPosition.Row];
+                        string valueOld = viewUpdate[row, column];
+                        string valueNew = processor.ProcessValue(column, row, cellPosition.Row, valueOld);
+                        if (!valueOld.NullEquals(valueNew))
+                        {
+                            viewUpdate[row, column] = valueNew;
                             _changeCount++;
                         }
-                    }
-                }
-                finally
-                {
-                    viewUpdate.Source.Columns.EndEdit();
-                }
-            }
-
-            // Split rules (names, URLs) leave the cell as it is and fill columns of their own,
-            // added after the table's columns as a Cleaner run adds them.
-            Dictionary<IColumnEx, Column[]> splitTargets = new Dictionary<IColumnEx, Column[]>();
-            if (IndlcudeBody && processorCell != null)
-            {
-                try
-                {
-                    viewUpdate.Source.Columns.BeginEdit();
-                    foreach (Column column in cellIterator.Columns().ToArray())
-                    {
-                        string[] names = processorCell.Rule.SplitColumnNames(column.Name).ToArray();
-                        if (names.Length > 0 && processorCell.Rule.AppliesTo(column.Name))
+                        if (splitTargets.TryGetValue(column, out Column[] targets))
                         {
-                            splitTargets[column] = names.Select(name => viewUpdate.Source.Columns.Add(name, null)).ToArray();
-                            StructureChange = true;
+                            string[] parts = processorCell.Rule.Split(valueOld) ?? new string[0];
+                            for (int part = 0; part < targets.Length && part < parts.Length; part++)
+                            {
+                                viewUpdate[row, targets[part]] = parts[part];
+                                _changeCount += string.IsNullOrEmpty(parts[part]) ? 0 : 1;
+                            }
                         }
+
+                        cellIterator.MoveNext();
+                        updatedExampleRows++;
+                        // The reported position is one ahead of the cells processed, for example 2
+                        // after the first cell.
+                        monitor.UpdateProgress(updatedExampleRows + 1);
                     }
                 }
-                finally
-                {
-                    viewUpdate.Source.Columns.EndEdit();
-                }
             }
-
-            if (IndlcudeBody)
+            finally
             {
-                cellIterator.MoveFirst();
-                // When the monitor stops, the loop ends but the capture still closes below. Cells
-                // already changed stay changed and can be undone.
-                while (cellIterator.IsValid() && monitor.Running)
-                {
-                    Cell cellPosition = cellIterator.Position;
-                    IColumnEx column = viewUpdate.Columns[cellPosition.Column];
-                    IRowEx row = viewUpdate.Rows[cellPosition.Row];
-                    string valueOld = viewUpdate[row, column];
-                    string valueNew = processor.ProcessValue(column, row, cellPosition.Row, valueOld);
-                    if (!valueOld.NullEquals(valueNew))
-                    {
-                        viewUpdate[row, column] = valueNew;
-                        _changeCount++;
-                    }
-                    if (splitTargets.TryGetValue(column, out Column[] targets))
-                    {
-                        string[] parts = processorCell.Rule.Split(valueOld) ?? new string[0];
-                        for (int part = 0; part < targets.Length && part < parts.Length; part++)
-                        {
-                            viewUpdate[row, targets[part]] = parts[part];
-                            _changeCount += string.IsNullOrEmpty(parts[part]) ? 0 : 1;
-                        }
-                    }
-
-                    cellIterator.MoveNext();
-                    updatedExampleRows++;
-                    // The reported position is one ahead of the cells processed, for example 2
-                    // after the first cell.
-                    monitor.UpdateProgress(updatedExampleRows + 1);
-                }
+                // EndCapture is always reached, including after cancellation or a throwing rule, so
+                // BeginCapture is never left unclosed.
+                _editCapture = viewUpdate.Source.EndCapture();
             }
-
-            // EndCapture is always reached, including after cancellation, so BeginCapture is never
-            // left unclosed.
-            _editCapture = viewUpdate.Source.EndCapture();
         }
 
         public override ActionCapture Execute(ActionContext context, object objParams)
