@@ -81,12 +81,15 @@ namespace DataEdit.WPFGUI.Helper
 
             Filter_Group groupFilter;
             // New conditions go straight into the root when it is empty or for a single cell;
-            // otherwise they go into a new group beside the existing filters.
+            // otherwise they go into a new group beside the existing filters, which an inclusive
+            // selection matches on any of its conditions.
             if (filterRoot.Filters.Count == 0 || cellIterator.Bounds.Size == 1)
                 groupFilter = filterRoot;
             else
                 {
                 groupFilter = new Filter_Group();
+                if (inclusive)
+                    groupFilter.Match = GroupMatch.Any;
                 filterRoot.Filters.Add(groupFilter);
                 }
             // Columns are ordered by ordinal and values sorted, so the same selection always

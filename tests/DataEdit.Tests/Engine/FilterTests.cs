@@ -59,6 +59,10 @@ namespace DataEdit.Tests.Engine
             Assert.Equal("0", Kept(FilterViewHelper.MakeFilterEmpty(bothColumns, false, string.Empty)));
             Assert.Equal("0,1", Kept(FilterViewHelper.MakeFilterFromSelection(twoCities, true)));
             Assert.Equal("2", Kept(FilterViewHelper.MakeFilterFromSelection(twoCities, false)));
+
+            // an amount of 10, then the first two cities added to it
+            Filter_Root amountThenCities = FilterViewHelper.MakeFilterFromSelection(new CellIteratorSource(view, new CellRect(0, 0, 1, 1)), true);
+            Assert.Equal("0,1", Kept(FilterViewHelper.UpdateFilterFromSelection(twoCities, amountThenCities, true)));
         }
     }
 }
