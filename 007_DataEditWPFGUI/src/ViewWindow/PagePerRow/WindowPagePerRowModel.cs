@@ -337,11 +337,6 @@ namespace DataEdit.WPFGUI.ViewWindow.PagePerRow
 					}
 					return _pagePerRowParams.ViewEdit.Rows.IsIndexInRange(_rowCurrent._RowNumber.Value);
 				case CellPlacement.Append:
-					if (ReadOnly)
-					{
-						return false;
-					}
-					break;
 				default:
 					if (ReadOnly)
 					{
