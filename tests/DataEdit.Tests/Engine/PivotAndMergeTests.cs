@@ -96,11 +96,7 @@ namespace DataEdit.Tests.Engine
             Assert.Equal("Ann,Leeds|Bob,Hull|ann,York|Ann,Leeds", TestData.Text(view));
 
             // cancelled once the scan has queued the second "ann": nothing is merged
-            CmdActionRowsMergeDuplicate cancelled = new CmdActionRowsMergeDuplicate() { Separator = ";" };
-            CancelAtProgress monitor = new CancelAtProgress(4);
-            monitor.MarkStarted();
-            cancelled.ExecuteAsync(context, new Column[] { view.Columns[0] }, monitor);
-            Assert.Null(cancelled.Execute(context, null));
+            Assert.Null(TestData.RunAsync(new CmdActionRowsMergeDuplicate() { Separator = ";" }, context, new Column[] { view.Columns[0] }, new CancelAtProgress(4)));
             Assert.Equal("Ann,Leeds|Bob,Hull|ann,York|Ann,Leeds", TestData.Text(view));
         }
 

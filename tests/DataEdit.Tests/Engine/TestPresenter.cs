@@ -125,10 +125,10 @@ namespace DataEdit.Tests.Engine
             return monitor.Result;
         }
 
-        /// <summary>Runs an async command as the GUI does: ExecuteAsync under a monitor, then Execute.</summary>
-        public static ActionCapture RunAsync(ICommandActionAsync command, ActionContext context, object parameter)
+        /// <summary>Runs an async command as the GUI does: ExecuteAsync under a monitor (a new one unless given), then Execute.</summary>
+        public static ActionCapture RunAsync(ICommandActionAsync command, ActionContext context, object parameter, Monitor<object, object> monitor = null)
         {
-            Monitor<object, object> monitor = new Monitor<object, object>(null);
+            monitor ??= new Monitor<object, object>(null);
             monitor.MarkStarted();
             command.ExecuteAsync(context, parameter, monitor);
             return command.Execute(context, parameter);
