@@ -90,6 +90,11 @@ namespace DataEdit.Tests.Engine
 
                 FetchItemsResult listed = TestData.Run(new FetchItemsAction(), new FetchItemsParams() { Location = location, RootPath = "", Filter = filter });
                 Assert.Equal(new[] { "sub", "a.csv" }, listed.Items.Select(item => item.Name));
+                // a search filter, as the navigation panel builds it, tests the file's name, not its folder's
+                FilterAcceptReject search = new FilterAcceptReject();
+                search.AcceptFilter.Add("*Location*.txt");
+                listed = TestData.Run(new FetchItemsAction(), new FetchItemsParams() { Location = location, RootPath = "", Filter = search });
+                Assert.Equal(new[] { "sub" }, listed.Items.Select(item => item.Name));
 
                 TestData.Run(new MoveItemsAction(), new MoveItemsParams() { Location = location, PathFrom = "a.csv", PathTo = Path.Combine("sub", "a.csv") });
                 Assert.True(File.Exists(Path.Combine(root, "sub", "a.csv")));

@@ -57,6 +57,9 @@ namespace DataEdit.Tests.Engine
         {
             Assert.Equal("0=5,5=2,10=8", GraphBands(TextType.Integer, null, 5,
                 new[] { "3", "1" }, new[] { "7", "2" }, new[] { "4", "4" }, new[] { "12", "8" }));
+            // negative values band down to their band's start, as decimals and doubles do
+            Assert.Equal("-10=4,-5=1,0=2", GraphBands(TextType.Integer, null, 5,
+                new[] { "-7", "4" }, new[] { "-3", "1" }, new[] { "3", "2" }));
         }
 
         [Fact]

@@ -66,6 +66,8 @@ namespace DataEdit.Tests.Engine
                 new ViewSetRecordQuickFilter { FilterExpression = "2", FilterInvert = true },
                 duplicates,
             };
+            // the kinds the page's ViewSet_Save keeps
+            Assert.All(viewSet, record => Assert.True(record.ViewType.CanSave()));
             string fileName = Path.Combine(Path.GetTempPath(), "de-tests-" + System.Guid.NewGuid() + ".viewset");
             try
             {

@@ -239,9 +239,9 @@ namespace DataEdit.Engine.SummaryFrame.Helper
                 case TypeCode.Int16:
                 case TypeCode.Int32:
                 case TypeCode.Int64:
-                    // Integer division truncates toward zero, so negative values band toward zero.
-                    // For example, -7 with a band size of 5 gives -5, and 7 gives 5.
-                    return (Convert.ToInt64(objBand)/(long) bandGroupNumeric)*(long) bandGroupNumeric;
+                    // Flooring sends negative values down to the lower band, as for decimals. For
+                    // example, -7 with a band size of 5 gives -10, and 7 gives 5.
+                    return (long) Math.Floor((decimal) Convert.ToInt64(objBand)/(long) bandGroupNumeric)*(long) bandGroupNumeric;
 
                 case TypeCode.UInt16:
                 case TypeCode.UInt32:

@@ -42,9 +42,8 @@ namespace DataEdit.Engine.DataLocation.Container.Implementation
 
             foreach ( FileInfo fsiTest in afsiFiles )
             {
-                // The filter is given the full path, not the bare name, so patterns must match the
-                // whole path.
-                if (fileFilter == null || fileFilter.TestFile(fsiTest.FullName) == true )
+                // The filter is given the bare name, as for a FileRecord, not the full path.
+                if (fileFilter == null || fileFilter.TestFile(fsiTest.Name) == true )
                 {
                     yield return ConvertFile(fsiTest);
                 }

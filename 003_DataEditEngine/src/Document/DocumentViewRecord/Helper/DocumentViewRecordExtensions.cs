@@ -33,9 +33,13 @@ namespace DataEdit.Engine.Document.DocumentViewRecord.Helper
         /// <returns>True if the view can be saved</returns>
         public static bool CanSave(this DataViewType dataViewType)
         {
-            // View sets, view layouts and open files can be saved; every other type returns false.
+            // The views with a record of their own (quick filter, filter, duplicate rows), view
+            // sets, view layouts and open files can be saved; every other type returns false.
             switch (dataViewType)
             {
+                case DataViewType.QuickFilter:
+                case DataViewType.Filter:
+                case DataViewType.DuplicateRows:
                 case DataViewType.View_Set:
                 case DataViewType.View_Layout:
                 case DataViewType.OpenFile:
